@@ -1,0 +1,15 @@
+namespace WinFormsExtension;
+public class DataGridViewRowNumberedHeaderCell : DataGridViewRowHeaderCell {
+	public DataGridViewRowNumberedHeaderCell() {
+		Style = new DataGridViewCellStyle(this.Style) {
+			Alignment = DataGridViewContentAlignment.MiddleRight
+		};
+	}
+	/// <summary>
+	/// Row numbers are one-based: row index 0 shows "1".
+	/// </summary>
+	protected override object GetValue(int rowIndex) {
+		var v = (rowIndex + 1).ToString();
+		return v;
+	}
+}

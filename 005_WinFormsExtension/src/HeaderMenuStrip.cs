@@ -1,0 +1,200 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace WinFormsExtension
+{
+	public partial class HeaderMenuStrip : ContextMenuStrip
+	{
+		public event EventHandler OkClick;
+		public event EventHandler CancelClick;
+
+		public HeaderMenuStripItemClicked menuItemClick;
+
+		public HeaderMenuStrip()
+		{
+			InitializeComponent();
+			Items.AddRange(new ToolStripItem[]
+			{
+				new ToolStripControlHost(_checkedListBox)
+				{
+					AutoSize = false,
+					Name = "CheckedListBox"
+				},
+				new ToolStripControlHost(_okCancelControl)
+				{
+					Name = "OkCancelCtrl"
+				}
+			});
+		}
+
+		/// <summary>
+		/// Sizes the list host to the OK/Cancel width and caps its height at eight rows, e.g.
+		/// ItemHeight 15 gives at most 120 pixels.
+		/// </summary>
+		protected override void OnOpening(CancelEventArgs e)
+		{
+			ToolStripItem stripItem = Items["CheckedListBox"];
+			stripItem.Width = Items["OkCancelCtrl"].Width;
+			if (stripItem.Height < _checkedListBox.PreferredHeight)
+			{
+				int itemHeight = _checkedListBox.ItemHeight * 8;
+				stripItem.Height = itemHeight < _checkedListBox.PreferredHeight ? itemHeight : _checkedListBox.PreferredHeight;
+			}
+
+			TestIsAllChecked();
+			// The handler is added on every opening, so repeated openings add it again.
+			_checkedListBox.ItemCheck += ItemCheck;
+
+			OnOpened(e);
+		}
+
+		private void ButtonOkClick(object sender, EventArgs e)
+		{
+			OkClick?.Invoke(this, e);
+			Close();
+		}
+
+		private void ButtonCancelClick(object sender, EventArgs e)
+		{
+			CancelClick?.Invoke(this, e);
+			Close();
+		}
+
+		protected override void OnItemClicked(ToolStripItemClickedEventArgs e)
+		{
+			// Only plain menu items are reported; the filter item reports through its drop-down
+			// handler with a sub-index instead.
+			if (menuItemClick != null && e.ClickedItem.GetType() == typeof(ToolStripMenuItem) &&
+			    e.ClickedItem != _itemFilter)
+			{
+				int indx = Items.IndexOf(e.ClickedItem);
+				menuItemClick(this, new HeaderMenuItemClickedEventArgs(e.ClickedItem, indx));
+			}
+
+			base.OnItemClicked(e);
+		}
+
+		public ToolStripMenuItem FilterItem
+		{
+			set
+			{
+				// The new item takes the old filter item's position; the old one is disposed, and
+				// passing null just removes it.
+				int targetIndx = Items.IndexOf(_itemFilter);
+				Items.RemoveAt(targetIndx);
+				_itemFilter.Dispose();
+				_itemFilter = value;
+				if (value == null)
+				{
+					return;
+				}
+
+				Items.Insert(targetIndx, _itemFilter);
+				_itemFilter.DropDownItemClicked += FilterDropDownItemClicked;
+			}
+		}
+
+		private void FilterDropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
+		{
+			if (menuItemClick == null)
+			{
+				return;
+			}
+
+			int subIndx = _itemFilter.DropDownItems.IndexOf(e.ClickedItem);
+			menuItemClick(this, new HeaderMenuItemClickedEventArgs(e.ClickedItem, Items.IndexOf(_itemFilter), subIndx));
+		}
+
+		public bool ClearFilterEnabled
+		{
+			set
+			{
+				_itemClearFilter.Enabled = value;
+			}
+		}
+
+		public IList CheckedItems
+		{
+			get
+			{
+				return _checkedListBox.CheckedItems;
+			}
+		}
+
+		public int CheckedItemsCount
+		{
+			get
+			{
+				return CheckedItems.Count;
+			}
+		}
+
+		public int AddCheckedListBoxItem(object obj, bool isChecked)
+		{
+			return _checkedListBox.Items.Add(obj, isChecked);
+		}
+
+		/// <summary>
+		/// Index 0 of the list is the "select all" entry; setting it checks or clears every item.
+		/// </summary>
+		public bool CheckSelectAll
+		{
+			get
+			{
+				return _checkedListBox.GetItemChecked(0);
+			}
+
+			private set
+			{
+				for (int indx = 0; indx < _checkedListBox.Items.Count; indx++)
+				{
+					_checkedListBox.SetItemChecked(indx, value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// adjustBy accounts for the pending change, since ItemCheck fires before CheckedIndices
+		/// updates. With 5 items and 3 checked plus 1, "select all" is the only one left unchecked,
+		/// so it is checked.
+		/// </summary>
+		private void TestIsAllChecked(int adjustBy = 0)
+		{
+			int itemsChecked = _checkedListBox.CheckedIndices.Count + adjustBy;
+			int itemsCount = _checkedListBox.Items.Count;
+			if (itemsChecked == 0 || itemsChecked == itemsCount)
+			{
+				return;
+			}
+
+			_checkedListBox.SetItemChecked(0, !CheckSelectAll && (itemsCount - itemsChecked) == 1);
+		}
+
+		private bool _inItemCheck;
+
+		/// <summary>
+		/// The guard stops the SetItemChecked calls made here from re-entering this handler.
+		/// </summary>
+		private void ItemCheck(object sender, ItemCheckEventArgs e)
+		{
+			if (_inItemCheck)
+			{
+				return;
+			}
+
+			_inItemCheck = true;
+			bool changeValue = e.NewValue == CheckState.Checked;
+			if (e.Index == 0)
+			{
+				CheckSelectAll = changeValue;
+			}
+			else
+			{
+				TestIsAllChecked(changeValue ? 1 : -1);
+			}
+			_inItemCheck = false;
+		}
+	}
+}

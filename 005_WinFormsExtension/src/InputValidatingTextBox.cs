@@ -1,0 +1,110 @@
+using System;
+using System.Windows.Forms;
+using Win32Native;
+
+namespace WinFormsExtension
+{
+	/// <summary>
+	/// Text box that shows a balloon when typed or pasted input is rejected or would exceed
+	/// MaxLength.
+	/// </summary>
+	public class InputValidatingTextBox : TextBox
+	{
+		private readonly BallonToolTip _toolTip;
+
+		public string PromptInvalidSymbol { get; set; }
+		public string PromptInvalidText { get; set; }
+		public string PromptTextLengthMax { get; set; }
+
+		public InputValidatingTextBox()
+		{
+			this._toolTip = new BallonToolTip(this);
+		}
+
+		/// <summary>
+		/// Clipboard shortcuts are posted as window messages so pasting always passes through
+		/// WndProc and its validation.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			int result;
+
+			switch (keyData)
+			{
+				case Keys.Delete | Keys.Shift:
+				case Keys.X | Keys.Control:
+					result = 0x0300; // WM_CUT
+					break;
+				case Keys.Insert | Keys.Control:
+				case Keys.C | Keys.Control:
+					result = 0x0301; // WM_COPY
+					break;
+				case Keys.Insert | Keys.Shift:
+				case Keys.V | Keys.Control:
+					result = 0x0302; // WM_PASTE
+					break;
+				default:
+					return base.ProcessCmdKey(ref msg, keyData);
+			}
+
+			NativeMethods.PostMessage(Handle, result, IntPtr.Zero, IntPtr.Zero);
+			return true;
+		}
+
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			base.OnKeyPress(e);
+
+			// A KeyPress handler that set Handled has rejected the character.
+			if (e.Handled)
+			{
+				this._toolTip.ShowBallonTip(PromptInvalidSymbol);
+			}
+			else if (this.TextLength == this.MaxLength)
+			{
+				this._toolTip.ShowBallonTip(PromptTextLengthMax);
+				e.Handled = true;
+			}
+		}
+
+		public event EventHandler<TextPasteEventArgs> TextPasting;
+
+		protected virtual void OnTextPasting(TextPasteEventArgs e)
+		{
+			// With no subscriber, paste goes through unchecked, including the length check.
+			if (TextPasting == null)
+			{
+				return;
+			}
+
+			TextPasting.Invoke(this, e);
+
+			if (e.Handled)
+			{
+				this._toolTip.ShowBallonTip(PromptInvalidText);
+			}
+			else if ((this.TextLength + e.Text.Length) >= this.MaxLength)
+			{
+				e.Handled = true;
+				this._toolTip.ShowBallonTip(PromptTextLengthMax);
+			}
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			switch (m.Msg)
+			{
+				// Returning without calling the base drops the paste entirely.
+				case 0x0302: // WM_PASTE
+					TextPasteEventArgs e = new TextPasteEventArgs();
+					OnTextPasting(e);
+					if (e.Handled)
+					{
+						return;
+					}
+					break;
+			}
+			base.WndProc(ref m);
+		}
+	}
+}
