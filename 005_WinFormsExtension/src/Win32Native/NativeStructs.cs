@@ -70,3 +70,29 @@ public struct DialogCode {
 	public const int DLGC_WANTMESSAGE = (0x0004);
 	public const int DLGC_WANTTAB = (0x0002);
 }
+
+[StructLayout(LayoutKind.Sequential)]
+public struct RECT {
+	public int left;
+	public int top;
+	public int right;
+	public int bottom;
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public struct WINDOWPOS {
+	public IntPtr hwnd;
+	public IntPtr hwndInsertAfter;
+	public int x;
+	public int y;
+	public int cx;
+	public int cy;
+	public uint flags;
+}
+
+/// <summary>
+/// Edit control styles.
+/// </summary>
+public struct ES {
+	public const int ES_NUMBER = 0x2000;
+}
