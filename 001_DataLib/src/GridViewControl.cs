@@ -29,9 +29,12 @@ namespace DataLib
 		static GridViewControl()
 		{
 			// GetField returns null if the field name is absent, and the helpers then throw on
-			// first use rather than here.
-			_splitConteinerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance);
-			_splitConteinerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance);
+			// first use rather than here. Mono keeps one ratio (size / SplitterDistance along the
+			// container's orientation) in fixed_none_ratio, which serves for both.
+			_splitConteinerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance)
+				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
+			_splitConteinerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance)
+				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
 		}
 
 		protected GridViewControl() : base() => ProcessEvents = false;
