@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using WinFormsExtension;
-using DataGridViewTextBoxColumn = WinFormsExtension.DataGridViewTextBoxColumn;
 
 namespace DataLib {
 	/// <summary>

@@ -96,3 +96,19 @@ public struct WINDOWPOS {
 public struct ES {
 	public const int ES_NUMBER = 0x2000;
 }
+
+[StructLayout(LayoutKind.Sequential)]
+public struct POINT {
+	public int x;
+	public int y;
+}
+
+/// <summary>
+/// Window message numbers.
+/// </summary>
+public static class WinConst {
+	/// <summary>
+	/// First message number free for a window class's own messages.
+	/// </summary>
+	public const int WM_USER = 0x0400;
+}

@@ -1,0 +1,2 @@
+global using DataGridView = System.Windows.Forms.DataGridView;
+global using DataGridViewTextBoxColumn = WinFormsExtension.DataGridViewTextBoxColumn;

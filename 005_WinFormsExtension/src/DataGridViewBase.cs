@@ -1,0 +1,62 @@
+namespace WinFormsExtension;
+
+/// <summary>
+/// Base of the application's grids: ending or dropping an edit in one call, and the events that
+/// let the owner choose and fill the editing control of a cell.
+/// </summary>
+public class DataGridViewBase : DataGridView {
+	/// <summary>
+	/// When set, a double click on a cell opens its editor.
+	/// </summary>
+	public static bool EditOnCellDoubleClick { get; set; }
+
+	public event EventHandler<EditingControlTypeEventArgs> EditingControlTypeNeeded;
+	public event InitializeEditingControlEventHandler InitializeEditingControl;
+
+	protected virtual void OnEditingControlTypeNeeded(EditingControlTypeEventArgs e) {
+		EditingControlTypeNeeded?.Invoke(this, e);
+	}
+
+	protected virtual void OnInitializeEditingControl(InitializeEditingControlEventArgs e) {
+		InitializeEditingControl?.Invoke(this, e);
+	}
+
+	/// <summary>
+	/// The editor type the handlers choose for the cell; the combo box editor by default.
+	/// </summary>
+	internal Type GetEditingControlType(int columnIndex, int rowIndex) {
+		var e = new EditingControlTypeEventArgs(columnIndex, rowIndex);
+		OnEditingControlTypeNeeded(e);
+		return e.EditType;
+	}
+
+	internal void RaiseInitializeEditingControl(int columnIndex, int rowIndex, ComboBox.ObjectCollection items) {
+		OnInitializeEditingControl(new InitializeEditingControlEventArgs(columnIndex, rowIndex, items));
+	}
+
+	/// <summary>
+	/// Commits the value being edited and closes the editor; false when validation refused it.
+	/// </summary>
+	public bool CommitAndEndEdit() => CommitEdit(DataGridViewDataErrorContexts.Commit) && EndEdit();
+
+	/// <summary>
+	/// Drops the value being edited and closes the editor.
+	/// </summary>
+	public void AbortEdit() {
+		CancelEdit();
+		EndEdit();
+	}
+
+	/// <summary>
+	/// Lays the rows out again, so that their heights are asked for anew.
+	/// </summary>
+	public void InvalidateRowHeights() {
+		PerformLayout();
+		Invalidate();
+	}
+
+	protected override void OnCellDoubleClick(DataGridViewCellEventArgs e) {
+		base.OnCellDoubleClick(e);
+		if (EditOnCellDoubleClick && 0 <= e.ColumnIndex && 0 <= e.RowIndex && !IsCurrentCellInEditMode) BeginEdit(true);
+	}
+}
