@@ -125,8 +125,8 @@ namespace DataLib
                     var dialog = new OpenFileDialog
                     {
                         FileName = fileName, InitialDirectory = initialDirectory,
-                        Filter = Properties.Resources.FileFilterAllFiles, CheckFileExists = true, CheckPathExists = true,
-                        Title = Properties.Resources.DialogTitleSelectFileWithRecords
+                        Filter = DataLib.Properties.Resources.FileFilterAllFiles, CheckFileExists = true, CheckPathExists = true,
+                        Title = DataLib.Properties.Resources.DialogTitleSelectFileWithRecords
                     };
                     if (dialog.ShowDialog(this) == DialogResult.Cancel) return;
                     // Adds a real row when the dialog was opened from the new row, before the file
@@ -171,7 +171,7 @@ namespace DataLib
             // Columns 0 to ColumnMult are required; the column header text fills the message.
             if (0 <= e.ColumnIndex && e.ColumnIndex <= ColumnMult && string.IsNullOrEmpty(entry))
             {
-                message = Properties.Resources.MessageFieldIsRequired;
+                message = DataLib.Properties.Resources.MessageFieldIsRequired;
                 entry = Columns[e.ColumnIndex].HeaderText;
             }
             else switch (e.ColumnIndex)
@@ -184,11 +184,11 @@ namespace DataLib
                     break;
                 case ColumnMult:
                     if (float.TryParse(entry, out _)) return;
-                    message = Properties.Resources.InvalidExpression;
+                    message = DataLib.Properties.Resources.InvalidExpression;
                     break;
                 case ColumnFile:
                     if (string.IsNullOrEmpty(entry) || File.Exists(entry)) return;
-                    message = Properties.Resources.MessageFileNotFound;
+                    message = DataLib.Properties.Resources.MessageFileNotFound;
                     break;
                 default:
                     return;

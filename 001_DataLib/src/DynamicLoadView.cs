@@ -38,7 +38,7 @@ namespace DataLib
             if (Rows[e.RowIndex].Cells[0].Value != null)
                 base.OnCellClick(e);
             else
-                WinFormsExtension.MessageBox.Show(Properties.Resources.LoadTypeIsNotDefined);
+                WinFormsExtension.MessageBox.Show(DataLib.Properties.Resources.LoadTypeIsNotDefined);
         }
 
         protected override void OnEditingControlShowing(
@@ -86,7 +86,7 @@ namespace DataLib
                 base.OnCellBeginEdit(e);
             else
             {
-                WinFormsExtension.MessageBox.Show(Properties.Resources.LoadTypeIsNotDefined);
+                WinFormsExtension.MessageBox.Show(DataLib.Properties.Resources.LoadTypeIsNotDefined);
                 e.Cancel = true;
             }
         }

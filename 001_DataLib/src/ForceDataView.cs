@@ -42,7 +42,7 @@ public class ForceDataView : ViewWithModeColumn
 
             // Column 0 holds the mode name, which is shown in the message.
             oRow.ErrorText =
-                string.Format(Properties.Resources.MsgNoForcesOrMomentsDefined, oRow.Field<string>(0));
+                string.Format(DataLib.Properties.Resources.MsgNoForcesOrMomentsDefined, oRow.Field<string>(0));
             WinFormsExtension.MessageBox.Show(oRow.ErrorText);
             e.Cancel       = true;
             RaiseRowValidatingEvent(e);

@@ -17,7 +17,7 @@ namespace DataLib
 
     internal static class ColumnsInserter
     {
-        public static void InsertRange(this DataGridViewColumnCollection columnCollection, int startIndex, DataGridViewColumn[] columns)
+        public static void InsertRange(this DataGridViewColumnCollection columnCollection, int startIndex, params DataGridViewColumn[] columns)
         {
             // Each column lands after the previous one, so the array order is kept from startIndex
             // onward.

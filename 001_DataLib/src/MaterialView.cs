@@ -51,20 +51,20 @@ namespace DataLib {
 			if (IsCurrentCellInEditMode && e.RowIndex != NewRowIndex && e.ColumnIndex != _colType.Index) {
 				string val = e.FormattedValue as string;
 				if (string.IsNullOrEmpty(val)) {	// empty cell value
-					err = Properties.Resources.MessageFieldIsRequired;
+					err = DataLib.Properties.Resources.MessageFieldIsRequired;
 					// For a missing value, {0} shows the column header instead.
 					val = Columns[e.ColumnIndex].HeaderText;
 				}
 				else if (e.ColumnIndex == _colName.Index) {
 					if (IsLabelExists(val)) {
-						err = Properties.Resources.MsgMaterialWithLabelAlreadyExists;
+						err = DataLib.Properties.Resources.MsgMaterialWithLabelAlreadyExists;
 					}
 				}
 				else {	// value of cell is not empty
 					bool isPnae = (((MaterialViewControl)ParentControl).MaterialViewMode == MaterialViewMode.PNAE);
 					var StrCalc = new StringCalculator();
 					if (!StrCalc.Calc(val, out double x))
-						err = Properties.Resources.InvalidExpression;
+						err = DataLib.Properties.Resources.InvalidExpression;
 					else {	// correct number
 						// Fills the {0} slot of the range messages with the lower bound; the "1"
 						// passed below fills the upper bound, so Mu = 1.5 reports a range of 0 to
@@ -72,24 +72,24 @@ namespace DataLib {
 						val = "0";	// for formated output of errors
 						switch (e.ColumnIndex) {
 							case int col when col == _colDensity.Index:
-								if (x <= 0) err = Properties.Resources.MsgValueMustBeGreaterThan;
+								if (x <= 0) err = DataLib.Properties.Resources.MsgValueMustBeGreaterThan;
 								break;
 							case int col when col == _colMu.Index:
-								if (x < 0 || 1 < x) err = Properties.Resources.MsgValueMustBeGreaterOrEqualToAndLessOrEqualTo;
+								if (x < 0 || 1 < x) err = DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualToAndLessOrEqualTo;
 								break;
 							case int col when col == _colM.Index || col == _colN.Index:
 								// Under PNAE, M and N may be zero; otherwise they must be strictly
 								// positive.
 								if (isPnae) {
 									if (x < 0) err =
-											   Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
+											   DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
 								}
 								else {
-									if (x <= 0) err = Properties.Resources.MsgValueMustBeGreaterThan;
+									if (x <= 0) err = DataLib.Properties.Resources.MsgValueMustBeGreaterThan;
 								}
 								break;
 							case int col when col == _colJf.Index:
-								if (x <= 0 || 1 < x) err = Properties.Resources.MsgValueMustBeGreaterThanAndLessOrEqualTo;
+								if (x <= 0 || 1 < x) err = DataLib.Properties.Resources.MsgValueMustBeGreaterThanAndLessOrEqualTo;
 								break;
 						}//switch
 					}

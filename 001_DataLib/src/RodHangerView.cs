@@ -85,16 +85,16 @@ namespace DataLib
 						case ColIndexNumRods:
 							if (string.IsNullOrEmpty(dispValue))
 							{
-								msg = Properties.Resources.MessageFieldIsRequired;
+								msg = DataLib.Properties.Resources.MessageFieldIsRequired;
 								// For an empty entry the header text takes the place of the value
 								// in the message.
 								dispValue = this.Columns[e.ColumnIndex].HeaderText;
 							}
 							else if (!int.TryParse(dispValue, out parsed))
-								msg = Properties.Resources.InvalidExpression;
+								msg = DataLib.Properties.Resources.InvalidExpression;
 							else if (parsed < 1)
 							{
-								msg = Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
+								msg = DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
 								// Passes the lower bound into the message, so an entry of 0
 								// reports that the value must be at least 1.
 								dispValue = "1";
@@ -109,7 +109,7 @@ namespace DataLib
 								return;
 							else if (floatVal < 0 && e.ColumnIndex == ColIndexRodLenght)
 							{
-								msg = Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
+								msg = DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo;
 								dispValue = "0";
 							}
 

@@ -43,7 +43,7 @@ namespace DataLib
 
                 e.Cancel = value < 0;
                 if (e.Cancel)
-                    WinFormsExtension.MessageBox.Show(string.Format(Properties.Resources.MsgValueMustBeGreaterOrEqualTo, 0, Columns[e.ColumnIndex].HeaderText), null);
+                    WinFormsExtension.MessageBox.Show(string.Format(DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo, 0, Columns[e.ColumnIndex].HeaderText), null);
             }
             else
                 base.OnCellValidating(e);

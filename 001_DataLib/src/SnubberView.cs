@@ -47,7 +47,7 @@ namespace DataLib
             e.Cancel = val < 0;
             if (e.Cancel)
                 MessageBox.Show(
-                    string.Format(Properties.Resources.MsgValueMustBeGreaterOrEqualTo,
+                    string.Format(DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo,
                         0, Columns[e.ColumnIndex].HeaderText)
                 );
         }

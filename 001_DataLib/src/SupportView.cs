@@ -14,8 +14,8 @@ namespace DataLib
 
         #endregion
 
-        public SupportView(Boolean dialogEdited = false)
-            : base(dialogEdited)
+        public SupportView(Boolean excludeDisallowedUserKeys = false)
+            : base(excludeDisallowedUserKeys)
         {
             InitializeComponent();
         }

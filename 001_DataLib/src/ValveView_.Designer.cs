@@ -48,12 +48,12 @@ namespace DataLib
             colType.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             resources.ApplyResources(colType, "colType");
             colType.Items.AddRange(new object[] {
-            Properties.Resources.ValveTypeGeneral,
-            Properties.Resources.ValveTypeLeftHalf,
-            Properties.Resources.ValveTypeRightHalf,
-            Properties.Resources.ValveTypeAngular,
-            Properties.Resources.ValveTypeWithOffset,
-            Properties.Resources.ValveType3Way});
+            DataLib.Properties.Resources.ValveTypeGeneral,
+            DataLib.Properties.Resources.ValveTypeLeftHalf,
+            DataLib.Properties.Resources.ValveTypeRightHalf,
+            DataLib.Properties.Resources.ValveTypeAngular,
+            DataLib.Properties.Resources.ValveTypeWithOffset,
+            DataLib.Properties.Resources.ValveType3Way});
             colType.Name = "colType";
             colType.FillWeight = 8.9F;
             // 

@@ -142,7 +142,7 @@ namespace DataLib
             // edited.
             if (e.ColumnIndex != ColumnType && Rows[e.RowIndex].Cells[0].Value == null)
             {
-                WinFormsExtension.MessageBox.Show(Properties.Resources.LoadTypeIsNotDefined);
+                WinFormsExtension.MessageBox.Show(DataLib.Properties.Resources.LoadTypeIsNotDefined);
                 e.Cancel = true;
                 return;
             }

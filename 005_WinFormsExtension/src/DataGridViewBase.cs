@@ -18,7 +18,7 @@ public class DataGridViewBase : DataGridView {
 	}
 
 	protected virtual void OnInitializeEditingControl(InitializeEditingControlEventArgs e) {
-		InitializeEditingControl?.Invoke(this, e);
+		if (!e.Handled) InitializeEditingControl?.Invoke(this, e);
 	}
 
 	/// <summary>

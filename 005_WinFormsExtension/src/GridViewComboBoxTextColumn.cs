@@ -33,7 +33,8 @@ public class GridViewComboBoxTextCell : DataGridViewTextBoxCell {
 		if (DataGridView.EditingControl is not ComboBox comboBox) return;
 		((IDataGridViewEditingControl)comboBox).EditingControlDataGridView = DataGridView;
 		comboBox.DropDownStyle = ComboBoxStyle;
-		comboBox.Items.Clear();
+		// A list bound to a data source by a handler is kept; it refilters the source itself.
+		if (comboBox.DataSource == null) comboBox.Items.Clear();
 		(DataGridView as DataGridViewBase)?.RaiseInitializeEditingControl(ColumnIndex, rowIndex, comboBox.Items);
 		comboBox.Text = initialFormattedValue as string;
 	}
