@@ -76,7 +76,7 @@ namespace velriZa2XLS
             {
                 throw new ArgumentNullException("can`t find data in .sds");
             }
-            if (!templatename.Contains(":\\"))
+            if (!(templatename ?? "").Contains(":\\"))
             {
                 templatename = Environment.CurrentDirectory+"\\"+templatename;
             }
