@@ -1,7 +1,6 @@
 // Stands in for Microsoft.Office.Interop.Excel: Application, Workbooks, Workbook, Worksheet and
 // Window, with only the members that 003_velriZa2XLS calls. The work is done by ClosedXML.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
 
@@ -43,7 +42,7 @@ namespace Microsoft.Office.Interop.Excel
             object Delimiter, object Editable, object Notify, object Converter, object AddToMru,
             object Local, object CorruptLoad)
         {
-            Workbook book = new Workbook(app, new XLWorkbook(Filename.Replace('\\', Path.DirectorySeparatorChar)));
+            Workbook book = new Workbook(app, new XLWorkbook(Filename));
             open.Add(book);
             return book;
         }

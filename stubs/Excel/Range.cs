@@ -19,7 +19,8 @@ namespace Microsoft.Office.Interop.Excel
     // An interface, as in the interop assembly, because it has a member named Range.
     public interface Range
     {
-        // Relative to the range's top-left cell; with one index it is that row of the range.
+        // Relative to the range's top-left cell, the column given by letters; with one index it is
+        // that row of the range.
         dynamic this[object RowIndex, object ColumnIndex = null] { get; set; }
         Range Cells { get; }
         Range Rows { get; }
@@ -52,9 +53,7 @@ namespace Microsoft.Office.Interop.Excel
                 int row = Convert.ToInt32(RowIndex);
                 if (ColumnIndex == null)
                     return new CellRange(range.Row(row).AsRange());
-                if (ColumnIndex is string letter)
-                    return new CellRange(range.Cell(row, letter).AsRange());
-                return new CellRange(range.Cell(row, Convert.ToInt32(ColumnIndex)).AsRange());
+                return new CellRange(range.Cell(row, (string)ColumnIndex).AsRange());
             }
             // The callers assign only an empty string, which leaves the cell empty.
             set { ((CellRange)this[RowIndex, ColumnIndex]).range.Clear(XLClearOptions.Contents); }
