@@ -22,7 +22,7 @@ namespace DataLib
 		/// </summary>
 		public ExtraDataView(bool excludeDisallowedUserKeys)
 		{
-			colNode = new WinFormsExtension.DataGridViewTextBoxColumn { Name = "colNode", HeaderText = "Node", MaxInputLength = 8, Frozen = true };
+			colNode = new WinFormsExtension.DataGridViewTextBoxColumn { Name = "colNode", HeaderText = "Node", MaxInputLength = 8 };
 			colDesign = new WinFormsExtension.DataGridViewTextBoxColumn { Name = "colDesign", HeaderText = "Design" };
 			colComment = new WinFormsExtension.DataGridViewTextBoxColumn { Name = "colComment", HeaderText = "Comment" };
 			Columns.AddRange(new DataGridViewColumn[] { colNode, colDesign, colComment });

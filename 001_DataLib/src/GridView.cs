@@ -575,7 +575,10 @@ namespace DataLib
 		/// <summary>
 		/// Called once, before the grid is painted the first time, when its size is known.
 		/// </summary>
-		protected virtual void OnFirstPaint(PaintEventArgs e) => AutoResizeColumnHeadersHeight();
+		protected virtual void OnFirstPaint(PaintEventArgs e)
+		{
+			if (ColumnHeadersVisible && 0 < ColumnCount) AutoResizeColumnHeadersHeight();
+		}
 
 		#endregion
 	}
