@@ -67,6 +67,20 @@ public class GridViewTests
     }
 
     [Fact]
+    public void InsertedRowIsHandedToTheHost()
+    {
+        var (form, grid, _) = ShowHostedGrid();
+        using (form)
+        {
+            grid.UserAddedRow += (s, e) => e.Row.Tag = 11;
+            grid.CurrentCell = grid[0, 0];
+            Assert.Equal(1, grid.InsertRow(true));
+            Assert.Equal(11, grid.GetRowTag(1));
+            Assert.Equal(9, grid.GetRowTag(2));
+        }
+    }
+
+    [Fact]
     public void HostValuesShowAndEditsGoBack()
     {
         var (form, grid, host) = ShowHostedGrid();

@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Win32Native;
 using WinFormsExtension;
@@ -45,6 +46,11 @@ namespace DataLib
 		/// Ask before DeleteRows removes rows.
 		/// </summary>
 		public static bool ConfirmDeletingRow { get; set; } = true;
+
+		/// <summary>
+		/// Key of the UserAddedRow handlers in Mono's DataGridView (null on .NET Framework).
+		/// </summary>
+		private static readonly object _monoUserAddedRowEvent = typeof(DataGridView).GetField("UserAddedRowEvent", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
 
 		protected BitVector32 BitFlags;
 		private int _lastCurrentRow = -1;
@@ -182,6 +188,16 @@ namespace DataLib
 		#endregion
 
 		#region Rows: insert, delete, validate, colours
+
+		/// <summary>
+		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
+		/// breaks a row inserted in code; for such a row the handlers are called here with it.
+		/// </summary>
+		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+		{
+			if (_monoUserAddedRowEvent == null || e.Row.Index == NewRowIndex) base.OnUserAddedRow(e);
+			else (Events[_monoUserAddedRowEvent] as DataGridViewRowEventHandler)?.Invoke(this, e);
+		}
 
 		/// <summary>
 		/// Inserts a row above the current one, or below it when belowCurrent is set; on the new
