@@ -74,6 +74,26 @@ namespace DataLib
 			_itemProperties = new ToolStripMenuItem("Properties...", null, OnPropertiesClick) { Name = ItemPropertiesName };
 		}
 
+		protected override DataGridViewColumnCollection CreateColumnsInstance() => new ColumnCollection(this);
+
+		/// <summary>
+		/// Mono gives an added column's cell to every row but the new row and then sizes the AllCells
+		/// columns over all rows, the new row too (ArgumentOutOfRangeException). The new row gets its
+		/// cell first here, as on .NET Framework; Mono rebuilds the new row right after.
+		/// </summary>
+		private sealed class ColumnCollection : DataGridViewColumnCollection
+		{
+			public ColumnCollection(DataGridView view) : base(view) { }
+
+			protected override void OnCollectionChanged(CollectionChangeEventArgs e)
+			{
+				DataGridViewRow newRow = DataGridView.NewRowIndex < 0 ? null : DataGridView.Rows[DataGridView.NewRowIndex];
+				if (e.Element is DataGridViewColumn column && column.CellTemplate != null && newRow?.Cells.Count < Count)
+					newRow.Cells.Insert(column.Index, (DataGridViewCell)column.CellTemplate.Clone());
+				base.OnCollectionChanged(e);
+			}
+		}
+
 		public event GridViewCtrlRowEventHandler CurrentRowChanged;
 		public event DataGridViewCellCancelEventHandler RowNeedToValidating;
 		public event CancelEventHandler UserAddingRow;
