@@ -27,9 +27,10 @@ namespace DataLib
 			ItemFindName = "find", ItemPropertiesName = "properties";
 
 		/// <summary>
-		/// Posted to the grid to begin editing later: wParam is the column, lParam the row.
+		/// Posted to the grid to begin editing later: wParam is the column, lParam the row. Mono
+		/// takes WM_USER + 1 (mouse enter) and WM_USER + 3 for its own messages.
 		/// </summary>
-		public const int GVM_BEGINEDIT = WinConst.WM_USER + 1;
+		public const int GVM_BEGINEDIT = WinConst.WM_USER + 0x100;
 
 		/// <summary>
 		/// Bits of BitFlags used here; derived grids use 0x8 and up.
@@ -54,6 +55,7 @@ namespace DataLib
 
 		protected BitVector32 BitFlags;
 		private int _lastCurrentRow = -1;
+		private bool _newRowEntered;
 		private readonly ToolStripMenuItem _itemProperties;
 
 		public GridView() : this(typeof(DataGridViewRowHeaderCell)) { }
@@ -212,9 +214,13 @@ namespace DataLib
 		/// <summary>
 		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
 		/// breaks a row inserted in code; for such a row the handlers are called here with it.
+		/// Mono also adds the row as soon as the current cell enters the new row (also when the
+		/// grid is created empty); that is held back until editing begins there, as on .NET.
 		/// </summary>
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
+			_newRowEntered = CurrentCellAddresChanging;
+			if (_newRowEntered) return;
 			if (_monoUserAddedRowEvent == null || e.Row.Index == NewRowIndex) base.OnUserAddedRow(e);
 			else (Events[_monoUserAddedRowEvent] as DataGridViewRowEventHandler)?.Invoke(this, e);
 		}
@@ -370,6 +376,8 @@ namespace DataLib
 				UserAddingRow?.Invoke(this, adding);
 				e.Cancel = adding.Cancel;
 				if (e.Cancel) return;
+				if (_newRowEntered) base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
+				_newRowEntered = false;
 			}
 			base.OnCellBeginEdit(e);
 		}
