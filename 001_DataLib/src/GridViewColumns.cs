@@ -15,7 +15,7 @@ namespace DataLib
 	{
 		public override Type ValueType => typeof(T);
 
-		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+		protected override object ParseFormattedText(object formattedValue, DataGridViewCellStyle cellStyle,
 			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
 		{
 			var column = OwningColumn as GridViewNumberColumn<T>;
@@ -74,7 +74,7 @@ namespace DataLib
 	/// </summary>
 	public class GridViewNameCell : WinFormsExtension.DataGridViewTextBoxCell
 	{
-		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+		protected override object ParseFormattedText(object formattedValue, DataGridViewCellStyle cellStyle,
 			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) =>
 			(formattedValue as string)?.Trim();
 	}

@@ -35,6 +35,15 @@ public class DataGridViewBase : DataGridView {
 	}
 
 	/// <summary>
+	/// Parses a cell's edited text as the .NET grid does: CellParsing first, then the cell.
+	/// </summary>
+	internal object ParseEditedText(DataGridViewCell cell, object formattedValue) {
+		var e = new DataGridViewCellParsingEventArgs(cell.RowIndex, cell.ColumnIndex, formattedValue, cell.ValueType, cell.InheritedStyle);
+		OnCellParsing(e);
+		return e.ParsingApplied ? e.Value : cell.ParseFormattedValue(e.Value, e.InheritedCellStyle, null, null);
+	}
+
+	/// <summary>
 	/// Commits the value being edited and closes the editor; false when validation refused it.
 	/// </summary>
 	public bool CommitAndEndEdit() => CommitEdit(DataGridViewDataErrorContexts.Commit) && EndEdit();

@@ -1,3 +1,6 @@
+using System.ComponentModel;
+using System.Diagnostics;
+
 namespace WinFormsExtension;
 
 /// <summary>
@@ -5,8 +8,32 @@ namespace WinFormsExtension;
 /// </summary>
 public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxCell {
 	private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+	private bool _editedTextPending;
 
 	public override Type EditType => typeof(DataGridViewTextBoxEditingControl);
+
+	/// <summary>
+	/// Mono's grid parses the edited text before CellValidating, hands the handlers the parsed
+	/// value instead of the text and never raises CellParsing. There the text goes through here
+	/// unparsed, so that CellValidating sees it as on .NET; SetValue then parses it, CellParsing
+	/// first.
+	/// </summary>
+	public sealed override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+		TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) {
+		_editedTextPending = IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit);
+		return _editedTextPending ? formattedValue : ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+	}
+
+	protected virtual object ParseFormattedText(object formattedValue, DataGridViewCellStyle cellStyle,
+		TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) =>
+		base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+
+	protected override bool SetValue(int rowIndex, object value) {
+		if (_editedTextPending)
+			value = DataGridView is DataGridViewBase grid ? grid.ParseEditedText(this, value) : ParseFormattedText(value, InheritedStyle, null, null);
+		_editedTextPending = false;
+		return base.SetValue(rowIndex, value);
+	}
 
 	/// <summary>
 	/// Mono's text cell swaps the EditType editor for its own (and disposes the first), so there
