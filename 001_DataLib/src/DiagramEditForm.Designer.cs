@@ -38,8 +38,8 @@ namespace DataLib
             DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             this._textBox1 = new System.Windows.Forms.TextBox();
             this._dataGridView = new GridView();
-            this._columnTemp = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this._columnValue = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this._columnTemp = new WinFormsExtension.DataGridViewTextBoxColumn();
+            this._columnValue = new WinFormsExtension.DataGridViewTextBoxColumn();
             buttonOk.Click += OnOK;
             buttonCancel.Click += OnCancel;
             ((System.ComponentModel.ISupportInitialize)(this._dataGridView)).BeginInit();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -413,8 +414,21 @@ namespace DataLib
 			BeginEdit(true);
 		}
 
+		/// <summary>
+		/// Mono never raises RowValidating: there the row being left is validated here, once its
+		/// edit is committed, and the move is refused when a handler cancels. Only moves by mouse,
+		/// keys or CurrentCell count, not those Mono makes itself when it removes rows.
+		/// </summary>
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
+			int row = CurrentCellAddress.Y;
+			if (_monoUserAddedRowEvent != null && !CurrentCellAddresChanging && row != rowIndex && 0 <= row && row < RowCount && IsUserMove())
+			{
+				if (!EndEdit()) return false;
+				var e = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
+				OnRowValidating(e);
+				if (e.Cancel) return false;
+			}
 			BitFlags[_currentCellAddressChangingBit] = true;
 			try
 			{
@@ -424,6 +438,13 @@ namespace DataLib
 			{
 				BitFlags[_currentCellAddressChangingBit] = false;
 			}
+		}
+
+		private static bool IsUserMove()
+		{
+			string caller = new StackTrace().GetFrames().Select(f => f.GetMethod().Name)
+				.SkipWhile(name => name is nameof(IsUserMove) or nameof(SetCurrentCellAddressCore) or "MoveCurrentCell").First();
+			return caller is "set_CurrentCell" or nameof(OnMouseDown) || caller.StartsWith("Process");
 		}
 
 		/// <summary>

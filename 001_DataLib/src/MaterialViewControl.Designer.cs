@@ -273,7 +273,8 @@ namespace DataLib {
 
 		#endregion
 
-		private MaterialViewMode _materialViewMode;
+		// No mode at first, so that the first MaterialViewMode set, PNAE too, applies its layout.
+		private MaterialViewMode _materialViewMode = (MaterialViewMode)(-1);
 		private readonly int _panel1ColumnCount;
 		private TabControl _tabControl;
 		private MaterialView _materialView;
