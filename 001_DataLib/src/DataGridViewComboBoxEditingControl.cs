@@ -7,6 +7,7 @@ namespace DataLib
     public class DataGridViewComboBoxEditingControl : System.Windows.Forms.DataGridViewComboBoxEditingControl
     {
         FieldInfo _lastTextChangedValue;
+        string _lastText;
         MethodInfo _findStringIgnoreCase;
         public DataGridViewComboBoxEditingControl()
         {
@@ -20,7 +21,8 @@ namespace DataLib
                 // The private field is looked up once and cached; later reads reuse the same
                 // FieldInfo.
                 if (_lastTextChangedValue == null) _lastTextChangedValue = typeof(System.Windows.Forms.ComboBox).GetField("lastTextChangedValue", BindingFlags.Instance | BindingFlags.NonPublic);
-                return (string)_lastTextChangedValue.GetValue(this);
+                // Mono's ComboBox has no such field: the text of the previous OnTextChanged is kept instead.
+                return _lastTextChangedValue == null ? _lastText : (string)_lastTextChangedValue.GetValue(this);
             }
         }
 
@@ -28,6 +30,12 @@ namespace DataLib
         {
             if (_findStringIgnoreCase == null)
                 _findStringIgnoreCase = typeof(System.Windows.Forms.ComboBox).GetMethod("FindStringIgnoreCase", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(String) }, null);
+            if (_findStringIgnoreCase == null)
+            {
+                // Mono's ComboBox has no such method: an exact match first, then FindStringExact, which ignores case.
+                for (var i = 0; i < Items.Count; i++) if (GetItemText(Items[i]) == text) return i;
+                return FindStringExact(text);
+            }
             return (int)_findStringIgnoreCase.Invoke(this, new object[] { text });
         }
 
@@ -37,7 +45,7 @@ namespace DataLib
             // to the new text.
             String lastTextChanged = LastTextChangedValue;
             base.OnTextChanged(e);
-            String currentText = this.Text;
+            String currentText = _lastText = this.Text;
 
             // A change that only differs in letter case neither dirties the cell nor moves the
             // selection.
