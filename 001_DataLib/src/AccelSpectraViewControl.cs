@@ -142,10 +142,10 @@ namespace DataLib
                 // path column are used. Empty paths are skipped and indices are sorted ascending.
                 return 0 < _accelFilesView.SelectedRows.Count
                     ? _accelFilesView.SelectedRows.Cast<DataGridViewRow>()
-                        .Where(r => !string.IsNullOrEmpty(r.Cells[0].Value.ToString())).Select(r => r.Index)
+                        .Where(r => !string.IsNullOrEmpty(r.Cells[0].Value?.ToString())).Select(r => r.Index)
                         .OrderBy(i => i).ToArray()
                     : _accelFilesView.SelectedCells.Cast<DataGridViewCell>().Where(c =>
-                            c.OwningColumn.Index == 0 && !string.IsNullOrEmpty(c.Value.ToString())).Select(c => c.RowIndex)
+                            c.OwningColumn.Index == 0 && !string.IsNullOrEmpty(c.Value?.ToString())).Select(c => c.RowIndex)
                         .OrderBy(i => i).ToArray();
             }
         }
@@ -186,17 +186,17 @@ namespace DataLib
         }
 
         public int SpectrumCountX {
-            get => _specEditX.RowCount - 1;
+            get => _specEditX.RowCount - (_specEditX.ReadOnly ? 0 : 1);
             set => SetSpectrumRowCount(_specEditX, value);
         }
 
         public int SpectrumCountY {
-            get => _specEditY.RowCount - 1;
+            get => _specEditY.RowCount - (_specEditY.ReadOnly ? 0 : 1);
             set => SetSpectrumRowCount(_specEditY, value);
         }
 
         public int SpectrumCountZ {
-            get => _specEditZ.RowCount - 1;
+            get => _specEditZ.RowCount - (_specEditZ.ReadOnly ? 0 : 1);
             set => SetSpectrumRowCount(_specEditZ, value);
         }
 

@@ -212,6 +212,18 @@ namespace DataLib
 		#region Rows: insert, delete, validate, colours
 
 		/// <summary>
+		/// Mono gives every row a plain header cell whatever RowTemplate.DefaultHeaderCellType says,
+		/// so the header text would never be asked for; the added rows get the template's type here.
+		/// </summary>
+		protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+		{
+			for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+				if (Rows[i].HeaderCell.GetType() != RowTemplate.DefaultHeaderCellType)
+					Rows[i].HeaderCell = (System.Windows.Forms.DataGridViewRowHeaderCell)Activator.CreateInstance(RowTemplate.DefaultHeaderCellType, true);
+			base.OnRowsAdded(e);
+		}
+
+		/// <summary>
 		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
 		/// breaks a row inserted in code; for such a row the handlers are called here with it.
 		/// Mono also adds the row as soon as the current cell enters the new row (also when the
