@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
 using DataLib;
 using Xunit;
@@ -7,6 +10,68 @@ namespace Tests;
 
 public class AccelSpectraTests
 {
+    /// <summary>
+    /// The host answers every event the control raises: two spectra sets, two spectra, an X curve
+    /// of two points, a read-only Y curve of one point and accelerogram files X and Z (Y unset).
+    /// </summary>
+    private static (Form form, AccelSpectraViewControl control) ShowHostedControl()
+    {
+        var sets = new Dictionary<int, string> { [11] = "S1", [12] = "S2" };
+        var spectra = new Dictionary<int, object[]> { [21] = new object[] { "SP1", 0, 1f, 1f, 1f, 0f, 0f, 0f }, [22] = new object[] { "SP2", 11, 2f, 2f, 2f, 0f, 0f, 0f } };
+        var curves = new[] { new[] { 1f, 0.2f, 5f, 0.4f }, new[] { 2f, 0.3f }, new float[0] };
+        var c = new AccelSpectraViewControl { Dock = DockStyle.Fill };
+        c.SpectraSetNameNeeded += (s, e) => e.Value = sets.TryGetValue(e.Tag, out var v) ? v : null;
+        c.SpectrumValueNeeded += (s, e) => e.Value = spectra.TryGetValue(e.Tag, out var v) ? v[e.ColumnIndex] : null;
+        c.SpectrumDataNeeded += (s, e) => e.Value = 2 * e.RowIndex < curves[e.Tag].Length ? curves[e.Tag][2 * e.RowIndex + e.ColumnIndex] : (object)null;
+        c.AccelFilePathNeeded += (s, e) => e.Value = e.Tag == 1 ? null : "/tmp/acc" + e.Tag;
+        c.AccelFilePathPushed += (s, e) => { };
+        c.SpectraSetNameValidating += (s, e) => { };
+        c.SpectraSetNamePushed += (s, e) => { };
+        c.CurrentSpectraSetChanged += (s, e) => { };
+        c.CurrentSpectrumChanged += (s, e) => { };
+        c.SpectrumDataInserted += (s, e) => { };
+        var form = new Form { Width = 900, Height = 600 };
+        form.Controls.Add(c);
+        form.Show();
+        c.PopulateSpectraSets(new[] { 11, 12 });
+        c.PopulateSpectra(new[] { 21, 22 });
+        c.SpectrumCountX = 2;
+        c.SpectrumReadOnlyY = true;
+        c.SpectrumCountY = 1;
+        return (form, c);
+    }
+
+    private static T View<T>(AccelSpectraViewControl control, string field) =>
+        (T)typeof(AccelSpectraViewControl).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+
+    [Fact]
+    public void HostFillsSpectraAndTheValuesShow()
+    {
+        var (form, control) = ShowHostedControl();
+        using (form)
+        {
+            var spectraView = View<DataGridView>(control, "_spectraView");
+            Assert.Equal("S2", View<DataGridView>(control, "_spectraSetView")[0, 1].FormattedValue);
+            Assert.Equal("SP2", spectraView[0, 1].FormattedValue);
+            Assert.Equal("Log-Log", spectraView[1, 1].FormattedValue);
+            Assert.Equal("5", View<DataGridView>(control, "_specEditX")[0, 1].FormattedValue);
+        }
+    }
+
+    [Fact]
+    public void ReadOnlyCurveCountsAllItsPointsAndUnsetFilesAreSkipped()
+    {
+        var (form, control) = ShowHostedControl();
+        using (form)
+        {
+            Assert.Equal((2, 1), (control.SpectrumCountX, control.SpectrumCountY));
+            var files = View<DataGridView>(control, "_accelFilesView");
+            typeof(GridViewControl).GetProperty("ActiveView").SetValue(control, files);
+            files.SelectAll();
+            Assert.Equal(new[] { 0, 2 }, control.SelectedAccelFiles);
+        }
+    }
+
     [Fact]
     public unsafe void SmProjectWriterOutputReadsBackWithSmProjectReader()
     {

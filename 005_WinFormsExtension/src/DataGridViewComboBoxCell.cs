@@ -7,6 +7,24 @@ namespace WinFormsExtension;
 public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBoxCell {
 	public override Type EditType => typeof(DataGridViewComboBoxEditingControl);
 
+	/// <summary>
+	/// Mono shows and parses the value itself; .NET shows the DisplayMember of the DataSource item
+	/// whose ValueMember equals it, and parses the shown text back to that value.
+	/// </summary>
+	protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context) =>
+		Lookup(ValueMember, value, DisplayMember) ?? base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+
+	public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter) =>
+		Lookup(DisplayMember, formattedValue, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+
+	private object Lookup(string keyMember, object key, string resultMember) {
+		if (!(DataSource is System.Collections.IList list) || string.IsNullOrEmpty(keyMember) || string.IsNullOrEmpty(resultMember)) return null;
+		object Member(object item, string name) => System.ComponentModel.TypeDescriptor.GetProperties(item)[name]?.GetValue(item);
+		foreach (object item in list)
+			if (Equals(Member(item, keyMember)?.ToString(), key?.ToString())) return Member(item, resultMember);
+		return null;
+	}
+
 	public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
 		base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 		if (DataGridView.EditingControl is ComboBox comboBox && OwningColumn is DataGridViewComboBoxColumn column)
