@@ -92,7 +92,7 @@ namespace DataLib
                 (from DataGridViewRow r in Rows
                     where !r.IsNewRow && !string.IsNullOrEmpty(r.Field<string>(ColumnFile))
                     select r).ToArray();
-            var num = dataGridViewRows.Count(r => r.Field<CheckState>(ColumnRelPath) == CheckState.Checked);
+            var num = dataGridViewRows.Count(r => r.Field<bool>(ColumnRelPath));
             CheckBoxRelativePath.CheckState = num == 0 ? CheckState.Unchecked : num == dataGridViewRows.Length ? CheckState.Checked : CheckState.Indeterminate;
             ProcessRelativePathStateChanged = true;
         }

@@ -98,8 +98,8 @@ namespace DataLib
 
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
-            // Design and type columns are left unvalidated here and skip the base validation too.
-            if (e.RowIndex == NewRowIndex || !ProcessEvents || !IsCurrentCellInEditMode || e.ColumnIndex == ColumnIndexDesign
+            // Type, design and comment columns are left unvalidated here and skip the base validation too.
+            if (e.RowIndex == NewRowIndex || !ProcessEvents || !IsCurrentCellInEditMode || ColumnIndexDesign <= e.ColumnIndex
                 || e.ColumnIndex == ColumnIndexType)
                 return;
 

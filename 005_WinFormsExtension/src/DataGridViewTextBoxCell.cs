@@ -20,8 +20,10 @@ public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxC
 	/// </summary>
 	public sealed override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
 		TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) {
-		_editedTextPending = IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit);
-		return _editedTextPending ? formattedValue : ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		bool commit = IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit);
+		// A parse by the CellValidating handlers (checking the text) leaves the pending text alone.
+		_editedTextPending |= commit;
+		return commit ? formattedValue : ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
 	}
 
 	protected virtual object ParseFormattedText(object formattedValue, DataGridViewCellStyle cellStyle,
