@@ -1,18 +1,51 @@
 using System;
+using System.Windows.Forms;
 
 namespace DataLib
 {
 	/// <summary>
 	/// Grid of the pipe sections; row 0 of a section is its name (see PipeSectionViewControl).
+	/// Material (5) and Core (11) are edited by the host's dialogs; the other values are checked by
+	/// the host (PipeSectionCellValidating). PipeSectionViewMode hides the columns 4, 6, 7, 8 and 10
+	/// a design code does not use.
 	/// </summary>
-	public class PipeSectionView : GridView { }
+	public class PipeSectionView : GridView
+	{
+		public PipeSectionView()
+		{
+			AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+			Columns.AddRange(new GridViewNameColumn { Name = "colName", HeaderText = "Name", MaxInputLength = 16, FillWeight = 12F },
+				new GridViewReal32Column { Name = "colDiameter", HeaderText = "Diameter" },
+				new GridViewReal32Column { Name = "colThickness", HeaderText = "Thickness" },
+				new GridViewReal32Column { Name = "colCorrosion", HeaderText = "Corrosion" },
+				new GridViewReal32Column { Name = "colTolerance", HeaderText = "Tolerance" },
+				new DataGridViewTextBoxColumn { Name = "colMaterial", HeaderText = "Material", FillWeight = 12F },
+				new GridViewReal32Column { Name = "colWeldLong", HeaderText = "Weld factor (long.)" },
+				new GridViewReal32Column { Name = "colWeldCirc", HeaderText = "Weld factor (circ.)" },
+				new GridViewReal32Column { Name = "colOvality", HeaderText = "Ovality" },
+				new GridViewReal32Column { Name = "colWeight", HeaderText = "Weight" },
+				new GridViewReal32Column { Name = "colInsulation", HeaderText = "Insulation" },
+				new DataGridViewTextBoxColumn { Name = "colCore", HeaderText = "Core", FillWeight = 12F });
+			AddPropertiesItem();
+		}
+	}
 
 	/// <summary>
-	/// Grid of the standard bends; PipeSectionValueNeeded asks the owner for a value of the pipe
-	/// section named in the args.
+	/// Grid of the standard bends, a sibling of SectionMiterView (same label, radius and section
+	/// columns and the same checks); Section (5) is edited by the host's dialog. PipeSectionViewMode
+	/// hides the columns 2 and 3 a design code does not use. PipeSectionValueNeeded asks the owner
+	/// for a value of the pipe section named in the args.
 	/// </summary>
-	public class SectionBendView : GridView
+	public class SectionBendView : SectionMiterView
 	{
 		public EventHandler<GridViewCtrlCellValueEventArgs> PipeSectionValueNeeded;
+
+		public SectionBendView()
+		{
+			// Column 2 holds a real number here, not the miter's count of cuts.
+			Columns.RemoveAt(ColNc);
+			Columns.Insert(ColNc, new GridViewReal32Column { Name = "colThickness", HeaderText = "Thickness", FillWeight = 8.16F });
+			Columns[ColXm].HeaderText = "Ovality";
+		}
 	}
 }
