@@ -63,7 +63,8 @@ namespace DataLib
 			VirtualMode = true;
 			ProcessEvents = true;
 			EnableRowValidating = true;
-			RowTemplate.DefaultHeaderCellType = rowHeaderCellType;
+			// Mono ignores DefaultHeaderCellType; a template header cell of that type is cloned into every row.
+			RowTemplate.HeaderCell = (DataGridViewRowHeaderCell)Activator.CreateInstance(rowHeaderCellType);
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[] {
 				new ToolStripMenuItem("Add Row", null, (s, e) => InsertRow(false)) { Name = ItemAddRowName },

@@ -64,7 +64,7 @@ namespace DataLibExample
             view.DragDrop_ += delegate { };
             LayoutView.DisplayOptionsChanged += delegate { };
 
-            var form = new Form { Text = "DataLib example: pipe layout", ClientSize = new Size(900, 260) };
+            var form = new Form { Text = "DataLib example: pipe layout", ClientSize = new Size(1080, 240) };
             form.Controls.Add(control);
             form.Load += delegate { control.PopulateGridViewData(view, Enumerable.Range(1, rows.Count).ToArray()); };
             Application.Run(form);
