@@ -63,6 +63,7 @@ namespace DataLib
 			VirtualMode = true;
 			ProcessEvents = true;
 			EnableRowValidating = true;
+			RowTemplate.DefaultHeaderCellType = rowHeaderCellType;
 			// Mono ignores DefaultHeaderCellType; a template header cell of that type is cloned into every row.
 			RowTemplate.HeaderCell = (DataGridViewRowHeaderCell)Activator.CreateInstance(rowHeaderCellType);
 			ContextMenuStrip = new ContextMenuStrip();

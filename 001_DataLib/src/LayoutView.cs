@@ -96,8 +96,9 @@ namespace DataLib
         public void ResetUIState()
         {
             // The two arguments are passed to the non-public method in its declared parameter
-            // order.
-            _resetUIState.Invoke(this, new object[] { false, true });
+            // order. Mono has no such method; laying out and repainting the grid does the same.
+            if (_resetUIState == null) { PerformLayout(); Invalidate(); }
+            else _resetUIState.Invoke(this, new object[] { false, true });
         }
         private string GetCommentText(int rowIndex)
         {
