@@ -27,9 +27,10 @@ namespace DataLib
 			ItemFindName = "find", ItemPropertiesName = "properties";
 
 		/// <summary>
-		/// Posted to the grid to begin editing later: wParam is the column, lParam the row.
+		/// Posted to the grid to begin editing later: wParam is the column, lParam the row. Mono
+		/// takes WM_USER + 1 (mouse enter) and WM_USER + 3 for its own messages.
 		/// </summary>
-		public const int GVM_BEGINEDIT = WinConst.WM_USER + 1;
+		public const int GVM_BEGINEDIT = WinConst.WM_USER + 0x100;
 
 		/// <summary>
 		/// Bits of BitFlags used here; derived grids use 0x8 and up.
@@ -54,6 +55,7 @@ namespace DataLib
 
 		protected BitVector32 BitFlags;
 		private int _lastCurrentRow = -1;
+		private bool _newRowEntered;
 		private readonly ToolStripMenuItem _itemProperties;
 
 		public GridView() : this(typeof(DataGridViewRowHeaderCell)) { }
@@ -74,6 +76,26 @@ namespace DataLib
 				new ToolStripMenuItem("Find...", null, (s, e) => EditFind?.Invoke(this, EventArgs.Empty)) { Name = ItemFindName } });
 			ContextMenuStrip.Opening += OnContextMenuOpening;
 			_itemProperties = new ToolStripMenuItem("Properties...", null, OnPropertiesClick) { Name = ItemPropertiesName };
+		}
+
+		protected override DataGridViewColumnCollection CreateColumnsInstance() => new ColumnCollection(this);
+
+		/// <summary>
+		/// Mono gives an added column's cell to every row but the new row and then sizes the AllCells
+		/// columns over all rows, the new row too (ArgumentOutOfRangeException). The new row gets its
+		/// cell first here, as on .NET Framework; Mono rebuilds the new row right after.
+		/// </summary>
+		private sealed class ColumnCollection : DataGridViewColumnCollection
+		{
+			public ColumnCollection(DataGridView view) : base(view) { }
+
+			protected override void OnCollectionChanged(CollectionChangeEventArgs e)
+			{
+				DataGridViewRow newRow = DataGridView.NewRowIndex < 0 ? null : DataGridView.Rows[DataGridView.NewRowIndex];
+				if (e.Element is DataGridViewColumn column && column.CellTemplate != null && newRow?.Cells.Count < Count)
+					newRow.Cells.Insert(column.Index, (DataGridViewCell)column.CellTemplate.Clone());
+				base.OnCollectionChanged(e);
+			}
 		}
 
 		public event GridViewCtrlRowEventHandler CurrentRowChanged;
@@ -194,9 +216,13 @@ namespace DataLib
 		/// <summary>
 		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
 		/// breaks a row inserted in code; for such a row the handlers are called here with it.
+		/// Mono also adds the row as soon as the current cell enters the new row (also when the
+		/// grid is created empty); that is held back until editing begins there, as on .NET.
 		/// </summary>
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
+			_newRowEntered = CurrentCellAddresChanging;
+			if (_newRowEntered) return;
 			if (_monoUserAddedRowEvent == null || e.Row.Index == NewRowIndex) base.OnUserAddedRow(e);
 			else (Events[_monoUserAddedRowEvent] as DataGridViewRowEventHandler)?.Invoke(this, e);
 		}
@@ -352,6 +378,8 @@ namespace DataLib
 				UserAddingRow?.Invoke(this, adding);
 				e.Cancel = adding.Cancel;
 				if (e.Cancel) return;
+				if (_newRowEntered) base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
+				_newRowEntered = false;
 			}
 			base.OnCellBeginEdit(e);
 		}
