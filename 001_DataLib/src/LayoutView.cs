@@ -813,7 +813,10 @@ namespace DataLib
             Region region = e.Graphics.Clip;
             e.Graphics.SetClip(bounds);
             
-            DataGridViewColumn c = Columns.GetFirstColumn(DataGridViewElementStates.Displayed);
+            // Mono's GetFirstColumn and GetLastColumn always give null; the displayed columns in
+            // display order give the same two columns.
+            var displayed = Columns.Cast<DataGridViewColumn>().Where(x => x.Displayed).OrderBy(x => x.DisplayIndex);
+            DataGridViewColumn c = Columns.GetFirstColumn(DataGridViewElementStates.Displayed) ?? displayed.FirstOrDefault();
             // Adds the hidden part of the first displayed column and the widths of the columns
             // before it, so the text scrolls with the grid.
             offset = c.Width - GetCellDisplayRectangle(c.Index, e.RowIndex, true).Width;
@@ -823,7 +826,7 @@ namespace DataLib
             }
             bounds.X -= offset; bounds.Width += offset;
 
-            c = Columns.GetLastColumn(DataGridViewElementStates.Displayed, DataGridViewElementStates.None);
+            c = Columns.GetLastColumn(DataGridViewElementStates.Displayed, DataGridViewElementStates.None) ?? displayed.LastOrDefault();
             // Adds the hidden part of the last displayed column, then from that column to the end.
             // The column's own width is counted here a second time.
             offset = c.Width - GetCellDisplayRectangle(c.Index, e.RowIndex, true).Width;
@@ -835,7 +838,8 @@ namespace DataLib
             if (e.RowIndex == CurrentRowIndex) DrawFocusRectangle(bounds, e.Graphics);
             if (!string.IsNullOrEmpty(text)) {
                 bounds.Inflate(0, -1);
-                TextRenderer.DrawText(e.Graphics, text, style.Font, bounds,
+                // Mono's InheritedRowStyle carries no font; the grid's default cell font is the one inherited.
+                TextRenderer.DrawText(e.Graphics, text, style.Font ?? DefaultCellStyle.Font, bounds,
                 CommentForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.PreserveGraphicsClipping);
             }
 

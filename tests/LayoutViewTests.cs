@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DataLib;
+using Xunit;
+
+namespace Tests;
+
+public class LayoutViewTests
+{
+    /// <summary>
+    /// The host's side of the layout grid: rows in a list (row index = tag), the events the grid
+    /// raises without a null check answered, and every validated value recorded.
+    /// </summary>
+    private class Host
+    {
+        public readonly List<object[]> Rows = new()
+        {
+            new object[] { "10", null, 219.0, 0.0, 0.0, 0.0, null, "219x8", "1", "Pump" },
+            new object[] { "20", "P", null, 2.5, 0.0, 0.0, null, "219x8", "1", null },
+        };
+        public readonly List<GridViewCtrlCellValueEventArgs> Validated = new();
+        public readonly Form Form = new();
+        public readonly SingleViewControl<LayoutView> Control = new() { Dock = DockStyle.Fill };
+        public LayoutView View => (LayoutView)Control.ActiveView;
+
+        public Host()
+        {
+            View.CellValueRequired += (s, e) => e.Value = e.RowIndex < Rows.Count ? Rows[e.RowIndex][e.ColumnIndex] : null;
+            View.CellValueValidating += (s, e) => Validated.Add(e);
+            View.ValuePushed += (s, e) => Rows[e.RowIndex][e.ColumnIndex] = e.Value;
+            View.RowVerifying += delegate { };
+            View.BeginEditCell += delegate { };
+            View.LayoutViewRowPrePaint += delegate { };
+            View.RowSelectedStateChanged += delegate { };
+            Form.Controls.Add(Control);
+            Form.Show();
+            Control.PopulateGridViewData(View, new[] { 1, 2 });
+        }
+
+        public bool Edit(int column, int row, string text)
+        {
+            View.CurrentCell = View[column, row];
+            View.BeginEdit(true);
+            View.EditingControl.Text = text;
+            return View.CommitAndEndEdit();
+        }
+    }
+
+    [Fact]
+    public void HostValuesShowAndEditsGoBack()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            Assert.Equal("20", host.View[LayoutView.ColumnIndexNode, 1].FormattedValue);
+            Assert.Equal("2.5", host.View[LayoutView.ColumnIndexX, 1].FormattedValue);
+            Assert.True(host.Edit(LayoutView.ColumnIndexX, 1, "3.5"));
+            Assert.Equal(3.5, host.Rows[1][LayoutView.ColumnIndexX]);
+            Assert.True(host.Edit(LayoutView.ColumnIndexNode, 0, "11"));
+            Assert.Equal("11", host.Rows[0][LayoutView.ColumnIndexNode]);
+        }
+    }
+
+    [Fact]
+    public void CommentRowIsEditedInTheCommentDialog()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            host.Rows.Add(new object[] { "Old comment", null, null, null, null, null, null, null, null, null });
+            host.View.AddCommentRow(3);
+            host.View.ShowComments = true;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "EditCommentDialog");
+                if (dialog == null) return;
+                timer.Stop();
+                Assert.Equal("Old comment", dialog.Controls.OfType<TextBox>().Single().Text);
+                dialog.Controls.OfType<TextBox>().Single().Text = "New comment";
+                dialog.AcceptButton.PerformClick();
+            };
+            timer.Start();
+            host.View.CurrentCell = host.View[LayoutView.ColumnIndexNode, 2];
+            host.View.BeginEdit(true);
+            timer.Dispose();
+            Assert.Equal("New comment", host.Rows[2][LayoutView.ColumnIndexNode]);
+            Assert.Equal(new[] { 2 }, host.View.CommentRows.Select(r => r.Index));
+        }
+    }
+
+    [Fact]
+    public void DisplayModesSwapTheHeaders()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            LayoutView view = host.View;
+            view.CoordinateSystem = CoordinateSystem.Spherical;
+            view.ColumnGroupDisplayMode = ColumnGroupDisplayMode.SafetyClass;
+            view.ColumnCommentDisplayMode = ColumnCommentDisplayMode.BranchLabel;
+            Assert.Equal(new[] { "Fi", "Theta", "R", "Safety Class", "Branch" },
+                new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexY, LayoutView.ColumnIndexZ, LayoutView.ColumnIndexLoadGroup, LayoutView.ColumnIndexComment }.Select(i => view.Columns[i].HeaderText));
+            view.ColumnGroupDisplayMode = ColumnGroupDisplayMode.SmallBorePipes;
+            Assert.IsType<DataGridViewCheckBoxColumn>(view.Columns[LayoutView.ColumnIndexLoadGroup]);
+            view.ResetDisplayMode();
+            view.ResetUIState();
+            Assert.Equal(new[] { "X", "Y", "Z", "Load Group", "Comment" },
+                new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexY, LayoutView.ColumnIndexZ, LayoutView.ColumnIndexLoadGroup, LayoutView.ColumnIndexComment }.Select(i => view.Columns[i].HeaderText));
+        }
+    }
+
+    [Fact]
+    public void MiniLayoutViewConvertsTheDirection()
+    {
+        using var mini = new MiniLayoutView { Length = 1, X = 0, Y = 3, Z = 4 };
+        mini.CoordinateSystem = CoordinateSystem.Spherical;
+        Assert.Equal(new[] { "Fi", "Theta", "R" }, mini.Columns.Cast<DataGridViewColumn>().Skip(1).Select(c => c.HeaderText));
+        Assert.Equal(new[] { 90.0, 53.1301, 5.0 }, new[] { mini.X, mini.Y, mini.Z }.Select(v => System.Math.Round(v, 4)));
+        mini.CoordinateSystem = CoordinateSystem.Local;
+        mini.CoordinateSystem = CoordinateSystem.Spherical;
+        Assert.Equal(new[] { "dA", "dH", "dN" }, mini.Columns.Cast<DataGridViewColumn>().Skip(1).Select(c => c.HeaderText));
+        Assert.Equal(new[] { 0.0, 3.0, 4.0 }, new[] { mini.X, mini.Y, mini.Z }.Select(v => System.Math.Round(v, 9)));
+    }
+}
