@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -214,6 +215,18 @@ namespace DataLib
 		#region Rows: insert, delete, validate, colours
 
 		/// <summary>
+		/// Mono gives every row a plain header cell whatever RowTemplate.DefaultHeaderCellType says,
+		/// so the header text would never be asked for; the added rows get the template's type here.
+		/// </summary>
+		protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+		{
+			for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+				if (Rows[i].HeaderCell.GetType() != RowTemplate.DefaultHeaderCellType)
+					Rows[i].HeaderCell = (System.Windows.Forms.DataGridViewRowHeaderCell)Activator.CreateInstance(RowTemplate.DefaultHeaderCellType, true);
+			base.OnRowsAdded(e);
+		}
+
+		/// <summary>
 		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
 		/// breaks a row inserted in code; for such a row the handlers are called here with it.
 		/// Mono also adds the row as soon as the current cell enters the new row (also when the
@@ -415,8 +428,21 @@ namespace DataLib
 			BeginEdit(true);
 		}
 
+		/// <summary>
+		/// Mono never raises RowValidating: there the row being left is validated here, once its
+		/// edit is committed, and the move is refused when a handler cancels. Only moves by mouse,
+		/// keys or CurrentCell count, not those Mono makes itself when it removes rows.
+		/// </summary>
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
+			int row = CurrentCellAddress.Y;
+			if (_monoUserAddedRowEvent != null && !CurrentCellAddresChanging && row != rowIndex && 0 <= row && row < RowCount && IsUserMove())
+			{
+				if (!EndEdit()) return false;
+				var e = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
+				OnRowValidating(e);
+				if (e.Cancel) return false;
+			}
 			BitFlags[_currentCellAddressChangingBit] = true;
 			try
 			{
@@ -426,6 +452,13 @@ namespace DataLib
 			{
 				BitFlags[_currentCellAddressChangingBit] = false;
 			}
+		}
+
+		private static bool IsUserMove()
+		{
+			string caller = new StackTrace().GetFrames().Select(f => f.GetMethod().Name)
+				.SkipWhile(name => name is nameof(IsUserMove) or nameof(SetCurrentCellAddressCore) or "MoveCurrentCell").First();
+			return caller is "set_CurrentCell" or nameof(OnMouseDown) || caller.StartsWith("Process");
 		}
 
 		/// <summary>
