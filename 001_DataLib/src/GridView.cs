@@ -67,7 +67,7 @@ namespace DataLib
 			ProcessEvents = true;
 			EnableRowValidating = true;
 			RowTemplate.DefaultHeaderCellType = rowHeaderCellType;
-			// Mono ignores DefaultHeaderCellType; a template header cell of that type is cloned into every row.
+			// Mono ignores DefaultHeaderCellType; its new row, a clone of the template, takes this header cell.
 			RowTemplate.HeaderCell = (DataGridViewRowHeaderCell)Activator.CreateInstance(rowHeaderCellType);
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[] {
