@@ -42,7 +42,7 @@ public class GridViewTests
         return (form, grid, host);
     }
 
-    private static bool Edit(GridView grid, int column, int row, string text)
+    internal static bool Edit(GridView grid, int column, int row, string text)
     {
         grid.CurrentCell = grid[column, row];
         grid.BeginEdit(true);

@@ -37,14 +37,6 @@ public class LayoutViewTests
             Form.Show();
             Control.PopulateGridViewData(View, new[] { 1, 2 });
         }
-
-        public bool Edit(int column, int row, string text)
-        {
-            View.CurrentCell = View[column, row];
-            View.BeginEdit(true);
-            View.EditingControl.Text = text;
-            return View.CommitAndEndEdit();
-        }
     }
 
     [Fact]
@@ -55,10 +47,34 @@ public class LayoutViewTests
         {
             Assert.Equal("20", host.View[LayoutView.ColumnIndexNode, 1].FormattedValue);
             Assert.Equal("2.5", host.View[LayoutView.ColumnIndexX, 1].FormattedValue);
-            Assert.True(host.Edit(LayoutView.ColumnIndexX, 1, "3.5"));
+            Assert.True(GridViewTests.Edit(host.View, LayoutView.ColumnIndexX, 1, "3.5"));
             Assert.Equal(3.5, host.Rows[1][LayoutView.ColumnIndexX]);
-            Assert.True(host.Edit(LayoutView.ColumnIndexNode, 0, "11"));
+            Assert.True(GridViewTests.Edit(host.View, LayoutView.ColumnIndexNode, 0, "11"));
             Assert.Equal("11", host.Rows[0][LayoutView.ColumnIndexNode]);
+        }
+    }
+
+    [Fact]
+    public void TypedValuesAreCheckedBeforeTheHostGetsThem()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            LayoutView view = host.View;
+            Assert.False(GridViewTests.Edit(view, LayoutView.ColumnIndexNode, 1, ""));
+            view.CancelEdit();
+            Assert.Empty(host.Validated);
+            Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexX, 1, "2*3"));
+            Assert.Equal("2*3", host.Validated.Last().Value);
+            Assert.Equal(6.0, host.Rows[1][LayoutView.ColumnIndexX]);
+
+            view.ColumnGroupDisplayMode = ColumnGroupDisplayMode.SafetyClass;
+            Assert.False(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "x"));
+            view.CancelEdit();
+            string message = new System.Resources.ResourceManager("DataLib.Properties.Resources", typeof(LayoutView).Assembly).GetString("InvalidExpression");
+            Assert.Equal((string.Format(message, "x"), true), (host.Validated.Last().Name, host.Validated.Last().Cancel));
+            Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "2"));
+            Assert.Equal(2, host.Rows[1][LayoutView.ColumnIndexLoadGroup]);
         }
     }
 
