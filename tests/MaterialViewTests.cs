@@ -198,4 +198,34 @@ public class MaterialViewTests
         Assert.Equal("The string you have input is invalid. Please enter a valid value.", ShownMessage(((Button)dialog.AcceptButton).PerformClick));
         Assert.Equal(DialogResult.None, dialog.DialogResult);
     }
+    private sealed class DraggedTablePanel : TablePanel
+    {
+        public void Mouse(MouseButtons button, Point location, bool down)
+        {
+            var e = new MouseEventArgs(button, 1, location.X, location.Y, 0);
+            if (button == MouseButtons.None) OnMouseMove(e);
+            else if (down) OnMouseDown(e);
+            else OnMouseUp(e);
+        }
+    }
+
+    [Fact]
+    public void DraggingTheGapMovesWidthBetweenColumns()
+    {
+        var panel = new DraggedTablePanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+        panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+        panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
+        panel.Controls.Add(new TextBox { Dock = DockStyle.Fill }, 0, 0);
+        panel.Controls.Add(new TextBox { Dock = DockStyle.Fill }, 1, 0);
+        using var form = new Form { ClientSize = new Size(400, 100) };
+        form.Controls.Add(panel);
+        form.Show();
+        var gap = new Point(panel.Width / 2, 10);
+        panel.Mouse(MouseButtons.None, gap, false);
+        panel.Mouse(MouseButtons.Left, gap, true);
+        panel.Mouse(MouseButtons.None, new Point(gap.X + 40, 10), false);
+        panel.Mouse(MouseButtons.Left, new Point(gap.X + 40, 10), false);
+        Assert.Equal(60f, panel.ColumnStyles[0].Width, 0);
+        Assert.Equal(40f, panel.ColumnStyles[1].Width, 0);
+    }
 }
