@@ -6,11 +6,21 @@ namespace Tests;
 
 public class CoreTests
 {
-    [Fact]
-    public void StringCalculatorEvaluatesValidAndRejectsInvalid()
+    [Theory]
+    [InlineData("1+2*3", 7.0)]
+    [InlineData("-(2)+3", 1.0)]
+    [InlineData("-(1)-(2)*2", -5.0)]
+    [InlineData("-2*(3-5)/4", 1.0)]
+    [InlineData("1e-3-1", -0.999)]
+    [InlineData("2.5E+2 + .5", 250.5)]
+    [InlineData("2*(3", double.NaN)]
+    [InlineData("2 3", double.NaN)]
+    [InlineData("1e3e4", double.NaN)]
+    [InlineData("--2", double.NaN)]
+    [InlineData("x", double.NaN)]
+    public void StringCalculatorFollowsSignBracketAndExponentRules(string expression, double expected)
     {
-        Assert.Equal(7.0, new StringCalculator().Calc("1+2*3"));
-        Assert.True(double.IsNaN(new StringCalculator().Calc("2*(3")));
+        Assert.Equal(expected, new StringCalculator().Calc(expression), 9);
     }
 
     [Theory]

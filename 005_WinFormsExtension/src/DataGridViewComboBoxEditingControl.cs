@@ -35,6 +35,13 @@ namespace WinFormsExtension
 					BindingFlags.Instance | BindingFlags.NonPublic,
 					null, new []{typeof (string)}, null);
 			}
+			if (this._findStringIgnoreCase == null)
+			{
+				// Mono's ComboBox has no such method: the same search, exact case first, then any case.
+				for (int i = 0; i < Items.Count; i++)
+					if (GetItemText(Items[i]) == text) return i;
+				return FindStringExact(text);
+			}
 			return (int) this._findStringIgnoreCase.Invoke(this, new object[]
 			{
 				text
@@ -79,7 +86,7 @@ namespace WinFormsExtension
 		{
 			// Both conditions must hold before the grid is notified; the flag passed starts true
 			// and only Escape changes it.
-			if (this.ParentCell.DataGridView.RowCount < this.ParentCell.RowIndex &&
+			if (this.ParentCell.RowIndex < this.ParentCell.DataGridView.RowCount &&
 				this.ParentCell.FormattedValue != this.EditingControlFormattedValue)
 			{
 				this.EditingControlDataGridView.NotifyCurrentCellDirty(this._parentCellDirtyState);

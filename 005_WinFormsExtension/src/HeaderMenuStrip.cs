@@ -47,7 +47,7 @@ namespace WinFormsExtension
 			// The handler is added on every opening, so repeated openings add it again.
 			_checkedListBox.ItemCheck += ItemCheck;
 
-			OnOpened(e);
+			base.OnOpening(e);
 		}
 
 		private void ButtonOkClick(object sender, EventArgs e)

@@ -22,8 +22,8 @@ namespace WinFormsExtension
 		}
 
 		/// <summary>
-		/// Clipboard shortcuts are posted as window messages so pasting always passes through
-		/// WndProc and its validation.
+		/// Paste is posted as a window message so it always passes through WndProc and its
+		/// validation; cut and copy are done at once.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
@@ -33,12 +33,12 @@ namespace WinFormsExtension
 			{
 				case Keys.Delete | Keys.Shift:
 				case Keys.X | Keys.Control:
-					result = 0x0300; // WM_CUT
-					break;
+					Cut();
+					return true;
 				case Keys.Insert | Keys.Control:
 				case Keys.C | Keys.Control:
-					result = 0x0301; // WM_COPY
-					break;
+					Copy();
+					return true;
 				case Keys.Insert | Keys.Shift:
 				case Keys.V | Keys.Control:
 					result = 0x0302; // WM_PASTE
@@ -94,15 +94,16 @@ namespace WinFormsExtension
 		{
 			switch (m.Msg)
 			{
-				// Returning without calling the base drops the paste entirely.
+				// Returning without pasting drops the paste entirely. The text is pasted here, as
+				// Mono's TextBox does nothing on WM_PASTE.
 				case 0x0302: // WM_PASTE
 					TextPasteEventArgs e = new TextPasteEventArgs();
 					OnTextPasting(e);
-					if (e.Handled)
+					if (!e.Handled && e.Text.Length != 0)
 					{
-						return;
+						Paste(e.Text);
 					}
-					break;
+					return;
 			}
 			base.WndProc(ref m);
 		}

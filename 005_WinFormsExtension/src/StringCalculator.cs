@@ -120,9 +120,9 @@ public class StringCalculator
 			for (; p < _maxPos; ++p)
 			{
 				ch = _expression[p];
-				if (char.IsWhiteSpace(ch) || IsToken(ch))
+				if (char.IsWhiteSpace(ch) || IsToken(ch, _expression[p - 1]))
 					break;
-				// Inside an exponent, + and - are not tokens, so "1e-3" scans as one number; a
+				// Right after the e, + and - are not tokens, so "1e-3" scans as one number; a
 				// second e is an error.
 				if (ch == 'e' || ch == 'E')
 				{
@@ -145,7 +145,7 @@ public class StringCalculator
 			CurrentState = State.Error;
 	}
 
-	private bool IsToken(char ch) => (ch == EOL | ((!_exp &&
+	private bool IsToken(char ch, char prev = EOL) => (ch == EOL | ((prev != 'e' && prev != 'E' &&
 		(ch == '-' || ch == '+')) || _tokens.IndexOf(ch) > -1));
 
 	private void Start() {
@@ -191,13 +191,15 @@ public class StringCalculator
 		switch (Token)
 		{
 		// Negates the scanned number before Factor pushes it; for '(' ChangeSign negates the
-		// group's result later.
+		// term the group starts, before AddOrSub goes on.
 		case Number:
 			_result = -_result;
 			break;
 		case '(':
+			Push(AddOrSub);
     		Push(ChangeSign);
-			break;
+			Push(Term);
+			return;
 		default:
 			CurrentState = State.Error;
 			return;

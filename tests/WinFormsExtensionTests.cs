@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Win32Native;
+using WinFormsExtension;
+using Xunit;
+
+namespace Tests;
+
+public class WinFormsExtensionTests
+{
+	private class PasteBox : InputValidatingTextBox
+	{
+		public void Press(Keys keys) { var m = new Message(); ProcessCmdKey(ref m, keys); }
+	}
+
+	private class ComboEditor : WinFormsExtension.DataGridViewComboBoxEditingControl { }
+
+	[Fact]
+	public void ColorPickerShowsHslOfTheColourSet()
+	{
+		using var dialog = new CustomColorsDialog { Color = Color.FromArgb(200, 80, 40) };
+		Assert.Equal(new[] { "10", "160", "113", "200", "80", "40" },
+			new[] { "_textHue", "_textSat", "_textLum", "_textRed", "_textGreen", "_textBlue" }.Select(n => dialog.Controls[n].Text));
+		Assert.Equal(Color.FromArgb(200, 80, 40), dialog.Color);
+	}
+
+	[Fact]
+	public void HeaderMenuChecksAllAndReportsFilterItem()
+	{
+		using var menu = new HeaderMenuStrip { FilterItem = new MenuItemTextFilter() };
+		menu.AddCheckedListBoxItem("alpha", true);
+		menu.AddCheckedListBoxItem("beta", false);
+		int openings = 0;
+		HeaderMenuItemClickedEventArgs clicked = null;
+		menu.Opening += (s, e) => openings++;
+		menu.menuItemClick = (s, e) => clicked = e;
+		menu.Show(Point.Empty);
+		var list = (CheckedListBox)((ToolStripControlHost)menu.Items["CheckedListBox"]).Control;
+		Assert.Equal("(Select all)", list.Items[0]);
+		list.SetItemChecked(0, true);
+		((ToolStripMenuItem)menu.Items[4]).DropDownItems[2].PerformClick();
+		menu.Close();
+
+		Assert.Equal(1, openings);
+		Assert.True(menu.CheckSelectAll);
+		Assert.Equal(new object[] { "(Select all)", "alpha", "beta" }, menu.CheckedItems.Cast<object>());
+		Assert.Equal((4, 2), (clicked.ItemIndex, clicked.SubItemIndex));
+	}
+
+	[Fact]
+	public void FindDialogRaisesFindWithTextAndCase()
+	{
+		using var dialog = new FindDialog { TextToFind = "pipe" };
+		dialog.Show();
+		((CheckBox)dialog.Controls["_checkBox"]).Checked = true;
+		string found = null;
+		dialog.Find += (s, e) => found = dialog.TextToFind + dialog.CaseSensitive;
+		((Button)dialog.Controls["_buttonOk"]).PerformClick();
+		Assert.Equal("pipeTrue", found);
+	}
+
+	[Fact]
+	public void ExceptionReportListsInnermostExceptionFirst()
+	{
+		using var dialog = new ExceptionReportDialog(new InvalidOperationException("outer", new ArgumentException("inner")));
+		Assert.StartsWith("ArgumentException: inner", dialog.Report);
+		Assert.Contains("InvalidOperationException: outer", dialog.Report);
+	}
+
+	[Fact]
+	public void InputValidatingTextBoxRefusesInvalidPaste()
+	{
+		using var form = new Form();
+		var box = new PasteBox();
+		box.TextPasting += (s, e) => e.Handled = !e.Text.All(char.IsDigit);
+		form.Controls.Add(box);
+		form.Show();
+		foreach (string clip in new[] { "12x", "345" })
+		{
+			Clipboard.SetText(clip);
+			box.Press(Keys.Control | Keys.V);
+			Application.DoEvents();
+		}
+		Assert.Equal("345", box.Text);
+	}
+
+	[Fact]
+	public void NumberBoxTakesOnlyDigits()
+	{
+		using var form = new Form();
+		var box = new NumberBox();
+		form.Controls.Add(box);
+		form.Show();
+		foreach (char ch in "a1b2")
+			NativeMethods.SendMessage(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)ch, IntPtr.Zero);
+		Assert.Equal("12", box.Text);
+	}
+
+	[Fact]
+	public void ComboEditorFindsExactCaseFirst()
+	{
+		using var combo = new ComboEditor();
+		combo.Items.AddRange(new object[] { "abc", "ABC" });
+		Assert.Equal((1, 0, -1), (combo.FindStringIgnoreCase("ABC"), combo.FindStringIgnoreCase("aBC"), combo.FindStringIgnoreCase("x")));
+	}
+
+	[Fact]
+	public void RowHeadersShowOneBasedNumbers()
+	{
+		using var grid = new DataGridView();
+		grid.RowTemplate.HeaderCell = new DataGridViewRowNumberedHeaderCell();
+		grid.Columns.Add("c", "c");
+		grid.Rows.Add(2);
+		Assert.Equal(new object[] { "1", "2" }, new[] { grid.Rows[0], grid.Rows[1] }.Select(r => r.HeaderCell.Value));
+	}
+}
