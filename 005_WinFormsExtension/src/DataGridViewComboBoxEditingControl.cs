@@ -87,7 +87,7 @@ namespace WinFormsExtension
 			// Both conditions must hold before the grid is notified; the flag passed starts true
 			// and only Escape changes it.
 			if (this.ParentCell.RowIndex < this.ParentCell.DataGridView.RowCount &&
-				this.ParentCell.FormattedValue != this.EditingControlFormattedValue)
+				!Equals(this.ParentCell.FormattedValue, this.EditingControlFormattedValue))
 			{
 				this.EditingControlDataGridView.NotifyCurrentCellDirty(this._parentCellDirtyState);
 			}
