@@ -205,7 +205,8 @@ namespace DataLib
 			base.OnCurrentCellChanged(e);
 			if (CurrentCellAddress.Y == _lastCurrentRow) return;
 			_lastCurrentRow = CurrentCellAddress.Y;
-			if (ProcessEvents) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
+			// Only a row that became current is reported: OperModeViewControl reads the row's tag.
+			if (ProcessEvents && 0 <= _lastCurrentRow) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
 		}
 
 		#endregion
