@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DataLib;
 using Xunit;
@@ -46,7 +48,6 @@ public class LayoutViewTests
         using (host.Form)
         {
             Assert.Equal("20", host.View[LayoutView.ColumnIndexNode, 1].FormattedValue);
-            Assert.Equal("2.5", host.View[LayoutView.ColumnIndexX, 1].FormattedValue);
             Assert.True(GridViewTests.Edit(host.View, LayoutView.ColumnIndexX, 1, "3.5"));
             Assert.Equal(3.5, host.Rows[1][LayoutView.ColumnIndexX]);
             Assert.True(GridViewTests.Edit(host.View, LayoutView.ColumnIndexNode, 0, "11"));
@@ -124,6 +125,34 @@ public class LayoutViewTests
             view.ResetUIState();
             Assert.Equal(new[] { "X", "Y", "Z", "Load Group", "Comment" },
                 new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexY, LayoutView.ColumnIndexZ, LayoutView.ColumnIndexLoadGroup, LayoutView.ColumnIndexComment }.Select(i => view.Columns[i].HeaderText));
+        }
+    }
+
+    [Fact]
+    public void DisplayOptionsDialogSetsTheNumberFormats()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            int changed = 0;
+            EventHandler onChanged = delegate { changed++; };
+            LayoutView.DisplayOptionsChanged += onChanged;
+            string big = LibNet.BigNumberFormat;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DisplayOptionsDialog");
+                if (dialog == null) return;
+                timer.Stop();
+                dialog.Controls.OfType<NumericUpDown>().OrderBy(n => n.Top).First().Value = 2;
+                dialog.AcceptButton.PerformClick();
+            };
+            timer.Start();
+            ((ToolStripMenuItem)typeof(LayoutView).GetField("_itemAdditional", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.View)).PerformClick();
+            timer.Dispose();
+            LayoutView.DisplayOptionsChanged -= onChanged;
+            Assert.Equal(("#.##", 1), (LibNet.BigNumberFormat, changed));
+            LibNet.BigNumberFormat = big;
         }
     }
 

@@ -174,6 +174,8 @@ namespace DataLib
             set
             {
                 _arrayColors[0] = value;
+                // The picker opens on the first slot, so it shows this colour from the start.
+                _customColorSelector.Color = CurrentColor;
             }
         }
 
