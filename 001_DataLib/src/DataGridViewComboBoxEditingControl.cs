@@ -30,12 +30,8 @@ namespace DataLib
         {
             if (_findStringIgnoreCase == null)
                 _findStringIgnoreCase = typeof(System.Windows.Forms.ComboBox).GetMethod("FindStringIgnoreCase", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(String) }, null);
-            if (_findStringIgnoreCase == null)
-            {
-                // Mono's ComboBox has no such method: an exact match first, then FindStringExact, which ignores case.
-                for (var i = 0; i < Items.Count; i++) if (GetItemText(Items[i]) == text) return i;
-                return FindStringExact(text);
-            }
+            if (_findStringIgnoreCase == null) // Mono's ComboBox has no such method
+                return WinFormsExtension.DataGridViewComboBoxEditingControl.FindStringIgnoreCase(this, text);
             return (int)_findStringIgnoreCase.Invoke(this, new object[] { text });
         }
 

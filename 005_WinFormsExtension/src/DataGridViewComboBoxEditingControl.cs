@@ -36,16 +36,22 @@ namespace WinFormsExtension
 					null, new []{typeof (string)}, null);
 			}
 			if (this._findStringIgnoreCase == null)
-			{
-				// Mono's ComboBox has no such method: the same search, exact case first, then any case.
-				for (int i = 0; i < Items.Count; i++)
-					if (GetItemText(Items[i]) == text) return i;
-				return FindStringExact(text);
-			}
+				return FindStringIgnoreCase(this, text);
 			return (int) this._findStringIgnoreCase.Invoke(this, new object[]
 			{
 				text
 			});
+		}
+
+		/// <summary>
+		/// ComboBox.FindStringIgnoreCase for Mono, whose ComboBox has no such method: the same search,
+		/// exact case first, then any case.
+		/// </summary>
+		public static int FindStringIgnoreCase(ComboBox combo, string text)
+		{
+			for (int i = 0; i < combo.Items.Count; i++)
+				if (combo.GetItemText(combo.Items[i]) == text) return i;
+			return combo.FindStringExact(text);
 		}
 
 		protected override bool ProcessKeyPreview(ref Message m)
