@@ -35,10 +35,23 @@ namespace WinFormsExtension
 					BindingFlags.Instance | BindingFlags.NonPublic,
 					null, new []{typeof (string)}, null);
 			}
+			if (this._findStringIgnoreCase == null)
+				return FindStringIgnoreCase(this, text);
 			return (int) this._findStringIgnoreCase.Invoke(this, new object[]
 			{
 				text
 			});
+		}
+
+		/// <summary>
+		/// ComboBox.FindStringIgnoreCase for Mono, whose ComboBox has no such method: the same search,
+		/// exact case first, then any case.
+		/// </summary>
+		public static int FindStringIgnoreCase(ComboBox combo, string text)
+		{
+			for (int i = 0; i < combo.Items.Count; i++)
+				if (combo.GetItemText(combo.Items[i]) == text) return i;
+			return combo.FindStringExact(text);
 		}
 
 		protected override bool ProcessKeyPreview(ref Message m)
@@ -79,8 +92,8 @@ namespace WinFormsExtension
 		{
 			// Both conditions must hold before the grid is notified; the flag passed starts true
 			// and only Escape changes it.
-			if (this.ParentCell.DataGridView.RowCount < this.ParentCell.RowIndex &&
-				this.ParentCell.FormattedValue != this.EditingControlFormattedValue)
+			if (this.ParentCell.RowIndex < this.ParentCell.DataGridView.RowCount &&
+				!Equals(this.ParentCell.FormattedValue, this.EditingControlFormattedValue))
 			{
 				this.EditingControlDataGridView.NotifyCurrentCellDirty(this._parentCellDirtyState);
 			}
