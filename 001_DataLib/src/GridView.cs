@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -27,9 +28,10 @@ namespace DataLib
 			ItemFindName = "find", ItemPropertiesName = "properties";
 
 		/// <summary>
-		/// Posted to the grid to begin editing later: wParam is the column, lParam the row.
+		/// Posted to the grid to begin editing later: wParam is the column, lParam the row. Mono
+		/// takes WM_USER + 1 (mouse enter) and WM_USER + 3 for its own messages.
 		/// </summary>
-		public const int GVM_BEGINEDIT = WinConst.WM_USER + 1;
+		public const int GVM_BEGINEDIT = WinConst.WM_USER + 0x100;
 
 		/// <summary>
 		/// Bits of BitFlags used here; derived grids use 0x8 and up.
@@ -54,6 +56,7 @@ namespace DataLib
 
 		protected BitVector32 BitFlags;
 		private int _lastCurrentRow = -1;
+		private bool _newRowEntered;
 		private readonly ToolStripMenuItem _itemProperties;
 
 		public GridView() : this(typeof(DataGridViewRowHeaderCell)) { }
@@ -64,6 +67,8 @@ namespace DataLib
 			ProcessEvents = true;
 			EnableRowValidating = true;
 			RowTemplate.DefaultHeaderCellType = rowHeaderCellType;
+			// Mono ignores DefaultHeaderCellType; its new row, a clone of the template, takes this header cell.
+			RowTemplate.HeaderCell = (DataGridViewRowHeaderCell)Activator.CreateInstance(rowHeaderCellType);
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[] {
 				new ToolStripMenuItem("Add Row", null, (s, e) => InsertRow(false)) { Name = ItemAddRowName },
@@ -202,7 +207,8 @@ namespace DataLib
 			base.OnCurrentCellChanged(e);
 			if (CurrentCellAddress.Y == _lastCurrentRow) return;
 			_lastCurrentRow = CurrentCellAddress.Y;
-			if (ProcessEvents) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
+			// Only a row that became current is reported: OperModeViewControl reads the row's tag.
+			if (ProcessEvents && 0 <= _lastCurrentRow) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
 		}
 
 		#endregion
@@ -210,11 +216,27 @@ namespace DataLib
 		#region Rows: insert, delete, validate, colours
 
 		/// <summary>
+		/// Mono gives every row a plain header cell whatever RowTemplate.DefaultHeaderCellType says,
+		/// so the header text would never be asked for; the added rows get the template's type here.
+		/// </summary>
+		protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+		{
+			for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+				if (Rows[i].HeaderCell.GetType() != RowTemplate.DefaultHeaderCellType)
+					Rows[i].HeaderCell = (System.Windows.Forms.DataGridViewRowHeaderCell)Activator.CreateInstance(RowTemplate.DefaultHeaderCellType, true);
+			base.OnRowsAdded(e);
+		}
+
+		/// <summary>
 		/// Mono's DataGridView hands the handlers the new row instead of the row added, which
 		/// breaks a row inserted in code; for such a row the handlers are called here with it.
+		/// Mono also adds the row as soon as the current cell enters the new row (also when the
+		/// grid is created empty); that is held back until editing begins there, as on .NET.
 		/// </summary>
 		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
 		{
+			_newRowEntered = CurrentCellAddresChanging;
+			if (_newRowEntered) return;
 			if (_monoUserAddedRowEvent == null || e.Row.Index == NewRowIndex) base.OnUserAddedRow(e);
 			else (Events[_monoUserAddedRowEvent] as DataGridViewRowEventHandler)?.Invoke(this, e);
 		}
@@ -370,6 +392,8 @@ namespace DataLib
 				UserAddingRow?.Invoke(this, adding);
 				e.Cancel = adding.Cancel;
 				if (e.Cancel) return;
+				if (_newRowEntered) base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
+				_newRowEntered = false;
 			}
 			base.OnCellBeginEdit(e);
 		}
@@ -405,8 +429,21 @@ namespace DataLib
 			BeginEdit(true);
 		}
 
+		/// <summary>
+		/// Mono never raises RowValidating: there the row being left is validated here, once its
+		/// edit is committed, and the move is refused when a handler cancels. Only moves by mouse,
+		/// keys or CurrentCell count, not those Mono makes itself when it removes rows.
+		/// </summary>
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
+			int row = CurrentCellAddress.Y;
+			if (_monoUserAddedRowEvent != null && !CurrentCellAddresChanging && row != rowIndex && 0 <= row && row < RowCount && IsUserMove())
+			{
+				if (!EndEdit()) return false;
+				var e = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
+				OnRowValidating(e);
+				if (e.Cancel) return false;
+			}
 			BitFlags[_currentCellAddressChangingBit] = true;
 			try
 			{
@@ -416,6 +453,13 @@ namespace DataLib
 			{
 				BitFlags[_currentCellAddressChangingBit] = false;
 			}
+		}
+
+		private static bool IsUserMove()
+		{
+			string caller = new StackTrace().GetFrames().Select(f => f.GetMethod().Name)
+				.SkipWhile(name => name is nameof(IsUserMove) or nameof(SetCurrentCellAddressCore) or "MoveCurrentCell").First();
+			return caller is "set_CurrentCell" or nameof(OnMouseDown) || caller.StartsWith("Process");
 		}
 
 		/// <summary>
