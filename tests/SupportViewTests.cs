@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DataLib;
 using Xunit;
@@ -29,7 +28,7 @@ public class SupportViewTests
             MovementsView movements = Control.MovementsView;
             var movementTags = new Dictionary<int, int[]> { [1] = new[] { 101, 102 }, [2] = new[] { 201 } };
             foreach (int tag in new[] { 1, 2 }) Values[tag] = new object[View.ColumnCount];
-            foreach (int tag in new[] { 101, 102, 201 }) Values[tag] = new object[] { "Mode " + tag % 100, tag / 100f, 0f, 0f, 0f, 0f, 0f };
+            foreach (int tag in new[] { 101, 102, 201 }) Values[tag] = new object[] { "Mode " + tag % 100, (float)(tag / 100), 0f, 0f, 0f, 0f, 0f };
             Values[1][0] = "N1";
             Values[2][0] = "N2";
             foreach (GridView view in new GridView[] { View, movements })
@@ -48,38 +47,14 @@ public class SupportViewTests
     }
 
     /// <summary>
-    /// Types the text into the cell and commits it; the text of a message box shown meanwhile is
-    /// returned in message (the box is closed).
+    /// Types the text into the cell and commits it; message is the text of a message box shown
+    /// meanwhile.
     /// </summary>
     private static bool Edit(GridView grid, int column, int row, string text, out string message)
     {
-        string shown = null;
-        var timer = new Timer { Interval = 100 };
-        timer.Tick += (s, e) =>
-        {
-            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-            if (box == null) return;
-            shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-            box.Close();
-        };
-        timer.Start();
-        try
-        {
-            grid.CurrentCell = grid[column, row];
-            bool committed = grid.BeginEdit(true);
-            if (committed)
-            {
-                grid.EditingControl.Text = text;
-                committed = grid.CommitAndEndEdit();
-                if (!committed) grid.CancelEdit();
-            }
-            message = shown;
-            return committed;
-        }
-        finally
-        {
-            timer.Dispose();
-        }
+        bool committed = false;
+        message = MaterialViewTests.ShownMessage(() => committed = MaterialViewTests.Edit(grid, column, row, text));
+        return committed;
     }
 
     [Fact]
@@ -153,8 +128,8 @@ public class SupportViewTests
         using var host = new Host<SlidingView>();
         MovementsView movements = host.Control.MovementsView;
 
-        Assert.False(Edit(movements, 0, 2, "Mode 3", out string message));
-        Assert.Equal(Resources.GetString("MsgNoUnusedModes"), message);
+        movements.CurrentCell = movements[1, 2];
+        Assert.Equal(Resources.GetString("MsgNoUnusedModes"), MaterialViewTests.ShownMessage(() => Assert.False(movements.BeginEdit(true))));
 
         movements.OnModeCountChanged(new ModeCountChangedEventArgs(3));
         movements.CurrentCell = movements[3, 2];
@@ -165,6 +140,7 @@ public class SupportViewTests
         movements.CancelEdit();
 
         host.View.CurrentRowIndex = host.View.NewRowIndex;
-        Assert.False(Edit(movements, 1, 0, "5", out _));
+        movements.CurrentCell = movements[1, 0];
+        Assert.False(movements.BeginEdit(true));
     }
 }

@@ -20,8 +20,11 @@ public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxC
 	/// </summary>
 	public sealed override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
 		TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) {
-		_editedTextPending = IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit);
-		return _editedTextPending ? formattedValue : ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		// A parse by a CellValidating handler (GridView.ParseCellValidatingEventArgs) leaves the
+		// pending text of the commit to SetValue.
+		if (IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit)) _editedTextPending = true;
+		else return ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		return formattedValue;
 	}
 
 	protected virtual object ParseFormattedText(object formattedValue, DataGridViewCellStyle cellStyle,
