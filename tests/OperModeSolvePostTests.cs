@@ -161,4 +161,177 @@ public class OperModeSolvePostTests
             Assert.Equal(new[] { true, true, false, true }, new[] { 1, 2, 3, 5 }.Select(i => advanced.Columns[i].ReadOnly));
         }
     }
+
+    [Fact]
+    public void NewLoadGroupIsMirroredInTheAdvancedGrid()
+    {
+        var host = new OperModeHost();
+        host.Control.LoadGroupAdded += (s, e) => { e.Row.Tag = 203; host.Groups[203] = new object[7]; };
+        host.Control.LoadGroupDeleting += (s, e) => host.Groups.Remove(e.Tag);
+        using (host.Control.FindForm())
+        {
+            GridView general = host.Control.LoadGroupViewGeneral, advanced = Grid(host.Control, "_loadGroupViewAdv");
+            Assert.True(Edit(general, LoadGroupViewGeneral.ColumnLabel, 2, "G3"));
+            Assert.Equal(203, advanced.GetRowTag(2));
+            Assert.Contains((203, LoadGroupViewGeneral.ColumnLabel, (object)"G3"), host.Pushed);
+            GridView.ConfirmDeletingRow = false;
+            general.CurrentCell = general[0, 0];
+            Assert.True(general.DeleteRows());
+            GridView.ConfirmDeletingRow = true;
+            Assert.Equal(new[] { 202, 203 }, host.Groups.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { 202, 203 }, new[] { 0, 1 }.Select(advanced.GetRowTag));
+        }
+    }
+
+    /// <summary>
+    /// Rows are tagged by index; SolvePostViewControl raises its events without a null check, so
+    /// the host subscribes to every one its calls raise.
+    /// </summary>
+    private class SolveHost : ICommandSource
+    {
+        public readonly List<object[]> Cases = new() { new object[] { "PRIM", "Normal", "G1", "", true, "", false, true, false, "first" }, new object[] { "SUS", "Upset", "G2", "", false, "", true, false, true, "second" } };
+        public readonly List<object[]> Sets = new() { new object[] { "SUM", "ABS", true, "LC1+LC2", "sum" }, new object[] { "MAX", "SRSS", false, "LC1", "max" } };
+        public readonly List<object[]> Loads = new() { new object[] { "RSM", "LC1", "S1", null, "0.05", "", "", "", false, "TH", "rsm" }, new object[11] };
+        public readonly List<string> Events = new();
+        public readonly Dictionary<uint, CommandHandler> Commands = new();
+        public readonly Dictionary<uint, CommandUIHandler> CommandUIs = new();
+        public readonly SolvePostViewControl Control = new();
+
+        public SolveHost()
+        {
+            Control.LoadCaseValueNeeded += (s, e) => e.Value = Cases.ElementAtOrDefault(e.Tag)?[e.ColumnIndex];
+            Control.LoadSetValueNeeded += (s, e) => e.Value = Sets.ElementAtOrDefault(e.Tag)?[e.ColumnIndex];
+            Control.DynamicLoadValueNeeded += (s, e) => e.Value = Loads.ElementAtOrDefault(e.Tag)?[e.ColumnIndex];
+            Control.LoadCaseValuePushed += (s, e) => Events.Add($"LC pushed {e.Tag} {e.ColumnIndex} {e.Value}");
+            Control.LoadSetValuePushed += (s, e) => Events.Add($"LS pushed {e.Tag} {e.ColumnIndex} {e.Value}");
+            Control.DynamicLoadValuePushed += (s, e) => Events.Add($"LD pushed {e.Tag} {e.ColumnIndex} {e.Value}");
+            Control.LoadCaseInserted += (s, e) => Cases.Insert(e.RowIndex, new object[] { "OCC", "Normal", "", "", false, "", false, false, false, "new" });
+            Control.LoadCaseDeleting += (s, e) => Cases.RemoveAt(e.RowIndex);
+            Control.LoadSetValidating += (s, e) => { e.Cancel = Sets[e.RowIndex][3] == null; e.ErrorText = "no load set"; };
+            Control.SolveViewInitializeIditingControl += (s, e) => { };
+            Control.PostViewInitializeIditingControl += (s, e) => { };
+            Control.DynamicLoadViewInitializeIditingControl += (s, e) => { };
+            Control.ModalCombButtonClick += (s, e) => { };
+            Show(Control);
+            Control.LoadCaseCount = Cases.Count;
+            Control.LoadSetCount = Sets.Count;
+            Control.DynamicLoadsCount = Loads.Count;
+            Control.Initialize(this);
+        }
+
+        public void AddCommandHandler(uint cmdID, CommandHandler cmdHandler) => Commands[cmdID] = cmdHandler;
+        public void AddCommandRangeHandler(uint cmdIDMin, uint cmdIDMax, CommandHandler cmdHandler) { for (uint id = cmdIDMin; id <= cmdIDMax; id++) Commands[id] = cmdHandler; }
+        public void AddCommandUIHandler(uint cmdID, CommandUIHandler cmdUIHandler) => CommandUIs[cmdID] = cmdUIHandler;
+        public void AddCommandRangeUIHandler(uint cmdIDMin, uint cmdIDMax, CommandUIHandler cmdUIHandler) { for (uint id = cmdIDMin; id <= cmdIDMax; id++) CommandUIs[id] = cmdUIHandler; }
+
+        public bool Enabled(uint cmdID)
+        {
+            var ui = new CommandUI();
+            CommandUIs[cmdID](cmdID, ui);
+            return ui.Enabled;
+        }
+
+        private class CommandUI : ICommandUI
+        {
+            public bool Enabled { get; set; }
+        }
+    }
+
+    [Fact]
+    public void HostFillsLoadCasesSetsAndDynamicLoadsAndReceivesEdits()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            GridView cases = Grid(host.Control, "_solveGridView"), sets = Grid(host.Control, "_postView"), loads = Grid(host.Control, "_dynamicLoadView");
+            Assert.Equal((2, 2, 2), (host.Control.LoadCaseCount, host.Control.LoadSetCount, host.Control.DynamicLoadsCount));
+            Assert.Equal(("second", "LC1+LC2", "rsm"), (cases[9, 1].FormattedValue, sets[3, 0].FormattedValue, loads[10, 0].FormattedValue));
+            Assert.Equal(("LC2", "LS1", "LD2"), (cases.Rows[1].HeaderCell.FormattedValue, sets.Rows[0].HeaderCell.FormattedValue, loads.Rows[1].HeaderCell.FormattedValue));
+            Assert.True(Edit(cases, 9, 0, "changed"));
+            Assert.True(Edit(sets, 3, 1, "LC2"));
+            Assert.Contains("LC pushed 0 9 changed", host.Events);
+            Assert.Contains("LS pushed 1 3 LC2", host.Events);
+            // Typing in the new row adds a load case.
+            Assert.True(Edit(cases, 9, 2, "typed"));
+            Assert.Equal((3, 3), (host.Control.LoadCaseCount, host.Cases.Count));
+            Assert.Contains("LC pushed 2 9 typed", host.Events);
+        }
+    }
+
+    [Theory]
+    [InlineData("_solveGridView", 9)]
+    [InlineData("_postView", 4)]
+    [InlineData("_dynamicLoadView", 10)]
+    public void QuoteIsRefusedInNotesTypedOrPasted(string grid, int note)
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            GridView view = Grid(host.Control, grid);
+            if (view.Parent is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
+            view.Select();
+            view.CurrentCell = view[note, 0];
+            view.BeginEdit(true);
+            var typed = new KeyPressEventArgs('"');
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.EditingControl, new object[] { typed });
+            Assert.True(typed.Handled);
+            view.EditingControl.Text = "";
+            Clipboard.SetText("say \"hi\"");
+            host.Commands[0xE125](0xE125); // ID_EDIT_PASTE
+            Assert.Equal("", view.EditingControl.Text);
+            Clipboard.SetText("say hi");
+            host.Commands[0xE125](0xE125);
+            Assert.Equal("say hi", view.EditingControl.Text);
+        }
+    }
+
+    [Fact]
+    public void HostCommandsInsertAndDeleteLoadCases()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            GridView cases = Grid(host.Control, "_solveGridView");
+            cases.CurrentCell = cases[2, 0];
+            Assert.True(host.Enabled(IDM.IDC_EDIT_INSERT_ROW_BELOW));
+            host.Commands[IDM.IDC_EDIT_INSERT_ROW_BELOW](IDM.IDC_EDIT_INSERT_ROW_BELOW);
+            Assert.Equal((3, 3), (host.Control.LoadCaseCount, host.Cases.Count));
+            Assert.Equal("OCC", cases[0, 1].FormattedValue);
+            // GridView2 fills the inserted row: each value the host gives is pushed back to it.
+            Assert.Contains("LC pushed 1 9 new", host.Events);
+            GridView.ConfirmDeletingRow = false;
+            host.Commands[IDM.IDC_EDIT_DELETE_ROW](IDM.IDC_EDIT_DELETE_ROW);
+            GridView.ConfirmDeletingRow = true;
+            Assert.Equal(2, host.Control.LoadCaseCount);
+            Assert.Equal(new[] { "PRIM", "SUS" }, host.Cases.Select(c => c[0]));
+        }
+    }
+
+    [Fact]
+    public void ValidatePostViewShowsTheRowTheHostRefuses()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            GridView sets = Grid(host.Control, "_postView");
+            host.Sets[1][3] = null;
+            sets.Select();
+            host.Control.ValidatePostView();
+            Assert.Equal("no load set", sets.Rows[1].ErrorText);
+            Assert.Equal(1, sets.CurrentRowIndex);
+        }
+    }
+
+    [Fact]
+    public void DynamicLoadWithoutTypeIsRefusedWithTheMessage()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            GridView loads = Grid(host.Control, "_dynamicLoadView");
+            loads.CurrentCell = loads[4, 1];
+            Assert.Equal(Res("LoadTypeIsNotDefined"), Message(() => loads.BeginEdit(true)));
+            Assert.False(loads.IsCurrentCellInEditMode);
+        }
+    }
 }

@@ -392,16 +392,25 @@ namespace DataLib
 				UserAddingRow?.Invoke(this, adding);
 				e.Cancel = adding.Cancel;
 				if (e.Cancel) return;
-				if (_newRowEntered) base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
-				_newRowEntered = false;
 			}
-			base.OnCellBeginEdit(e);
+			RaiseCellBeginEditEvent(e);
 		}
 
 		/// <summary>
-		/// Raises CellBeginEdit without the checks of this grid.
+		/// Raises CellBeginEdit without the checks of this grid. Under Mono an edit begun in the new
+		/// row then adds the row held back in OnUserAddedRow, and a new row below it, as on .NET
+		/// (Mono keeps the row edited as its new row until the edit ends).
 		/// </summary>
-		protected void RaiseCellBeginEditEvent(DataGridViewCellCancelEventArgs e) => base.OnCellBeginEdit(e);
+		protected void RaiseCellBeginEditEvent(DataGridViewCellCancelEventArgs e)
+		{
+			base.OnCellBeginEdit(e);
+			if (!_newRowEntered || e.Cancel || e.RowIndex != NewRowIndex) return;
+			_newRowEntered = false;
+			base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
+			typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
+			typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
+			typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });
+		}
 
 		/// <summary>
 		/// For cells edited in a dialog of the owner: the grid is disabled while the CellBeginEdit
