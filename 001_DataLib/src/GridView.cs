@@ -397,19 +397,27 @@ namespace DataLib
 		}
 
 		/// <summary>
-		/// Raises CellBeginEdit without the checks of this grid. Under Mono an edit begun in the new
-		/// row then adds the row held back in OnUserAddedRow, and a new row below it, as on .NET
-		/// (Mono keeps the row edited as its new row until the edit ends).
+		/// Raises CellBeginEdit without the checks of this grid.
 		/// </summary>
-		protected void RaiseCellBeginEditEvent(DataGridViewCellCancelEventArgs e)
+		protected void RaiseCellBeginEditEvent(DataGridViewCellCancelEventArgs e) => base.OnCellBeginEdit(e);
+
+		/// <summary>
+		/// Under Mono an edit begun in the new row adds the row held back in OnUserAddedRow, and a
+		/// new row below it, as on .NET (Mono keeps the row edited as its new row until the edit
+		/// ends). Done here, once every OnCellBeginEdit override has let the edit begin: a grid may
+		/// still refuse the new row after its CellBeginEdit handlers (ViewWithModeColumn).
+		/// </summary>
+		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
 		{
-			base.OnCellBeginEdit(e);
-			if (!_newRowEntered || e.Cancel || e.RowIndex != NewRowIndex) return;
-			_newRowEntered = false;
-			base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
-			typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
-			typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
-			typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });
+			if (_newRowEntered && CurrentCellAddress.Y == NewRowIndex)
+			{
+				_newRowEntered = false;
+				base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[CurrentCellAddress.Y]));
+				typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
+				typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
+				typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });
+			}
+			base.OnEditingControlShowing(e);
 		}
 
 		/// <summary>
