@@ -59,6 +59,34 @@ public class AccelSpectraTests
     }
 
     [Fact]
+    public void EditedSpectrumValueReachesHost()
+    {
+        var (form, control) = ShowHostedControl();
+        using (form)
+        {
+            var pushed = new List<string>();
+            control.SpectrumValueValidating += (s, e) => { };
+            control.SpectrumValuePushed += (s, e) => pushed.Add($"{e.Tag} {e.ColumnIndex} {e.Value}");
+            Assert.True(MaterialViewTests.Edit(View<DataGridView>(control, "_spectraView"), 2, 1, "2.5"));
+            Assert.Equal(new[] { "22 2 2.5" }, pushed);
+        }
+    }
+
+    [Fact]
+    public void BadSpectrumValueIsRefusedWithMessage()
+    {
+        var (form, control) = ShowHostedControl();
+        using (form)
+        {
+            string message = null;
+            control.SpectrumValueValidating += (s, e) => message = e.Cancel ? e.Name : null;
+            control.SpectrumValuePushed += (s, e) => message = "pushed";
+            Assert.False(MaterialViewTests.Edit(View<DataGridView>(control, "_spectraView"), 2, 1, "abc"));
+            Assert.Equal("'abc' is not a valid number or expression.", message);
+        }
+    }
+
+    [Fact]
     public void ReadOnlyCurveCountsAllItsPointsAndUnsetFilesAreSkipped()
     {
         var (form, control) = ShowHostedControl();
