@@ -45,8 +45,9 @@ public class DataGridViewBase : DataGridView {
 
 	/// <summary>
 	/// Commits the value being edited and closes the editor; false when validation refused it.
+	/// EndEdit commits the edited value itself (a CommitEdit before it pushed it twice under Mono).
 	/// </summary>
-	public bool CommitAndEndEdit() => CommitEdit(DataGridViewDataErrorContexts.Commit) && EndEdit();
+	public bool CommitAndEndEdit() => EndEdit();
 
 	/// <summary>
 	/// Drops the value being edited and closes the editor.
