@@ -14,18 +14,18 @@ namespace DataLib
 		public PipeSectionView()
 		{
 			AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-			Columns.AddRange(new GridViewNameColumn { Name = "colName", HeaderText = "Name", MaxInputLength = 16, FillWeight = 12F },
+			Columns.AddRange(new GridViewNameColumn { Name = "colName", HeaderText = "Name", MaxInputLength = 16 },
 				new GridViewReal32Column { Name = "colDiameter", HeaderText = "Diameter" },
 				new GridViewReal32Column { Name = "colThickness", HeaderText = "Thickness" },
 				new GridViewReal32Column { Name = "colCorrosion", HeaderText = "Corrosion" },
 				new GridViewReal32Column { Name = "colTolerance", HeaderText = "Tolerance" },
-				new DataGridViewTextBoxColumn { Name = "colMaterial", HeaderText = "Material", FillWeight = 12F },
-				new GridViewReal32Column { Name = "colWeldLong", HeaderText = "Weld factor (long.)" },
-				new GridViewReal32Column { Name = "colWeldCirc", HeaderText = "Weld factor (circ.)" },
+				new DataGridViewTextBoxColumn { Name = "colMaterial", HeaderText = "Material" },
+				new GridViewReal32Column { Name = "colWeldLong", HeaderText = "Weld long." },
+				new GridViewReal32Column { Name = "colWeldCirc", HeaderText = "Weld circ." },
 				new GridViewReal32Column { Name = "colOvality", HeaderText = "Ovality" },
 				new GridViewReal32Column { Name = "colWeight", HeaderText = "Weight" },
 				new GridViewReal32Column { Name = "colInsulation", HeaderText = "Insulation" },
-				new DataGridViewTextBoxColumn { Name = "colCore", HeaderText = "Core", FillWeight = 12F });
+				new DataGridViewTextBoxColumn { Name = "colCore", HeaderText = "Core" });
 			AddPropertiesItem();
 		}
 	}

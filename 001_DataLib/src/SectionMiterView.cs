@@ -121,9 +121,9 @@ namespace DataLib
 			case 1:	// Bend Radius
 				e.Value = sc.Calc(strValue);
 				break;
-			case 2: case 3: // Cutting / Meter
+			case 2: case 3: case 4: // Cutting / Meter / Angle, in the column's type (Nc is Int32)
 				// An empty Nc or Xm is stored as 0.
-				e.Value = string.IsNullOrEmpty(strValue) ? 0.0f : (float)sc.Calc(strValue);
+				e.Value = System.Convert.ChangeType(string.IsNullOrEmpty(strValue) ? 0.0 : sc.Calc(strValue), this.Columns[e.ColumnIndex].ValueType);
 				break;
 			}
 			e.ParsingApplied = true;
