@@ -67,6 +67,8 @@ namespace DataLib
 			ProcessEvents = true;
 			EnableRowValidating = true;
 			RowTemplate.DefaultHeaderCellType = rowHeaderCellType;
+			// Mono ignores DefaultHeaderCellType; its new row, a clone of the template, takes this header cell.
+			RowTemplate.HeaderCell = (DataGridViewRowHeaderCell)Activator.CreateInstance(rowHeaderCellType);
 			ContextMenuStrip = new ContextMenuStrip();
 			ContextMenuStrip.Items.AddRange(new ToolStripItem[] {
 				new ToolStripMenuItem("Add Row", null, (s, e) => InsertRow(false)) { Name = ItemAddRowName },
@@ -205,7 +207,8 @@ namespace DataLib
 			base.OnCurrentCellChanged(e);
 			if (CurrentCellAddress.Y == _lastCurrentRow) return;
 			_lastCurrentRow = CurrentCellAddress.Y;
-			if (ProcessEvents) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
+			// Only a row that became current is reported: OperModeViewControl reads the row's tag.
+			if (ProcessEvents && 0 <= _lastCurrentRow) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
 		}
 
 		#endregion
@@ -389,16 +392,33 @@ namespace DataLib
 				UserAddingRow?.Invoke(this, adding);
 				e.Cancel = adding.Cancel;
 				if (e.Cancel) return;
-				if (_newRowEntered) base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[e.RowIndex]));
-				_newRowEntered = false;
 			}
-			base.OnCellBeginEdit(e);
+			RaiseCellBeginEditEvent(e);
 		}
 
 		/// <summary>
 		/// Raises CellBeginEdit without the checks of this grid.
 		/// </summary>
 		protected void RaiseCellBeginEditEvent(DataGridViewCellCancelEventArgs e) => base.OnCellBeginEdit(e);
+
+		/// <summary>
+		/// Under Mono an edit begun in the new row adds the row held back in OnUserAddedRow, and a
+		/// new row below it, as on .NET (Mono keeps the row edited as its new row until the edit
+		/// ends). Done here, once every OnCellBeginEdit override has let the edit begin: a grid may
+		/// still refuse the new row after its CellBeginEdit handlers (ViewWithModeColumn).
+		/// </summary>
+		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+		{
+			if (_newRowEntered && CurrentCellAddress.Y == NewRowIndex)
+			{
+				_newRowEntered = false;
+				base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[CurrentCellAddress.Y]));
+				typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
+				typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
+				typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });
+			}
+			base.OnEditingControlShowing(e);
+		}
 
 		/// <summary>
 		/// For cells edited in a dialog of the owner: the grid is disabled while the CellBeginEdit
