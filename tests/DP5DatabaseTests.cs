@@ -11,7 +11,7 @@ namespace Tests;
 public class DP5DatabaseTests
 {
     // The sample catalogue, built from the schema shipped beside DataLib.dll.
-    static readonly string Catalogue = BuildCatalogue();
+    internal static readonly string Catalogue = BuildCatalogue();
 
     static string BuildCatalogue()
     {

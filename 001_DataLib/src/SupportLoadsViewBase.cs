@@ -46,6 +46,14 @@ namespace DataLib
 				Rows.RemoveAt(e.RowIndex);
 		}
 
+		/// <summary>
+		/// Both support grids edit with this library's combo, which their handlers cast to.
+		/// </summary>
+		protected override void OnEditingControlTypeNeeded(WinFormsExtension.EditingControlTypeEventArgs e)
+		{
+			e.EditType = typeof(DataGridViewComboBoxEditingControl);
+		}
+
 		protected SupportLoadsViewControl SupportLoadsViewControl
 		{
 			get { return ParentControl as SupportLoadsViewControl; }
