@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Resources;
 using System.Windows.Forms;
 using DataLib;
 using Xunit;
@@ -14,7 +13,7 @@ namespace Tests;
 /// </summary>
 public class SupportLoadsTests
 {
-    private static readonly ResourceManager Resources = new("DataLib.Properties.Resources", typeof(GridView).Assembly);
+    private static readonly System.Resources.ResourceManager Resources = new("DataLib.Properties.Resources", typeof(GridView).Assembly);
 
     private sealed class Host : IDisposable
     {
