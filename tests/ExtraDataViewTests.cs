@@ -128,6 +128,27 @@ public class ExtraDataViewTests
     }
 
     [Fact]
+    public void HostPopulatesShownForceControl()
+    {
+        var control = new ForceViewControl();
+        Host(control.ForceDataView)[11] = new object[] { "M1", 1f, 0f, 0f, 0f, 0f, 0f };
+        Host(control.ForceView)[1] = new object[] { "10", null, "c1" };
+        var reported = new List<int>();
+        control.ForceView.CurrentRowChanged += (s, e) =>
+        {
+            reported.Add(e.Tag);
+            if (e.Tag != 0) control.PopulateGridViewData(control.ForceDataView, new[] { 10 + e.Tag });
+        };
+        using (Show(control))
+        {
+            reported.Clear();
+            Assert.Null(ShownMessage(() => control.PopulateGridViewData(control.ForceView, new[] { 1 })));
+            Assert.Equal(new[] { 1 }, reported);
+            Assert.Equal("M1", control.ForceDataView[0, 0].FormattedValue);
+        }
+    }
+
+    [Fact]
     public void ValveTypeIsEditedByTheHostsDialog()
     {
         var view = new ValveView();

@@ -218,9 +218,12 @@ namespace DataLib
 		/// <summary>
 		/// Mono gives every row a plain header cell whatever RowTemplate.DefaultHeaderCellType says,
 		/// so the header text would never be asked for; the added rows get the template's type here.
+		/// Rows added before the current cell move it along, as on .NET (Mono's CurrentCellAddress
+		/// kept the old index until the next move, so PopulateGridViewData validated row 0 as left).
 		/// </summary>
 		protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
 		{
+			if (CurrentCell != null) typeof(DataGridView).GetField("currentCellAddress", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(this, new Point(CurrentCell.ColumnIndex, CurrentCell.RowIndex));
 			for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
 				if (Rows[i].HeaderCell.GetType() != RowTemplate.DefaultHeaderCellType)
 					Rows[i].HeaderCell = (System.Windows.Forms.DataGridViewRowHeaderCell)Activator.CreateInstance(RowTemplate.DefaultHeaderCellType, true);
