@@ -30,7 +30,7 @@ namespace DataLib
 
             try
             {
-                value = (float)this[e.ColumnIndex, e.RowIndex].ParseFormattedValue(e.FormattedValue, this.DefaultCellStyle, null, null);
+                value = System.Convert.ToSingle(this[e.ColumnIndex, e.RowIndex].ParseFormattedValue(e.FormattedValue, this.DefaultCellStyle, null, null));
             }
             catch (System.Exception exc)
             {
@@ -53,7 +53,7 @@ namespace DataLib
             {
                 // Equal neighbours pass. Column 0 may not drop below the row above, so 1000 then
                 // 500 fails. Other columns may not rise above it, so 200 then 250 fails.
-                float other = this.Rows[e.RowIndex - 1].Field<float>(e.ColumnIndex);
+                float other = System.Convert.ToSingle(this.Rows[e.RowIndex - 1].Cells[e.ColumnIndex].Value);
 
                 // Each test assigns e.Cancel, so a passing test clears the cancel flag again.
                 if (e.Cancel = e.ColumnIndex == 0 && value < other)
@@ -66,7 +66,7 @@ namespace DataLib
             // last one.
             if (!e.Cancel && e.RowIndex < this.NewRowIndex - 1)
             {
-                float other = this.Rows[e.RowIndex + 1].Field<float>(e.ColumnIndex);
+                float other = System.Convert.ToSingle(this.Rows[e.RowIndex + 1].Cells[e.ColumnIndex].Value);
 
                 if (e.Cancel = e.ColumnIndex == 0 && other < value)
                     message = string.Format(DataLib.Properties.Resources.MsgValuesShouldIncrease, this.Columns[e.ColumnIndex].HeaderText);

@@ -39,7 +39,10 @@ namespace DataLib
                 {
                     case 0:
                         if (IsLabelExists(s, ColIndexName, e.RowIndex))
+                        {
                             message = DataLib.Properties.Resources.MsgOperatingModeAlreadyExists;
+                            s2 = s;
+                        }
                         break;
                     // A parse failure shows its own dialog and leaves ErrorText unset. The
                     // interpolation column is only checked for being non-empty.

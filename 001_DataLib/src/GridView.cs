@@ -415,7 +415,7 @@ namespace DataLib
 			if (_newRowEntered && CurrentCellAddress.Y == NewRowIndex)
 			{
 				_newRowEntered = false;
-				base.OnUserAddedRow(new DataGridViewRowEventArgs(Rows[CurrentCellAddress.Y]));
+				OnUserAddedRow(new DataGridViewRowEventArgs(Rows[CurrentCellAddress.Y]));
 				typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
 				typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
 				typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });

@@ -116,9 +116,14 @@ namespace DataLib
 			return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
 		}
 
+		/// <summary>
+		/// Under Mono the text goes through to CellValidating, as on .NET; SetValue takes its index.
+		/// </summary>
 		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
 			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) =>
-			Items.IndexOf(formattedValue);
+			DataGridViewBase.IsMonoCommitEditParsing() ? formattedValue : Items.IndexOf(formattedValue);
+
+		protected override bool SetValue(int rowIndex, object value) => base.SetValue(rowIndex, value is string ? Items.IndexOf(value) : value);
 	}
 
 	/// <summary>

@@ -17,7 +17,7 @@ namespace DataLib
             GridViewComboBoxTextColumn colType = new GridViewComboBoxTextColumn();
             GridViewComboBoxTextColumn colLoad1 = new GridViewComboBoxTextColumn();
             GridViewComboBoxTextColumn colLoad2 = new GridViewComboBoxTextColumn();
-            System.Windows.Forms.DataGridViewTextBoxColumn colSF = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn colSF = new WinFormsExtension.DataGridViewTextBoxColumn();
             System.Windows.Forms.DataGridViewTextBoxColumn colNote = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
             this.SuspendLayout();

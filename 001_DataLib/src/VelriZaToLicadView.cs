@@ -162,8 +162,11 @@ namespace DataLib
         {
             // When the reported row is the new-row placeholder, the added load is the one above
             // it. With new row 3 the index passed is 2. Handlers get a row index here, not a tag.
+            // Under Mono GridView holds the row back until editing begins in it; it is then the
+            // current row and still the new one.
+            if (CurrentCellAddresChanging) { base.OnUserAddedRow(e); return; }
             Int32 lIdx = e.Row.Index;
-            if (0 < lIdx && lIdx == NewRowIndex)
+            if (0 < lIdx && lIdx == NewRowIndex && lIdx != CurrentCellAddress.Y)
                 lIdx -= 1;
 
             LoadInserted(this, new GridViewCtrlRowEventArgs(lIdx));

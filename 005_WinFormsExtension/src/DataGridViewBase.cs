@@ -10,6 +10,15 @@ public class DataGridViewBase : DataGridView {
 	/// </summary>
 	public static bool EditOnCellDoubleClick { get; set; }
 
+	/// <summary>
+	/// True in a cell's ParseFormattedValue called by Mono's CommitEdit, which parses the edited
+	/// text before CellValidating and hands the handlers the parsed value instead of the text.
+	/// </summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public static bool IsMonoCommitEditParsing() => IsMono && new System.Diagnostics.StackFrame(2).GetMethod().Name == nameof(CommitEdit);
+
+	private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
 	public event EventHandler<EditingControlTypeEventArgs> EditingControlTypeNeeded;
 	public event InitializeEditingControlEventHandler InitializeEditingControl;
 

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.Diagnostics;
 
 namespace WinFormsExtension;
 
@@ -22,7 +21,7 @@ public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxC
 		TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) {
 		// A parse by a CellValidating handler (GridView.ParseCellValidatingEventArgs) leaves the
 		// pending text of the commit to SetValue.
-		if (IsMono && new StackFrame(1).GetMethod().Name == nameof(DataGridView.CommitEdit)) _editedTextPending = true;
+		if (DataGridViewBase.IsMonoCommitEditParsing()) _editedTextPending = true;
 		else return ParseFormattedText(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
 		return formattedValue;
 	}
