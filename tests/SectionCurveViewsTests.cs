@@ -94,9 +94,6 @@ public class SectionCurveViewsTests
             form.Controls.Add(data);
             data.BringToFront();
             data.Dock = DockStyle.Right;
-            // Shown and painted before the user edits (the combo cells' first paint sets up Mono's
-            // binding context, which otherwise ends the first edit at once).
-            Application.DoEvents();
             fatigues.CurrentCell = fatigues[0, 1];
             fatigues.CurrentCell = fatigues[0, 0];
             Assert.Equal("1000", data[0, 1].FormattedValue);
