@@ -258,19 +258,12 @@ namespace DataLib
 			int columnIndex = CurrentCellAddress.X;
 			int rowIndex = CurrentCellAddress.Y;
 			if (belowCurrent && rowIndex != NewRowIndex) rowIndex++;
-			if (rowIndex != NewRowIndex)
-			{
-				Rows.Insert(rowIndex, 1);
-				// A programmatic insert does not raise UserAddedRow, so it is raised here.
-				OnUserAddedRow(new DataGridViewRowEventArgs(Rows[rowIndex]));
-			}
-			else
-			{
-				// Adding through the new row: a row is added before it, as the grid does when the
-				// user starts typing there.
-				rowIndex = Rows.Add();
-				OnUserAddedRow(new DataGridViewRowEventArgs(Rows[rowIndex]));
-			}
+			// Adding through the new row, a row is added before it, as the grid does when the user
+			// starts typing there.
+			if (rowIndex != NewRowIndex) Rows.Insert(rowIndex, 1);
+			else rowIndex = Rows.Add();
+			// A programmatic insert or add does not raise UserAddedRow, so it is raised here.
+			OnUserAddedRow(new DataGridViewRowEventArgs(Rows[rowIndex]));
 			CurrentCell = this[columnIndex, rowIndex];
 			return rowIndex;
 		}
