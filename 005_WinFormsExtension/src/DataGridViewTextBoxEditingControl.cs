@@ -43,7 +43,6 @@ public class DataGridViewTextBoxEditingControl : InputValidatingTextBox, IDataGr
 				return SelectionLength != 0 || SelectionStart != 0;
 			case Keys.Right:
 			case Keys.End:
-				return SelectionLength != 0 || SelectionStart != TextLength;
 			case Keys.Delete:
 				return SelectionLength != 0 || SelectionStart != TextLength;
 			default:
