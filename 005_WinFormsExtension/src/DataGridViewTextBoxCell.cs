@@ -6,7 +6,6 @@ namespace WinFormsExtension;
 /// Text cell edited with this library's DataGridViewTextBoxEditingControl.
 /// </summary>
 public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxCell {
-	private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 	private bool _editedTextPending;
 
 	public override Type EditType => typeof(DataGridViewTextBoxEditingControl);
@@ -42,7 +41,7 @@ public class DataGridViewTextBoxCell : System.Windows.Forms.DataGridViewTextBoxC
 	/// the base is skipped; Mono's grid does the rest of the set-up itself.
 	/// </summary>
 	public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
-		if (!IsMono) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+		if (!DataGridViewBase.IsMono) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 		else if (DataGridView.EditingControl is TextBox textBox) {
 			textBox.MaxLength = MaxInputLength;
 			textBox.Text = initialFormattedValue as string;
