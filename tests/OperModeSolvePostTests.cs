@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DataLib;
 using Microsoft.VisualC.MFC;
 using Xunit;
+using static Tests.GridViewTests;
 
 namespace Tests;
 
@@ -31,34 +32,6 @@ public class OperModeSolvePostTests
     }
 
     private static GridView Grid(Control control, string name) => (GridView)control.Controls.Find(name, true)[0];
-
-    private static bool Edit(GridView grid, int column, int row, string text)
-    {
-        grid.CurrentCell = grid[column, row];
-        grid.BeginEdit(true);
-        grid.EditingControl.Text = text;
-        return grid.CommitAndEndEdit();
-    }
-
-    /// <summary>
-    /// Runs the edit and returns the text of the message box it shows (closed at once), or null.
-    /// </summary>
-    private static string Message(Func<bool> edit)
-    {
-        string text = null;
-        var timer = new Timer { Interval = 50 };
-        timer.Tick += (s, e) =>
-        {
-            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-            if (box == null) return;
-            text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-            box.Close();
-        };
-        timer.Start();
-        edit();
-        timer.Dispose();
-        return text;
-    }
 
     private class OperModeHost
     {
@@ -125,7 +98,7 @@ public class OperModeSolvePostTests
                 LoadGroupViewGeneral.ColumnIns => string.Format(Res("MsgValueMustBeGreaterOrEqualTo"), "0", header),
                 _ => Assert.Throws<FormatException>(() => float.Parse(text)).Message,
             };
-            Assert.Equal(expected, Message(() => Edit(general, column, 1, text)));
+            Assert.Equal(expected, MaterialViewTests.ShownMessage(() => Edit(general, column, 1, text)));
             general.CancelEdit();
             Assert.Empty(host.Pushed);
         }
@@ -138,7 +111,7 @@ public class OperModeSolvePostTests
         using (host.Control.FindForm())
         {
             GridView modes = Grid(host.Control, "_operModeView");
-            Assert.Equal(string.Format(Res("MsgOperatingModeAlreadyExists"), "NORMAL", modes.Columns[0].HeaderText), Message(() => Edit(modes, 0, 1, "NORMAL")));
+            Assert.Equal(string.Format(Res("MsgOperatingModeAlreadyExists"), "NORMAL", modes.Columns[0].HeaderText), MaterialViewTests.ShownMessage(() => Edit(modes, 0, 1, "NORMAL")));
         }
     }
 
@@ -330,7 +303,7 @@ public class OperModeSolvePostTests
         {
             GridView loads = Grid(host.Control, "_dynamicLoadView");
             loads.CurrentCell = loads[4, 1];
-            Assert.Equal(Res("LoadTypeIsNotDefined"), Message(() => loads.BeginEdit(true)));
+            Assert.Equal(Res("LoadTypeIsNotDefined"), MaterialViewTests.ShownMessage(() => loads.BeginEdit(true)));
             Assert.False(loads.IsCurrentCellInEditMode);
         }
     }
