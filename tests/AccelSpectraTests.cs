@@ -101,6 +101,22 @@ public class AccelSpectraTests
     }
 
     [Fact]
+    public void CurveWithOnePointMoreShowsItsLastPoint()
+    {
+        var (form, control) = ShowHostedControl();
+        using (form)
+        {
+            // Another spectrum becomes current: its X curve has a third point, its Z curve one.
+            control.SpectrumDataNeeded += (s, e) => { if ((e.Tag, e.RowIndex) is (0, 2) or (2, 0)) e.Value = e.ColumnIndex == 0 ? 25f : 0.1f; };
+            control.SpectrumCountX = 3;
+            control.SpectrumCountZ = 1;
+            Assert.Equal((3, 1), (control.SpectrumCountX, control.SpectrumCountZ));
+            Assert.Equal("25", View<DataGridView>(control, "_specEditX")[0, 2].FormattedValue);
+            Assert.Equal("25", View<DataGridView>(control, "_specEditZ")[0, 0].FormattedValue);
+        }
+    }
+
+    [Fact]
     public unsafe void SmProjectWriterOutputReadsBackWithSmProjectReader()
     {
         var file = Path.GetTempFileName();

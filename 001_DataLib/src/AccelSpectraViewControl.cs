@@ -358,9 +358,10 @@ namespace DataLib
 
         private void SetSpectrumRowCount(DiagramEdit specEdit, int count)
         {
-            if (specEdit.RowCount == count)
+            if (specEdit.RowCount - (specEdit.ReadOnly ? 0 : 1) == count)
             {
-                // With the same count, a refresh makes the grid ask for every value again.
+                // With the same count (the rows, less the new row of an editable grid), a refresh
+                // makes the grid ask for every value again.
                 specEdit.Refresh();
             }
             else
