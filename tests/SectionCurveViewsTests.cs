@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using DataLib;
 using Xunit;
@@ -17,9 +16,10 @@ public class SectionCurveViewsTests
     /// <summary>
     /// The host keeps two objects tagged 11 and 12 (name "X11"/"X12", numbers col + tag / 10,
     /// item and image indices 1),
-    /// answers CellValueNeeded and writes down what is pushed back.
+    /// answers CellValueNeeded and writes down what is pushed back; the view is shown alone or in
+    /// the given control.
     /// </summary>
-    private static (Form form, List<string> pushed) Host(GridView view)
+    private static (Form form, List<string> pushed) Host(GridView view, Control control = null)
     {
         var pushed = new List<string>();
         view.Dock = DockStyle.Fill;
@@ -30,7 +30,7 @@ public class SectionCurveViewsTests
         };
         view.CellValuePushed += (s, e) => pushed.Add($"{view.GetRowTag(e.RowIndex)} {e.ColumnIndex} {e.Value} {e.Value.GetType().Name}");
         var form = new Form { Size = new Size(900, 300) };
-        form.Controls.Add(view);
+        form.Controls.Add(control ?? view);
         form.Show();
         view.AddRow(11);
         view.AddRow(12);
@@ -82,18 +82,14 @@ public class SectionCurveViewsTests
     {
         var points = new Dictionary<int, object[][]> { [11] = new[] { new object[] { 10, 500f }, new object[] { 1000, 300f }, new object[] { 100000, 100f } } };
         points[12] = points[11];
-        var data = new FatigueDataView();
-        var fatigues = new FatigueView();
-        typeof(SlaveView).GetProperty("MasterView", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(data, fatigues);
+        var control = new FatigueViewControl { Dock = DockStyle.Fill };
+        var (data, fatigues) = (control.FatigueDataView, control.FatigueView);
         fatigues.CurrentRowChanged += (s, e) => data.RowCount = e.Tag == 0 ? 1 : points[e.Tag].Length + 1;
         data.CellValueNeeded += (s, e) => e.Value = points[fatigues.CurrentRowTag][e.RowIndex][e.ColumnIndex];
-        var (form, pushed) = Host(fatigues);
+        var (form, pushed) = Host(fatigues, control);
         using (form)
         {
             data.CellValuePushed += (s, e) => pushed.Add($"point {e.RowIndex} {e.ColumnIndex} {e.Value} {e.Value.GetType().Name}");
-            form.Controls.Add(data);
-            data.BringToFront();
-            data.Dock = DockStyle.Right;
             fatigues.CurrentCell = fatigues[0, 1];
             fatigues.CurrentCell = fatigues[0, 0];
             Assert.Equal("1000", data[0, 1].FormattedValue);

@@ -63,4 +63,23 @@ namespace DataLib
 
 		public ForceDataView ForceDataView { get; }
 	}
+
+	/// <summary>
+	/// The fatigue curves with the S-N points of the current curve beside them.
+	/// </summary>
+	public class FatigueViewControl : GridViewSplittedControl
+	{
+		public FatigueViewControl()
+		{
+			FatigueView = new FatigueView { Dock = DockStyle.Fill, Name = "fatigueView" };
+			FatigueDataView = new FatigueDataView { Dock = DockStyle.Fill, Name = "fatigueDataView", MasterView = FatigueView };
+			splitContainer.Panel1.Controls.Add(FatigueView);
+			splitContainer.Panel2.Controls.Add(FatigueDataView);
+			ActiveView = FatigueView;
+		}
+
+		public FatigueView FatigueView { get; }
+
+		public FatigueDataView FatigueDataView { get; }
+	}
 }
