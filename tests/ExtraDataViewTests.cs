@@ -103,6 +103,14 @@ public class ExtraDataViewTests
     }
 
     [Fact]
+    public void WeldViewShowsTheColumnsOfItsFirstMode()
+    {
+        var view = new WeldView { WeldViewMode = WeldViewMode.AsmeEn };
+        using (Show(view))
+            Assert.Equal((false, false, true), (view.Columns[WeldView.ColumnIndexFib].Visible, view.Columns[WeldView.ColumnIndexFws].Visible, view.Columns[WeldView.ColumnIndexType].Visible));
+    }
+
+    [Fact]
     public void ForceRowWithOnlyZeroForcesCannotBeLeft()
     {
         var control = new ForceViewControl();

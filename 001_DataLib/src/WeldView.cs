@@ -21,7 +21,8 @@ namespace DataLib
     /// </summary>
     public class WeldView : ExtraDataView
     {
-        private WeldViewMode _viewMode;
+        // No mode at first, so the first WeldViewMode set, AsmeEn too, lays out its columns.
+        private WeldViewMode _viewMode = (WeldViewMode)(-1);
 
         public const int ColumnIndexNode = 0;
         public const int ColumnIndexFib = ColumnIndexNode + 1;
