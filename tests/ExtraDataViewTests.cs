@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -96,7 +97,9 @@ public class ExtraDataViewTests
         {
             view.SetRelativePathState();
             Assert.Equal(CheckState.Indeterminate, box.CheckState);
-            box.Checked = true;
+            // The user's first click on the box.
+            Win32Native.NativeMethods.SendMessage(box.Handle, 0x0201 /* WM_LBUTTONDOWN */, (IntPtr)1, (IntPtr)0x50005);
+            Win32Native.NativeMethods.SendMessage(box.Handle, 0x0202 /* WM_LBUTTONUP */, IntPtr.Zero, (IntPtr)0x50005);
             Assert.Equal(new object[] { true, true, true }, new[] { host[1][4], host[2][4], host[3][4] });
             Assert.Equal(CheckState.Checked, box.CheckState);
         }

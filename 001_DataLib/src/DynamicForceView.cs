@@ -55,7 +55,8 @@ namespace DataLib
             {
                 if (_checkBoxRelativePath != null) return;
                 _checkBoxRelativePath = value;
-                _checkBoxRelativePath.CheckedChanged += OnRelativePathCheckedChanged;
+                // Mono turns the mixed state into Checked with only CheckStateChanged, no CheckedChanged.
+                _checkBoxRelativePath.CheckStateChanged += OnRelativePathCheckedChanged;
             }
         }
 
