@@ -157,6 +157,16 @@ public class LayoutViewTests
     }
 
     [Fact]
+    public void InsertPipeDialogShowsTheDirectionAndItsButtons()
+    {
+        using var dialog = new InsertPipeDialog();
+        dialog.Show();
+        var grid = dialog.Direction;
+        Assert.True(grid.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) <= grid.ClientSize.Width);
+        Assert.All(dialog.Controls.OfType<Button>(), b => Assert.True(dialog.ClientRectangle.Contains(b.Bounds) && !grid.Bounds.IntersectsWith(b.Bounds)));
+    }
+
+    [Fact]
     public void MiniLayoutViewConvertsTheDirection()
     {
         using var mini = new MiniLayoutView { Length = 1, X = 0, Y = 3, Z = 4 };

@@ -13,7 +13,8 @@ namespace DataLib
 		{
 			var buttonOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
 			var buttonCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
-			Direction = new MiniLayoutView { Dock = DockStyle.Top, Name = "direction" };
+			// The grid ends above the buttons and its four columns share the dialog's width.
+			Direction = new MiniLayoutView { Dock = DockStyle.Top, Height = 70, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, Name = "direction" };
 			ClientSize = new System.Drawing.Size(360, 110);
 			buttonOk.Location = new System.Drawing.Point(192, 78);
 			buttonCancel.Location = new System.Drawing.Point(276, 78);
