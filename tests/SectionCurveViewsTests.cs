@@ -61,10 +61,13 @@ public class SectionCurveViewsTests
     [Theory]
     [InlineData(typeof(BeamView), 0, "x12", "A section with the label 'x12' already exists.")]
     [InlineData(typeof(BeamView), 0, "", "The field 'Name' is required.")]
+    [InlineData(typeof(BeamView), 0, "x12 ", "A section with the label 'x12' already exists.")]
     [InlineData(typeof(BeamView), 1, "-1", "Ax must be greater than 0.")]
     [InlineData(typeof(CreepView), 0, "x12", "A creep curve with the label 'x12' already exists.")]
+    [InlineData(typeof(CreepView), 0, " x12", "A creep curve with the label 'x12' already exists.")]
     [InlineData(typeof(CreepView), 1, "0", "T0 must be greater than 0.")]
     [InlineData(typeof(FatigueView), 0, "x12", "An operating mode with the label 'x12' already exists.")]
+    [InlineData(typeof(FatigueView), 0, "  ", "The field 'Name' is required.")]
     [InlineData(typeof(FatigueView), 1, "2*(", "'2*(' is not a valid number or expression.")]
     public void BadValueIsRefusedWithMessage(Type viewType, int column, string text, string message)
     {

@@ -70,7 +70,7 @@ namespace DataLib
       // Only cells being edited in existing rows are checked; the section image column is never
       // validated.
       if(!IsCurrentCellInEditMode || e.RowIndex == NewRowIndex || e.ColumnIndex == ColIndexSection) return;
-      string formattedValue = e.FormattedValue as string;
+      string formattedValue = (e.FormattedValue as string)?.Trim();
       string errorMessage = null;
       if(e.ColumnIndex == ColIndexName)
       {

@@ -28,7 +28,7 @@ namespace DataLib
          switch (e.ColumnIndex)
          {
             case 0: // set new name
-               string lName = e.FormattedValue as string;
+               string lName = (e.FormattedValue as string)?.Trim();
                if (string.IsNullOrEmpty(lName))
                   lErr = string.Format(Resources.MessageFieldIsRequired, Columns[0].HeaderText);
                else if (IsLabelExists(lName, e.ColumnIndex, e.RowIndex))

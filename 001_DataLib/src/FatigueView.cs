@@ -23,7 +23,7 @@ namespace DataLib
             if (!ProcessEvents || e.RowIndex == this.NewRowIndex) return;
 
             string message = null;
-            string s = e.FormattedValue as string;
+            string s = (e.FormattedValue as string)?.Trim();
             string s2 = null;
 
             // A missing or non-string value counts as empty. s2 fills placeholder {0} and the
