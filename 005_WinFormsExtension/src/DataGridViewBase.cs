@@ -74,6 +74,16 @@ public class DataGridViewBase : DataGridView {
 		Invalidate();
 	}
 
+	/// <summary>
+	/// Mono asks a virtual grid for a row's height only as the row is added; .NET asks whenever it
+	/// lays the rows out, so a height that depends on what the owner set after adding the row
+	/// (LayoutView sizes a row by its tag) is asked for here too under Mono.
+	/// </summary>
+	protected override void OnLayout(LayoutEventArgs e) {
+		if (IsMono && 0 < Rows.Count) UpdateRowHeightInfo(0, true);
+		base.OnLayout(e);
+	}
+
 	protected override void OnCellDoubleClick(DataGridViewCellEventArgs e) {
 		base.OnCellDoubleClick(e);
 		if (EditOnCellDoubleClick && 0 <= e.ColumnIndex && 0 <= e.RowIndex && !IsCurrentCellInEditMode) BeginEdit(true);
