@@ -656,6 +656,18 @@ namespace DataLib
 		internal virtual void OnRowHeaderCellValueNeeded(DataGridViewRowHeaderCell sender, DataGridViewCellValueEventArgs e) { }
 
 		/// <summary>
+		/// Mono's grid raises no ColumnHeaderMouseDoubleClick (its double click counts on cells
+		/// only); a double click on a column header raises it here, as on .NET.
+		/// </summary>
+		protected override void OnMouseDoubleClick(MouseEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+			HitTestInfo hit = HitTest(e.X, e.Y);
+			if (_monoUserAddedRowEvent != null && hit.Type == DataGridViewHitTestType.ColumnHeader)
+				OnColumnHeaderMouseDoubleClick(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X - hit.ColumnX, e.Y - hit.RowY, e));
+		}
+
+		/// <summary>
 		/// Mono creates the form's BindingContext when it is first read and then rebinds every grid,
 		/// which ends the edit in progress; a combo editor given a DataSource as its edit begins
 		/// (SupportLoadsView) reads it, so it is read here first.
