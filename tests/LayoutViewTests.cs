@@ -19,7 +19,7 @@ public class LayoutViewTests
         public readonly List<object[]> Rows = new()
         {
             new object[] { "10", null, 219.0, 0.0, 0.0, 0.0, null, "219x8", "1", "Pump" },
-            new object[] { "20", "P", null, 2.5, 0.0, 0.0, null, "219x8", "1", null },
+            new object[] { "20", "P", null, 2.5, 0.0, 0.0, new[] { new ExtraDataInfo("W1"), new ExtraDataInfo("V1") }, "219x8", "1", null },
         };
         public readonly List<GridViewCtrlCellValueEventArgs> Validated = new();
         public readonly Form Form = new();
@@ -125,6 +125,32 @@ public class LayoutViewTests
             view.ResetUIState();
             Assert.Equal(new[] { "X", "Y", "Z", "Load Group", "Comment" },
                 new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexY, LayoutView.ColumnIndexZ, LayoutView.ColumnIndexLoadGroup, LayoutView.ColumnIndexComment }.Select(i => view.Columns[i].HeaderText));
+        }
+    }
+
+    [Fact]
+    public void RowWithTwoExtraDataEntriesIsTwoLinesTall()
+    {
+        var host = new Host();
+        using (host.Form)
+            Assert.Equal(2 * host.View.RowTemplate.Height, host.View.Rows[1].Height);
+    }
+
+    [Fact]
+    public void HeaderDoubleClickSwitchesTheDisplayMode()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            LayoutView view = host.View;
+            foreach (int column in new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexComment })
+            {
+                System.Drawing.Rectangle header = view.GetCellDisplayRectangle(column, -1, false);
+                var point = (IntPtr)((header.Top + header.Height / 2) << 16 | header.Left + header.Width / 2);
+                Win32Native.NativeMethods.SendMessage(view.Handle, 0x0203 /* WM_LBUTTONDBLCLK */, (IntPtr)1, point);
+                Win32Native.NativeMethods.SendMessage(view.Handle, 0x0202 /* WM_LBUTTONUP */, IntPtr.Zero, point);
+            }
+            Assert.Equal(new[] { "Fi", "Branch" }, new[] { view.Columns[LayoutView.ColumnIndexX].HeaderText, view.Columns[LayoutView.ColumnIndexComment].HeaderText });
         }
     }
 
