@@ -143,14 +143,19 @@ public class LayoutViewTests
         using (host.Form)
         {
             LayoutView view = host.View;
-            foreach (int column in new[] { LayoutView.ColumnIndexX, LayoutView.ColumnIndexComment })
+            void DoubleClick(int column)
             {
                 System.Drawing.Rectangle header = view.GetCellDisplayRectangle(column, -1, false);
                 var point = (IntPtr)((header.Top + header.Height / 2) << 16 | header.Left + header.Width / 2);
-                Win32Native.NativeMethods.SendMessage(view.Handle, 0x0203 /* WM_LBUTTONDBLCLK */, (IntPtr)1, point);
-                Win32Native.NativeMethods.SendMessage(view.Handle, 0x0202 /* WM_LBUTTONUP */, IntPtr.Zero, point);
+                foreach (int message in new[] { 0x0201 /* WM_LBUTTONDOWN */, 0x0202, 0x0203 /* WM_LBUTTONDBLCLK */, 0x0202 /* WM_LBUTTONUP */ })
+                    Win32Native.NativeMethods.SendMessage(view.Handle, message, (IntPtr)(message == 0x0202 ? 0 : 1), point);
             }
+            DoubleClick(LayoutView.ColumnIndexX);
+            DoubleClick(LayoutView.ColumnIndexComment);
             Assert.Equal(new[] { "Fi", "Branch" }, new[] { view.Columns[LayoutView.ColumnIndexX].HeaderText, view.Columns[LayoutView.ColumnIndexComment].HeaderText });
+            // The clicks sort nothing (Mono sorted a header clicked again in reverse): the rows keep their tags.
+            DoubleClick(LayoutView.ColumnIndexComment);
+            Assert.Equal(new object[] { 1, 2 }, view.Rows.Cast<DataGridViewRow>().Take(2).Select(r => r.Tag));
         }
     }
 

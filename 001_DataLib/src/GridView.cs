@@ -656,6 +656,15 @@ namespace DataLib
 		internal virtual void OnRowHeaderCellValueNeeded(DataGridViewRowHeaderCell sender, DataGridViewCellValueEventArgs e) { }
 
 		/// <summary>
+		/// Mono sorts a virtual grid on a header click, so its rows leave the values and tags kept by
+		/// their index; as on .NET, a column that is not data-bound is sorted only outside virtual mode.
+		/// </summary>
+		public override void Sort(DataGridViewColumn dataGridViewColumn, ListSortDirection direction)
+		{
+			if (_monoUserAddedRowEvent == null || !VirtualMode || dataGridViewColumn.IsDataBound) base.Sort(dataGridViewColumn, direction);
+		}
+
+		/// <summary>
 		/// Mono's grid raises no ColumnHeaderMouseDoubleClick (its double click counts on cells
 		/// only); a double click on a column header raises it here, as on .NET.
 		/// </summary>
