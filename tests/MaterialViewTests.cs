@@ -94,6 +94,7 @@ public class MaterialViewTests
     [InlineData(MaterialViewMode.ASME, "_diagramTE", 0, "2*(", "'2*(' is not a valid number or expression.")]
     [InlineData(MaterialViewMode.ASME_B311, "_diagramTSt", 1, "1.2", "WLD must be greater than or equal to 0.5 and less than or equal to 1.0.")]
     [InlineData(MaterialViewMode.ASME, "_materialView", 0, "steel 20", "A material with the label 'steel 20' already exists.")]
+    [InlineData(MaterialViewMode.ASME, "_materialView", 0, "steel 20 ", "A material with the label 'steel 20' already exists.")]
     [InlineData(MaterialViewMode.ASME, "_materialView", 6, "1.5", "Mu must be greater than or equal to 0 and less than or equal to 1.")]
     [InlineData(MaterialViewMode.PNAE, "_materialView", 7, "-1", "M must be greater than or equal to 0.")]
     [InlineData(MaterialViewMode.ASME_NB, "_materialView", 7, "0", "M must be greater than 0.")]

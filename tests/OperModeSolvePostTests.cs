@@ -81,6 +81,7 @@ public class OperModeSolvePostTests
 
     [Theory]
     [InlineData(LoadGroupViewGeneral.ColumnLabel, "g1")]
+    [InlineData(LoadGroupViewGeneral.ColumnLabel, " g1")]
     [InlineData(LoadGroupViewGeneral.ColumnPress, "")]
     [InlineData(LoadGroupViewGeneral.ColumnIns, "1-3")]
     [InlineData(LoadGroupViewGeneral.ColumnKo, "abc")]
@@ -93,7 +94,7 @@ public class OperModeSolvePostTests
             string header = general.Columns[column].HeaderText;
             string expected = column switch
             {
-                LoadGroupViewGeneral.ColumnLabel => string.Format(Res("MsgLoadGroupWithAlreadyExists"), text, header),
+                LoadGroupViewGeneral.ColumnLabel => string.Format(Res("MsgLoadGroupWithAlreadyExists"), text.Trim(), header),
                 LoadGroupViewGeneral.ColumnPress => string.Format(Res("MessageFieldIsRequired"), header, header),
                 LoadGroupViewGeneral.ColumnIns => string.Format(Res("MsgValueMustBeGreaterOrEqualTo"), "0", header),
                 _ => Assert.Throws<FormatException>(() => float.Parse(text)).Message,

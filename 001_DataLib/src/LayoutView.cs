@@ -890,7 +890,7 @@ namespace DataLib
             switch (e.ColumnIndex)
             {
                 case ColumnIndexNode:
-                    string nodeValue = e.FormattedValue as string;
+                    string nodeValue = (e.FormattedValue as string)?.Trim();
                     if (string.IsNullOrEmpty(nodeValue)) { e.Cancel = true; return; }
                     args.Value = nodeValue;
                     break;

@@ -153,7 +153,7 @@ public class LoadGroupViewGeneral : GridView
 		if (IsCurrentCellInEditMode)
 			if (e.RowIndex != NewRowIndex)
 			{
-				string s = e.FormattedValue as string;
+				string s = (e.FormattedValue as string)?.Trim();
 				string errMsg = null;
 
 				if (String.IsNullOrEmpty(s))

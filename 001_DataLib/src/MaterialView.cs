@@ -49,7 +49,7 @@ namespace DataLib {
 			// Only cells being edited are checked; the new-row placeholder and the Type combo
 			// column are skipped.
 			if (IsCurrentCellInEditMode && e.RowIndex != NewRowIndex && e.ColumnIndex != _colType.Index) {
-				string val = e.FormattedValue as string;
+				string val = (e.FormattedValue as string)?.Trim();
 				if (string.IsNullOrEmpty(val)) {	// empty cell value
 					err = DataLib.Properties.Resources.MessageFieldIsRequired;
 					// For a missing value, {0} shows the column header instead.

@@ -65,7 +65,7 @@ internal class OperModeView : GridView
 	{
 		if (this.IsCurrentCellInEditMode && e.RowIndex != NewRowIndex)
 		{
-			string s = e.FormattedValue as string;
+			string s = (e.FormattedValue as string)?.Trim();
 			string errMsg = null;
 			switch (e.ColumnIndex)
 			{

@@ -38,7 +38,7 @@ namespace DataLib
 			// comment column.
 			if (!this.IsCurrentCellInEditMode || e.RowIndex == this.NewRowIndex || e.ColumnIndex == 6) return;
 
-			string value = e.FormattedValue as string;
+			string value = (e.FormattedValue as string)?.Trim();
 			string text = null;
 			string extra = string.Empty;
 
