@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using DataLib;
+using Win32Native;
 using Xunit;
 
 namespace Tests;
@@ -41,6 +44,13 @@ public class GridViewTests
         grid.AddRow(9);
         return (form, grid, host);
     }
+
+    /// <summary>
+    /// Hands a window message to the control as the message loop does: a key in wParam, a mouse
+    /// button at the point.
+    /// </summary>
+    private static void Send(Control control, int message, int wParam, Point point = default) =>
+        NativeMethods.SendMessage(control.Handle, message, (IntPtr)wParam, (IntPtr)(point.Y << 16 | point.X));
 
     internal static bool Edit(GridView grid, int column, int row, string text)
     {
@@ -103,5 +113,77 @@ public class GridViewTests
             Assert.Equal("B", host[9][0]);
             Assert.True(Edit(grid, 0, 1, "B"));
         }
+    }
+
+    [Fact]
+    public void EscapeDropsTheRowAnEditAddedBeforeItGotAValue()
+    {
+        var (form, grid, host) = ShowHostedGrid();
+        using (form)
+        {
+            var events = new List<string>();
+            grid.UserAddedRow += (s, e) => { host[e.Row.Index + 10] = new object[2]; e.Row.Tag = e.Row.Index + 10; events.Add("added " + e.Row.Index); };
+            grid.UserDeletingRow += (s, e) => events.Add("deleting " + e.Row.Index);
+            grid.Focus();
+            grid.CurrentCell = grid[0, 2];
+            Assert.True(grid.BeginEdit(true));
+            var escape = Message.Create(grid.EditingControl.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+            Assert.True(grid.EditingControl.PreProcessMessage(ref escape));
+            Assert.Equal(3, grid.RowCount);
+            Assert.True(grid.BeginEdit(true));
+            grid.EditingControl.Text = "x";
+            Assert.True(grid.CommitAndEndEdit());
+            Assert.Equal(new[] { "added 2", "deleting 2", "added 2" }, events);
+            Assert.Equal("x", host[12][0]);
+        }
+    }
+
+    [Fact]
+    public void OneKeystrokeBeginsOneEdit()
+    {
+        var (form, grid, _) = ShowHostedGrid();
+        using (form)
+        {
+            int asked = 0;
+            // As a host that edits the cell in its own dialog: the edit in the cell is refused.
+            grid.CellBeginEdit += (s, e) => { asked++; e.Cancel = true; };
+            grid.CurrentCell = grid[1, 0];
+            // Key-down, character and key-up of one keystroke.
+            foreach (var (message, key) in new[] { (0x100, (int)Keys.D5), (0x102, '5'), (0x101, (int)Keys.D5) }) Send(grid, message, key);
+            Assert.Equal(1, asked);
+        }
+    }
+
+    [Fact]
+    public void RightButtonNeitherEditsNorChangesTheSelection()
+    {
+        var (form, grid, _) = ShowHostedGrid();
+        using (form)
+        {
+            grid.CurrentCell = grid[0, 1];
+            grid.Rows[0].Selected = grid.Rows[1].Selected = true;
+            const int WM_RBUTTONDOWN = 0x204;
+            Send(grid, WM_RBUTTONDOWN, 0, grid.GetCellDisplayRectangle(0, 1, false).Location + new Size(5, 5));
+            Send(grid, WM_RBUTTONDOWN, 0, grid.GetCellDisplayRectangle(-1, 0, false).Location + new Size(5, 5));
+            Assert.False(grid.IsCurrentCellInEditMode);
+            Assert.Equal(2, grid.SelectedTagCount);
+        }
+    }
+
+    [Fact]
+    public void LeavingTheGridValidatesItsRow()
+    {
+        using DiagramEditForm dialog = MaterialViewTests.CurveDialog();
+        dialog.Show();
+        var grid = (GridView)dialog.Controls.Find("_dataGridView", true)[0];
+        grid.Focus();
+        Assert.True(Edit(grid, 1, 1, "160"));
+        var ok = (Button)dialog.AcceptButton;
+        Assert.Equal("The values of Sa must not increase.", MaterialViewTests.ShownMessage(() =>
+        {
+            Send(ok, 0x201, 0, new Point(5, 5));
+            Send(ok, 0x202, 0, new Point(5, 5));
+        }));
+        Assert.Equal(DialogResult.None, dialog.DialogResult);
     }
 }

@@ -143,7 +143,7 @@ public class MaterialViewTests
         Assert.False(grid.BeginEdit(true));
         Assert.Empty(events);
     }
-    private static DiagramEditForm CurveDialog()
+    internal static DiagramEditForm CurveDialog()
     {
         var dialog = new DiagramEditForm(2, 0, false);
         dialog.TempList.AddRange(new[] { 20f, 100f });

@@ -56,7 +56,11 @@ namespace DataLib
 
 		protected BitVector32 BitFlags;
 		private int _lastCurrentRow = -1;
-		private bool _newRowEntered;
+		private bool _newRowEntered, _keyMessageAfterKeyDown;
+		/// <summary>
+		/// The row an edit added under Mono (OnEditingControlShowing) while it has received no value.
+		/// </summary>
+		private DataGridViewRow _rowAddedByEdit;
 		private readonly ToolStripMenuItem _itemProperties;
 
 		public GridView() : this(typeof(DataGridViewRowHeaderCell)) { }
@@ -207,6 +211,7 @@ namespace DataLib
 			base.OnCurrentCellChanged(e);
 			if (CurrentCellAddress.Y == _lastCurrentRow) return;
 			_lastCurrentRow = CurrentCellAddress.Y;
+			_rowAddedByEdit = null;
 			// Only a row that became current is reported: OperModeViewControl reads the row's tag.
 			if (ProcessEvents && 0 <= _lastCurrentRow) CurrentRowChanged?.Invoke(this, new GridViewCtrlRowEventArgs(GetRowTag(_lastCurrentRow), _lastCurrentRow));
 		}
@@ -412,9 +417,60 @@ namespace DataLib
 				typeof(DataGridView).GetField("new_row_editing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, false);
 				typeof(DataGridView).GetField("editing_row", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, null);
 				typeof(DataGridView).GetMethod("PrepareEditingRow", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { true, false });
+				_rowAddedByEdit = CurrentRow;
 			}
 			base.OnEditingControlShowing(e);
 		}
+
+		protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
+		{
+			_rowAddedByEdit = null;
+			base.OnCellValuePushed(e);
+		}
+
+		/// <summary>
+		/// Mono's Escape cancels the edit without CellEndEdit and rolls back only a row that is still
+		/// its new row, so the row an edit added stayed blank; as on .NET, that row is dropped when
+		/// it has received no value, as DeleteRows drops a row.
+		/// </summary>
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			DataGridViewRow row = e.KeyData == Keys.Escape ? _rowAddedByEdit : null;
+			bool processed = base.ProcessDataGridViewKey(e);
+			if (row == null || row != CurrentRow) return processed;
+			_rowAddedByEdit = null;
+			var deleting = new DataGridViewRowCancelEventArgs(row);
+			OnUserDeletingRow(deleting);
+			if (deleting.Cancel) return true;
+			Rows.Remove(row);
+			OnUserDeletedRow(new DataGridViewRowEventArgs(row));
+			// The current cell is now on the new row, with Mono's address left stale until a move;
+			// setting it again updates the address, and the next edit there adds a row again.
+			CurrentCell = CurrentCell;
+			_newRowEntered = true;
+			return true;
+		}
+
+		/// <summary>
+		/// Mono's grid begins an edit for each key message of a keystroke (key-down, character,
+		/// key-up) while the cell's KeyEntersEditMode allows it, so a refused begin-edit ran two or
+		/// three times; as on .NET, only the key-down begins one.
+		/// </summary>
+		protected override bool ProcessKeyEventArgs(ref Message m)
+		{
+			const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
+			_keyMessageAfterKeyDown = _monoUserAddedRowEvent != null && m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && EditingControl == null;
+			try
+			{
+				return base.ProcessKeyEventArgs(ref m);
+			}
+			finally
+			{
+				_keyMessageAfterKeyDown = false;
+			}
+		}
+
+		public override bool BeginEdit(bool selectAll) => !_keyMessageAfterKeyDown && base.BeginEdit(selectAll);
 
 		/// <summary>
 		/// For cells edited in a dialog of the owner: the grid is disabled while the CellBeginEdit
@@ -466,6 +522,23 @@ namespace DataLib
 			{
 				BitFlags[_currentCellAddressChangingBit] = false;
 			}
+		}
+
+		/// <summary>
+		/// Under Mono the row is also validated, as on .NET, when the focus leaves the grid: a
+		/// refused edit or row keeps the focus in the grid.
+		/// </summary>
+		protected override void OnValidating(CancelEventArgs e)
+		{
+			int row = CurrentCellAddress.Y;
+			if (_monoUserAddedRowEvent != null && 0 <= row && row < RowCount)
+			{
+				var rowEvent = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
+				if (EndEdit()) OnRowValidating(rowEvent);
+				else rowEvent.Cancel = true;
+				e.Cancel = rowEvent.Cancel;
+			}
+			if (!e.Cancel) base.OnValidating(e);
 		}
 
 		private static bool IsUserMove()
@@ -596,7 +669,11 @@ namespace DataLib
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			PointMouseDown = e.Location;
-			base.OnMouseDown(e);
+			// Mono's grid takes every button for the left one (a right click on the current cell
+			// began its edit, one on a selected row's header cut the selection to that row); as on
+			// .NET, only the left button moves, selects or edits, and the context menu acts on the
+			// current selection.
+			if (_monoUserAddedRowEvent == null || e.Button == MouseButtons.Left) base.OnMouseDown(e);
 		}
 
 		/// <summary>
