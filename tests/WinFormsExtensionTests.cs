@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -96,6 +97,34 @@ public class WinFormsExtensionTests
 		foreach (char ch in "a1b2")
 			NativeMethods.SendMessage(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)ch, IntPtr.Zero);
 		Assert.Equal("12", box.Text);
+	}
+
+	[Fact]
+	public void ComboCellsAreEditedAndTheChosenItemPushed()
+	{
+		using var form = new Form();
+		// Read first, as DataLib's GridView does: Mono creates it at the first combo edit and
+		// rebinds the grid, which ends that edit.
+		_ = form.BindingContext;
+		var grid = new DataGridView { VirtualMode = true, AllowUserToAddRows = false };
+		var direction = new WinFormsExtension.DataGridViewComboBoxColumn();
+		direction.Items.AddRange("+X", "-X", "+Y");
+		var method = new WinFormsExtension.DataGridViewComboBoxColumn
+			{ DataSource = new[] { new { Value = 0, Name = "Lin-Lin" }, new { Value = 11, Name = "Log-Log" } }, DisplayMember = "Name", ValueMember = "Value" };
+		grid.Columns.AddRange(direction, method);
+		var values = new object[] { "-X", 0 };
+		var validated = new List<object>();
+		grid.CellValueNeeded += (s, e) => e.Value = values[e.ColumnIndex];
+		grid.CellValuePushed += (s, e) => values[e.ColumnIndex] = e.Value;
+		grid.CellValidating += (s, e) => { if (grid.IsCurrentCellInEditMode) validated.Add(e.FormattedValue); };
+		form.Controls.Add(grid);
+		form.Show();
+		grid.RowCount = 1;
+		Assert.True(MaterialViewTests.Edit(grid, 0, 0, "+Y"));
+		Assert.True(MaterialViewTests.Edit(grid, 1, 0, "Log-Log"));
+		Assert.Equal(new object[] { "+Y", 11 }, values);
+		// The handlers see the chosen text, as on .NET.
+		Assert.Equal(new object[] { "+Y", "Log-Log" }, validated);
 	}
 
 	[Fact]

@@ -7,6 +7,8 @@ namespace WinFormsExtension;
 public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBoxCell {
 	public override Type EditType => typeof(DataGridViewComboBoxEditingControl);
 
+	private bool _editedTextPending;
+
 	/// <summary>
 	/// Mono shows and parses the value itself; .NET shows the DisplayMember of the DataSource item
 	/// whose ValueMember equals it, and parses the shown text back to that value.
@@ -14,8 +16,15 @@ public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBo
 	protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context) =>
 		Lookup(ValueMember, value, DisplayMember) ?? base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
 
+	/// <summary>
+	/// Under Mono the text goes through to CellValidating, as on .NET; SetValue parses it.
+	/// </summary>
 	public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter) =>
-		Lookup(DisplayMember, formattedValue, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		(_editedTextPending = DataGridViewBase.IsMonoCommitEditParsing()) ? formattedValue
+			: Lookup(DisplayMember, formattedValue, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+
+	protected override bool SetValue(int rowIndex, object value) =>
+		base.SetValue(rowIndex, _editedTextPending ? ParseFormattedValue(value, InheritedStyle, null, null) : value);
 
 	private object Lookup(string keyMember, object key, string resultMember) {
 		if (!(DataSource is System.Collections.IList list) || string.IsNullOrEmpty(keyMember) || string.IsNullOrEmpty(resultMember)) return null;
@@ -25,7 +34,11 @@ public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBo
 		return null;
 	}
 
+	/// <summary>
+	/// The editor reads its grid while the base fills it; Mono gives it the grid only after this call.
+	/// </summary>
 	public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle) {
+		((IDataGridViewEditingControl)DataGridView.EditingControl).EditingControlDataGridView = DataGridView;
 		base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
 		if (DataGridView.EditingControl is ComboBox comboBox && OwningColumn is DataGridViewComboBoxColumn column)
 			comboBox.DropDownStyle = column.ComboBoxStyle;
