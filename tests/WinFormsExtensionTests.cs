@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Win32Native;
 using WinFormsExtension;
@@ -85,6 +86,32 @@ public class WinFormsExtensionTests
 			Application.DoEvents();
 		}
 		Assert.Equal("345", box.Text);
+	}
+
+	[Fact]
+	public void FullInputValidatingTextBoxTakesBackspaceAndPastesUpToMaxLength()
+	{
+		using var form = new Form();
+		var box = new PasteBox { MaxLength = 6, Text = "L7-OLD" };
+		var pasted = new List<string>();
+		box.TextPasting += (s, e) => { pasted.Add(e.Text); e.Handled = e.Text.Contains("x"); };
+		form.Controls.Add(box);
+		form.Show();
+		box.SelectionStart = 6;
+		NativeMethods.SendMessage(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)'\b', IntPtr.Zero);
+		Assert.Equal("L7-OL", box.Text);
+		box.SelectAll();
+		Clipboard.SetText("L8-NEW");
+		box.Press(Keys.Control | Keys.V);
+		Application.DoEvents();
+		Assert.Equal("L8-NEW", box.Text);
+		// Mono's own context menu pastes through the same check, once.
+		box.SelectAll();
+		Clipboard.SetText("L9-x");
+		((MenuItem)typeof(TextBox).GetField("paste", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).PerformClick();
+		Application.DoEvents();
+		Assert.Equal("L8-NEW", box.Text);
+		Assert.Equal(new[] { "L8-NEW", "L9-x" }, pasted);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Win32Native;
 
@@ -19,6 +20,13 @@ namespace WinFormsExtension
 		public InputValidatingTextBox()
 		{
 			this._toolTip = new BallonToolTip(this);
+			// Mono's own context menu pastes through Paste(), not WM_PASTE; its Paste item posts
+			// WM_PASTE instead, so that the paste is checked as one made with the keys.
+			if (DataGridViewBase.IsMono && typeof(TextBox).GetField("paste", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(this) is MenuItem paste)
+			{
+				paste.Click -= (EventHandler) Delegate.CreateDelegate(typeof(EventHandler), this, typeof(TextBox).GetMethod("paste_Click", BindingFlags.Instance | BindingFlags.NonPublic));
+				paste.Click += (sender, e) => NativeMethods.PostMessage(Handle, 0x0302 /* WM_PASTE */, IntPtr.Zero, IntPtr.Zero);
+			}
 		}
 
 		/// <summary>
@@ -60,7 +68,7 @@ namespace WinFormsExtension
 			{
 				this._toolTip.ShowBallonTip(PromptInvalidSymbol);
 			}
-			else if (this.TextLength == this.MaxLength)
+			else if (!char.IsControl(e.KeyChar) && this.TextLength - this.SelectionLength >= this.MaxLength)
 			{
 				this._toolTip.ShowBallonTip(PromptTextLengthMax);
 				e.Handled = true;
@@ -83,7 +91,7 @@ namespace WinFormsExtension
 			{
 				this._toolTip.ShowBallonTip(PromptInvalidText);
 			}
-			else if ((this.TextLength + e.Text.Length) >= this.MaxLength)
+			else if ((this.TextLength - this.SelectionLength + e.Text.Length) > this.MaxLength)
 			{
 				e.Handled = true;
 				this._toolTip.ShowBallonTip(PromptTextLengthMax);
