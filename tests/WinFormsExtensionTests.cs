@@ -54,12 +54,15 @@ public class WinFormsExtensionTests
 	[Fact]
 	public void FindDialogRaisesFindWithTextAndCase()
 	{
-		using var dialog = new FindDialog { TextToFind = "pipe" };
+		using var dialog = new FindDialog();
 		dialog.Show();
+		var findNext = (Button)dialog.Controls["_buttonOk"];
+		Assert.False(findNext.Enabled);
+		dialog.TextToFind = "pipe";
 		((CheckBox)dialog.Controls["_checkBox"]).Checked = true;
 		string found = null;
 		dialog.Find += (s, e) => found = dialog.TextToFind + dialog.CaseSensitive;
-		((Button)dialog.Controls["_buttonOk"]).PerformClick();
+		findNext.PerformClick();
 		Assert.Equal("pipeTrue", found);
 	}
 
