@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace WinFormsExtension
@@ -27,6 +28,14 @@ namespace WinFormsExtension
 					Name = "OkCancelCtrl"
 				}
 			});
+			// Mono's ToolStripControlHost disposes its control from its finalizer too, which ended
+			// the program with an exception once a menu was left to the finalizers; the hosted
+			// controls are left to their own finalizers.
+			if (DataGridViewBase.IsMono)
+			{
+				GC.SuppressFinalize(Items["CheckedListBox"]);
+				GC.SuppressFinalize(Items["OkCancelCtrl"]);
+			}
 		}
 
 		/// <summary>
@@ -53,13 +62,28 @@ namespace WinFormsExtension
 		private void ButtonOkClick(object sender, EventArgs e)
 		{
 			OkClick?.Invoke(this, e);
-			Close();
+			CloseMenu();
 		}
 
 		private void ButtonCancelClick(object sender, EventArgs e)
 		{
 			CancelClick?.Invoke(this, e);
-			Close();
+			CloseMenu();
+		}
+
+		/// <summary>
+		/// Closes the menu as a click on one of its items does. Under Mono, Close alone leaves the
+		/// hidden menu taking the keys typed into the form.
+		/// </summary>
+		private void CloseMenu()
+		{
+			if (!DataGridViewBase.IsMono)
+			{
+				Close();
+				return;
+			}
+			typeof(ToolStrip).GetMethod("Dismiss", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(ToolStripDropDownCloseReason) }, null)
+				.Invoke(this, new object[] { ToolStripDropDownCloseReason.CloseCalled });
 		}
 
 		protected override void OnItemClicked(ToolStripItemClickedEventArgs e)
