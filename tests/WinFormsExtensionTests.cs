@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Win32Native;
 using WinFormsExtension;
@@ -52,12 +54,15 @@ public class WinFormsExtensionTests
 	[Fact]
 	public void FindDialogRaisesFindWithTextAndCase()
 	{
-		using var dialog = new FindDialog { TextToFind = "pipe" };
+		using var dialog = new FindDialog();
 		dialog.Show();
+		var findNext = (Button)dialog.Controls["_buttonOk"];
+		Assert.False(findNext.Enabled);
+		dialog.TextToFind = "pipe";
 		((CheckBox)dialog.Controls["_checkBox"]).Checked = true;
 		string found = null;
 		dialog.Find += (s, e) => found = dialog.TextToFind + dialog.CaseSensitive;
-		((Button)dialog.Controls["_buttonOk"]).PerformClick();
+		findNext.PerformClick();
 		Assert.Equal("pipeTrue", found);
 	}
 
@@ -87,6 +92,32 @@ public class WinFormsExtensionTests
 	}
 
 	[Fact]
+	public void FullInputValidatingTextBoxTakesBackspaceAndPastesUpToMaxLength()
+	{
+		using var form = new Form();
+		var box = new PasteBox { MaxLength = 6, Text = "L7-OLD" };
+		var pasted = new List<string>();
+		box.TextPasting += (s, e) => { pasted.Add(e.Text); e.Handled = e.Text.Contains("x"); };
+		form.Controls.Add(box);
+		form.Show();
+		box.SelectionStart = 6;
+		NativeMethods.SendMessage(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)'\b', IntPtr.Zero);
+		Assert.Equal("L7-OL", box.Text);
+		box.SelectAll();
+		Clipboard.SetText("L8-NEW");
+		box.Press(Keys.Control | Keys.V);
+		Application.DoEvents();
+		Assert.Equal("L8-NEW", box.Text);
+		// Mono's own context menu pastes through the same check, once.
+		box.SelectAll();
+		Clipboard.SetText("L9-x");
+		((MenuItem)typeof(TextBox).GetField("paste", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).PerformClick();
+		Application.DoEvents();
+		Assert.Equal("L8-NEW", box.Text);
+		Assert.Equal(new[] { "L8-NEW", "L9-x" }, pasted);
+	}
+
+	[Fact]
 	public void NumberBoxTakesOnlyDigits()
 	{
 		using var form = new Form();
@@ -96,6 +127,34 @@ public class WinFormsExtensionTests
 		foreach (char ch in "a1b2")
 			NativeMethods.SendMessage(box.Handle, 0x0102 /* WM_CHAR */, (IntPtr)ch, IntPtr.Zero);
 		Assert.Equal("12", box.Text);
+	}
+
+	[Fact]
+	public void ComboCellsAreEditedAndTheChosenItemPushed()
+	{
+		using var form = new Form();
+		// Read first, as DataLib's GridView does: Mono creates it at the first combo edit and
+		// rebinds the grid, which ends that edit.
+		_ = form.BindingContext;
+		var grid = new DataGridView { VirtualMode = true, AllowUserToAddRows = false };
+		var direction = new WinFormsExtension.DataGridViewComboBoxColumn();
+		direction.Items.AddRange("+X", "-X", "+Y");
+		var method = new WinFormsExtension.DataGridViewComboBoxColumn
+			{ DataSource = new[] { new { Value = 0, Name = "Lin-Lin" }, new { Value = 11, Name = "Log-Log" } }, DisplayMember = "Name", ValueMember = "Value" };
+		grid.Columns.AddRange(direction, method);
+		var values = new object[] { "-X", 0 };
+		var validated = new List<object>();
+		grid.CellValueNeeded += (s, e) => e.Value = values[e.ColumnIndex];
+		grid.CellValuePushed += (s, e) => values[e.ColumnIndex] = e.Value;
+		grid.CellValidating += (s, e) => { if (grid.IsCurrentCellInEditMode) validated.Add(e.FormattedValue); };
+		form.Controls.Add(grid);
+		form.Show();
+		grid.RowCount = 1;
+		Assert.True(MaterialViewTests.Edit(grid, 0, 0, "+Y"));
+		Assert.True(MaterialViewTests.Edit(grid, 1, 0, "Log-Log"));
+		Assert.Equal(new object[] { "+Y", 11 }, values);
+		// The handlers see the chosen text, as on .NET.
+		Assert.Equal(new object[] { "+Y", "Log-Log" }, validated);
 	}
 
 	[Fact]
