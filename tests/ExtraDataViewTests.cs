@@ -98,8 +98,8 @@ public class ExtraDataViewTests
             view.SetRelativePathState();
             Assert.Equal(CheckState.Indeterminate, box.CheckState);
             // The user's first click on the box.
-            Win32Native.NativeMethods.SendMessage(box.Handle, 0x0201 /* WM_LBUTTONDOWN */, (IntPtr)1, (IntPtr)0x50005);
-            Win32Native.NativeMethods.SendMessage(box.Handle, 0x0202 /* WM_LBUTTONUP */, IntPtr.Zero, (IntPtr)0x50005);
+            GridViewTests.Send(box, 0x0201 /* WM_LBUTTONDOWN */, 1, new System.Drawing.Point(5, 5));
+            GridViewTests.Send(box, 0x0202 /* WM_LBUTTONUP */, 0, new System.Drawing.Point(5, 5));
             Assert.Equal(new object[] { true, true, true }, new[] { host[1][4], host[2][4], host[3][4] });
             Assert.Equal(CheckState.Checked, box.CheckState);
         }

@@ -49,7 +49,7 @@ public class GridViewTests
     /// Hands a window message to the control as the message loop does: a key in wParam, a mouse
     /// button at the point.
     /// </summary>
-    private static void Send(Control control, int message, int wParam, Point point = default) =>
+    internal static void Send(Control control, int message, int wParam, Point point = default) =>
         NativeMethods.SendMessage(control.Handle, message, (IntPtr)wParam, (IntPtr)(point.Y << 16 | point.X));
 
     internal static bool Edit(GridView grid, int column, int row, string text)

@@ -146,9 +146,9 @@ public class LayoutViewTests
             void DoubleClick(int column)
             {
                 System.Drawing.Rectangle header = view.GetCellDisplayRectangle(column, -1, false);
-                var point = (IntPtr)((header.Top + header.Height / 2) << 16 | header.Left + header.Width / 2);
+                var point = new System.Drawing.Point(header.Left + header.Width / 2, header.Top + header.Height / 2);
                 foreach (int message in new[] { 0x0201 /* WM_LBUTTONDOWN */, 0x0202, 0x0203 /* WM_LBUTTONDBLCLK */, 0x0202 /* WM_LBUTTONUP */ })
-                    Win32Native.NativeMethods.SendMessage(view.Handle, message, (IntPtr)(message == 0x0202 ? 0 : 1), point);
+                    GridViewTests.Send(view, message, message == 0x0202 ? 0 : 1, point);
             }
             DoubleClick(LayoutView.ColumnIndexX);
             DoubleClick(LayoutView.ColumnIndexComment);

@@ -27,6 +27,19 @@ namespace DataLib
 				else SetSplitContainerRatioHeight(splitContainer, value);
 			}
 		}
+
+		/// <summary>
+		/// The master grid in the first panel, the detail grid joined to it in the second; the master
+		/// is the active view.
+		/// </summary>
+		protected void AddMasterAndDetail(GridView master, SlaveView detail)
+		{
+			master.Dock = detail.Dock = DockStyle.Fill;
+			detail.MasterView = master;
+			splitContainer.Panel1.Controls.Add(master);
+			splitContainer.Panel2.Controls.Add(detail);
+			ActiveView = master;
+		}
 	}
 
 	/// <summary>
@@ -52,11 +65,9 @@ namespace DataLib
 		public ForceViewControl()
 		{
 			splitContainer.Orientation = Orientation.Horizontal;
-			ForceView = new ForceView { Dock = DockStyle.Fill, Name = "forceView" };
-			ForceDataView = new ForceDataView { Dock = DockStyle.Fill, Name = "forceDataView", MasterView = ForceView };
-			splitContainer.Panel1.Controls.Add(ForceView);
-			splitContainer.Panel2.Controls.Add(ForceDataView);
-			ActiveView = ForceView;
+			ForceView = new ForceView { Name = "forceView" };
+			ForceDataView = new ForceDataView { Name = "forceDataView" };
+			AddMasterAndDetail(ForceView, ForceDataView);
 		}
 
 		public ForceView ForceView { get; }
@@ -71,11 +82,9 @@ namespace DataLib
 	{
 		public FatigueViewControl()
 		{
-			FatigueView = new FatigueView { Dock = DockStyle.Fill, Name = "fatigueView" };
-			FatigueDataView = new FatigueDataView { Dock = DockStyle.Fill, Name = "fatigueDataView", MasterView = FatigueView };
-			splitContainer.Panel1.Controls.Add(FatigueView);
-			splitContainer.Panel2.Controls.Add(FatigueDataView);
-			ActiveView = FatigueView;
+			FatigueView = new FatigueView { Name = "fatigueView" };
+			FatigueDataView = new FatigueDataView { Name = "fatigueDataView" };
+			AddMasterAndDetail(FatigueView, FatigueDataView);
 		}
 
 		public FatigueView FatigueView { get; }
