@@ -133,10 +133,7 @@ public class WinFormsExtensionTests
 	public void ComboCellsAreEditedAndTheChosenItemPushed()
 	{
 		using var form = new Form();
-		// Read first, as DataLib's GridView does: Mono creates it at the first combo edit and
-		// rebinds the grid, which ends that edit.
-		_ = form.BindingContext;
-		var grid = new DataGridView { VirtualMode = true, AllowUserToAddRows = false };
+		var grid = new DataGridViewBase { VirtualMode = true, AllowUserToAddRows = false };
 		var direction = new WinFormsExtension.DataGridViewComboBoxColumn();
 		direction.Items.AddRange("+X", "-X", "+Y");
 		var method = new WinFormsExtension.DataGridViewComboBoxColumn
@@ -149,8 +146,10 @@ public class WinFormsExtensionTests
 		grid.CellValidating += (s, e) => { if (grid.IsCurrentCellInEditMode) validated.Add(e.FormattedValue); };
 		form.Controls.Add(grid);
 		form.Show();
-		grid.RowCount = 1;
-		Assert.True(MaterialViewTests.Edit(grid, 0, 0, "+Y"));
+		grid.RowCount = 2;
+		// The first combo edit of the form stays on its cell.
+		Assert.True(MaterialViewTests.Edit(grid, 0, 1, "+Y"));
+		Assert.Equal((0, 1), (grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
 		Assert.True(MaterialViewTests.Edit(grid, 1, 0, "Log-Log"));
 		Assert.Equal(new object[] { "+Y", 11 }, values);
 		// The handlers see the chosen text, as on .NET.

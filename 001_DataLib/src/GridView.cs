@@ -753,17 +753,6 @@ namespace DataLib
 				OnColumnHeaderMouseDoubleClick(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X - hit.ColumnX, e.Y - hit.RowY, e));
 		}
 
-		/// <summary>
-		/// Mono creates the form's BindingContext when it is first read and then rebinds every grid,
-		/// which ends the edit in progress; a combo editor given a DataSource as its edit begins
-		/// (SupportLoadsView) reads it, so it is read here first.
-		/// </summary>
-		protected override void OnHandleCreated(EventArgs e)
-		{
-			base.OnHandleCreated(e);
-			_ = BindingContext;
-		}
-
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			if (!BitFlags[_firstPaintDoneBit])

@@ -84,6 +84,16 @@ public class DataGridViewBase : DataGridView {
 		base.OnLayout(e);
 	}
 
+	/// <summary>
+	/// Mono creates the form's BindingContext when it is first read and then rebinds every grid,
+	/// which ends the edit in progress; a combo editor reads it as its edit begins, so it is read
+	/// here first.
+	/// </summary>
+	protected override void OnHandleCreated(EventArgs e) {
+		base.OnHandleCreated(e);
+		_ = BindingContext;
+	}
+
 	protected override void OnCellDoubleClick(DataGridViewCellEventArgs e) {
 		base.OnCellDoubleClick(e);
 		if (EditOnCellDoubleClick && 0 <= e.ColumnIndex && 0 <= e.RowIndex && !IsCurrentCellInEditMode) BeginEdit(true);
