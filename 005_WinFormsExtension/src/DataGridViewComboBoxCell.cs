@@ -19,12 +19,19 @@ public class DataGridViewComboBoxCell : System.Windows.Forms.DataGridViewComboBo
 	/// <summary>
 	/// Under Mono the text goes through to CellValidating, as on .NET; SetValue parses it.
 	/// </summary>
-	public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter) =>
-		(_editedTextPending = DataGridViewBase.IsMonoCommitEditParsing()) ? formattedValue
-			: Lookup(DisplayMember, formattedValue, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+	public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter) {
+		// As in DataGridViewTextBoxCell, a parse by a CellValidating handler leaves the pending
+		// text of the commit to SetValue.
+		if (DataGridViewBase.IsMonoCommitEditParsing()) _editedTextPending = true;
+		else return Lookup(DisplayMember, formattedValue, ValueMember) ?? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		return formattedValue;
+	}
 
-	protected override bool SetValue(int rowIndex, object value) =>
-		base.SetValue(rowIndex, _editedTextPending ? ParseFormattedValue(value, InheritedStyle, null, null) : value);
+	protected override bool SetValue(int rowIndex, object value) {
+		if (_editedTextPending) value = ParseFormattedValue(value, InheritedStyle, null, null);
+		_editedTextPending = false;
+		return base.SetValue(rowIndex, value);
+	}
 
 	private object Lookup(string keyMember, object key, string resultMember) {
 		if (!(DataSource is System.Collections.IList list) || string.IsNullOrEmpty(keyMember) || string.IsNullOrEmpty(resultMember)) return null;
