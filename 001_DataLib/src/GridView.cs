@@ -459,7 +459,7 @@ namespace DataLib
 		protected override bool ProcessKeyEventArgs(ref Message m)
 		{
 			const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
-			_keyMessageAfterKeyDown = _monoUserAddedRowEvent != null && m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && EditingControl == null;
+			_keyMessageAfterKeyDown = IsMono && m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && EditingControl == null;
 			try
 			{
 				return base.ProcessKeyEventArgs(ref m);
@@ -506,7 +506,7 @@ namespace DataLib
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
 			int row = CurrentCellAddress.Y;
-			if (_monoUserAddedRowEvent != null && !CurrentCellAddresChanging && row != rowIndex && 0 <= row && row < RowCount && IsUserMove())
+			if (IsMono && !CurrentCellAddresChanging && row != rowIndex && 0 <= row && row < RowCount && IsUserMove())
 			{
 				if (!EndEdit()) return false;
 				var e = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
@@ -531,7 +531,7 @@ namespace DataLib
 		protected override void OnValidating(CancelEventArgs e)
 		{
 			int row = CurrentCellAddress.Y;
-			if (_monoUserAddedRowEvent != null && 0 <= row && row < RowCount)
+			if (IsMono && 0 <= row && row < RowCount)
 			{
 				var rowEvent = new DataGridViewCellCancelEventArgs(CurrentCellAddress.X, row);
 				if (EndEdit()) OnRowValidating(rowEvent);
@@ -673,7 +673,7 @@ namespace DataLib
 			// began its edit, one on a selected row's header cut the selection to that row); as on
 			// .NET, only the left button moves, selects or edits, and the context menu acts on the
 			// current selection.
-			if (_monoUserAddedRowEvent == null || e.Button == MouseButtons.Left) base.OnMouseDown(e);
+			if (!IsMono || e.Button == MouseButtons.Left) base.OnMouseDown(e);
 		}
 
 		/// <summary>
@@ -738,7 +738,7 @@ namespace DataLib
 		/// </summary>
 		public override void Sort(DataGridViewColumn dataGridViewColumn, ListSortDirection direction)
 		{
-			if (_monoUserAddedRowEvent == null || !VirtualMode || dataGridViewColumn.IsDataBound) base.Sort(dataGridViewColumn, direction);
+			if (!IsMono || !VirtualMode || dataGridViewColumn.IsDataBound) base.Sort(dataGridViewColumn, direction);
 		}
 
 		/// <summary>
@@ -749,7 +749,7 @@ namespace DataLib
 		{
 			base.OnMouseDoubleClick(e);
 			HitTestInfo hit = HitTest(e.X, e.Y);
-			if (_monoUserAddedRowEvent != null && hit.Type == DataGridViewHitTestType.ColumnHeader)
+			if (IsMono && hit.Type == DataGridViewHitTestType.ColumnHeader)
 				OnColumnHeaderMouseDoubleClick(new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X - hit.ColumnX, e.Y - hit.RowY, e));
 		}
 

@@ -17,7 +17,7 @@ public class DataGridViewBase : DataGridView {
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public static bool IsMonoCommitEditParsing() => IsMono && new System.Diagnostics.StackFrame(2).GetMethod().Name == nameof(CommitEdit);
 
-	internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+	protected internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
 	public event EventHandler<EditingControlTypeEventArgs> EditingControlTypeNeeded;
 	public event InitializeEditingControlEventHandler InitializeEditingControl;
