@@ -104,7 +104,12 @@ public class SupportLoadsTests
         Assert.Equal(new[] { "Clamps", "Shoes" }, host.Open(host.TableView, 0, 0));
         host.TableView.CancelEdit();
         Assert.Equal(new[] { "Shoes" }, host.Open(host.TableView, 0, 1));
-        Assert.Null(host.Type("Shoes"));
+        // Down in the empty editor takes the first table listed, Return pushes it.
+        Assert.Null(MaterialViewTests.ShownMessage(() =>
+        {
+            GridViewTests.Send(host.TableView, 0x100 /* WM_KEYDOWN */, (int)Keys.Down);
+            GridViewTests.Send(host.TableView, 0x100, (int)Keys.Return);
+        }));
         Assert.Equal(new[] { "table 0 Shoes" }, host.Pushed);
         host.TableView.CurrentCell = host.TableView[0, 0];
         Assert.False(host.TableView.BeginEdit(true));

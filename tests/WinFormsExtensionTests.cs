@@ -154,6 +154,15 @@ public class WinFormsExtensionTests
 		Assert.Equal(new object[] { "+Y", 11 }, values);
 		// The handlers see the chosen text, as on .NET.
 		Assert.Equal(new object[] { "+Y", "Log-Log" }, validated);
+		// Up and Down only move through an open combo's items, though a row lies below; Return
+		// pushes the item shown.
+		grid.CurrentCell = grid[0, 0];
+		grid.BeginEdit(true);
+		foreach (Keys key in new[] { Keys.Up, Keys.Up, Keys.Down })
+			GridViewTests.Send(grid, 0x100 /* WM_KEYDOWN */, (int)key);
+		Assert.Equal(("-X", true, 0, "+Y"), (grid.EditingControl.Text, grid.IsCurrentCellInEditMode, grid.CurrentCell.RowIndex, values[0]));
+		GridViewTests.Send(grid, 0x100, (int)Keys.Return);
+		Assert.Equal("-X", values[0]);
 	}
 
 	[Fact]

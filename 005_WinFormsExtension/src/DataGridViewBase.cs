@@ -94,6 +94,13 @@ public class DataGridViewBase : DataGridView {
 		_ = BindingContext;
 	}
 
+	/// <summary>
+	/// Mono's grid keeps the focus while a cell is edited, sends each key on to the editor and then
+	/// handles it as its own; as on .NET, Down and Up are left to a combo editor.
+	/// </summary>
+	protected override bool ProcessDataGridViewKey(KeyEventArgs e) =>
+		!(IsMono && EditingControl is ComboBox && e.KeyCode is Keys.Down or Keys.Up) && base.ProcessDataGridViewKey(e);
+
 	protected override void OnCellDoubleClick(DataGridViewCellEventArgs e) {
 		base.OnCellDoubleClick(e);
 		if (EditOnCellDoubleClick && 0 <= e.ColumnIndex && 0 <= e.RowIndex && !IsCurrentCellInEditMode) BeginEdit(true);

@@ -36,6 +36,9 @@ public class GridViewComboBoxTextCell : DataGridViewTextBoxCell {
 		// A list bound to a data source by a handler is kept; it refilters the source itself.
 		if (comboBox.DataSource == null) comboBox.Items.Clear();
 		(DataGridView as DataGridViewBase)?.RaiseInitializeEditingControl(ColumnIndex, rowIndex, comboBox.Items);
+		// Mono keeps a bound list's selection when the text set matches no item, where .NET's native
+		// combo drops it, so Down would pass over the first item.
+		if (DataGridViewBase.IsMono) comboBox.SelectedIndex = -1;
 		comboBox.Text = initialFormattedValue as string;
 	}
 }
