@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using ClosedXML.Excel;
 using Xunit;
 
@@ -42,6 +44,23 @@ public class VelriZa2XlsTests
             Assert.True(sheet.Cell("B16").IsEmpty());
             Assert.Equal("cold load set", sheet.Cell("E21").GetString());
         }
+    }
+
+    // Culture.TryParse(string, out double) reads both decimal marks without setting one on the
+    // current culture, whose format is read-only.
+    [Fact]
+    public void CultureTryParseReadsCommaAndDotAndLeavesTheCurrentCulture()
+    {
+        string separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+        MethodInfo tryParse = Type.GetType("velriZa2XLS.Culture, velriZa2XLS", true)
+            .GetMethod("TryParse", new[] { typeof(string), typeof(double).MakeByRefType() });
+        foreach (string text in new[] { "1,5", "1.5" })
+        {
+            object[] args = { text, 0.0 };
+            Assert.True((bool)tryParse.Invoke(null, args));
+            Assert.Equal(1.5, args[1]);
+        }
+        Assert.Equal(separator, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
     }
 
     [Fact]

@@ -30,30 +30,31 @@ namespace velriZa2XLS
 
         public static bool TryParse(string str, out double res)
         {
-            // The current culture's format info is usually read-only, so this assignment can throw
-            // InvalidOperationException before any parsing.
-            GetNumFormatInfo().NumberDecimalSeparator = ".";
+            // The current culture's format info is usually read-only and is shared by the whole
+            // process, so '.' is set on a copy of it.
+            NumberFormatInfo format = (NumberFormatInfo)GetNumFormatInfo().Clone();
+            format.NumberDecimalSeparator = ".";
             string parsed = null;
-            if (!System.Double.TryParse(str, FloatNumberStyle(), GetNumFormatInfo(), out res))
+            if (!System.Double.TryParse(str, FloatNumberStyle(), format, out res))
             { 
-                // Rewrites the first kind of separator found to the culture's separator and parses
-                // once more; a string containing both '.' and ',' only has its dots replaced.
+                // Rewrites the first kind of separator found to '.' and parses once more; a string
+                // containing both '.' and ',' only has its dots replaced.
                 if(str.Contains("."))
                 {
-                    parsed = str.Replace(".", GetNumFormatInfo().NumberDecimalSeparator);
+                    parsed = str.Replace(".", format.NumberDecimalSeparator);
                 }
                 else if (str.Contains(","))
                 {
-                    parsed = str.Replace(",", GetNumFormatInfo().NumberDecimalSeparator);
+                    parsed = str.Replace(",", format.NumberDecimalSeparator);
                 }
             }
             if (parsed != null)
             {
-                return System.Double.TryParse(parsed, FloatNumberStyle(), GetNumFormatInfo(), out res);
+                return System.Double.TryParse(parsed, FloatNumberStyle(), format, out res);
             }
             else
             {
-                return System.Double.TryParse(str, FloatNumberStyle(), GetNumFormatInfo(), out res);
+                return System.Double.TryParse(str, FloatNumberStyle(), format, out res);
             }
         }
         /// <summary>
