@@ -93,13 +93,13 @@ namespace velriZa2XLS
             string outpath = sdspath.Substring(0, sdspath.LastIndexOf("\\") + 1);
             string inputname = sdspath.Substring(sdspath.LastIndexOf("\\") + 1);
             // The output name is cut at the first dot, so "a.b.sds" gives "SDS_a.xlsx".
-            string outname = "SDS_" + inputname.Substring(0, inputname.IndexOf(".")) + ".xlsx";
+            string outname = "SDS_" + inputname.Split('.')[0] + ".xlsx";
             string outputpath = outpath + outname;
             
             // Deleting first lets Copy overwrite an earlier result. If the file is locked (for
             // example open in Excel), Delete or Copy throws IOException and "#" is added before
             // the extension, so "SDS_a.xlsx" becomes "SDS_a#.xlsx", then "SDS_a##.xlsx", until a
-            // name is free.
+            // name is free. Any other IOException (the file is not there) goes to the caller.
             while (true)
             {
                 try
@@ -108,14 +108,14 @@ namespace velriZa2XLS
                     File.Copy(templatename, outputpath);
                     break;
                 }
-                catch (IOException e)
+                catch (IOException e) when (File.Exists(outputpath))
                 {
                     outputpath = outputpath.Substring(0, outputpath.Length - ".xlsx".Length);
                     outputpath += "#.xlsx";
                     continue;
                 }
             }
-            this.excelapp = new Application();
+            this.excelapp = this.excelapp ?? new Application();
 
             Workbook dataworkbook = this.excelapp.Workbooks.Open(outputpath, Missing.Value, Missing.Value,
                 Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
