@@ -102,10 +102,9 @@ namespace velriZa2XLS
                     if (buf.Count == 0)
                         continue;
 
-                    // A repeated key within one record stops reading the whole file, so later
-                    // records are lost.
+                    // A repeated key within one record is skipped; its first value is kept.
                     if (dict.Keys.Contains(buf[0]))
-                        break;
+                        continue;
 
                     if (buf.Count == 1)
                         dict.Add(buf[0], string.Empty);
