@@ -346,7 +346,7 @@ internal partial class Module1
 				break;
 			default:
 				ilb(ijo((CWnd*)dialog, 1004), 0);
-				if (*(int*)((byte*)dialog + 168) == 3)
+				if (*(int*)((byte*)dialog + 168) == 4)
 				{
 					*(int*)((byte*)dialog + 168) = 0;
 				}
@@ -791,16 +791,15 @@ internal partial class Module1
 
 	/// <summary>
 	/// When the flag at context+4 is set, this walks up from the row above the edited one and
-	/// returns the nearest row whose tag passes jcu. The loop stops before row 0, so row 0 is never
-	/// examined and null comes back instead. Otherwise the result comes from the value at
-	/// context+8, or null when that value is zero.
+	/// returns the nearest row whose tag passes jcu, row 0 included, or null when none does.
+	/// Otherwise the result comes from the value at context+8, or null when that value is zero.
 	/// </summary>
 	internal unsafe static CLink* gwy(j.__l2.le* context, LayoutViewCellBeginEditEventArgs e)
 	{
 		if (*(int*)((byte*)context + 4) != 0)
 		{
 			int num = ((DataGridViewCellCancelEventArgs)e).RowIndex - 1;
-			while (0 < num)
+			while (0 <= num)
 			{
 				CLink* rowTag = ((GridView)gxz((lf*)(*(int*)context + 316))).GetRowTag(num);
 				if (ima((CObject*)rowTag, jcu()) != 0)
