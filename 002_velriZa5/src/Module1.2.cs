@@ -328,8 +328,8 @@ internal partial class Module1
             *((int *)((byte *)d + 1100)) = *((int *)((byte *)d + 1100)) | 16;
             break;
     }
-    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC2), 0);
-    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC1), nCmdShow);
+    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC1), 0);
+    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC2), nCmdShow);
     fps(d);
   }
   
@@ -364,7 +364,7 @@ internal partial class Module1
       var str = foq((CSprDef*)((byte*)GetMainPipeline() + 568));
       if (str == null)
       {
-          SendMessageA(*((int*)((byte*)childWindow + 32)), 0x14E, 0U, 0);
+          SendMessageA(*((int*)((byte*)childWindow + 32)), 0x14E, uint.MaxValue, 0);
         *((int *)((byte *)d + 1088ul)) = 0;
       }
       else
