@@ -729,7 +729,6 @@ internal partial class Module1
         DataLib.CreepView grid = CreepViewGridRootTarget(gridRoot);
         grid.CurrentRowChanged += new DataLib.GridViewCtrlRowEventHandler(CreepViewGetDelegateProxy(proxies, view).OnCurrentRowChanged);
         grid.CellValueNeeded += new DataGridViewCellValueEventHandler(CreepViewGetDelegateProxy(proxies, view).OnCellValueNeeded);
-        grid.CurrentRowChanged += new DataLib.GridViewCtrlRowEventHandler(CreepViewGetDelegateProxy(proxies, view).OnCurrentRowChanged);
         grid.CellValuePushed += new DataGridViewCellValueEventHandler(CreepViewGetDelegateProxy(proxies, view).OnCellValuePushed);
         grid.UserAddedRow += new DataGridViewRowEventHandler(CreepViewGetDelegateProxy(proxies, view).OnRowAdded);
         grid.UserDeletingRow += new DataGridViewRowCancelEventHandler(CreepViewGetDelegateProxy(proxies, view).OnDeletingRow);
