@@ -101,6 +101,45 @@ public class PipeSectionViewTests
         }
     }
 
+    /// <summary>
+    /// A miter's Nc counts whole cuts: a fraction is refused (0.4 would be stored as 0 cuts); a
+    /// bend's thickness, in the same column, may be a fraction.
+    /// </summary>
+    [Fact]
+    public void MiterCutCountIsAWholeNumber()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            host.Control.ActiveTab = 1;
+            foreach (string text in new[] { "2.5", "0.4" })
+                Assert.Equal(string.Format(Resources.GetString("InvalidExpression"), text),
+                    MaterialViewTests.ShownMessage(() => Assert.False(MaterialViewTests.Edit(host.Grid("_miterView"), SectionMiterView.ColNc, 0, text))));
+            Assert.Empty(host.Pushed);
+            host.Control.ActiveTab = 0;
+            Assert.True(MaterialViewTests.Edit(host.Grid("_bendView"), 2, 0, "2.5"));
+            Assert.Equal((11, 2, (object)2.5f), host.Pushed.Last());
+        }
+    }
+
+    /// <summary>
+    /// The host's miter page shows the grid alone, where the section name is typed into its cell.
+    /// </summary>
+    [Fact]
+    public void SectionNameIsTypedIntoAMiterGridOfItsOwn()
+    {
+        var miters = new Dictionary<int, object[]> { [21] = new object[] { "M1", 200.0, 3, 0f, 15f, "P1", "" } };
+        var view = new SectionMiterView { Dock = DockStyle.Fill, InDialog = true };
+        view.CellValueNeeded += (s, e) => e.Value = miters[view.GetRowTag(e.RowIndex)][e.ColumnIndex];
+        view.CellValuePushed += (s, e) => miters[view.GetRowTag(e.RowIndex)][e.ColumnIndex] = e.Value;
+        using var form = new Form();
+        form.Controls.Add(view);
+        form.Show();
+        view.AddRow(21);
+        Assert.Null(MaterialViewTests.ShownMessage(() => Assert.True(MaterialViewTests.Edit(view, SectionMiterView.ColSection, 0, "P2"))));
+        Assert.Equal("P2", miters[21][SectionMiterView.ColSection]);
+    }
+
     [Fact]
     public void BadBendValuesAreRefusedWithTheMessage()
     {

@@ -60,10 +60,12 @@ namespace DataLib
 				if (IsLabelExists(value, 0, -1))
 					text = Resources.MsgStandardBendWithLabelAlreadyExists;
 			}
-			else
+			else if (e.ColumnIndex != 5)	// The section is a name, stored as typed.
 			{
 				double floatValue;
-				if (!new WinFormsExtension.StringCalculator().Calc<double>(value, out floatValue))
+				// A miter's Nc (an Int32 column) counts whole cuts, so a fraction is refused too.
+				if (!new WinFormsExtension.StringCalculator().Calc<double>(value, out floatValue)
+					|| this.Columns[e.ColumnIndex].ValueType == typeof(int) && floatValue % 1 != 0)
 				{
 					text = Resources.InvalidExpression;
 				}
