@@ -60,7 +60,7 @@ namespace DataLib {
 						err = DataLib.Properties.Resources.MsgMaterialWithLabelAlreadyExists;
 					}
 				}
-				else {	// value of cell is not empty
+				else if (_colCreep.Index < e.ColumnIndex) {	// a number; the curve names up to Creep are text
 					bool isPnae = (((MaterialViewControl)ParentControl).MaterialViewMode == MaterialViewMode.PNAE);
 					var StrCalc = new StringCalculator();
 					if (!StrCalc.Calc(val, out double x))
