@@ -99,6 +99,20 @@ public class SupportViewTests
         }
     }
 
+    /// <summary>
+    /// The snubber's offsets (single-precision values) show in the layout's number formats: the
+    /// small one below 1, else the big one.
+    /// </summary>
+    [Fact]
+    public void SnubberOffsetsShowInTheNumberFormats()
+    {
+        using var host = new Host<SnubberView>();
+        host.Values[1][SnubberView.ColIndexDx] = 12.7f;
+        host.Values[1][SnubberView.ColIndexDy] = 0.1234f;
+        Assert.Equal("13", host.View[SnubberView.ColIndexDx, 0].FormattedValue);
+        Assert.Equal("0.123", host.View[SnubberView.ColIndexDy, 0].FormattedValue);
+    }
+
     [Fact]
     public void RequiredFieldsAndTheRodCountAreChecked()
     {

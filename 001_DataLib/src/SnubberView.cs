@@ -62,6 +62,7 @@ namespace DataLib
             switch (val)
             {
                 case double dblVal: d = dblVal; break;
+                case float fltVal: d = fltVal; break;
                 case null:
                 case string _: return;
                 default: return;
