@@ -117,12 +117,11 @@ namespace DataLib
         }
 
         protected override void WndProc(ref System.Windows.Forms.Message msg) {
-            // Only for this window and the client-area hit code in LParam's low word. A null
-            // override sets no cursor.
+            // Only for this window and the client-area hit code in LParam's low word. Without an
+            // override the base sets the cursor.
             if (msg.Msg == WM_SETCURSOR && !(msg.WParam != Handle)
-                    && ((int)msg.LParam & 0xFFFF) == HTCLIENT) {
-                var hCursor = (OverrideCursor == null) ? IntPtr.Zero : OverrideCursor.Handle;
-                NativeMethods.SetCursor(hCursor);
+                    && ((int)msg.LParam & 0xFFFF) == HTCLIENT && OverrideCursor != null) {
+                NativeMethods.SetCursor(OverrideCursor.Handle);
             }
             else
                 base.WndProc(ref msg);
