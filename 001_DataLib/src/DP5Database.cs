@@ -211,7 +211,7 @@ namespace DataLib
             DataRow row;
 			// A support without a loads table has exactly three modes, named in columns Mode1 to
 			// Mode3, with descriptions looked up in Modes by label.
-			if (colLoads == null || drSupport[_columnNameLoads] == DBNull.Value)
+			if (colLoads == null || string.IsNullOrEmpty(drSupport.Field<string>(colLoads)))
 			{
 				info.ModeNames = new string[3];
 				info.ModeDesc = new string[3];
@@ -324,7 +324,7 @@ namespace DataLib
 			tableNameLoads = drSupport[_columnNameLoads] as string;
 			tableNameTemps = drSupport[_columnNameTemps] as string;
 
-			return tableNameLoads != null;
+			return !string.IsNullOrEmpty(tableNameLoads);
 		}
 
 		public int GetModeIndex(string tableName, string modeLabel)

@@ -73,9 +73,13 @@ namespace DataLib
 			switch (control)
 			{
 				case GridView view:
+					view.EditingControlShowing -= OnEditingControlShowing;
 					view.EditingControlShowing += OnEditingControlShowing;
+					view.GotFocus -= OnViewGotFocus;
 					view.GotFocus += OnViewGotFocus;
+					view.EditFind -= OnEditFind;
 					view.EditFind += OnEditFind;
+					view.CellEndEdit -= OnGridViewEndEdit;
 					view.CellEndEdit += OnGridViewEndEdit;
 					break;
 				default:
@@ -102,8 +106,8 @@ namespace DataLib
 		}
 		/// <summary>
 		/// Wiring happens here rather than in the constructor so grids added by a derived designer
-		/// are already present; it runs again if the handle is recreated, which adds the handlers a
-		/// second time.
+		/// are already present; it runs again if the handle is recreated, and each handler is
+		/// removed before it is added, so none is added a second time.
 		/// </summary>
 		protected override void OnHandleCreated(EventArgs e)
 		{

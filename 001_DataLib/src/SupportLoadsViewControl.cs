@@ -117,10 +117,9 @@ namespace DataLib
         
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
-                // The database is closed only when disposing with a components container present.
+                components?.Dispose();
                 _database?.Close();
             }
             base.Dispose(disposing);
