@@ -157,6 +157,21 @@ public class OperModeSolvePostTests
         }
     }
 
+    [Fact]
+    public void HostMayLeaveOperModeEventsUnanswered()
+    {
+        var control = Show(new OperModeViewControl());
+        using (control.FindForm())
+        {
+            control.PopulateData(new[] { 101, 102 }, new[] { 201, 202 });
+            GridView modes = Grid(control, "_operModeView"), general = control.LoadGroupViewGeneral;
+            modes.CurrentCell = modes[0, 1];
+            Assert.True(Edit(modes, 0, 1, "Upset"));
+            Assert.True(Edit(general, LoadGroupViewGeneral.ColumnLabel, 2, "G3"));
+            Assert.Equal(3, Grid(control, "_loadGroupViewAdv").RowCount);
+        }
+    }
+
     /// <summary>
     /// Rows are tagged by index; SolvePostViewControl raises its events without a null check, so
     /// the host subscribes to every one its calls raise.

@@ -82,11 +82,11 @@ namespace DataLib
          GridViewCtrlCellValueEventArgs lArgs = new GridViewCtrlCellValueEventArgs(GetRowTag(sender, e.RowIndex), e.ColumnIndex);
          // Subscribers fill lArgs.Value. The row is identified by its tag, not by its index.
          if (sender == _operModeView)
-            OperModeValueNeeded(this, lArgs);
+            OperModeValueNeeded?.Invoke(this, lArgs);
          else if (sender == _loadGroupViewGeneral)
-            LoadGrouupGenValueNeeded(this, lArgs);
+            LoadGrouupGenValueNeeded?.Invoke(this, lArgs);
          else if (sender == _loadGroupViewAdv)
-            LoadGrouupAdvValueNeeded(this, lArgs);
+            LoadGrouupAdvValueNeeded?.Invoke(this, lArgs);
          e.Value = lArgs.Value;
       }
       private void OnTabPageSelected(object sender, TabControlEventArgs e)
@@ -101,13 +101,13 @@ namespace DataLib
       private void OnUserAddedRow(object sender, DataGridViewRowEventArgs e)
       {
          if (sender == _operModeView)
-            OperModeAdded(this, e);
+            OperModeAdded?.Invoke(this, e);
          else // load group views
          {
-            LoadGroupAdded(this, e);
+            LoadGroupAdded?.Invoke(this, e);
             // Mirror the new load group into the advanced grid under the same tag. This keeps both
             // grids row-aligned.
-            _loadGroupViewAdv.AddRow((int)e.Row.Tag);
+            _loadGroupViewAdv.AddRow(((int?)e.Row.Tag).GetValueOrDefault());
          }
       }
       private void OnCurrentOperModeChanged(object sender, GridViewCtrlRowEventArgs args)
@@ -117,16 +117,16 @@ namespace DataLib
          _loadGroupViewAdv.Refresh();
          // Subscribers receive the oper mode's tag in addition to its row index.
          args.Tag = GetRowTag(sender, args.RowIndex);
-         CurrentOperModeChanged(this, args);
+         CurrentOperModeChanged?.Invoke(this, args);
       }
       private void OnUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
       {
          GridViewCtrlRowEventArgs lArgs = new GridViewCtrlRowEventArgs(GetRowTag(e.Row));
          if (sender == _operModeView)
-            OperModeDeleting(this, lArgs);
+            OperModeDeleting?.Invoke(this, lArgs);
          else if (sender == _loadGroupViewGeneral)
          {
-            LoadGroupDeleting(this, lArgs);
+            LoadGroupDeleting?.Invoke(this, lArgs);
             // The advanced grid has no delete hook. Removing the same index keeps it aligned with
             // the general grid, and this is skipped when a subscriber cancels.
             if (!lArgs.Cancel) _loadGroupViewAdv.Rows.RemoveAt(e.Row.Index);
@@ -143,11 +143,11 @@ namespace DataLib
       {
          GridViewCtrlCellValueEventArgs lArgs = new GridViewCtrlCellValueEventArgs(GetRowTag(sender, e.RowIndex), e.ColumnIndex) { Value = e.Value };
          if (sender == _operModeView)
-            OperModeValuePushed(this, lArgs);
+            OperModeValuePushed?.Invoke(this, lArgs);
          else if (sender == _loadGroupViewGeneral)
-            LoadGroupGenValuePushed(this, lArgs);
+            LoadGroupGenValuePushed?.Invoke(this, lArgs);
          else // _loadGroupViewAdv
-            LoadGroupAdvValuePushed(this, lArgs);
+            LoadGroupAdvValuePushed?.Invoke(this, lArgs);
       }
 
       #endregion
