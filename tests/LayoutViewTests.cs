@@ -198,6 +198,18 @@ public class LayoutViewTests
     }
 
     [Fact]
+    public void FreshDirectionTakesOneComponentAndRefusesNone()
+    {
+        using var dialog = new InsertPipeDialog();
+        dialog.Show();
+        var grid = dialog.Direction;
+        Assert.Equal("The direction is not defined: at least one component must be non-zero.", MaterialViewTests.ShownMessage(() => Assert.False(grid.ValidateDirection())));
+        Assert.True(GridViewTests.Edit(grid, 3, 0, "5"));
+        Assert.Equal((0.0, 0.0, 5.0), (grid.X, grid.Y, grid.Z));
+        Assert.True(grid.ValidateDirection());
+    }
+
+    [Fact]
     public void MiniLayoutViewConvertsTheDirection()
     {
         using var mini = new MiniLayoutView { Length = 1, X = 0, Y = 3, Z = 4 };

@@ -73,7 +73,7 @@ namespace DataLib
         [Browsable(false)]
         public double Length
         {
-            get => (double)this[0, 0].Value;
+            get => (double)(this[0, 0].Value ?? 0.0);
             set => this[0, 0].Value = value;
         }
 
@@ -86,7 +86,7 @@ namespace DataLib
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public double X
         {
-            get => (double)this[1, 0].Value;
+            get => (double)(this[1, 0].Value ?? 0.0);
             set => this[1, 0].Value = value;
         }
 
@@ -99,7 +99,7 @@ namespace DataLib
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public double Y
         {
-            get => (double)this[2, 0].Value;
+            get => (double)(this[2, 0].Value ?? 0.0);
             set => this[2, 0].Value = value;
         }
 
@@ -113,7 +113,7 @@ namespace DataLib
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public double Z
         {
-            get => (double)this[3, 0].Value;
+            get => (double)(this[3, 0].Value ?? 0.0);
             set => this[3, 0].Value = value;
         }
 
