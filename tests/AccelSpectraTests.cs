@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using DataLib;
@@ -147,6 +149,46 @@ public class AccelSpectraTests
         Assert.Equal(samples, history);
         Assert.Equal(0.02f, step);
         Assert.Equal("acc1", name);
+    }
+
+    [Theory]
+    [InlineData("de-DE", "en-US")]
+    [InlineData("en-US", "de-DE")]
+    public unsafe void SmProjectFileWrittenInOneCultureReadsInAnother(string writtenIn, string readIn)
+    {
+        var file = Path.GetTempFileName();
+        var culture = Thread.CurrentThread.CurrentCulture;
+        float[] freq = { 1, 5 }, accel = { 0.2f, 0.4f }, samples = { 0.1f, -0.25f };
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(writtenIn);
+            using (var writer = new SmProjectWriter(file))
+            {
+                writer.WriteStartDocument();
+                writer.WriteStartSet("S1");
+                writer.WriteStartSpectrums();
+                fixed (float* f = freq, a = accel) writer.WriteSpectrum(f, a, 2, "sp1", 0.05f, 1);
+                writer.WriteEndSpectrums();
+                writer.WriteStartAccels();
+                fixed (float* d = samples) writer.WriteAccel(d, 2, "acc1", 0.02f, 1);
+                writer.WriteEndAccels();
+                writer.WriteEndSet();
+                writer.WriteEndDocument();
+            }
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(readIn);
+            var reader = new SmProjectReader(File.ReadAllText(file));
+            Assert.True(reader.ReadSpectra(out _, out var readAccel));
+            Assert.Equal(accel, readAccel);
+            float step = 0;
+            Assert.True(reader.ReadTimeHistory(out var history, ref step, out _));
+            Assert.Equal(samples, history);
+            Assert.Equal(0.02f, step);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+            File.Delete(file);
+        }
     }
 
     [Fact]

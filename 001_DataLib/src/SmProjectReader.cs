@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -119,7 +120,7 @@ namespace DataLib
                 xmlElement = (XmlElement)_xmlDocument.SelectSingleNode(new XPath("set", 1, "accels", "accel"), _xmlnsManager);
                 XmlAttribute xmlAttribute = xmlElement?.Attributes[SmProjectXmlAttributes.TimeStep];
                 if (xmlAttribute == null) return false;
-                step = float.Parse(xmlAttribute.Value);
+                step = float.Parse(xmlAttribute.Value, NumberStyles.Float, CultureInfo.InvariantCulture);
 
                 xmlAttribute = xmlElement.Attributes[SmProjectXmlAttributes.Name];
                 if (xmlAttribute == null) return false;
@@ -145,9 +146,9 @@ namespace DataLib
 
 		#region Private Methods
 		/// <summary>
-		/// Splits on tab, newline, carriage return and space, parsing each token with the current
-		/// culture. A final token with no trailing whitespace is never yielded, which is why the
-		/// writer puts a space after every value.
+		/// Splits on tab, newline, carriage return and space, parsing each token in the invariant
+		/// format the writer uses. A final token with no trailing whitespace is never yielded,
+		/// which is why the writer puts a space after every value.
 		/// </summary>
 		static IEnumerable<float> DataArray(string str)
 		{
@@ -163,7 +164,7 @@ namespace DataLib
 						if (string.IsNullOrEmpty(val))
 							continue;
 
-						float retval = float.Parse(val);
+						float retval = float.Parse(val, NumberStyles.Float, CultureInfo.InvariantCulture);
 						val = string.Empty;
 						yield return retval;
 						continue;

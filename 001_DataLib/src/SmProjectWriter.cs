@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace DataLib
 {
@@ -41,7 +42,7 @@ namespace DataLib
 			// Generation parameters are fixed values from the private properties below, not taken
 			// from the caller.
 			WriteStartElement("parameters");
-			WriteElementString("time_step", TimeStep.ToString());
+			WriteElementString("time_step", TimeStep.ToString(CultureInfo.InvariantCulture));
 			WriteElementString("duration", Duration.ToString());
 			WriteElementString("rise", Rise.ToString());
 			WriteElementString("decay", Decay.ToString());
@@ -54,7 +55,7 @@ namespace DataLib
 		void WriteUnitAttributes()
 		{
 			WriteAttributeString(SmProjectXmlAttributes.UnitAccName, UnitAccName);
-			WriteAttributeString(SmProjectXmlAttributes.UnitAccFact, UnitAccFact.ToString());
+			WriteAttributeString(SmProjectXmlAttributes.UnitAccFact, UnitAccFact.ToString(CultureInfo.InvariantCulture));
 			WriteAttributeString(SmProjectXmlAttributes.UnitFrqName, UnitFrqName);
 			WriteAttributeString(SmProjectXmlAttributes.UnitFrqFact, UnitFrqFact.ToString());
 		}
@@ -67,7 +68,7 @@ namespace DataLib
 		{
 			WriteStartElement("spectrum");
 			WriteAttributeString(SmProjectXmlAttributes.Name, name);
-			WriteAttributeString(SmProjectXmlAttributes.Damp, damp.ToString());
+			WriteAttributeString(SmProjectXmlAttributes.Damp, damp.ToString(CultureInfo.InvariantCulture));
 			WriteUnitAttributes();
 			WriteWhitespace(" ");
 
@@ -77,9 +78,9 @@ namespace DataLib
 			Indent(false);
 			for (int i = 0; i < numPoints; ++i)
 			{
-				// Numbers use the current culture's format, so a comma decimal separator would
-				// also end up in the file.
-				var str = string.Format("{0} {1} ", pFreq[i], pAccel[i] * mult);
+				// Numbers are written in the invariant format, so the file reads the same in any
+				// culture.
+				var str = string.Format(CultureInfo.InvariantCulture, "{0} {1} ", pFreq[i], pAccel[i] * mult);
 				int length = str.Length;
 				if (128 < actualLength + length)
 				{
@@ -102,7 +103,7 @@ namespace DataLib
         {
 			WriteStartElement("accel");
 			WriteAttributeString(SmProjectXmlAttributes.Name, name);
-			WriteAttributeString(SmProjectXmlAttributes.TimeStep, step.ToString());
+			WriteAttributeString(SmProjectXmlAttributes.TimeStep, step.ToString(CultureInfo.InvariantCulture));
 			WriteAttributeString(SmProjectXmlAttributes.NumPoints, numPoints.ToString());
 			WriteUnitAttributes();
 			WriteStartElement("data");
@@ -112,7 +113,7 @@ namespace DataLib
             int actualLength = IndentLength;
             for (int i = 0; i < numPoints; ++i)
             {
-                var str = string.Format("{0} ", pData[i] * mult);
+                var str = string.Format(CultureInfo.InvariantCulture, "{0} ", pData[i] * mult);
                 int length = str.Length;
 				// Uses <= here, so a sample line wraps when it would reach exactly 128 characters,
 				// one earlier than in WriteSpectrum.
