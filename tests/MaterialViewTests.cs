@@ -173,6 +173,24 @@ public class MaterialViewTests
         Assert.Equal("Edit diagram: Sa", dialog.Text);
     }
 
+    [Fact]
+    public void CurveDialogKeepsAFractionalTauUnderACommaCulture()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            using DiagramEditForm dialog = CurveDialog();
+            dialog.Show();
+            ((Button)dialog.AcceptButton).PerformClick();
+            Assert.Equal((DialogResult.OK, 1.5f), (dialog.DialogResult, dialog.Tau));
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
     [Theory]
     [InlineData(0, "20", "The values of Temperature must be in ascending order.")]
     [InlineData(1, "160", "The values of Sa must not increase.")]

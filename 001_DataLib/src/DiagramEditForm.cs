@@ -70,7 +70,7 @@ namespace DataLib
             set
             {
                 _tau = value;
-                _textBox1.Text = _tau.ToString( CultureInfo.InvariantCulture );
+                _textBox1.Text = _tau.ToString( CultureInfo.CurrentCulture );
             }
         }
 
