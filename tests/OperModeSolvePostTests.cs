@@ -275,6 +275,26 @@ public class OperModeSolvePostTests
     }
 
     [Fact]
+    public void PasteKeyInTheTitlePastesOnce()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            var title = (TextBox)host.Control.Controls.Find("_textBoxTitle", true)[0];
+            Clipboard.SetText("Pump");
+            // Keys go to the window under the pointer; Ctrl is let go after V, as a user does.
+            Cursor.Position = title.PointToScreen(new System.Drawing.Point(5, 5));
+            title.Focus();
+            foreach (string key in new[] { "keydown ctrl", "keydown v", "keyup v", "keyup ctrl" })
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", key) { UseShellExecute = false }).WaitForExit();
+                for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            }
+            Assert.Equal("Pump", title.Text);
+        }
+    }
+
+    [Fact]
     public void HostCommandsInsertAndDeleteLoadCases()
     {
         var host = new SolveHost();

@@ -352,10 +352,11 @@ namespace DataLib {
         }
 
         protected override bool ProcessKeyPreview(ref Message m) {
+            const int WM_KEYDOWN = 0x100;
             // The key code is joined with the current modifier keys so that Ctrl and Shift
-            // combinations match the cases below.
+            // combinations match the cases below; only the key-down runs them, once per press.
             Keys k = (Keys) m.WParam | Control.ModifierKeys;
-            if(Control.FromHandle(m.HWnd) == _textBoxTitle)
+            if(m.Msg == WM_KEYDOWN && Control.FromHandle(m.HWnd) == _textBoxTitle)
                 switch(k) {
                     case Keys.X | Keys.Control:
                     case Keys.Shift | Keys.Delete:
