@@ -106,6 +106,14 @@ public class ExtraDataViewTests
     }
 
     [Fact]
+    public void DynamicForceGridEndsAtTheBottomOfItsControl()
+    {
+        var control = new DynamicForceViewControl();
+        using (Show(control))
+            Assert.Equal(control.ClientSize.Height, control.ActiveView.Bottom);
+    }
+
+    [Fact]
     public void WeldViewShowsTheColumnsOfItsFirstMode()
     {
         var view = new WeldView { WeldViewMode = WeldViewMode.AsmeEn };

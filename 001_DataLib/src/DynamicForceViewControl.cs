@@ -25,8 +25,9 @@ namespace DataLib
             if (_checkBoxRelativePaths == null || view == null) return;
             var area = ClientRectangle;
             // Leaves the checkbox height plus 4 pixels at the top, e.g. 17 + 4 = 21 for a 17-pixel
-            // checkbox.
+            // checkbox, and ends the grid at the bottom edge.
             area.Y = _checkBoxRelativePaths.Bounds.Height + 4;
+            area.Height -= area.Y;
             view.Bounds = area;
         }
 
