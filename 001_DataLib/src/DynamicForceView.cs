@@ -123,7 +123,7 @@ namespace DataLib
                         fileName = Path.GetFileName(fileName);
                     }
                     else initialDirectory = Directory.GetCurrentDirectory();
-                    var dialog = new OpenFileDialog
+                    using var dialog = new OpenFileDialog
                     {
                         FileName = fileName, InitialDirectory = initialDirectory,
                         Filter = DataLib.Properties.Resources.FileFilterAllFiles, CheckFileExists = true, CheckPathExists = true,
