@@ -157,6 +157,21 @@ public class OperModeSolvePostTests
         }
     }
 
+    [Fact]
+    public void HostMayLeaveOperModeEventsUnanswered()
+    {
+        var control = Show(new OperModeViewControl());
+        using (control.FindForm())
+        {
+            control.PopulateData(new[] { 101, 102 }, new[] { 201, 202 });
+            GridView modes = Grid(control, "_operModeView"), general = control.LoadGroupViewGeneral;
+            modes.CurrentCell = modes[0, 1];
+            Assert.True(Edit(modes, 0, 1, "Upset"));
+            Assert.True(Edit(general, LoadGroupViewGeneral.ColumnLabel, 2, "G3"));
+            Assert.Equal(3, Grid(control, "_loadGroupViewAdv").RowCount);
+        }
+    }
+
     /// <summary>
     /// Rows are tagged by index; SolvePostViewControl raises its events without a null check, so
     /// the host subscribes to every one its calls raise.
@@ -256,6 +271,26 @@ public class OperModeSolvePostTests
             Clipboard.SetText("say hi");
             host.Commands[0xE125](0xE125);
             Assert.Equal("say hi", view.EditingControl.Text);
+        }
+    }
+
+    [Fact]
+    public void PasteKeyInTheTitlePastesOnce()
+    {
+        var host = new SolveHost();
+        using (host.Control.FindForm())
+        {
+            var title = (TextBox)host.Control.Controls.Find("_textBoxTitle", true)[0];
+            Clipboard.SetText("Pump");
+            // Keys go to the window under the pointer; Ctrl is let go after V, as a user does.
+            Cursor.Position = title.PointToScreen(new System.Drawing.Point(5, 5));
+            title.Focus();
+            foreach (string key in new[] { "keydown ctrl", "keydown v", "keyup v", "keyup ctrl" })
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", key) { UseShellExecute = false }).WaitForExit();
+                for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            }
+            Assert.Equal("Pump", title.Text);
         }
     }
 
