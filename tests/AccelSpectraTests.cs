@@ -87,16 +87,21 @@ public class AccelSpectraTests
     }
 
     [Fact]
-    public void ReadOnlyCurveCountsAllItsPointsAndUnsetFilesAreSkipped()
+    public void ReadOnlyCurveCountsAllItsPointsAndFilesAreReadAsStored()
     {
         var (form, control) = ShowHostedControl();
         using (form)
         {
             Assert.Equal((2, 1), (control.SpectrumCountX, control.SpectrumCountY));
+            // File X is relative, Z absolute: reading them converts neither; unset Y is skipped.
+            var pushed = new List<string>();
+            control.AccelFilePathNeeded += (s, e) => { if (e.Tag == 0) e.Value = "acc0"; };
+            control.AccelFilePathPushed += (s, e) => pushed.Add(e.Name);
             var files = View<DataGridView>(control, "_accelFilesView");
             typeof(GridViewControl).GetProperty("ActiveView").SetValue(control, files);
             files.SelectAll();
             Assert.Equal(new[] { 0, 2 }, control.SelectedAccelFiles);
+            Assert.Empty(pushed);
         }
     }
 

@@ -504,10 +504,9 @@ namespace DataLib
                     var relative = NativeMethods.PathIsRelative(args.Name);
                     if (CheckRelativePath != relative)
                     {
-                        // Checked is set directly, not through CheckRelativePath, so with events
-                        // on OnRelativePathsChanged runs and rewrites all three stored paths to
-                        // match this path's form.
-                        _checkBoxRelativePaths.Checked = relative;
+                        // Set through CheckRelativePath, with events off, so the box only shows
+                        // this path's form and the stored paths are not converted.
+                        CheckRelativePath = relative;
                     }
                 }
             }
