@@ -163,7 +163,7 @@ namespace DataLib
 
         private static void SetSpectraCount(GridView view, int count)
         {
-            if (view.RowCount < count)
+            if (count + 1 < view.RowCount)
                 view.Rows.Clear();
 
             // One extra row for the grid's new row, so count 4 gives RowCount 5. The getters
