@@ -794,7 +794,7 @@ namespace DataLib
                 initialDirectory = (string) args.Value;
             }
 
-            var ofd = new OpenFileDialog
+            using var ofd = new OpenFileDialog
             {
                 FileName = fileName,
                 InitialDirectory = initialDirectory,
