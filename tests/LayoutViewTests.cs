@@ -108,6 +108,31 @@ public class LayoutViewTests
     }
 
     [Fact]
+    public void HiddenCommentsKeepNoCurrentRowAndARefusedCommentInsertIsDropped()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            LayoutView view = host.View;
+            view.ShowComments = true;
+            view.AddCommentRow(3);
+            view.AddCommentRow(4);
+            view.CurrentCell = view[LayoutView.ColumnIndexNode, 2];
+            view.ShowComments = false;
+            Assert.True(view.CurrentRow.Visible);
+
+            // The host refuses the current row, so the comment is not inserted and the next insert is a link row.
+            view.CurrentCell = view[LayoutView.ColumnIndexNode, 1];
+            bool refuse = true;
+            view.RowVerifying += (s, e) => e.Cancel = refuse;
+            ((ToolStripMenuItem)typeof(LayoutView).GetField("_itemInsert\u0421omment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            refuse = false;
+            Assert.Equal(2, view.InsertRow(true));
+            Assert.Equal(new[] { 3, 4 }, view.CommentRows.Select(r => r.Index));
+        }
+    }
+
+    [Fact]
     public void DisplayModesSwapTheHeaders()
     {
         var host = new Host();

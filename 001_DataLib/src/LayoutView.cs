@@ -187,9 +187,13 @@ namespace DataLib
                 if (BitFlags[_showCommentsBit] == value) return;
                 BitFlags[_showCommentsBit] = value;
                 // The current row cannot stay on a comment row that is about to be hidden. It
-                // moves one row down, or one row up when it is in the last two rows. The new row
-                // is one of those two.
-                if (!value && IsCommentRow(CurrentRowIndex)) CurrentRowIndex = CurrentRowIndex < RowCount - 2 ? CurrentRowIndex + 1 : CurrentRowIndex - 1;
+                // moves down past the comment rows, or up when it is in the last two rows. The new
+                // row is one of those two.
+                if (!value && IsCommentRow(CurrentRowIndex)) {
+                    int step = CurrentRowIndex < RowCount - 2 ? 1 : -1, i = CurrentRowIndex;
+                    while (IsCommentRow(i)) i += step;
+                    CurrentRowIndex = i;
+                }
                 // Only rows of exactly the comment row type are affected. Subclasses of it are not
                 // matched.
                 foreach (LayoutViewCommentRow row in Rows.Cast<DataGridViewRow>().Where(r => r.GetType() == typeof(LayoutViewCommentRow))) row.Visible = value;
@@ -542,8 +546,11 @@ namespace DataLib
         private void OnInsertCommentClick(object sender, EventArgs e)
         {
             InsertCommentRow = true;
-            // InsertRow returns -1 when the insert is refused, and then the indexer throws.
-            DataGridViewRow r = Rows[InsertRow(true)];
+            // InsertRow returns -1 when the insert is refused; then no row is sized and the flag
+            // is cleared, so the next insert is an ordinary row.
+            int rowIndex = InsertRow(true);
+            if (rowIndex < 0) { InsertCommentRow = false; return; }
+            DataGridViewRow r = Rows[rowIndex];
             r.SetBandThickness(CalcRowHeigth(r));
         }
         /// <summary>
