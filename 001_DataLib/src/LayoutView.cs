@@ -917,12 +917,12 @@ namespace DataLib
                     string value = e.FormattedValue as string;
                     if (string.IsNullOrEmpty(value)) { e.Cancel = true; return; }
                     try {
-                        // Values out of the int range raise OverflowException, which is not caught
-                        // here.
+                        // Values out of the int range raise OverflowException and are refused as
+                        // well.
                         int safetyClass = int.Parse(value);
                         args.Value = safetyClass;
                     }
-                    catch (FormatException) {
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException) {
                         args.Name = string.Format(Resources.InvalidExpression, value);
                         args.Cancel = true;
                     }
