@@ -750,7 +750,7 @@ namespace DataLib
             DataGridViewRow row = Rows[e.RowIndex];
             if (row is LayoutViewCommentRow) {
                 e.Cancel = true;
-                var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
+                using var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
                 if (dlg.ShowDialog(this) == DialogResult.Cancel) return;
                 ValuePushed.Invoke(this, new GridViewCtrlCellValueEventArgs(e.RowIndex, e.ColumnIndex) { Value = dlg.CommentText });
                 row.SetBandThickness(CalcRowHeigth(row));
@@ -1024,7 +1024,7 @@ namespace DataLib
         private void OnMenuItemAdditionalClick(object sender, EventArgs e)
         {
             const string defaultBigNumberFormat = "#", defaultSmallNumberFormat = "0.###";
-            var dlg = new DisplayOptionsDialog
+            using var dlg = new DisplayOptionsDialog
             {
                 BigNumberFormat = LibNet.BigNumberFormat,
                 SmallNumberFormat = LibNet.SmallNumberFormat,
