@@ -206,7 +206,7 @@ namespace DataLib
 			// A DataRow returns DBNull.Value for nulls, so it passes the null test and becomes an
 			// entry. The OK handler turns it into "Is Null".
 			var even = from row in dataRows
-			           select row[_clickedCol] into obj 
+			           select row[Columns[_clickedCol].DataPropertyName] into obj 
 			           where obj != null 
 			          select obj;
 			foreach (var obj in even.Where(obj => !hashTable.Contains(obj)))
@@ -267,7 +267,7 @@ namespace DataLib
 					if (item == DBNull.Value)
 						_filters[_clickedCol] += "([" + Columns[_clickedCol].DataPropertyName + "] Is Null)";
 					else
-						_filters[_clickedCol] += skeleton + marker + (item == DBNull.Value ? "" : item.ToString().Replace("'", "''")) + marker;
+						_filters[_clickedCol] += skeleton + marker + (item == DBNull.Value ? "" : Convert.ToString(item, marker == ' ' ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture).Replace("'", "''")) + marker;
 				}
 			}
 			Table.DefaultView.RowFilter = BuildFilter();
@@ -631,7 +631,7 @@ namespace DataLib
 		{
 			if (cell < 0 || CurrentRow == null || CurrentRow.Cells.Count <= cell)
 				return null;
-			return CurrentRow.Cells[cell].Value.ToString();
+			return CurrentRow.Cells[cell].Value?.ToString();
 		}
 
 		/// <summary>
