@@ -130,7 +130,7 @@ namespace DataLib
 					image += (int)SortOrder;
 				// Paints the header without its content background, then draws the icon over it.
 				e.Paint(e.CellBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentBackground);
-				Bitmap bitmap = (Bitmap)ResourceManager.GetObject(image.ToString());
+				using Bitmap bitmap = (Bitmap)ResourceManager.GetObject(image.ToString());
 				bitmap.MakeTransparent(Color.Magenta);
 				// The icon's left edge is 17 px from the cell's right edge, and the icon is
 				// centred for a 16 px height. For a cell with Top 0 and Bottom 24 the icon's top
@@ -171,14 +171,16 @@ namespace DataLib
 				return;
 			}
 
-			// e.Location is relative to the clicked header cell. Adding the widths of the columns
-			// before it moves X to that cell. Example: X 5 in column 2 after widths 100 and 80
-			// gives the grid's screen X plus 185.
+			// e.Location is relative to the clicked header cell. Adding the row headers' width and
+			// the widths of the visible columns before it, less the horizontal scroll, moves X to
+			// that cell. Example: X 5 in column 2 after widths 100 and 80, no row headers and no
+			// scroll gives the grid's screen X plus 185.
 			Point clientAreaUpperLeft = PointToScreen(e.Location);
 			_clickedCol = e.ColumnIndex;
 			int i;
 			for (i = 0; i < _clickedCol; ++i)
-				clientAreaUpperLeft.X += Columns[i].Width;
+				if (Columns[i].Visible) clientAreaUpperLeft.X += Columns[i].Width;
+			clientAreaUpperLeft.X += (RowHeadersVisible ? RowHeadersWidth : 0) - HorizontalScrollingOffset;
 			HeaderMenuStrip menuStrip = new HeaderMenuStrip(IsNumericColumn(_clickedCol));
 			menuStrip.ItemClicked += HeaderMenu_ItemClicked;
 			menuStrip.OkClicked += HeaderMenu_OkClicked;
@@ -389,7 +391,7 @@ namespace DataLib
 					{
 						if (dlg.ShowDialog(this) == DialogResult.Cancel)
 							break;
-						_filters[col.Index] = string.Format(filter, dlg.Input1, dlg.Input2);
+						_filters[col.Index] = string.Format(filter, dlg.Input1.Replace("'", "''"), dlg.Input2);
 						try
 						{
 							Table.DefaultView.RowFilter = BuildFilter();
@@ -452,6 +454,9 @@ namespace DataLib
 			}
 			set
 			{
+				// Unhooks the table shown so far, so only the new table (once) updates the filters.
+				if (Table != null)
+					Table.Columns.CollectionChanged -= DataTableColumns_CollectionChanged;
 				_tableDefined = true;
 
 				// Builds columns only when auto-generation is off and no columns exist, so
