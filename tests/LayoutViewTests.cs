@@ -76,6 +76,13 @@ public class LayoutViewTests
             Assert.Equal((string.Format(message, "x"), true), (host.Validated.Last().Name, host.Validated.Last().Cancel));
             Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "2"));
             Assert.Equal(2, host.Rows[1][LayoutView.ColumnIndexLoadGroup]);
+
+            // A seismic category is one of its labels, stored as its index (no label gave -1, which broke the painting).
+            view.ColumnGroupDisplayMode = ColumnGroupDisplayMode.SeismCategory;
+            Assert.False(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "IV"));
+            view.CancelEdit();
+            Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "III"));
+            Assert.Equal(3, host.Rows[1][LayoutView.ColumnIndexLoadGroup]);
         }
     }
 

@@ -887,8 +887,8 @@ namespace DataLib
             args.Value = result;
         }
         /// <summary>
-        /// Only typed edits are checked. An empty node, size or safety class is rejected without a
-        /// message.
+        /// Only typed edits are checked. An empty node, size or safety class, and a seismic category
+        /// that is none of its labels, are rejected without a message.
         /// </summary>
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
@@ -913,6 +913,7 @@ namespace DataLib
                     }
                     break;
                 case ColumnIndexLoadGroup:
+                    if (ColumnGroupDisplayMode == ColumnGroupDisplayMode.SeismCategory && Array.IndexOf(_seismCategoryLabels, e.FormattedValue as string) < 0) { e.Cancel = true; return; }
                     if (ColumnGroupDisplayMode != ColumnGroupDisplayMode.SafetyClass) return;
                     string value = e.FormattedValue as string;
                     if (string.IsNullOrEmpty(value)) { e.Cancel = true; return; }
