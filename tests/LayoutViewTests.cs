@@ -76,6 +76,13 @@ public class LayoutViewTests
             Assert.Equal((string.Format(message, "x"), true), (host.Validated.Last().Name, host.Validated.Last().Cancel));
             Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "2"));
             Assert.Equal(2, host.Rows[1][LayoutView.ColumnIndexLoadGroup]);
+
+            // A seismic category is one of its labels, stored as its index (no label gave -1, which broke the painting).
+            view.ColumnGroupDisplayMode = ColumnGroupDisplayMode.SeismCategory;
+            Assert.False(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "IV"));
+            view.CancelEdit();
+            Assert.True(GridViewTests.Edit(view, LayoutView.ColumnIndexLoadGroup, 1, "III"));
+            Assert.Equal(3, host.Rows[1][LayoutView.ColumnIndexLoadGroup]);
         }
     }
 
@@ -104,6 +111,31 @@ public class LayoutViewTests
             timer.Dispose();
             Assert.Equal("New comment", host.Rows[2][LayoutView.ColumnIndexNode]);
             Assert.Equal(new[] { 2 }, host.View.CommentRows.Select(r => r.Index));
+        }
+    }
+
+    [Fact]
+    public void HiddenCommentsKeepNoCurrentRowAndARefusedCommentInsertIsDropped()
+    {
+        var host = new Host();
+        using (host.Form)
+        {
+            LayoutView view = host.View;
+            view.ShowComments = true;
+            view.AddCommentRow(3);
+            view.AddCommentRow(4);
+            view.CurrentCell = view[LayoutView.ColumnIndexNode, 2];
+            view.ShowComments = false;
+            Assert.True(view.CurrentRow.Visible);
+
+            // The host refuses the current row, so the comment is not inserted and the next insert is a link row.
+            view.CurrentCell = view[LayoutView.ColumnIndexNode, 1];
+            bool refuse = true;
+            view.RowVerifying += (s, e) => e.Cancel = refuse;
+            ((ToolStripMenuItem)typeof(LayoutView).GetField("_itemInsert\u0421omment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            refuse = false;
+            Assert.Equal(2, view.InsertRow(true));
+            Assert.Equal(new[] { 3, 4 }, view.CommentRows.Select(r => r.Index));
         }
     }
 

@@ -163,7 +163,7 @@ namespace DataLib
 
         private static void SetSpectraCount(GridView view, int count)
         {
-            if (view.RowCount < count)
+            if (count + 1 < view.RowCount)
                 view.Rows.Clear();
 
             // One extra row for the grid's new row, so count 4 gives RowCount 5. The getters
@@ -504,10 +504,9 @@ namespace DataLib
                     var relative = NativeMethods.PathIsRelative(args.Name);
                     if (CheckRelativePath != relative)
                     {
-                        // Checked is set directly, not through CheckRelativePath, so with events
-                        // on OnRelativePathsChanged runs and rewrites all three stored paths to
-                        // match this path's form.
-                        _checkBoxRelativePaths.Checked = relative;
+                        // Set through CheckRelativePath, with events off, so the box only shows
+                        // this path's form and the stored paths are not converted.
+                        CheckRelativePath = relative;
                     }
                 }
             }
@@ -795,7 +794,7 @@ namespace DataLib
                 initialDirectory = (string) args.Value;
             }
 
-            var ofd = new OpenFileDialog
+            using var ofd = new OpenFileDialog
             {
                 FileName = fileName,
                 InitialDirectory = initialDirectory,

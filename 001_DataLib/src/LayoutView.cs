@@ -187,9 +187,13 @@ namespace DataLib
                 if (BitFlags[_showCommentsBit] == value) return;
                 BitFlags[_showCommentsBit] = value;
                 // The current row cannot stay on a comment row that is about to be hidden. It
-                // moves one row down, or one row up when it is in the last two rows. The new row
-                // is one of those two.
-                if (!value && IsCommentRow(CurrentRowIndex)) CurrentRowIndex = CurrentRowIndex < RowCount - 2 ? CurrentRowIndex + 1 : CurrentRowIndex - 1;
+                // moves down past the comment rows, or up when it is in the last two rows. The new
+                // row is one of those two.
+                if (!value && IsCommentRow(CurrentRowIndex)) {
+                    int step = CurrentRowIndex < RowCount - 2 ? 1 : -1, i = CurrentRowIndex;
+                    while (IsCommentRow(i)) i += step;
+                    CurrentRowIndex = i;
+                }
                 // Only rows of exactly the comment row type are affected. Subclasses of it are not
                 // matched.
                 foreach (LayoutViewCommentRow row in Rows.Cast<DataGridViewRow>().Where(r => r.GetType() == typeof(LayoutViewCommentRow))) row.Visible = value;
@@ -542,8 +546,11 @@ namespace DataLib
         private void OnInsertCommentClick(object sender, EventArgs e)
         {
             InsertCommentRow = true;
-            // InsertRow returns -1 when the insert is refused, and then the indexer throws.
-            DataGridViewRow r = Rows[InsertRow(true)];
+            // InsertRow returns -1 when the insert is refused; then no row is sized and the flag
+            // is cleared, so the next insert is an ordinary row.
+            int rowIndex = InsertRow(true);
+            if (rowIndex < 0) { InsertCommentRow = false; return; }
+            DataGridViewRow r = Rows[rowIndex];
             r.SetBandThickness(CalcRowHeigth(r));
         }
         /// <summary>
@@ -743,7 +750,7 @@ namespace DataLib
             DataGridViewRow row = Rows[e.RowIndex];
             if (row is LayoutViewCommentRow) {
                 e.Cancel = true;
-                var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
+                using var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
                 if (dlg.ShowDialog(this) == DialogResult.Cancel) return;
                 ValuePushed.Invoke(this, new GridViewCtrlCellValueEventArgs(e.RowIndex, e.ColumnIndex) { Value = dlg.CommentText });
                 row.SetBandThickness(CalcRowHeigth(row));
@@ -880,8 +887,8 @@ namespace DataLib
             args.Value = result;
         }
         /// <summary>
-        /// Only typed edits are checked. An empty node, size or safety class is rejected without a
-        /// message.
+        /// Only typed edits are checked. An empty node, size or safety class, and a seismic category
+        /// that is none of its labels, are rejected without a message.
         /// </summary>
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
@@ -906,16 +913,17 @@ namespace DataLib
                     }
                     break;
                 case ColumnIndexLoadGroup:
+                    if (ColumnGroupDisplayMode == ColumnGroupDisplayMode.SeismCategory && Array.IndexOf(_seismCategoryLabels, e.FormattedValue as string) < 0) { e.Cancel = true; return; }
                     if (ColumnGroupDisplayMode != ColumnGroupDisplayMode.SafetyClass) return;
                     string value = e.FormattedValue as string;
                     if (string.IsNullOrEmpty(value)) { e.Cancel = true; return; }
                     try {
-                        // Values out of the int range raise OverflowException, which is not caught
-                        // here.
+                        // Values out of the int range raise OverflowException and are refused as
+                        // well.
                         int safetyClass = int.Parse(value);
                         args.Value = safetyClass;
                     }
-                    catch (FormatException) {
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException) {
                         args.Name = string.Format(Resources.InvalidExpression, value);
                         args.Cancel = true;
                     }
@@ -1017,7 +1025,7 @@ namespace DataLib
         private void OnMenuItemAdditionalClick(object sender, EventArgs e)
         {
             const string defaultBigNumberFormat = "#", defaultSmallNumberFormat = "0.###";
-            var dlg = new DisplayOptionsDialog
+            using var dlg = new DisplayOptionsDialog
             {
                 BigNumberFormat = LibNet.BigNumberFormat,
                 SmallNumberFormat = LibNet.SmallNumberFormat,
