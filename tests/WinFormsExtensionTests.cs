@@ -29,6 +29,25 @@ public class WinFormsExtensionTests
 	}
 
 	[Fact]
+	public void ColorPickerTakesAnEmptiedBoxAsZeroAndKeepsADragInsideTheBox()
+	{
+		using var dialog = new CustomColorsDialog { Color = Color.FromArgb(200, 80, 40) };
+		dialog.Show();
+		var red = (TextBox)dialog.Controls["_textRed"];
+		red.Focus();
+		red.SelectAll();
+		NativeMethods.SendMessage(red.Handle, 0x0102 /* WM_CHAR */, (IntPtr)'\b', IntPtr.Zero);
+		dialog.Controls["_textGreen"].Focus();
+		Assert.Equal(("0", Color.FromArgb(0, 80, 40)), (red.Text, dialog.Color));
+		// A drag released outside the hue and saturation box keeps the point pressed inside it.
+		var box = dialog.Controls["_hueSaturationBox"];
+		GridViewTests.Send(box, 0x0201 /* WM_LBUTTONDOWN */, 1, new Point(40, 90));
+		var pressed = (dialog.Controls["_textHue"].Text, dialog.Controls["_textSat"].Text);
+		GridViewTests.Send(box, 0x0202 /* WM_LBUTTONUP */, 0, new Point(box.Width + 20, box.Height + 20));
+		Assert.Equal(pressed, (dialog.Controls["_textHue"].Text, dialog.Controls["_textSat"].Text));
+	}
+
+	[Fact]
 	public void HeaderMenuChecksAllAndReportsFilterItem()
 	{
 		using var menu = new HeaderMenuStrip { FilterItem = new MenuItemTextFilter() };

@@ -128,8 +128,10 @@ namespace WinFormsExtension
 
 		static void OnNumberBoxValidating(NumberBox numBox, int maxValue)
 		{
-			int val = int.Parse(numBox.Text);
-			if (maxValue < val)
+			// An emptied box, or text that is no int, reads as 0.
+			if (!int.TryParse(numBox.Text, out int val))
+				numBox.Text = "0";
+			else if (maxValue < val)
 				numBox.Text = maxValue.ToString();
 		}
 

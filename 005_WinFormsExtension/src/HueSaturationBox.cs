@@ -114,7 +114,8 @@ namespace WinFormsExtension
 				this.HueSaturationChanged?.Invoke(this, EventArgs.Empty);
 
 				System.Reflection.Assembly assembly = this.GetType().Module.Assembly;
-				this.Cursor = new Cursor(assembly.GetManifestResourceStream("WinFormsExtension.res.CursorCross.cur"));
+				using (System.IO.Stream stream = assembly.GetManifestResourceStream("WinFormsExtension.res.CursorCross.cur"))
+					this.Cursor = new Cursor(stream);
 			}
 
 			base.OnMouseDown(e);
@@ -141,7 +142,10 @@ namespace WinFormsExtension
 			{
 				this._lButtonDown = false;
 				this._drawCross = true;
-				this._curPoint = e.Location;
+				// As in OnMouseMove, a release outside the client area keeps the last point inside it.
+				if (0 <= e.Location.X && e.Location.X <= this.ClientSize.Width &&
+				    0 <= e.Location.Y && e.Location.Y <= this.ClientSize.Height)
+					this._curPoint = e.Location;
 				this.Invalidate(this.BitmapRectangle);
 				// Disposes the cursor created from the resource on mouse down before restoring the
 				// default.
