@@ -71,6 +71,23 @@ public class WinFormsExtensionTests
 	}
 
 	[Fact]
+	public void StringCalculatorReadsADotUnderAnyCultureAndFailsAnIntItCannotHold()
+	{
+		var thread = System.Threading.Thread.CurrentThread;
+		var culture = thread.CurrentCulture;
+		thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(3.0, new StringCalculator().Calc("1.5*2"));
+		}
+		finally
+		{
+			thread.CurrentCulture = culture;
+		}
+		Assert.Equal((false, 0), (new StringCalculator().Calc("1/0", out int value), value));
+	}
+
+	[Fact]
 	public void FindDialogRaisesFindWithTextAndCase()
 	{
 		using var dialog = new FindDialog();

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace WinFormsExtension;
 
 /// <summary>
@@ -38,8 +40,15 @@ public class StringCalculator
 			return false;
 		}
 
-		// For integer T, Convert rounds half to even: 2.5 becomes 2.
-		value = (T)Convert.ChangeType(result, typeof(T));
+		// For integer T, Convert rounds half to even: 2.5 becomes 2. A value T cannot hold, like
+		// 1/0 for int, fails.
+		try {
+			value = (T)Convert.ChangeType(result, typeof(T));
+		}
+		catch (OverflowException) {
+			value = default(T);
+			return false;
+		}
 		return true;
 	}
 
@@ -135,9 +144,9 @@ public class StringCalculator
 				}
 			}
 			// Token becomes Number even when parsing fails; the parsed value waits in _result
-			// until Factor pushes it.
+			// until Factor pushes it. The decimal point is '.' under every culture.
 			Token = Number;
-			if (!double.TryParse(_expression.Substring(_pos, p - _pos), out _result))
+			if (!double.TryParse(_expression.Substring(_pos, p - _pos), NumberStyles.Float, CultureInfo.InvariantCulture, out _result))
 				CurrentState = State.Error;
 			_pos = p;
 		}
