@@ -50,7 +50,9 @@ public class WinFormsExtensionTests
 	[Fact]
 	public void HeaderMenuChecksAllAndReportsFilterItem()
 	{
-		using var menu = new HeaderMenuStrip { FilterItem = new MenuItemTextFilter() };
+		// A filter item set after a null one takes the filter item's place.
+		using var menu = new HeaderMenuStrip { FilterItem = null };
+		menu.FilterItem = new MenuItemTextFilter();
 		menu.AddCheckedListBoxItem("alpha", true);
 		menu.AddCheckedListBoxItem("beta", false);
 		int openings = 0;

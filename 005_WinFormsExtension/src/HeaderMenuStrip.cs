@@ -53,7 +53,8 @@ namespace WinFormsExtension
 			}
 
 			TestIsAllChecked();
-			// The handler is added on every opening, so repeated openings add it again.
+			// The handler is added on every opening; removing it first keeps it added once.
+			_checkedListBox.ItemCheck -= ItemCheck;
 			_checkedListBox.ItemCheck += ItemCheck;
 
 			base.OnOpening(e);
@@ -104,11 +105,14 @@ namespace WinFormsExtension
 		{
 			set
 			{
-				// The new item takes the old filter item's position; the old one is disposed, and
-				// passing null just removes it.
-				int targetIndx = Items.IndexOf(_itemFilter);
-				Items.RemoveAt(targetIndx);
-				_itemFilter.Dispose();
+				// The new item takes the old filter item's position, or after a null the one after the
+				// clear-filter item; the old one is disposed, and passing null just removes it.
+				int targetIndx = _itemFilter != null ? Items.IndexOf(_itemFilter) : Items.IndexOf(_itemClearFilter) + 1;
+				if (_itemFilter != null)
+				{
+					Items.RemoveAt(targetIndx);
+					_itemFilter.Dispose();
+				}
 				_itemFilter = value;
 				if (value == null)
 				{
