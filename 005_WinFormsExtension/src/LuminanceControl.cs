@@ -133,7 +133,7 @@ namespace WinFormsExtension
             Color[] colors = _colorBlend.Colors;
             // InterpolationColors replaces the two end colors. In vertical mode, index 0
             // (lightest) is at the top.
-            var brush = new LinearGradientBrush(_gradientBox.ClientRectangle, colors[0], colors[colors.GetUpperBound(0)], LinearGradientMode.Vertical) { InterpolationColors = _colorBlend };
+            using var brush = new LinearGradientBrush(_gradientBox.ClientRectangle, colors[0], colors[colors.GetUpperBound(0)], LinearGradientMode.Vertical) { InterpolationColors = _colorBlend };
             e.Graphics.FillRectangle(brush, _gradientBox.ClientRectangle);
         }
 
@@ -164,18 +164,18 @@ namespace WinFormsExtension
         /// <param name="y">The y position of the mouse.</param>
         private void OnLuminanceChanged(int y)
         {
-            // This shifts the mouse y by the gap between the tip and _curY. On the first move
-            // after a press, that gap is the offset between the grab point and the tip.
-            y += _triangle[0].Y - _curY;
+            // This shifts the mouse y by the gap between the tip and _curY, the last mouse y; that
+            // gap is the offset between the grab point and the tip.
+            int tipY = y + _triangle[0].Y - _curY;
             // Positions outside the gradient are dropped rather than clamped, so the slider stays
             // put and no event is raised.
-            if ((_minPos > y) || (y > _minPos + _height))
+            if ((_minPos > tipY) || (tipY > _minPos + _height))
             {
                 return;
             }
 
             _curY = y;
-            DrawSlider(y);
+            DrawSlider(tipY);
 
             if (LuminanceChanged != null)
             {
