@@ -49,7 +49,7 @@ namespace WinFormsExtension
 		/// </summary>
 		public static void ReportException(Exception e, IWin32Window owner = null)
 		{
-			var dlg = new ExceptionReportDialog(e);
+			using var dlg = new ExceptionReportDialog(e);
 			dlg.ShowDialog(owner);
 		}
 

@@ -13,6 +13,9 @@ namespace Win32Native
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
         private RECT[] rgrc;
-        private WINDOWPOS lppos;
+        /// <summary>
+        /// A pointer to the WINDOWPOS, not the struct itself.
+        /// </summary>
+        private IntPtr lppos;
     }
 }
