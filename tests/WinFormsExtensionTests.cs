@@ -29,9 +29,30 @@ public class WinFormsExtensionTests
 	}
 
 	[Fact]
+	public void ColorPickerTakesAnEmptiedBoxAsZeroAndKeepsADragInsideTheBox()
+	{
+		using var dialog = new CustomColorsDialog { Color = Color.FromArgb(200, 80, 40) };
+		dialog.Show();
+		var red = (TextBox)dialog.Controls["_textRed"];
+		red.Focus();
+		red.SelectAll();
+		NativeMethods.SendMessage(red.Handle, 0x0102 /* WM_CHAR */, (IntPtr)'\b', IntPtr.Zero);
+		dialog.Controls["_textGreen"].Focus();
+		Assert.Equal(("0", Color.FromArgb(0, 80, 40)), (red.Text, dialog.Color));
+		// A drag released outside the hue and saturation box keeps the point pressed inside it.
+		var box = dialog.Controls["_hueSaturationBox"];
+		GridViewTests.Send(box, 0x0201 /* WM_LBUTTONDOWN */, 1, new Point(40, 90));
+		var pressed = (dialog.Controls["_textHue"].Text, dialog.Controls["_textSat"].Text);
+		GridViewTests.Send(box, 0x0202 /* WM_LBUTTONUP */, 0, new Point(box.Width + 20, box.Height + 20));
+		Assert.Equal(pressed, (dialog.Controls["_textHue"].Text, dialog.Controls["_textSat"].Text));
+	}
+
+	[Fact]
 	public void HeaderMenuChecksAllAndReportsFilterItem()
 	{
-		using var menu = new HeaderMenuStrip { FilterItem = new MenuItemTextFilter() };
+		// A filter item set after a null one takes the filter item's place.
+		using var menu = new HeaderMenuStrip { FilterItem = null };
+		menu.FilterItem = new MenuItemTextFilter();
 		menu.AddCheckedListBoxItem("alpha", true);
 		menu.AddCheckedListBoxItem("beta", false);
 		int openings = 0;
@@ -49,6 +70,23 @@ public class WinFormsExtensionTests
 		Assert.True(menu.CheckSelectAll);
 		Assert.Equal(new object[] { "(Select all)", "alpha", "beta" }, menu.CheckedItems.Cast<object>());
 		Assert.Equal((4, 2), (clicked.ItemIndex, clicked.SubItemIndex));
+	}
+
+	[Fact]
+	public void StringCalculatorReadsADotUnderAnyCultureAndFailsAnIntItCannotHold()
+	{
+		var thread = System.Threading.Thread.CurrentThread;
+		var culture = thread.CurrentCulture;
+		thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(3.0, new StringCalculator().Calc("1.5*2"));
+		}
+		finally
+		{
+			thread.CurrentCulture = culture;
+		}
+		Assert.Equal((false, 0), (new StringCalculator().Calc("1/0", out int value), value));
 	}
 
 	[Fact]
