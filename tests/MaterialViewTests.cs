@@ -240,44 +240,27 @@ public class MaterialViewTests
         form.Controls.Add(panel);
         form.Show();
         var gap = new Point(panel.Width / 2, 10);
-        panel.Mouse(MouseButtons.None, gap, false);
-        panel.Mouse(MouseButtons.Left, gap, true);
-        panel.Mouse(MouseButtons.None, new Point(gap.X + 40, 10), false);
-        panel.Mouse(MouseButtons.Left, new Point(gap.X + 40, 10), false);
-        Assert.Equal(60f, panel.ColumnStyles[0].Width, 0);
-        Assert.Equal(40f, panel.ColumnStyles[1].Width, 0);
-    }
-
-    /// <summary>
-    /// Over the gap the pointer shows the split cursor; elsewhere over the panel (its left margin
-    /// here) the cursor of the moment, such as the wait cursor, is left as it is.
-    /// </summary>
-    [Fact]
-    public void PanelSetsTheSplitCursorOnlyOverTheGap()
-    {
-        var panel = new DraggedTablePanel { Dock = DockStyle.Fill, ColumnCount = 2 };
-        panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
-        panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
-        panel.Controls.Add(new TextBox { Dock = DockStyle.Fill }, 0, 0);
-        panel.Controls.Add(new TextBox { Dock = DockStyle.Fill }, 1, 0);
-        using var form = new Form { ClientSize = new Size(400, 100) };
-        form.Controls.Add(panel);
-        form.Show();
+        // Over the gap the pointer shows the split cursor; elsewhere over the panel (its left
+        // margin here) the cursor of the moment, such as the wait cursor, is left as it is.
         const int WM_SETCURSOR = 0x20, HTCLIENT = 1, WM_MOUSEMOVE = 0x200;
         try
         {
             Cursor.Current = Cursors.WaitCursor;
-            panel.Mouse(MouseButtons.None, new Point(panel.Width / 2, 10), false);
-            GridViewTests.Send(panel, WM_SETCURSOR, (int)panel.Handle, new Point(HTCLIENT, WM_MOUSEMOVE));
-            Assert.Equal(Cursors.VSplit.Handle, Cursor.Current.Handle);
-            Cursor.Current = Cursors.WaitCursor;
             panel.Mouse(MouseButtons.None, new Point(1, 10), false);
             GridViewTests.Send(panel, WM_SETCURSOR, (int)panel.Handle, new Point(HTCLIENT, WM_MOUSEMOVE));
             Assert.Same(Cursors.WaitCursor, Cursor.Current);
+            panel.Mouse(MouseButtons.None, gap, false);
+            GridViewTests.Send(panel, WM_SETCURSOR, (int)panel.Handle, new Point(HTCLIENT, WM_MOUSEMOVE));
+            Assert.Equal(Cursors.VSplit.Handle, Cursor.Current.Handle);
         }
         finally
         {
             Cursor.Current = Cursors.Default;
         }
+        panel.Mouse(MouseButtons.Left, gap, true);
+        panel.Mouse(MouseButtons.None, new Point(gap.X + 40, 10), false);
+        panel.Mouse(MouseButtons.Left, new Point(gap.X + 40, 10), false);
+        Assert.Equal(60f, panel.ColumnStyles[0].Width, 0);
+        Assert.Equal(40f, panel.ColumnStyles[1].Width, 0);
     }
 }
