@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using DataLib;
@@ -130,29 +128,29 @@ public class AccelSpectraTests
     public unsafe void SmProjectWriterOutputReadsBackWithSmProjectReader(string writtenIn, string readIn)
     {
         var file = Path.GetTempFileName();
-        var culture = Thread.CurrentThread.CurrentCulture;
-        try
+        float[] freq1 = { 1, 5, 33 }, accel1 = { 0.2f, 0.4f, 0.125f }, freq2 = { 2, 7 }, accel2 = { 0.3f, 0.6f };
+        float[] samples = { 0.1f, -0.2f, 0.3f };
+        GridViewTests.InCulture(writtenIn, () =>
         {
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(writtenIn);
-            float[] freq1 = { 1, 5, 33 }, accel1 = { 0.2f, 0.4f, 0.125f }, freq2 = { 2, 7 }, accel2 = { 0.3f, 0.6f };
-            float[] samples = { 0.1f, -0.2f, 0.3f };
-            using (var writer = new SmProjectWriter(file))
-            {
-                writer.WriteStartDocument();
-                writer.WriteStartSet("S1");
-                writer.WriteStartSpectrums();
-                fixed (float* f = freq1, a = accel1) writer.WriteSpectrum(f, a, 3, "sp1", 0.05f, 2);
-                fixed (float* f = freq2, a = accel2) writer.WriteSpectrum(f, a, 2, "sp2", 0.02f, 1);
-                writer.WriteEndSpectrums();
-                writer.WriteStartAccels();
-                fixed (float* d = samples) writer.WriteAccel(d, 3, "acc1", 0.02f, 1);
-                writer.WriteEndAccels();
-                writer.WriteEndSet();
-                writer.WriteEndDocument();
-            }
+            using var writer = new SmProjectWriter(file);
+            writer.WriteStartDocument();
+            writer.WriteStartSet("S1");
+            writer.WriteStartSpectrums();
+            fixed (float* f = freq1, a = accel1) writer.WriteSpectrum(f, a, 3, "sp1", 0.05f, 2);
+            fixed (float* f = freq2, a = accel2) writer.WriteSpectrum(f, a, 2, "sp2", 0.02f, 1);
+            writer.WriteEndSpectrums();
+            writer.WriteStartAccels();
+            fixed (float* d = samples) writer.WriteAccel(d, 3, "acc1", 0.02f, 1);
+            writer.WriteEndAccels();
+            writer.WriteEndSet();
+            writer.WriteEndDocument();
+        });
 
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(readIn);
-            var reader = new SmProjectReader(File.ReadAllText(file));
+        var text = File.ReadAllText(file);
+        File.Delete(file);
+        GridViewTests.InCulture(readIn, () =>
+        {
+            var reader = new SmProjectReader(text);
             Assert.True(reader.ReadSpectra(out var freq, out var accel));
             Assert.Equal(freq1, freq);
             Assert.Equal(new[] { 0.4f, 0.8f, 0.25f }, accel); // scaled by mult 2
@@ -161,12 +159,7 @@ public class AccelSpectraTests
             Assert.Equal(samples, history);
             Assert.Equal(0.02f, step);
             Assert.Equal("acc1", name);
-        }
-        finally
-        {
-            Thread.CurrentThread.CurrentCulture = culture;
-            File.Delete(file);
-        }
+        });
     }
 
     [Fact]

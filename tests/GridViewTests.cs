@@ -52,6 +52,23 @@ public class GridViewTests
     internal static void Send(Control control, int message, int wParam, Point point = default) =>
         NativeMethods.SendMessage(control.Handle, message, (IntPtr)wParam, (IntPtr)(point.Y << 16 | point.X));
 
+    /// <summary>
+    /// Runs the action with the thread's culture set to the one named, then sets the old one back.
+    /// </summary>
+    internal static void InCulture(string name, Action action)
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
     internal static bool Edit(GridView grid, int column, int row, string text)
     {
         grid.CurrentCell = grid[column, row];

@@ -176,19 +176,13 @@ public class MaterialViewTests
     [Fact]
     public void CurveDialogKeepsAFractionalTauUnderACommaCulture()
     {
-        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-        try
+        GridViewTests.InCulture("de-DE", () =>
         {
             using DiagramEditForm dialog = CurveDialog();
             dialog.Show();
             ((Button)dialog.AcceptButton).PerformClick();
             Assert.Equal((DialogResult.OK, 1.5f), (dialog.DialogResult, dialog.Tau));
-        }
-        finally
-        {
-            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-        }
+        });
     }
 
     [Theory]

@@ -75,17 +75,7 @@ public class WinFormsExtensionTests
 	[Fact]
 	public void StringCalculatorReadsADotUnderAnyCultureAndFailsAnIntItCannotHold()
 	{
-		var thread = System.Threading.Thread.CurrentThread;
-		var culture = thread.CurrentCulture;
-		thread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-		try
-		{
-			Assert.Equal(3.0, new StringCalculator().Calc("1.5*2"));
-		}
-		finally
-		{
-			thread.CurrentCulture = culture;
-		}
+		GridViewTests.InCulture("de-DE", () => Assert.Equal(3.0, new StringCalculator().Calc("1.5*2")));
 		Assert.Equal((false, 0), (new StringCalculator().Calc("1/0", out int value), value));
 	}
 
