@@ -1,5 +1,5 @@
 // Stands in for Microsoft.Office.Interop.Excel: Application, Workbooks, Workbook, Worksheet and
-// Window, with only the members that 003_velriZa2XLS calls. The work is done by ClosedXML.
+// Window, with only the members that velriZa2XLS calls. The work is done by ClosedXML.
 using System.Collections.Generic;
 using System.Linq;
 using ClosedXML.Excel;

@@ -1,5 +1,5 @@
 // Stands in for Microsoft.Office.Interop.Excel: Range, its Range and Borders properties, and the
-// enum values that 003_velriZa2XLS passes. The work is done by ClosedXML.
+// enum values that velriZa2XLS passes. The work is done by ClosedXML.
 using System;
 using System.Linq;
 using ClosedXML.Excel;

@@ -1,5 +1,5 @@
 -- The DP5 support catalogue as DataLib.DP5Database reads it (an SQLite file, see README):
---   sqlite3 dp5.mdb < 001_DataLib/dp5/catalogue.sql
+--   sqlite3 dp5.mdb < DataLib/dp5/catalogue.sql
 CREATE TABLE [Supports] ([Table Name] TEXT PRIMARY KEY, [Description] TEXT, [Loads] TEXT, [Temperatures] TEXT,
   [Mode1] TEXT, [Mode2] TEXT, [Mode3] TEXT, [Unit Force] TEXT, [Unit Moment] TEXT);
 -- Clamps has three modes named in Mode1..Mode3; Shoes has one mode per row of its loads table.
