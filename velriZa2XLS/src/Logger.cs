@@ -9,7 +9,7 @@ namespace velriZa2XLS
     static class Logger
     {
         private static string logfilename = "log.txt";
-        private static string archve = "logarchive.txt";
+        private static string archive = "logarchive.txt";
 
         public static void Create()
         {
@@ -21,8 +21,8 @@ namespace velriZa2XLS
                 {
                     // File.Delete does not throw when the archive is absent, so the first rotation
                     // works.
-                    File.Delete(archve);
-                    File.Copy(logfilename, archve);
+                    File.Delete(archive);
+                    File.Copy(logfilename, archive);
                     File.Delete(logfilename);
                 }
             }
@@ -47,7 +47,7 @@ namespace velriZa2XLS
             File.AppendAllText(logfilename, data);
         }
 
-        public static void writeUnhahdledException(Exception ex)
+        public static void writeUnhandledException(Exception ex)
         {
             String data = "***UNHANDLED***" + System.DateTime.Now.ToString() + " ; " + ex.Message + Environment.NewLine;
             File.AppendAllText(logfilename, data);

@@ -1,4 +1,3 @@
-using velriZa2XLS;
 using Excel = Microsoft.Office.Interop.Excel;
 using System;
 
@@ -47,8 +46,8 @@ namespace velriZa2XLS
             try
             {
 
-                Xslmaker _maker = new Xslmaker(excelapp);
-                _maker.ConvertToXls(path);
+                XlsMaker maker = new XlsMaker(excelapp);
+                maker.ConvertToXls(path);
             }
             catch(NullReferenceException nex)
             {
@@ -64,7 +63,7 @@ namespace velriZa2XLS
             }
             catch(Exception ex)
             {
-                Logger.writeUnhahdledException(ex);
+                Logger.writeUnhandledException(ex);
             }
             finally
             {

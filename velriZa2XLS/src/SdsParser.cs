@@ -9,24 +9,21 @@ namespace velriZa2XLS
     /// <summary>
     /// Reads a record file into one dictionary per record, plus an optional template path.
     /// </summary>
-    class Sdsparcer
+    class SdsParser
     {
         List<Dictionary<string, string>> dictlist;
         Dictionary<string, string> dict;
         string templpath;
-        internal List<Dictionary<string, string>> Parce(string path )
+        internal List<Dictionary<string, string>> Parse(string path )
         {
-            Stream loadstream = null;
             // FileShare.None makes the open fail while another process has the file open.
             using(FileStream fs = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.None))
             {
-                loadstream = fs;
-
-                if (loadstream == null)
+                if (fs == null)
                    throw new NullReferenceException("can`t read sds (" + path + ")");
 
-                parseDataFromSds(loadstream);
-                loadstream.Close();
+                parseDataFromSds(fs);
+                fs.Close();
                 // ArgumentNullException here means the file had no $END_OF_RECORD, not a null
                 // argument.
                 if (dictlist.Count == 0)

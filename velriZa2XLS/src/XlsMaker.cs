@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace velriZa2XLS
 {
-    internal class Xslmaker
+    internal class XlsMaker
     {
         private Application excelapp;
 
@@ -15,7 +15,7 @@ namespace velriZa2XLS
         private  string deftemplatename = Environment.CurrentDirectory + "\\TEMPLATE.xlsx";
         private string sdspath;
 
-        internal Xslmaker(Application value)
+        internal XlsMaker(Application value)
         {
             this.excelapp = value;
             
@@ -38,11 +38,11 @@ namespace velriZa2XLS
                 
             }
             this.sdspath = path;
-            Sdsparcer parser = new Sdsparcer();
+            SdsParser parser = new SdsParser();
             try
             {
                 // A missing template or empty data is logged, not passed to the caller.
-                AddData(parser.Parce(this.sdspath), parser.GetTemplpath());
+                AddData(parser.Parse(this.sdspath), parser.GetTemplpath());
             }
             catch (ArgumentNullException ano)
             {
@@ -63,7 +63,7 @@ namespace velriZa2XLS
                 int modulo = (dividend - 1) % 26;
                 columnName =
                     Convert.ToChar(65 + modulo).ToString() + columnName;
-                dividend = (int)((dividend - modulo) / 26);
+                dividend = (dividend - modulo) / 26;
             }
 
             return columnName;
@@ -125,18 +125,18 @@ namespace velriZa2XLS
                 Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                 Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
             Worksheet tworksheet = tworkbook.ActiveSheet;
-            Range bottom = (Range) dataworksheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell, Type.Missing);
+            Range bottom = dataworksheet.Cells.SpecialCells(XlCellType.xlCellTypeLastCell, Type.Missing);
             int countrows = bottom.Row;
             int countcolumns = bottom.Column;
-            string letournumb = GetExcelColumnName(countcolumns).ToUpper();
+            string lastcolumn = GetExcelColumnName(countcolumns).ToUpper();
             int firstrow = 4;
             int lastrow = countrows;
-            Range forcopy = dataworksheet.Range["A1:" + letournumb + lastrow, Missing.Value];
+            Range forcopy = dataworksheet.Range["A1:" + lastcolumn + lastrow, Missing.Value];
             // Text format keeps values such as leading-zero numbers from being converted by Excel.
             forcopy.NumberFormat = "@";
             // The template block starts at row 4. Rows 1 to 3 are header rows and are written only
             // once, in the first block.
-            Range tempalte = tworksheet.Range["A4:" + letournumb + lastrow, Missing.Value];
+            Range template = tworksheet.Range["A4:" + lastcolumn + lastrow, Missing.Value];
             for (int j = 0; j < datlist.Count; j++)
             {
                 Dictionary<string, string> record = datlist[j];
@@ -173,7 +173,7 @@ namespace velriZa2XLS
                 forcopy.RowHeight = 25;
                 // The last three rows of each block, from column E on, are made taller than the 25
                 // used elsewhere.
-                forcopy.Range["E"+(forcopy.Rows.Count-2)+":"+letournumb+forcopy.Rows.Count].RowHeight = 27;
+                forcopy.Range["E"+(forcopy.Rows.Count-2)+":"+lastcolumn+forcopy.Rows.Count].RowHeight = 27;
 
                 foreach (string key in record.Keys)
                 {
@@ -185,7 +185,7 @@ namespace velriZa2XLS
                         // leading apostrophe makes Excel keep the value as text.
                         forcopy.Replace(key, "'"+value, XlLookAt.xlWhole, XlSearchOrder.xlByColumns, false, Type.Missing, false, false);
                     }
-                    catch (Exception nea)
+                    catch (Exception)
                     {
                         // One failed replacement is logged and the remaining keys are still
                         // processed.
@@ -200,14 +200,14 @@ namespace velriZa2XLS
                     int difference = countrows-3;
                     firstrow += difference;
                     lastrow += difference;
-                    forcopy = dataworksheet.Range["A" + firstrow + ":" + letournumb + lastrow, Missing.Value];
+                    forcopy = dataworksheet.Range["A" + firstrow + ":" + lastcolumn + lastrow, Missing.Value];
                     // Copy replaces the values and formats of the next block with the untouched
                     // template rows, so placeholder keys are present again before the next record
                     // is substituted.
-                    tempalte.Copy(forcopy);
+                    template.Copy(forcopy);
                     // The range is taken again after the copy so that later row heights and
                     // replacements act on the freshly pasted cells.
-                    forcopy = dataworksheet.Range["A" + firstrow + ":" + letournumb + lastrow, Missing.Value];
+                    forcopy = dataworksheet.Range["A" + firstrow + ":" + lastcolumn + lastrow, Missing.Value];
                 }
             }
 
