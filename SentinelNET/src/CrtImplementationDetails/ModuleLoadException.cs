@@ -6,10 +6,8 @@ namespace CrtImplementationDetails
     [Serializable]
     internal class ModuleLoadException : Exception
     {
-        // Fields
         public const string Nested = "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n";
 
-        // Methods
         protected ModuleLoadException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
@@ -30,11 +28,9 @@ namespace CrtImplementationDetails
     [Serializable]
     internal class ModuleLoadExceptionHandlerException : ModuleLoadException
     {
-        // Fields
         private const string formatString = "\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n";
         private Exception _nestedException;
 
-        // Methods
         protected ModuleLoadExceptionHandlerException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             // Reads back the entry GetObjectData writes under the same name; the two keys must
@@ -64,14 +60,12 @@ namespace CrtImplementationDetails
             // shows "null" and never throws on a missing part.
             args[1] = (base.Message != null) ? base.Message : string.Empty;
             args[2] = (base.InnerException != null) ? base.InnerException.ToString() : string.Empty;
-            object[] objArray1 = args;
-            objArray1[3] = (this.NestedException != null) ? this.NestedException.ToString() : string.Empty;
+            args[3] = (this.NestedException != null) ? this.NestedException.ToString() : string.Empty;
             // Arguments fill the format in order: exception type, message, primary exception text,
             // nested exception text.
             return string.Format(formatString, args);
         }
 
-        // Properties
         public Exception NestedException
         {
             get

@@ -13,16 +13,13 @@ namespace CrtImplementationDetails
     /// </summary>
     internal class ModuleUninitializer : Stack
     {
-        // Fields
         private static object _lock;
         internal static ModuleUninitializer _ModuleUninitializer;
 
-        // Methods
         [SecuritySafeCritical]
         internal void AddHandler(EventHandler handler)
         {
-            bool lockTaken;
-            lockTaken = false;
+            bool lockTaken = false;
             // Constrained regions make the lock release in finally run even under thread aborts or
             // out-of-memory, so the lock is never left held.
             RuntimeHelpers.PrepareConstrainedRegions();
@@ -54,19 +51,18 @@ namespace CrtImplementationDetails
         [SecuritySafeCritical]
         private ModuleUninitializer()
         {
-            EventHandler event2 = new EventHandler(this.SingletonDomainUnload);
+            EventHandler handler = new EventHandler(this.SingletonDomainUnload);
             // One handler covers both events, so it can fire twice; every registered handler must
             // tolerate repeated calls.
-            AppDomain.CurrentDomain.DomainUnload += event2;
-            AppDomain.CurrentDomain.ProcessExit += event2;
+            AppDomain.CurrentDomain.DomainUnload += handler;
+            AppDomain.CurrentDomain.ProcessExit += handler;
         }
 
         [PrePrepareMethod, SecurityCritical]
         private void SingletonDomainUnload(object source, EventArgs arguments)
         {
-            bool lockTaken;
+            bool lockTaken = false;
             IEnumerator enumerator;
-            lockTaken = false;
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -86,10 +82,10 @@ namespace CrtImplementationDetails
                 {
                     // The enumerator is disposed only if it implements IDisposable, and this
                     // happens before the lock is released.
-                    IDisposable disposable1 = enumerator as IDisposable;
-                    if (disposable1 != null)
+                    IDisposable disposable = enumerator as IDisposable;
+                    if (disposable != null)
                     {
-                        disposable1.Dispose();
+                        disposable.Dispose();
                     }
                 }
             }
