@@ -1,5 +1,4 @@
 using System;
-using SentinelNET;
 
 public enum KeyType
 {
@@ -24,7 +23,8 @@ public class EnumStringizer
 
     public static KeyType Parse(string type, string keyType, string hwPlatform)
     {
-        // Throws on a null type, keyType or hwPlatform; the SL check runs first, so hwPlatform is
+        // Throws on a null type, and on a null keyType once the key is neither SL nor on the
+        // Sentinel platform; a null hwPlatform is taken. The SL check runs first, so hwPlatform is
         // ignored for SL keys.
         if (type.EndsWith("SL"))
         {
