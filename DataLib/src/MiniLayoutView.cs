@@ -68,7 +68,7 @@ namespace DataLib
         #region Properties
 
         /// <summary>
-        /// Gets or sets the first diemnsion of a direction.
+        /// Gets or sets the first dimension of a direction.
         /// </summary>
         [Browsable(false)]
         public double Length
@@ -78,7 +78,7 @@ namespace DataLib
         }
 
         /// <summary>
-        /// Gets or sets the second diemnsion of a direction.
+        /// Gets or sets the second dimension of a direction.
         /// In spherical coordinate system it is the horizontal angle.
         /// </summary>
         /// <remarks>This property is intended for internal use.</remarks>
@@ -91,7 +91,7 @@ namespace DataLib
         }
 
         /// <summary>
-        /// Gets or sets the third diemnsion of a direction.
+        /// Gets or sets the third dimension of a direction.
         /// In spherical coordinate system it is the 'latitude' angle.
         /// </summary>
         /// <remarks>This property is intended for internal use.</remarks>
@@ -104,7 +104,7 @@ namespace DataLib
         }
 
         /// <summary>
-        /// Gets or sets the fourth diemnsion of a direction.
+        /// Gets or sets the fourth dimension of a direction.
         /// In spherical coordinate system it is the radius.
         /// </summary>
         /// <remarks>This property is intended for internal use.</remarks>
@@ -192,7 +192,7 @@ namespace DataLib
             }
         }
 
-        private bool Modalless
+        private bool Modeless
         {
             get;
             set;
@@ -209,7 +209,7 @@ namespace DataLib
         {
             base.OnParentChanged(e);
             // Only inside InsertPipeDialog may ValidateDirection defer its message once.
-            Modalless = Parent is InsertPipeDialog;
+            Modeless = Parent is InsertPipeDialog;
         }
 
         private bool FinishingCellEditing
@@ -225,7 +225,7 @@ namespace DataLib
         /// <returns>true if the key was processed by the control; otherwise, false.</returns>
         /// <remarks>
         /// Overrides the <see cref="DataGridView.ProcessDataGridViewKey"/>
-        /// because the grid view is embedded into a modalless dialog.
+        /// because the grid view is embedded into a modeless dialog.
         /// </remarks>
         protected override bool
         ProcessDataGridViewKey(KeyEventArgs e)
@@ -245,7 +245,7 @@ namespace DataLib
         /// false to allow the message to continue to the next filter or control.</returns>
         /// <remarks>
         /// Overrides the <see cref="DataGridView.ProcessKeyEventArgs"/>
-        /// because the grid view is embedded into a modalless dialog.
+        /// because the grid view is embedded into a modeless dialog.
         /// </remarks>
         protected override bool
         ProcessKeyEventArgs(ref Message m)
@@ -272,7 +272,7 @@ namespace DataLib
         /// <returns>true if the key was processed by the control; otherwise, false.</returns>
         /// <remarks>
         /// Overrides the <see cref="ProcessDialogKey"/>
-        /// because the grid view is embedded into a modalless dialog.
+        /// because the grid view is embedded into a modeless dialog.
         /// </remarks>
         protected override bool
         ProcessDialogKey(Keys keyData)
@@ -370,16 +370,16 @@ namespace DataLib
         {
             // In the modeless dialog an unvalidated direction makes the first call return false
             // silently and the next call check the values.
-            if (!DirectionValidated && Modalless)
+            if (!DirectionValidated && Modeless)
             {
                 DirectionValidated = true;
                 return false;
             }
 
-            double[] directon = { X, Y, Z };
+            double[] direction = { X, Y, Z };
             // A direction is defined when at least one component is non-zero; (0, 0, 0) is
             // rejected.
-            DirectionValidated = directon.Any(c => c != 0.0);
+            DirectionValidated = direction.Any(c => c != 0.0);
 
             if (!DirectionValidated)
             {
@@ -433,13 +433,13 @@ namespace DataLib
             }
             else
             {
-                double[] directon = { X, Y, Z };
+                double[] direction = { X, Y, Z };
                 // The edited value is substituted before it is committed, since the cell still
                 // holds the old value.
-                directon[e.ColumnIndex - 1] = val;
+                direction[e.ColumnIndex - 1] = val;
 
                 // Refusing an all-zero vector keeps the stored direction always defined.
-                e.Cancel = directon.All(c => c == 0.0);
+                e.Cancel = direction.All(c => c == 0.0);
 
                 if (e.Cancel)
                     MessageBox.Show(LibResource.MsgDirectionNotDefined);
