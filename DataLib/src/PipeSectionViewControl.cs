@@ -90,7 +90,7 @@ namespace DataLib
 		unsafe void SetViewRowError(void* pTag, string errorText, GridView view, bool warning = false)
 		{
 			// The pointer value is used as the row tag.
-			DataGridViewRow row = view.GetRowWithTag((int)(void*)pTag);
+			DataGridViewRow row = view.GetRowWithTag((int)pTag);
 			if(row != null)
 				SetViewRowError(row.Index, errorText, view, warning);
 		}
@@ -111,7 +111,7 @@ namespace DataLib
 					break;
 				case 1:
 					break;
-				};
+				}
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace DataLib
 			RowPrePaint(this, args);
 
 			if(args.Cancel)
-				SetViewRowError(e.RowIndex, null, (GridView)sender);
+				SetViewRowError(e.RowIndex, null, view);
 		}
 
 		public void RefreshViews(int tag)
@@ -454,10 +454,10 @@ namespace DataLib
 				PopulateGridViewData(_teeView, e.Tees);
 		}
 
-		public unsafe void SetPipeSectionCell(int coumnIndex, void* pTag) { SetViewCurrentCell(coumnIndex, pTag, _pipeSectionView); }
-		public unsafe void SetBendCell(int coumnIndex, void* pTag) { SetViewCurrentCell(coumnIndex, pTag, _bendView); }
-		public unsafe void SetMiterCell(int coumnIndex, void* pTag) { SetViewCurrentCell(coumnIndex, pTag, _miterView); }
-		public unsafe void SetTeeCell(int coumnIndex, void* pTag) { SetViewCurrentCell(coumnIndex, pTag, _teeView); }
+		public unsafe void SetPipeSectionCell(int columnIndex, void* pTag) { SetViewCurrentCell(columnIndex, pTag, _pipeSectionView); }
+		public unsafe void SetBendCell(int columnIndex, void* pTag) { SetViewCurrentCell(columnIndex, pTag, _bendView); }
+		public unsafe void SetMiterCell(int columnIndex, void* pTag) { SetViewCurrentCell(columnIndex, pTag, _miterView); }
+		public unsafe void SetTeeCell(int columnIndex, void* pTag) { SetViewCurrentCell(columnIndex, pTag, _teeView); }
 		unsafe void SetViewCurrentCell(int columnIndex, void* pTag, GridView view)
 		{
 			// Nothing happens while the view is already changing its current cell.
