@@ -15,8 +15,8 @@ namespace DataLib
 
         public SingleViewControl()
         {
-            InitilizeComponent();
-            // Must follow InitilizeComponent, because view is null until that call creates it.
+            InitializeComponent();
+            // Must follow InitializeComponent, because view is null until that call creates it.
             ActiveView = view;
         }
 
@@ -27,17 +27,17 @@ namespace DataLib
             base.Dispose(disposing);
         }
 
-        void InitilizeComponent()
+        void InitializeComponent()
         {
             components = new Container();
             view = new T();
             ((ISupportInitialize)view).BeginInit();
             SuspendLayout();
             view.Location = new System.Drawing.Point(0, 0);
-            string str = typeof(T).Name;
+            string typeName = typeof(T).Name;
             // The view name is the type name with a lowered first letter, so SlidingView becomes
             // "slidingView"; an empty type name cannot occur.
-            view.Name = char.ToLower(str[0]) + str.Substring(1);
+            view.Name = char.ToLower(typeName[0]) + typeName.Substring(1);
             view.TabIndex = 0;
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;

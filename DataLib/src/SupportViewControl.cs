@@ -25,10 +25,10 @@ namespace DataLib
 			SuspendLayout();
 			MovementsView.MasterView = view;
 			splitContainer.Panel1.Controls.Add(view);
-			string fullName = typeof(T).Name;
-			view.Name = char.ToLower(fullName[0]) + fullName.Substring(1);
+			string typeName = typeof(T).Name;
+			view.Name = char.ToLower(typeName[0]) + typeName.Substring(1);
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			Name = fullName + "Control";
+			Name = typeName + "Control";
 			splitContainer.Panel1.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(splitContainer)).EndInit();
 			splitContainer.ResumeLayout(false);
