@@ -14,7 +14,6 @@ namespace DataLib
 	{
 		#region Constants
 
-		// Properties
 		public const int
 		ColIndexNumRods = 1,
 		ColIndexRodLenght = 2,
@@ -133,7 +132,7 @@ namespace DataLib
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RodHangerView));
 			GridViewInt32Column colNumRods = new GridViewInt32Column();
-			GridViewReal32Column colRodLenght = new GridViewReal32Column();
+			GridViewReal32Column colRodLength = new GridViewReal32Column();
 			GridViewStiffnessColumn colStiffness = new GridViewStiffnessColumn(true);
 			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
 			this.SuspendLayout();
@@ -149,11 +148,11 @@ namespace DataLib
 			colNumRods.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
 			colNumRods.FillWeight = 7.58F;
 			// 
-			// colRodLenght
+			// colRodLength
 			// 
-			resources.ApplyResources(colRodLenght, "colRodLenght");
-			colRodLenght.Name = "colRodLenght";
-			colRodLenght.FillWeight = 8.22F;
+			resources.ApplyResources(colRodLength, "colRodLenght");
+			colRodLength.Name = "colRodLenght";
+			colRodLength.FillWeight = 8.22F;
 			// 
 			// colStiffness
 			// 
@@ -189,7 +188,7 @@ namespace DataLib
 			// 
 			ColumnsInserter.InsertRange(this.Columns, 1, new System.Windows.Forms.DataGridViewColumn[] {
             colNumRods,
-            colRodLenght,
+            colRodLength,
             colStiffness});
 			this.RowTemplate.DefaultHeaderCellType = typeof(DataGridViewRowNumberedHeaderCell);
 			((System.ComponentModel.ISupportInitialize)(this)).EndInit();
