@@ -10,8 +10,7 @@ namespace DataLib
 	public class SectionMiterView : GridView
 	{
 		/// <summary>
-		/// These indices follow the order of Columns.AddRange. The switch cases below use the same
-		/// numbers as literals.
+		/// These indices follow the order of Columns.AddRange. The switch cases below use them.
 		/// </summary>
 		public const int ColName = 0;
 		public const int ColRadius = 1;
@@ -36,7 +35,7 @@ namespace DataLib
 		{
 			// Validation runs only during an edit, and never for the new row or the free-text
 			// comment column.
-			if (!this.IsCurrentCellInEditMode || e.RowIndex == this.NewRowIndex || e.ColumnIndex == 6) return;
+			if (!this.IsCurrentCellInEditMode || e.RowIndex == this.NewRowIndex || e.ColumnIndex == ColComment) return;
 
 			string value = (e.FormattedValue as string)?.Trim();
 			string text = null;
@@ -46,7 +45,7 @@ namespace DataLib
 			{
 				switch (e.ColumnIndex)
 				{
-				case 2: case 3:	// Empty value is parsed as zero
+				case ColNc: case ColXm:	// Empty value is parsed as zero
 					return;
 				}
 				text = Resources.MessageFieldIsRequired;
@@ -54,13 +53,13 @@ namespace DataLib
 				// field.
 				value = this.Columns[e.ColumnIndex].HeaderText;
 			}
-			else if (e.ColumnIndex == 0)
+			else if (e.ColumnIndex == ColName)
 			{
 				// The label must not match the label of another row.
-				if (IsLabelExists(value, 0, -1))
+				if (IsLabelExists(value, ColName, -1))
 					text = Resources.MsgStandardBendWithLabelAlreadyExists;
 			}
-			else if (e.ColumnIndex != 5)	// The section is a name, stored as typed.
+			else if (e.ColumnIndex != ColSection)	// The section is a name, stored as typed.
 			{
 				double floatValue;
 				// A miter's Nc (an Int32 column) counts whole cuts, so a fraction is refused too.
@@ -75,7 +74,7 @@ namespace DataLib
 					{
 					// An empty Nc or Xm has already returned above, so only an explicit zero or a
 					// negative value fails here. Angle only needs a valid expression.
-					case 1: case 2: case 3:		// Must be greater than zero
+					case ColRadius: case ColNc: case ColXm:		// Must be greater than zero
 						if (floatValue <= 0.0)
 						{
 							text = Resources.MsgValueMustBeGreaterThan;
@@ -118,12 +117,12 @@ namespace DataLib
 			switch (e.ColumnIndex)
 			{
 			// Name, section and comment are stored as typed.
-			case 0: case 5: case 6:
+			case ColName: case ColSection: case ColComment:
 				return;
-			case 1:	// Bend Radius
+			case ColRadius:	// Bend Radius
 				e.Value = sc.Calc(strValue);
 				break;
-			case 2: case 3: case 4: // Cutting / Meter / Angle, in the column's type (Nc is Int32)
+			case ColNc: case ColXm: case ColAngle: // Cutting / Meter / Angle, in the column's type (Nc is Int32)
 				// An empty Nc or Xm is stored as 0.
 				e.Value = System.Convert.ChangeType(string.IsNullOrEmpty(strValue) ? 0.0 : sc.Calc(strValue), this.Columns[e.ColumnIndex].ValueType);
 				break;
