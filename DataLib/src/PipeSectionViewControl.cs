@@ -138,14 +138,14 @@ namespace DataLib
 
 				if(sender == _bendView)
 				{
-					if(e.ColumnIndex != 5)
+					if(e.ColumnIndex != SectionMiterView.ColSection)
 						return;
 
 					handler = EditBendSection;
 				}
 				else if(sender == _miterView)
 				{
-					if(e.ColumnIndex != 5)
+					if(e.ColumnIndex != SectionMiterView.ColSection)
 						return;
 
 					handler = EditMiterSection;

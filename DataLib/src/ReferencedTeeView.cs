@@ -107,7 +107,7 @@ public class ReferencedTeeView : ExtraDataView
 		// ReferencedTeeView
 		// 
 		resources.ApplyResources(this, "$this");
-		ColumnsInserter.InsertRange(Columns, 1,
+		ColumnsInserter.InsertRange(Columns, ColIndexType,
 											 new System.Windows.Forms.DataGridViewColumn[] {
 												colType, colName, colDr, colTr,
 												colLength, colDb, colTb, colHeight,

@@ -68,7 +68,7 @@ public class RestraintView : SupportView
 		// RestraintView
 		// 
 		resources.ApplyResources(this, "$this");
-		ColumnsInserter.InsertRange(Columns, 1,
+		ColumnsInserter.InsertRange(Columns, ColIndexStiff,
 													new System.Windows.Forms.DataGridViewColumn[] {
 													  colStiff, colGap, colMu});
 		((System.ComponentModel.ISupportInitialize)(this)).EndInit();
@@ -94,7 +94,7 @@ public class RestraintView : SupportView
 				if (!ParseCellValidatingEventArgs(e, ref value))
 					return;
 				// Stiffness (column 1) may be negative; Gap and Mu must be at least 0.
-				e.Cancel = 1 < e.ColumnIndex && value < 0;
+				e.Cancel = ColIndexStiff < e.ColumnIndex && value < 0;
 				if (e.Cancel)
 					WinFormsExtension.MessageBox.Show(String.Format(DataLib.Properties.Resources.MsgValueMustBeGreaterOrEqualTo, "0",
 																											 Columns[e.ColumnIndex].HeaderText));

@@ -79,7 +79,7 @@ public class RigidStrutView : SupportView
 		// RigidStrutView
 		// 
 		resources.ApplyResources(this, "$this");
-		ColumnsInserter.InsertRange(Columns, 1,
+		ColumnsInserter.InsertRange(Columns, ColIndexLength,
 													new System.Windows.Forms.DataGridViewColumn[] {
 													  colLength, colStif, colDa, colDh, colDn});
 		((System.ComponentModel.ISupportInitialize)(this)).EndInit();
@@ -94,7 +94,7 @@ public class RigidStrutView : SupportView
 	protected override void OnCellValidating(System.Windows.Forms.DataGridViewCellValidatingEventArgs e)
 	{
 		if (e.RowIndex != NewRowIndex && ProcessEvents && IsCurrentCellInEditMode)
-			if (e.ColumnIndex == 0 || ColumnGroupIndex <= e.ColumnIndex)
+			if (e.ColumnIndex == ColIndexNode || ColumnGroupIndex <= e.ColumnIndex)
 				base.OnCellValidating(e);
 			else
 			{

@@ -62,12 +62,12 @@ namespace DataLib
 				&& this.IsCurrentCellInEditMode)
 			{
 				// override to allow inter-column constraint validations
-				if (e.ColumnIndex == 3)
+				if (e.ColumnIndex == ColIndexStiffness)
 					return;
 
 				// The node column and the inherited columns from ColumnGroupIndex onward keep the
 				// base class rules.
-				if (e.ColumnIndex == 0
+				if (e.ColumnIndex == ColIndexNode
 					|| ColumnGroupIndex <= e.ColumnIndex)
 				{
 					// return the Validate event for the base class to handle
@@ -186,7 +186,7 @@ namespace DataLib
 			// 
 			// ColumnsInserter
 			// 
-			ColumnsInserter.InsertRange(this.Columns, 1, new System.Windows.Forms.DataGridViewColumn[] {
+			ColumnsInserter.InsertRange(this.Columns, ColIndexNumRods, new System.Windows.Forms.DataGridViewColumn[] {
             colNumRods,
             colRodLength,
             colStiffness});

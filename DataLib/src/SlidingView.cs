@@ -31,7 +31,7 @@ namespace DataLib
 
             // Numeric columns between the node column and ColumnGroupIndex are parsed here; other
             // columns fall to the base validation.
-            if (e.ColumnIndex != 0 && ColumnGroupIndex > e.ColumnIndex)
+            if (e.ColumnIndex != ColIndexNode && ColumnGroupIndex > e.ColumnIndex)
             {
                 float value = 0;
                 if (!ParseCellValidatingEventArgs(e, ref value))

@@ -180,7 +180,7 @@ namespace DataLib
             rm.ApplyResources(this, "$this");
             colTable.Visible = false;
             colName.Visible = false;
-            ColumnsInserter.InsertRange(Columns, 1, colType, colStif, colCorSyst, colDx, colDy, colDz, colGap, colV0, colB0, colFl, colElem);
+            ColumnsInserter.InsertRange(Columns, ColIndexType, colType, colStif, colCorSyst, colDx, colDy, colDz, colGap, colV0, colB0, colFl, colElem);
             ((System.ComponentModel.ISupportInitialize)this).EndInit();
             ResumeLayout(false);
 

@@ -166,7 +166,7 @@ namespace DataLib
 			// 
 			// Columns
 			// 
-			ColumnsInserter.InsertRange(Columns, 1, new DataGridViewColumn[] { colSubtype, colNc, colP, colS, colCat, colSize, colType, colPmax, colPmin, colLength, colPvar, colPfac, colZmax, colLock });
+			ColumnsInserter.InsertRange(Columns, ColIndexDesign, new DataGridViewColumn[] { colSubtype, colNc, colP, colS, colCat, colSize, colType, colPmax, colPmin, colLength, colPvar, colPfac, colZmax, colLock });
 			((ISupportInitialize)this).EndInit();
 			ResumeLayout(false);
 		}

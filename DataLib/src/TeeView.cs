@@ -201,7 +201,7 @@ namespace DataLib
             // TeeView
             // 
             resources.ApplyResources(this, "$this");
-            ColumnsInserter.InsertRange(Columns, 1,
+            ColumnsInserter.InsertRange(Columns, ColIndexType,
                 colType, colDb, colTb,
                 colDr, colTr, colCr, colTw,
                 colSi1, colSi2, colSi3, colSi4,

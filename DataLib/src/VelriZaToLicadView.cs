@@ -140,7 +140,7 @@ namespace DataLib
         {
             // A row's type, in column 0, must be set before any other cell in that row can be
             // edited.
-            if (e.ColumnIndex != ColumnType && Rows[e.RowIndex].Cells[0].Value == null)
+            if (e.ColumnIndex != ColumnType && Rows[e.RowIndex].Cells[ColumnType].Value == null)
             {
                 WinFormsExtension.MessageBox.Show(DataLib.Properties.Resources.LoadTypeIsNotDefined);
                 e.Cancel = true;

@@ -97,7 +97,7 @@ namespace DataLib
             // WeightView
             // 
             resources.ApplyResources(this, "$this");
-            ColumnsInserter.InsertRange(Columns, 1, colWeight, col_dX, col_dY, col_dZ);
+            ColumnsInserter.InsertRange(Columns, ColIndexWeight, colWeight, col_dX, col_dY, col_dZ);
             ((System.ComponentModel.ISupportInitialize)this).EndInit();
             ResumeLayout(false);
         }
