@@ -326,13 +326,13 @@ namespace DataLib {
                     // Other command ids leave cmdui untouched.
                     default:
                         return;
-                    case 33032u:
-                    case 33033u:
+                    case IDM.IDC_EDIT_INSERT_ROW_ABOVE:
+                    case IDM.IDC_EDIT_INSERT_ROW_BELOW:
                         // These two commands are always enabled in the load-case table; elsewhere
                         // only once a load case exists.
                         cmdui.Enabled = ActiveView == _solveGridView || LoadCaseCount != 0;
                         break;
-                    case 33034u:
+                    case IDM.IDC_EDIT_DELETE_ROW:
                         // Needs a row besides the placeholder: RowCount 1 leaves this command
                         // disabled.
                         cmdui.Enabled = 1 < ActiveView.RowCount;
