@@ -82,7 +82,7 @@ namespace DataLib
 				// culture.
 				var str = string.Format(CultureInfo.InvariantCulture, "{0} {1} ", pFreq[i], pAccel[i] * mult);
 				int length = str.Length;
-				if (128 < actualLength + length)
+				if (_maxXmlStringLength < actualLength + length)
 				{
 					Indent(false);
 					actualLength = IndentLength;
@@ -117,7 +117,7 @@ namespace DataLib
                 int length = str.Length;
 				// Uses <= here, so a sample line wraps when it would reach exactly 128 characters,
 				// one earlier than in WriteSpectrum.
-				if (128 <= actualLength + length)
+				if (_maxXmlStringLength <= actualLength + length)
 				{
 					Indent(false);
 					actualLength = IndentLength;
