@@ -98,7 +98,7 @@ namespace DataLib {
 				e.Cancel = !string.IsNullOrEmpty(err);
 				if (e.Cancel) {
 					var msg = string.Format(err, val, Columns[e.ColumnIndex].HeaderText, "1");
-					WinFormsExtension.MessageBox.Show(msg, (IWin32Window)null);
+					WinFormsExtension.MessageBox.Show(msg, null);
 				}
 			}
 		}//OnCellValidating

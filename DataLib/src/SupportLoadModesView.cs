@@ -46,7 +46,7 @@ namespace DataLib
         {
             bool empty = string.IsNullOrEmpty(value);
             if (empty)
-                WinFormsExtension.MessageBox.Show(string.Format(Resources.MessageFieldIsRequired, Columns[1].HeaderText), (IWin32Window)null);
+                WinFormsExtension.MessageBox.Show(string.Format(Resources.MessageFieldIsRequired, Columns[1].HeaderText), null);
             return empty;
         }
 
@@ -66,7 +66,7 @@ namespace DataLib
             // item (ignoring case) is rejected here.
             e.Cancel = combo.FindStringIgnoreCase(label) < 0;
             if (e.Cancel)
-                WinFormsExtension.MessageBox.Show(string.Format(Resources.SomethingWithLabelDoesNotExist, Columns[1].HeaderText, label), (IWin32Window)null);
+                WinFormsExtension.MessageBox.Show(string.Format(Resources.SomethingWithLabelDoesNotExist, Columns[1].HeaderText, label), null);
         }
 
         private void InitializeComponent()

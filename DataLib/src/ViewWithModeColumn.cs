@@ -92,7 +92,7 @@ namespace DataLib
             {
                 WinFormsExtension.MessageBox.Show(
                     Resources.MsgNoUnusedModes,
-                    (IWin32Window)null );
+                    null );
                 return;
             }
 

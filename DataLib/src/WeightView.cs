@@ -44,7 +44,7 @@ namespace DataLib
             e.Cancel = e.ColumnIndex == ColIndexWeight && val < 0;
             if (e.Cancel)
                 WinFormsExtension.MessageBox.Show(string.Format(Resources.MsgValueMustBeGreaterOrEqualTo, "0",
-                    this.Columns[e.ColumnIndex].HeaderText), (IWin32Window)null);
+                    this.Columns[e.ColumnIndex].HeaderText), null);
         }
 
         #endregion

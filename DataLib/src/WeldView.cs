@@ -156,7 +156,7 @@ namespace DataLib
             e.Cancel = errMessage != null;
             if (e.Cancel)
                 WinFormsExtension.MessageBox.Show(string.Format(errMessage, text,
-                    Columns[e.ColumnIndex].HeaderText, "1"), (IWin32Window)null);
+                    Columns[e.ColumnIndex].HeaderText, "1"), null);
             else
                 base.OnCellValidating(e);
         }
