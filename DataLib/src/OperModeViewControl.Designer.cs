@@ -17,13 +17,12 @@ namespace DataLib
 
       private void InitializeComponent()
       {
-         System.Windows.Forms.TabPage tabPageGeneral;
          System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OperModeViewControl));
          this._loadGroupViewGeneral = new LoadGroupViewGeneral(this);
          this._operModeView = new OperModeView(this);
          this._tabControl = new System.Windows.Forms.TabControl();
          this._loadGroupViewAdv = new LoadGroupViewAdv(this);
-         tabPageGeneral = new System.Windows.Forms.TabPage();
+         System.Windows.Forms.TabPage tabPageGeneral = new System.Windows.Forms.TabPage();
          System.Windows.Forms.TabPage tabPageAdvanced = new System.Windows.Forms.TabPage();
          tabPageGeneral.SuspendLayout();
          ((System.ComponentModel.ISupportInitialize)(this._loadGroupViewGeneral)).BeginInit();

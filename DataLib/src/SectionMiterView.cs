@@ -61,9 +61,8 @@ namespace DataLib
 			}
 			else if (e.ColumnIndex != ColSection)	// The section is a name, stored as typed.
 			{
-				double floatValue;
 				// A miter's Nc (an Int32 column) counts whole cuts, so a fraction is refused too.
-				if (!new WinFormsExtension.StringCalculator().Calc<double>(value, out floatValue)
+				if (!new WinFormsExtension.StringCalculator().Calc<double>(value, out double floatValue)
 					|| this.Columns[e.ColumnIndex].ValueType == typeof(int) && floatValue % 1 != 0)
 				{
 					text = Resources.InvalidExpression;

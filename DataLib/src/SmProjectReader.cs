@@ -114,10 +114,9 @@ namespace DataLib
 		{
 			accel = null;
 			name = null;
-            XmlElement xmlElement;
             try
 			{
-                xmlElement = (XmlElement)_xmlDocument.SelectSingleNode(new XPath("set", 1, "accels", "accel"), _xmlnsManager);
+                XmlElement xmlElement = (XmlElement)_xmlDocument.SelectSingleNode(new XPath("set", 1, "accels", "accel"), _xmlnsManager);
                 XmlAttribute xmlAttribute = xmlElement?.Attributes[SmProjectXmlAttributes.TimeStep];
                 if (xmlAttribute == null) return false;
                 step = float.Parse(xmlAttribute.Value, NumberStyles.Float, CultureInfo.InvariantCulture);

@@ -119,10 +119,9 @@ namespace DataLib
                 switch (e.ColumnIndex)
                 {
                     case ColumnIndexFib:
-                        double fib;
                         // A fi-b that does not evaluate is not rejected here; the flag stays false
                         // so the text is stored unparsed as a combo entry.
-                        FibIsFloat = calculator.Calc<double>(text, out fib);
+                        FibIsFloat = calculator.Calc<double>(text, out double fib);
                         if (FibIsFloat)
                         {
                             // Accepted range is 0 < value <= 1; e.g. 0.85 passes, 0 and 1.2 fail.
@@ -134,8 +133,7 @@ namespace DataLib
                         }
                         break;
                     case ColumnIndexFws:
-                        double fws;
-                        if (!calculator.Calc<double>(text, out fws))
+                        if (!calculator.Calc<double>(text, out double fws))
                         {
                             // Unlike fi-b, fi-w/s must always evaluate to a number.
                             errMessage = Resources.InvalidExpression;
