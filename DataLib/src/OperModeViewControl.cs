@@ -91,8 +91,7 @@ namespace DataLib
       }
       private void OnTabPageSelected(object sender, TabControlEventArgs e)
       {
-         TabPage lPage = e.TabPage;
-         lPage.Controls[0].Select();
+         e.TabPage.Controls[0].Select();
       }
       /// <summary>
       /// The designer wires UserAddedRow only to the oper mode grid and the general load group

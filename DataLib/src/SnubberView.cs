@@ -57,9 +57,8 @@ namespace DataLib
             // Only the Dx, Dy and Dz offset columns are reformatted; other cells keep the default
             // formatting.
             if (e.ColumnIndex < ColIndexDx || ColIndexDz < e.ColumnIndex) return;
-            var val = e.Value;
             double d;
-            switch (val)
+            switch (e.Value)
             {
                 case double dblVal: d = dblVal; break;
                 case float fltVal: d = fltVal; break;
