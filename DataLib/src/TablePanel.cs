@@ -119,7 +119,7 @@ namespace DataLib
         protected override void WndProc(ref System.Windows.Forms.Message msg) {
             // Only for this window and the client-area hit code in LParam's low word. Without an
             // override the base sets the cursor.
-            if (msg.Msg == WM_SETCURSOR && !(msg.WParam != Handle)
+            if (msg.Msg == WM_SETCURSOR && msg.WParam == Handle
                     && ((int)msg.LParam & 0xFFFF) == HTCLIENT && OverrideCursor != null) {
                 NativeMethods.SetCursor(OverrideCursor.Handle);
             }
