@@ -6,7 +6,7 @@ namespace DataLib
 {
    public partial class TeeViewControl : GridViewControl
    {
-      #region Overriden Methods
+      #region Event Methods
 
       private void OnTabControlSelected(object sender, TabControlEventArgs e)
       {

@@ -111,7 +111,7 @@ namespace DataLib
 
         #region Methods
 
-        #region Overriden
+        #region Overridden
 
         /// <summary>
         /// The ColIndex constants must follow the order of Columns.AddRange in InitializeComponent,

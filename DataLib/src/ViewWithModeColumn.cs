@@ -60,7 +60,7 @@ namespace DataLib
 
         #region Methods
 
-        #region Overriden
+        #region Overridden
 
         public override int InsertRow(bool belowCurrent)
         {
