@@ -32,7 +32,7 @@ internal class OperModeView : GridView
 		// 
 		resources.ApplyResources(colLifetime, "colLifetime");
 		colLifetime.Name = "colLifetime";
-		colLifetime.DefaultValue = new System.Nullable<float>(((float)(-1)));
+		colLifetime.DefaultValue = new System.Nullable<float>(-1F);
 		// 
 		// OperModeView
 		// 
