@@ -57,9 +57,8 @@ namespace DataLib
             // Only the Dx, Dy and Dz offset columns are reformatted; other cells keep the default
             // formatting.
             if (e.ColumnIndex < ColIndexDx || ColIndexDz < e.ColumnIndex) return;
-            var val = e.Value;
             double d;
-            switch (val)
+            switch (e.Value)
             {
                 case double dblVal: d = dblVal; break;
                 case float fltVal: d = fltVal; break;
@@ -180,7 +179,7 @@ namespace DataLib
             rm.ApplyResources(this, "$this");
             colTable.Visible = false;
             colName.Visible = false;
-            ColumnsInserter.InsertRange(Columns, 1, colType, colStif, colCorSyst, colDx, colDy, colDz, colGap, colV0, colB0, colFl, colElem);
+            ColumnsInserter.InsertRange(Columns, ColIndexType, colType, colStif, colCorSyst, colDx, colDy, colDz, colGap, colV0, colB0, colFl, colElem);
             ((System.ComponentModel.ISupportInitialize)this).EndInit();
             ResumeLayout(false);
 

@@ -44,7 +44,7 @@ namespace DataLib
             e.Cancel = e.ColumnIndex == ColIndexWeight && val < 0;
             if (e.Cancel)
                 WinFormsExtension.MessageBox.Show(string.Format(Resources.MsgValueMustBeGreaterOrEqualTo, "0",
-                    this.Columns[e.ColumnIndex].HeaderText), (IWin32Window)null);
+                    this.Columns[e.ColumnIndex].HeaderText), null);
         }
 
         #endregion
@@ -97,7 +97,7 @@ namespace DataLib
             // WeightView
             // 
             resources.ApplyResources(this, "$this");
-            ColumnsInserter.InsertRange(Columns, 1, colWeight, col_dX, col_dY, col_dZ);
+            ColumnsInserter.InsertRange(Columns, ColIndexWeight, colWeight, col_dX, col_dY, col_dZ);
             ((System.ComponentModel.ISupportInitialize)this).EndInit();
             ResumeLayout(false);
         }

@@ -60,7 +60,7 @@ namespace DataLib
 
         #region Methods
 
-        #region Overriden
+        #region Overridden
 
         public override int InsertRow(bool belowCurrent)
         {
@@ -92,7 +92,7 @@ namespace DataLib
             {
                 WinFormsExtension.MessageBox.Show(
                     Resources.MsgNoUnusedModes,
-                    (IWin32Window)null );
+                    null );
                 return;
             }
 
