@@ -55,7 +55,7 @@ namespace WinFormsExtension
             void* ppIStream,
             void* puliMaxSize);
 
-        unsafe IntPtr IntPtrCommit(uint dwFlags, ulong* pulDisposition);
+        unsafe IntPtr Commit(uint dwFlags, ulong* pulDisposition);
 
         IntPtr AbortItem();
     }
