@@ -25,7 +25,7 @@ namespace WinFormsExtension
 			if (DataGridViewBase.IsMono && typeof(TextBox).GetField("paste", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(this) is MenuItem paste)
 			{
 				paste.Click -= (EventHandler) Delegate.CreateDelegate(typeof(EventHandler), this, typeof(TextBox).GetMethod("paste_Click", BindingFlags.Instance | BindingFlags.NonPublic));
-				paste.Click += (sender, e) => NativeMethods.PostMessage(Handle, 0x0302 /* WM_PASTE */, IntPtr.Zero, IntPtr.Zero);
+				paste.Click += (sender, e) => NativeMethods.PostMessage(Handle, NativeMethods.WM_PASTE, IntPtr.Zero, IntPtr.Zero);
 			}
 		}
 
@@ -35,7 +35,7 @@ namespace WinFormsExtension
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			int result;
+			int message;
 
 			switch (keyData)
 			{
@@ -49,13 +49,13 @@ namespace WinFormsExtension
 					return true;
 				case Keys.Insert | Keys.Shift:
 				case Keys.V | Keys.Control:
-					result = 0x0302; // WM_PASTE
+					message = NativeMethods.WM_PASTE;
 					break;
 				default:
 					return base.ProcessCmdKey(ref msg, keyData);
 			}
 
-			NativeMethods.PostMessage(Handle, result, IntPtr.Zero, IntPtr.Zero);
+			NativeMethods.PostMessage(Handle, message, IntPtr.Zero, IntPtr.Zero);
 			return true;
 		}
 
@@ -104,7 +104,7 @@ namespace WinFormsExtension
 			{
 				// Returning without pasting drops the paste entirely. The text is pasted here, as
 				// Mono's TextBox does nothing on WM_PASTE.
-				case 0x0302: // WM_PASTE
+				case NativeMethods.WM_PASTE:
 					TextPasteEventArgs e = new TextPasteEventArgs();
 					OnTextPasting(e);
 					if (!e.Handled && e.Text.Length != 0)
