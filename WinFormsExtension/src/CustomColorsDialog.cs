@@ -75,15 +75,15 @@ namespace WinFormsExtension
 
 		private void OnHSLValidated(object sender, EventArgs eventArgs)
 		{
-			var temp = sender as NumberBox;
+			var numberBox = sender as NumberBox;
 			// Only edits flagged as Modified are applied. The flag is cleared first so the same
 			// edit is not applied twice.
-			if (!temp.Modified)
+			if (!numberBox.Modified)
 				return;
 
-			temp.Modified = false;
+			numberBox.Modified = false;
 
-			int val = int.Parse(temp.Text);
+			int val = int.Parse(numberBox.Text);
 			if (sender == _textLum)
 			{
 				_lum                  = val;
@@ -109,13 +109,13 @@ namespace WinFormsExtension
 
 		private void OnRGBValidated(object sender, EventArgs e)
 		{
-			var temp = sender as NumberBox;
-			if (!temp.Modified)
+			var numberBox = sender as NumberBox;
+			if (!numberBox.Modified)
 				return;
 
-			temp.Modified = false;
+			numberBox.Modified = false;
 
-			int val = int.Parse(temp.Text);
+			int val = int.Parse(numberBox.Text);
 			int r   = (sender == _textRed) ? val : _color.R;
 			int g   = (sender == _textGreen) ? val : _color.G;
 			int b   = (sender == _textBlue) ? val : _color.B;
@@ -146,12 +146,12 @@ namespace WinFormsExtension
 				// Places the dialog 10 px to the right of the owner. If it would pass the right
 				// edge of the virtual screen, it goes 10 px to the left instead. Example: owner at
 				// X = 100, width 400 gives X = 510.
-				var locDlg = Owner.DesktopLocation;
-				var locCl  = locDlg;
-				locCl.X += Owner.Width + 10;
-				if (SystemInformation.VirtualScreen.Width < locCl.X + Width)
-					locCl.X = locDlg.X - 10 - Width;
-				SetDesktopLocation(locCl.X, locCl.Y);
+				var ownerLocation = Owner.DesktopLocation;
+				var location = ownerLocation;
+				location.X += Owner.Width + 10;
+				if (SystemInformation.VirtualScreen.Width < location.X + Width)
+					location.X = ownerLocation.X - 10 - Width;
+				SetDesktopLocation(location.X, location.Y);
 			}
 			base.OnLoad(e);
 		}
