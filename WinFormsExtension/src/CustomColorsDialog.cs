@@ -253,10 +253,10 @@ namespace WinFormsExtension
 			resources.ApplyResources(labelR, "labelR");
 			labelR.Name = "labelR";
 			// 
-			// labelСColor
+			// labelCurrentColor
 			// 
-			resources.ApplyResources(labelCurrentColor, "labelСColor");
-			labelCurrentColor.Name = "labelСColor";
+			resources.ApplyResources(labelCurrentColor, "labelCurrentColor");
+			labelCurrentColor.Name = "labelCurrentColor";
 			// 
 			// _boxCurrentColor
 			// 
