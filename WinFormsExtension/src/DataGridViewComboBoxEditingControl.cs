@@ -56,8 +56,7 @@ namespace WinFormsExtension
 
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
-			KeyEventArgs keyEventArgs = new KeyEventArgs(((Keys) (int) m.WParam) | ModifierKeys);
-			Keys keyCode = keyEventArgs.KeyCode;
+			Keys keyCode = new KeyEventArgs(((Keys) (int) m.WParam) | ModifierKeys).KeyCode;
 			if (keyCode != Keys.Escape)
 			{
 				switch (keyCode)

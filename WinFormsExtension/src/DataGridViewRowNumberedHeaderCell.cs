@@ -9,7 +9,6 @@ public class DataGridViewRowNumberedHeaderCell : DataGridViewRowHeaderCell {
 	/// Row numbers are one-based: row index 0 shows "1".
 	/// </summary>
 	protected override object GetValue(int rowIndex) {
-		var v = (rowIndex + 1).ToString();
-		return v;
+		return (rowIndex + 1).ToString();
 	}
 }
