@@ -48,8 +48,8 @@ namespace WinFormsExtension
 			stripItem.Width = Items["OkCancelCtrl"].Width;
 			if (stripItem.Height < _checkedListBox.PreferredHeight)
 			{
-				int itemHeight = _checkedListBox.ItemHeight * 8;
-				stripItem.Height = itemHeight < _checkedListBox.PreferredHeight ? itemHeight : _checkedListBox.PreferredHeight;
+				int maxHeight = _checkedListBox.ItemHeight * 8;
+				stripItem.Height = maxHeight < _checkedListBox.PreferredHeight ? maxHeight : _checkedListBox.PreferredHeight;
 			}
 
 			TestIsAllChecked();
