@@ -77,7 +77,7 @@ namespace WinFormsExtension
 				this._imageCreated = true;
 				// The gradient is built only once with SetPixel, since the size is fixed by
 				// MinimumSize and MaximumSize.
-				Bitmap bitmap = new Bitmap(w, this.ClientSize.Height, pe.Graphics);
+				Bitmap bitmap = new Bitmap(w, h, pe.Graphics);
 
 				for (int y = 0; y < h; y++)
 				{
