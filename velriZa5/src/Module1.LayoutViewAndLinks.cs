@@ -15,7 +15,7 @@ internal partial class Module1
 	/// The slot holds a 32-bit GCHandle value, and the target is cast to the proxy type.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal unsafe static CForceView.delegate_proxy_type gqi(kl* handleSlot)
+	internal unsafe static CForceView.delegate_proxy_type GetForceViewProxy(kl* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -24,7 +24,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static kl* gqj(kl* handleSlot, CForceView.delegate_proxy_type target)
+	internal unsafe static kl* SetForceViewProxy(kl* handleSlot, CForceView.delegate_proxy_type target)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -34,11 +34,11 @@ internal partial class Module1
 
 	/// <summary>
 	/// Frees the handle and zeroes the slot. Reading a zeroed slot through the getters would need a
-	/// new handle from gql first.
+	/// new handle from InitForceViewProxy first.
 	/// </summary>
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void gqk(kl* handleSlot)
+	internal unsafe static void FreeForceViewProxy(kl* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -52,7 +52,7 @@ internal partial class Module1
 	/// </summary>
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static kl* gql(kl* handleSlot)
+	internal unsafe static kl* InitForceViewProxy(kl* handleSlot)
 	{
 		GCHandle gCHandle = GCHandle.Alloc(null);
 		IntPtr value = GCHandle.ToIntPtr(gCHandle);
@@ -418,12 +418,12 @@ internal partial class Module1
 
 	internal unsafe static int guc(CLayoutView* view)
 	{
-		return gxz((lf*)((byte*)view + 316)).SelectedRowCount;
+		return GetLayoutViewTarget((lf*)((byte*)view + 316)).SelectedRowCount;
 	}
 
 	internal unsafe static void gud(CLayoutView* view)
 	{
-		((DataGridView)gxz((lf*)((byte*)view + 316))).ClearSelection();
+		((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).ClearSelection();
 	}
 
 	/// <summary>
@@ -494,22 +494,22 @@ internal partial class Module1
 
 	internal unsafe static void guf(CLayoutView* view)
 	{
-		gxz((lf*)((byte*)view + 316)).ResetUIState();
+		GetLayoutViewTarget((lf*)((byte*)view + 316)).ResetUIState();
 	}
 
 	internal unsafe static void gug(CLayoutView* view)
 	{
-		((DataGridViewBase)gxz((lf*)((byte*)view + 316))).InvalidateRowHeights();
+		((DataGridViewBase)GetLayoutViewTarget((lf*)((byte*)view + 316))).InvalidateRowHeights();
 	}
 
 	internal unsafe static void gum(CLayoutView* view, CLink* pLink)
 	{
-		((GridView)gxz((lf*)((byte*)view + 316))).SetRowWithTagCurrent(pLink);
+		((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).SetRowWithTagCurrent(pLink);
 	}
 
 	internal unsafe static CLink* gun(CLayoutView* view, int nIndex)
 	{
-		return ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(nIndex);
+		return ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(nIndex);
 	}
 
 	internal unsafe static int guo(CLayoutView* view)
@@ -525,7 +525,7 @@ internal partial class Module1
 	{
 		if (ima((CObject*)pLink, jcl()) == 0 && ima((CObject*)pLink, jcm()) == 0)
 		{
-			LayoutView val = gxz((lf*)((byte*)view + 316));
+			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			int rowIndex = val.GetRowIndex(pLink);
 			val.SelectRow(rowIndex, bSelect != 0);
 			guq(view, pLink, bSelect);
@@ -534,7 +534,7 @@ internal partial class Module1
 
 	internal unsafe static void gup(CLayoutView* view, int nLink, int bSelect)
 	{
-		LayoutView val = gxz((lf*)((byte*)view + 316));
+		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.SelectRow(nLink, bSelect != 0);
 		guq(view, ((GridView)val).GetRowTag(nLink), bSelect);
 	}
@@ -547,7 +547,7 @@ internal partial class Module1
 		pLink = ilx(pLink);
 		if (pLink != null && ima((CObject*)pLink, jcs()) != 0)
 		{
-			LayoutView val = gxz((lf*)((byte*)view + 316));
+			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			int rowIndex = val.GetRowIndex(pLink);
 			val.SelectRow(rowIndex, bSelect != 0);
 		}
@@ -573,7 +573,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int gvg(CLayoutView* view)
 	{
-		return ((DataGridView)gxz((lf*)((byte*)view + 316))).RowCount - 1;
+		return ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1;
 	}
 
 	/// <summary>
@@ -585,7 +585,7 @@ internal partial class Module1
 		int modifiable = (jad((CPipelineBase*)GetMainPipeline()) != 0) ? 1 : 0;
 		int* flags = (int*)((byte*)view + 312);
 		*flags ^= ((modifiable << 3 ^ *flags) & 8);
-		gxz((lf*)((byte*)view + 316)).InsertRow(true);
+		GetLayoutViewTarget((lf*)((byte*)view + 316)).InsertRow(true);
 		*flags &= -9;
 	}
 
@@ -593,7 +593,7 @@ internal partial class Module1
 	{
 		CView* target = jbv(*(int*)((byte*)view + 128), jbu());
 		int tag = ((GridViewCtrlEventArgs)e).Tag;
-		CLink* rowTag = ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(tag);
+		CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(tag);
 		izt((CPipe3DXView*)target, (CObject*)rowTag, 1);
 	}
 
@@ -608,21 +608,21 @@ internal partial class Module1
 		if (ptr == null || *(int*)((byte*)ptr + 44) != (int)pNode)
 		{
 			int num = 0;
-			if (0 < ((DataGridView)gxz((lf*)((byte*)view + 316))).RowCount - 1)
+			if (0 < ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1)
 			{
 				do
 				{
-					ptr = ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(num);
+					ptr = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(num);
 					if (ima((CObject*)ptr, jcu()) != 0 && *(int*)((byte*)ptr + 44) == (int)pNode)
 					{
 						break;
 					}
 					num++;
 				}
-				while (num < ((DataGridView)gxz((lf*)((byte*)view + 316))).RowCount - 1);
+				while (num < ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1);
 			}
 		}
-		GridView val = gxz((lf*)((byte*)view + 316));
+		GridView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.SetRowWithTagCurrent(ptr);
 		gvq(view, val.CurrentRowIndex);
 	}
@@ -635,8 +635,8 @@ internal partial class Module1
 	internal unsafe static void gvv(CLayoutView* view, CLink* pReverseEnd)
 	{
 		CLink* reverseStart = (CLink*)(*(int*)((byte*)view + 320));
-		int low = gxz((lf*)((byte*)view + 316)).GetRowIndex(reverseStart);
-		int high = gxz((lf*)((byte*)view + 316)).GetRowIndex(pReverseEnd);
+		int low = GetLayoutViewTarget((lf*)((byte*)view + 316)).GetRowIndex(reverseStart);
+		int high = GetLayoutViewTarget((lf*)((byte*)view + 316)).GetRowIndex(pReverseEnd);
 		*(int*)((byte*)view + 320) = 0;
 		// The two ends may be given in either order. Ordering them lets one low/high walk cover
 		// both cases.
@@ -650,14 +650,14 @@ internal partial class Module1
 		{
 			do
 			{
-				CLink* lowLink = ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(low);
+				CLink* lowLink = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(low);
 				if (gsf(lowLink) == 0)
 				{
 					low++;
 				}
 				else
 				{
-					CLink* highLink = ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(high);
+					CLink* highLink = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(high);
 					if (gsf(highLink) == 0)
 					{
 						high--;
@@ -668,10 +668,10 @@ internal partial class Module1
 						// other's row, so both tags must be read before either SetRowTag call.
 						int lowIndex = low;
 						low++;
-						((GridView)gxz((lf*)((byte*)view + 316))).SetRowTag(highLink, lowIndex);
+						((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).SetRowTag(highLink, lowIndex);
 						int highIndex = high;
 						high--;
-						((GridView)gxz((lf*)((byte*)view + 316))).SetRowTag(lowLink, highIndex);
+						((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).SetRowTag(lowLink, highIndex);
 					}
 				}
 			}
@@ -700,7 +700,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void gwa(CLayoutView* view, object sender, System.Windows.Forms.QuestionEventArgs e)
 	{
-		GridView val = gxz((lf*)((byte*)view + 316));
+		GridView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		CLink* currentRowTag = val.CurrentRowTag;
 		val.CurrentRowTag = null;
 		gut(view, currentRowTag, 0u);
@@ -714,14 +714,14 @@ internal partial class Module1
 
 	internal unsafe static void gwd(CLayoutView* view)
 	{
-		LayoutView val = gxz((lf*)((byte*)view + 316));
+		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.InsertCommentRow = true;
 		val.InsertRow(true);
 	}
 
 	internal unsafe static void gwe(CLayoutView* view)
 	{
-		LayoutView val = gxz((lf*)((byte*)view + 316));
+		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.ShowComments = !val.ShowComments;
 	}
 
@@ -740,7 +740,7 @@ internal partial class Module1
 		if (*(int*)((byte*)view + 292) != 0)
 		{
 			int rowIndex = e.RowIndex;
-			LayoutView val2 = gxz((lf*)((byte*)view + 316));
+			LayoutView val2 = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			CLink* rowTag = ((GridView)val2).GetRowTag(rowIndex);
 			if (gsf(rowTag) != 0)
 			{
@@ -801,7 +801,7 @@ internal partial class Module1
 			int num = ((DataGridViewCellCancelEventArgs)e).RowIndex - 1;
 			while (0 <= num)
 			{
-				CLink* rowTag = ((GridView)gxz((lf*)(*(int*)context + 316))).GetRowTag(num);
+				CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)(*(int*)context + 316))).GetRowTag(num);
 				if (ima((CObject*)rowTag, jcu()) != 0)
 				{
 					return rowTag;
@@ -829,7 +829,7 @@ internal partial class Module1
 		if (ptr != null)
 		{
 			ixm(pObject, ptr);
-			((Control)gxz((lf*)((byte*)view + 316))).Refresh();
+			((Control)GetLayoutViewTarget((lf*)((byte*)view + 316))).Refresh();
 		}
 	}
 
@@ -845,7 +845,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int gxr(CLayoutView* view, uint wp, int lp)
 	{
-		LayoutView val = gxz((lf*)((byte*)view + 316));
+		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		((GridView)val).EnableRedraw(wp != 0u);
 		int result = ivk((CWnd*)view);
 		if (wp != 0u)
@@ -893,7 +893,7 @@ internal partial class Module1
 	internal unsafe static void gxv(CLayoutView* view, object sender, EditingControlTypeEventArgs e)
 	{
 		int rowIndex = ((DataGridViewCellEventArgs)e).RowIndex;
-		CLink* rowTag = ((GridView)gxz((lf*)((byte*)view + 316))).GetRowTag(rowIndex);
+		CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(rowIndex);
 		if (gsf(rowTag) != 0 && fmb(rowTag) != 0 && CanSetStandard(rowTag, null) != 0)
 		{
 			e.EditType = typeof(DataLib.DataGridViewComboBoxEditingControl);
@@ -937,7 +937,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static LayoutView gxz(lf* handleSlot)
+	internal unsafe static LayoutView GetLayoutViewTarget(lf* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -945,7 +945,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static LayoutView gya(lf* handleSlot)
+	internal unsafe static LayoutView GetLayoutView(lf* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -954,7 +954,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static lf* gyb(lf* handleSlot, LayoutView target)
+	internal unsafe static lf* SetLayoutView(lf* handleSlot, LayoutView target)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -964,7 +964,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void gyc(lf* handleSlot)
+	internal unsafe static void FreeLayoutView(lf* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -974,7 +974,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static lf* gyd(lf* handleSlot)
+	internal unsafe static lf* InitLayoutViewHandle(lf* handleSlot)
 	{
 		GCHandle gCHandle = GCHandle.Alloc(null);
 		IntPtr value = GCHandle.ToIntPtr(gCHandle);
@@ -986,19 +986,19 @@ internal partial class Module1
 	/// Creates the proxy for pNativeTarget only on the first call. Later calls return the same
 	/// stored proxy and ignore a different pNativeTarget.
 	/// </summary>
-	internal unsafe static CLayoutView.delegate_proxy_type gye(msclr.delegate_map.@internal.lg* map, CLayoutView* pNativeTarget)
+	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewDelegate(msclr.delegate_map.@internal.lg* map, CLayoutView* pNativeTarget)
 	{
 		msclr.delegate_map.@internal.lg* ptr = (msclr.delegate_map.@internal.lg*)((byte*)map + 4);
-		if (gyz((lj*)ptr) == null)
+		if (GetLayoutViewProxy((lj*)ptr) == null)
 		{
 			CLayoutView.delegate_proxy_type value = new CLayoutView.delegate_proxy_type(pNativeTarget);
-			gza((lj*)ptr, value);
+			SetLayoutViewProxy((lj*)ptr, value);
 		}
-		return gyz((lj*)ptr);
+		return GetLayoutViewProxy((lj*)ptr);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static OptimizePipelineEventHandler gyg(lh* handleSlot)
+	internal unsafe static OptimizePipelineEventHandler GetOptimizePipelineHandlerTarget(lh* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1006,7 +1006,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static OptimizePipelineEventHandler gyh(lh* handleSlot)
+	internal unsafe static OptimizePipelineEventHandler GetOptimizePipelineHandler(lh* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1015,7 +1015,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static lh* gyi(lh* handleSlot, OptimizePipelineEventHandler target)
+	internal unsafe static lh* SetOptimizePipelineHandler(lh* handleSlot, OptimizePipelineEventHandler target)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1025,7 +1025,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void gyj(lh* handleSlot)
+	internal unsafe static void FreeOptimizePipelineHandler(lh* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1035,7 +1035,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static lh* gyk(lh* handleSlot)
+	internal unsafe static lh* InitOptimizePipelineHandler(lh* handleSlot)
 	{
 		GCHandle gCHandle = GCHandle.Alloc(null);
 		IntPtr value = GCHandle.ToIntPtr(gCHandle);
@@ -1072,7 +1072,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CLayoutView.delegate_proxy_type gyy(lj* handleSlot)
+	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewProxyTarget(lj* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1080,7 +1080,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CLayoutView.delegate_proxy_type gyz(lj* handleSlot)
+	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewProxy(lj* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1089,7 +1089,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static lj* gza(lj* handleSlot, CLayoutView.delegate_proxy_type target)
+	internal unsafe static lj* SetLayoutViewProxy(lj* handleSlot, CLayoutView.delegate_proxy_type target)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1099,7 +1099,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void gzb(lj* handleSlot)
+	internal unsafe static void FreeLayoutViewProxy(lj* handleSlot)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1109,7 +1109,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static lj* gzc(lj* handleSlot)
+	internal unsafe static lj* InitLayoutViewProxy(lj* handleSlot)
 	{
 		GCHandle gCHandle = GCHandle.Alloc(null);
 		IntPtr value = GCHandle.ToIntPtr(gCHandle);

@@ -204,7 +204,7 @@ internal partial class Module1
 			hlx(d).EditTee += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditTee);
 			hlx(d).BatchRowDeleteChanged += hog((nj*)pNativeTarget, d).OnBatchRowDeleteChanged;
 			// The pipeline-optimize notification from the document is routed to the same proxy.
-			gyi((lh*)((long)jbv(*(int*)((long)d + 128L), gtx()) + 296), hog((nj*)pNativeTarget, d).OnOptimizePipeline);
+			SetOptimizePipelineHandler((lh*)((long)jbv(*(int*)((long)d + 128L), gtx()) + 296), hog((nj*)pNativeTarget, d).OnOptimizePipeline);
 			return 1;
 		}
 		return 0;
