@@ -60,12 +60,12 @@ internal partial class Module1
 		return handleSlot;
 	}
 
-	internal unsafe static int gqt(CPipelineBase.ki* entry, void* item)
+	internal unsafe static int IsPipelineHandlerKiTarget(CPipelineBase.ki* entry, void* item)
 	{
 		return ((int)item == *(int*)((byte*)entry + 8)) ? 1 : 0;
 	}
 
-	internal unsafe static int gqv(CPipelineBase.kh* entry, void* item)
+	internal unsafe static int IsPipelineHandlerKhTarget(CPipelineBase.kh* entry, void* item)
 	{
 		return ((int)item == *(int*)((byte*)entry + 8)) ? 1 : 0;
 	}
@@ -74,7 +74,7 @@ internal partial class Module1
 	/// The unwind call runs only if construction throws. It releases the 3744-byte block so a
 	/// failed construction does not leak it.
 	/// </summary>
-	internal unsafe static CObject* gqz()
+	internal unsafe static CObject* CreateGuideViewObject()
 	{
 		CGuideView* memory = (CGuideView*)@new(3744u);
 		bool constructed = false;
@@ -83,7 +83,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				result = grd(memory);
+				result = ConstructGuideView(memory);
 			}
 			else
 			{
@@ -101,29 +101,29 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* gra()
+	internal unsafe static CRuntimeClass* GetGuideViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void grf(CGuideView* view)
+	internal unsafe static void DestroyGuideView(CGuideView* view)
 	{
-		gcj((CManagedSupportView*)view);
+		DestroyManagedSupportView((CManagedSupportView*)view);
 	}
 
-	internal unsafe static void grg(ko* view)
+	internal unsafe static void DestroyGuideViewPart(ko* view)
 	{
-		gcj((CManagedSupportView*)view);
+		DestroyManagedSupportView((CManagedSupportView*)view);
 	}
 
-	internal unsafe static void grh(kp* view)
+	internal unsafe static void DestroyGuideViewPart(kp* view)
 	{
-		gcj((CManagedSupportView*)view);
+		DestroyManagedSupportView((CManagedSupportView*)view);
 	}
 
-	internal unsafe static void grk(CGuideView* view, object sender, WinFormsExtension.InitializeEditingControlEventArgs e)
+	internal unsafe static void GuideViewInitializeEditingControl(CGuideView* view, object sender, WinFormsExtension.InitializeEditingControlEventArgs e)
 	{
-		CGuide* guide = grp((kp*)view, e);
+		CGuide* guide = GuidePtr((kp*)view, e);
 		if (guide != null)
 		{
 			if (e.ColumnIndex == 4)
@@ -132,7 +132,7 @@ internal partial class Module1
 			}
 			else
 			{
-				hca((CManagedSupportView*)view, sender, e);
+				ManagedSupportViewInitializeEditingControl((CManagedSupportView*)view, sender, e);
 			}
 		}
 	}
@@ -264,7 +264,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int gsw(CFindDialog* dialog)
+	internal unsafe static int FindDialogGetCheck(CFindDialog* dialog)
 	{
 		return SendMessageA(*(int*)((byte*)ijo((CWnd*)dialog, 1000) + 32), 240u, 0u, 0);
 	}
@@ -283,7 +283,7 @@ internal partial class Module1
 		return (SingleViewControl<LayoutView>)(object)control;
 	}
 
-	internal unsafe static void gsy(CPLObjectDlg* dialog)
+	internal unsafe static void DestroyPLObjectDlg(CPLObjectDlg* dialog)
 	{
 		ils((CPLObjectDlgBase*)dialog);
 	}
@@ -304,12 +304,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void gtg(CPCFOptionsDlg* dialog)
+	internal unsafe static void DestroyPCFOptionsDlg(CPCFOptionsDlg* dialog)
 	{
 		ijp((CDialog*)dialog);
 	}
 
-	internal unsafe static void gth(CChildFileDialog* dialog)
+	internal unsafe static void DestroyChildFileDialog(CChildFileDialog* dialog)
 	{
 		ijp((CDialog*)dialog);
 	}
@@ -319,7 +319,7 @@ internal partial class Module1
 	/// field is zero) and the field at +132 matches. For each disabled radio button whose option is
 	/// currently chosen, the choice is reset to 0 before DDX_Radio fills the group.
 	/// </summary>
-	internal unsafe static void gtl(CViewModeDlg* dialog, CDataExchange* pDX)
+	internal unsafe static void ViewModeDlgDoDataExchange(CViewModeDlg* dialog, CDataExchange* pDX)
 	{
 		if (*(int*)pDX == 0 && *(int*)((byte*)dialog + 132) == 267)
 		{
@@ -356,30 +356,30 @@ internal partial class Module1
 		DDX_Radio(pDX, 1000, (int*)((byte*)dialog + 168));
 	}
 
-	internal unsafe static void gtn(CSelSafetyClassDlg* dialog)
+	internal unsafe static void DestroySelSafetyClassDlg(CSelSafetyClassDlg* dialog)
 	{
 		ijp((CDialog*)dialog);
 	}
 
-	internal unsafe static void gto(CSelSafetyClassDlg* dialog, CDataExchange* pDX)
+	internal unsafe static void SelSafetyClassDlgDoDataExchange(CSelSafetyClassDlg* dialog, CDataExchange* pDX)
 	{
 		DDX_Radio(pDX, 1000, (int*)((byte*)dialog + 168));
 	}
 
-	internal unsafe static void gtq(CSetSBPDlg* dialog)
+	internal unsafe static void DestroySetSBPDlg(CSetSBPDlg* dialog)
 	{
 		ijp((CDialog*)dialog);
 	}
 
-	internal unsafe static void gtr(CSetSBPDlg* dialog, CDataExchange* pDX)
+	internal unsafe static void SetSBPDlgDoDataExchange(CSetSBPDlg* dialog, CDataExchange* pDX)
 	{
 		DDX_Check(pDX, 1035, (int*)((byte*)dialog + 168));
 	}
 
 	/// <summary>
-	/// Same guarded construction as gqz, for a 328-byte CLayoutView.
+	/// Same guarded construction as CreateGuideViewObject, for a 328-byte CLayoutView.
 	/// </summary>
-	internal unsafe static CObject* gtv()
+	internal unsafe static CObject* CreateLayoutViewObject()
 	{
 		CLayoutView* memory = (CLayoutView*)@new(328u);
 		bool constructed = false;
@@ -388,7 +388,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				result = gts(memory);
+				result = ConstructLayoutView(memory);
 			}
 			else
 			{
@@ -406,14 +406,14 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* gtw()
+	internal unsafe static CRuntimeClass* GetLayoutViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static AFX_MSGMAP* gtz(CLayoutView* view)
+	internal unsafe static AFX_MSGMAP* GetLayoutViewMessageMap(CLayoutView* view)
 	{
-		return gua();
+		return GetLayoutViewThisMessageMap();
 	}
 
 	internal unsafe static int guc(CLayoutView* view)
@@ -553,17 +553,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void gus(kw* queue)
+	internal unsafe static void DestroyPtrQueue(kw* queue)
 	{
 		jal((CPtrQueue*)queue);
 	}
 
-	internal unsafe static void gva(kx* array)
+	internal unsafe static void DestroyPtrArray(kx* array)
 	{
 		jcx((CPtrArray*)array);
 	}
 
-	internal unsafe static void gve(COptimizationResultsDlg* dialog)
+	internal unsafe static void DestroyOptimizationResultsDlg(COptimizationResultsDlg* dialog)
 	{
 		ijp((CDialog*)dialog);
 	}
@@ -725,9 +725,9 @@ internal partial class Module1
 		val.ShowComments = !val.ShowComments;
 	}
 
-	internal unsafe static void gwj(ky* set)
+	internal unsafe static void DestroyIntSet(ky* set)
 	{
-		iua((CIntSet*)set);
+		DestroyIntSet((CIntSet*)set);
 	}
 
 	/// <summary>
@@ -769,22 +769,22 @@ internal partial class Module1
 		return (*(int*)right != *(int*)left || *(int*)((byte*)right + 4) != *(int*)((byte*)left + 4) || *(int*)((byte*)left + 8) != *(int*)((byte*)right + 8)) ? 1 : 0;
 	}
 
-	internal unsafe static void gws(lc* set)
+	internal unsafe static void DestroyIntSet(lc* set)
 	{
-		iua((CIntSet*)set);
+		DestroyIntSet((CIntSet*)set);
 	}
 
-	internal unsafe static void gwt(ld* set)
+	internal unsafe static void DestroyIntSet(ld* set)
 	{
-		iua((CIntSet*)set);
+		DestroyIntSet((CIntSet*)set);
 	}
 
-	internal unsafe static void gwu(lb* set)
+	internal unsafe static void DestroyIntSet(lb* set)
 	{
-		iua((CIntSet*)set);
+		DestroyIntSet((CIntSet*)set);
 	}
 
-	internal unsafe static void gwv(ep* array)
+	internal unsafe static void DestroyPtrArray(ep* array)
 	{
 		jcx((CPtrArray*)array);
 	}
@@ -818,7 +818,7 @@ internal partial class Module1
 		return null;
 	}
 
-	internal unsafe static void gxa(CSelLinkTypeDlg* dialog)
+	internal unsafe static void DestroySelLinkTypeDlg(CSelLinkTypeDlg* dialog)
 	{
 		geg((CSelectDlg*)dialog);
 	}

@@ -484,17 +484,17 @@ internal partial class Module1
 
 	internal unsafe static void hpl(CRigidStrutView* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hpm(nn* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hpn(no* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static CObject* hpx()
@@ -532,17 +532,17 @@ internal partial class Module1
 
 	internal unsafe static void hqd(CRodHangerView* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqe(nr* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqf(ns* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqg(CRodHangerView* d, object o, System.Windows.Forms.DataGridViewCellValueEventArgs e)
@@ -605,17 +605,17 @@ internal partial class Module1
 
 	internal unsafe static void hqv(CRestraintView* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqw(nv* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqx(nw* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hqy(CRestraintView* d, object _, System.Windows.Forms.DataGridViewCellValueEventArgs e)
@@ -682,17 +682,17 @@ internal partial class Module1
 
 	internal unsafe static void hrn(CSlidingView* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hro(nx* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hrp(ny* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static CObject* hrz()
@@ -730,17 +730,17 @@ internal partial class Module1
 
 	internal unsafe static void hsf(CSnubberView* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hsg(ob* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hsh(oc* d)
 	{
-		gcj((CManagedSupportView*)d);
+		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
 	internal unsafe static void hsk(CSnubberView* d, object _, InitializeEditingControlEventArgs e)
@@ -756,7 +756,7 @@ internal partial class Module1
 			}
 			else
 			{
-				hca((CManagedSupportView*)d, _, e);
+				ManagedSupportViewInitializeEditingControl((CManagedSupportView*)d, _, e);
 			}
 		}
 	}

@@ -407,11 +407,11 @@ internal partial class Module1
     }
     internal static unsafe void InvokeSupportViewBase(ov* d)
     {
-        gcj((CManagedSupportView*)d);
+        DestroyManagedSupportView((CManagedSupportView*)d);
     }
     internal static unsafe void InvokeSupportViewBase(ow* d)
     {
-        gcj((CManagedSupportView*)d);
+        DestroyManagedSupportView((CManagedSupportView*)d);
     }
     internal static unsafe void OnSpringHangerCellValueNeeded(CSpringHangerView* d, object sender, DataGridViewCellValueEventArgs e)
     {
