@@ -142,12 +142,12 @@ internal partial class Module1
 		return (uint)(*(int*)((byte*)exception + 148));
 	}
 
-	internal unsafe static void gsd(CLink* link, ei* rVec)
+	internal unsafe static void LinkGetVector(CLink* link, ei* rVec)
 	{
 		memcpy((void*)rVec, (void*)((byte*)link + 72), 24u);
 	}
 
-	internal unsafe static int gsf(CLink* link)
+	internal unsafe static int IsLink(CLink* link)
 	{
 		int result;
 		if (link != null && ima((CObject*)link, jcu()) != 0)
@@ -166,7 +166,7 @@ internal partial class Module1
 	/// value 1 and flags 0, num is 0x100, so flags becomes 0x100. With value 0 and flags 0x100, num
 	/// is again 0x100, so the bit is cleared.
 	/// </summary>
-	internal unsafe static void gsg(CLink* link, int value)
+	internal unsafe static void LinkSetBit8(CLink* link, int value)
 	{
 		int* flags = (int*)((byte*)link + 148);
 		int num = value << 8 ^ *flags;
@@ -177,10 +177,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same masked copy as gsg, into bits 12-13. Only the two low bits of value count, so value 2
+	/// Same masked copy as LinkSetBit8, into bits 12-13. Only the two low bits of value count, so value 2
 	/// gives 0x2000.
 	/// </summary>
-	internal unsafe static void gsh(CLink* link, int value)
+	internal unsafe static void LinkSetBits12To13(CLink* link, int value)
 	{
 		int* flags = (int*)((byte*)link + 148);
 		int num = value << 12 ^ *flags;
@@ -192,7 +192,7 @@ internal partial class Module1
 	/// Advances the iterator and returns the new current link, or null once exhausted. The value at
 	/// +4 chooses between ilx and ily for stepping. A null current position stays null.
 	/// </summary>
-	internal unsafe static CLink* gsi(CLinkIterator* iterator)
+	internal unsafe static CLink* LinkIteratorNext(CLinkIterator* iterator)
 	{
 		uint current = (uint)(*(int*)iterator);
 		if (current != 0u)
@@ -272,7 +272,7 @@ internal partial class Module1
 	/// <summary>
 	/// Returns null when the view has no control site at +260.
 	/// </summary>
-	internal unsafe static SingleViewControl<LayoutView> gsx(CLayoutView* view)
+	internal unsafe static SingleViewControl<LayoutView> GetLayoutViewControl(CLayoutView* view)
 	{
 		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((byte*)view + 260));
 		Control control = null;
@@ -416,12 +416,12 @@ internal partial class Module1
 		return GetLayoutViewThisMessageMap();
 	}
 
-	internal unsafe static int guc(CLayoutView* view)
+	internal unsafe static int LayoutViewSelectedRowCount(CLayoutView* view)
 	{
 		return GetLayoutViewTarget((lf*)((byte*)view + 316)).SelectedRowCount;
 	}
 
-	internal unsafe static void gud(CLayoutView* view)
+	internal unsafe static void LayoutViewClearSelection(CLayoutView* view)
 	{
 		((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).ClearSelection();
 	}
@@ -492,57 +492,57 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void guf(CLayoutView* view)
+	internal unsafe static void LayoutViewResetUIState(CLayoutView* view)
 	{
 		GetLayoutViewTarget((lf*)((byte*)view + 316)).ResetUIState();
 	}
 
-	internal unsafe static void gug(CLayoutView* view)
+	internal unsafe static void LayoutViewInvalidateRowHeights(CLayoutView* view)
 	{
 		((DataGridViewBase)GetLayoutViewTarget((lf*)((byte*)view + 316))).InvalidateRowHeights();
 	}
 
-	internal unsafe static void gum(CLayoutView* view, CLink* pLink)
+	internal unsafe static void LayoutViewSetCurrentLink(CLayoutView* view, CLink* pLink)
 	{
 		((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).SetRowWithTagCurrent(pLink);
 	}
 
-	internal unsafe static CLink* gun(CLayoutView* view, int nIndex)
+	internal unsafe static CLink* LayoutViewGetLink(CLayoutView* view, int nIndex)
 	{
 		return ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(nIndex);
 	}
 
-	internal unsafe static int guo(CLayoutView* view)
+	internal unsafe static int LayoutViewCurrentRowCount(CLayoutView* view)
 	{
-		return ((GridViewControl)gsx(view)).CurrentViewRowCount;
+		return ((GridViewControl)GetLayoutViewControl(view)).CurrentViewRowCount;
 	}
 
 	/// <summary>
-	/// Link types matching jcl or jcm are never selected by this overload. After a selection, guq
-	/// also applies it to the related link.
+	/// Link types matching jcl or jcm are never selected by this overload. After a selection,
+	/// LayoutViewSelectRelatedLink also applies it to the related link.
 	/// </summary>
-	internal unsafe static void gup(CLayoutView* view, CLink* pLink, int bSelect)
+	internal unsafe static void LayoutViewSelectLink(CLayoutView* view, CLink* pLink, int bSelect)
 	{
 		if (ima((CObject*)pLink, jcl()) == 0 && ima((CObject*)pLink, jcm()) == 0)
 		{
 			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			int rowIndex = val.GetRowIndex(pLink);
 			val.SelectRow(rowIndex, bSelect != 0);
-			guq(view, pLink, bSelect);
+			LayoutViewSelectRelatedLink(view, pLink, bSelect);
 		}
 	}
 
-	internal unsafe static void gup(CLayoutView* view, int nLink, int bSelect)
+	internal unsafe static void LayoutViewSelectLink(CLayoutView* view, int nLink, int bSelect)
 	{
 		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.SelectRow(nLink, bSelect != 0);
-		guq(view, ((GridView)val).GetRowTag(nLink), bSelect);
+		LayoutViewSelectRelatedLink(view, ((GridView)val).GetRowTag(nLink), bSelect);
 	}
 
 	/// <summary>
 	/// The related link comes from ilx and is selected only when it exists and passes jcs.
 	/// </summary>
-	internal unsafe static void guq(CLayoutView* view, CLink* pLink, int bSelect)
+	internal unsafe static void LayoutViewSelectRelatedLink(CLayoutView* view, CLink* pLink, int bSelect)
 	{
 		pLink = ilx(pLink);
 		if (pLink != null && ima((CObject*)pLink, jcs()) != 0)
@@ -571,7 +571,7 @@ internal partial class Module1
 	/// <summary>
 	/// The last grid row is left out of the count.
 	/// </summary>
-	internal unsafe static int gvg(CLayoutView* view)
+	internal unsafe static int LayoutViewRowCount(CLayoutView* view)
 	{
 		return ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1;
 	}
@@ -580,7 +580,7 @@ internal partial class Module1
 	/// Bit 3 of the view flags mirrors jad for the main pipeline only while InsertRow runs, and is
 	/// cleared right after. Code reached from inside InsertRow can read it there.
 	/// </summary>
-	internal unsafe static void gvn(CLayoutView* view)
+	internal unsafe static void LayoutViewInsertRow(CLayoutView* view)
 	{
 		int modifiable = (jad((CPipelineBase*)GetMainPipeline()) != 0) ? 1 : 0;
 		int* flags = (int*)((byte*)view + 312);
@@ -602,7 +602,7 @@ internal partial class Module1
 	/// matches, no search is done. The scan stops before the last grid row. If nothing matches, the
 	/// last row examined is made current.
 	/// </summary>
-	internal unsafe static void gvq(CLayoutView* view, CNode* pNode)
+	internal unsafe static void LayoutViewSetCurrentRow(CLayoutView* view, CNode* pNode)
 	{
 		CLink* ptr = gul(view);
 		if (ptr == null || *(int*)((byte*)ptr + 44) != (int)pNode)
@@ -624,15 +624,15 @@ internal partial class Module1
 		}
 		GridView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.SetRowWithTagCurrent(ptr);
-		gvq(view, val.CurrentRowIndex);
+		LayoutViewSetCurrentRow(view, val.CurrentRowIndex);
 	}
 
 	/// <summary>
 	/// Reverses the order of link rows between the row stored at view+320 and pReverseEnd,
-	/// inclusive. Rows whose tag fails gsf are left in place and skipped from either end. With
+	/// inclusive. Rows whose tag fails IsLink are left in place and skipped from either end. With
 	/// links at rows 2, 3 and 5 and a non-link at row 4, rows 2 and 5 swap and row 3 stays put.
 	/// </summary>
-	internal unsafe static void gvv(CLayoutView* view, CLink* pReverseEnd)
+	internal unsafe static void LayoutViewReverseLinks(CLayoutView* view, CLink* pReverseEnd)
 	{
 		CLink* reverseStart = (CLink*)(*(int*)((byte*)view + 320));
 		int low = GetLayoutViewTarget((lf*)((byte*)view + 316)).GetRowIndex(reverseStart);
@@ -651,14 +651,14 @@ internal partial class Module1
 			do
 			{
 				CLink* lowLink = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(low);
-				if (gsf(lowLink) == 0)
+				if (IsLink(lowLink) == 0)
 				{
 					low++;
 				}
 				else
 				{
 					CLink* highLink = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(high);
-					if (gsf(highLink) == 0)
+					if (IsLink(highLink) == 0)
 					{
 						high--;
 					}
@@ -706,20 +706,20 @@ internal partial class Module1
 		gut(view, currentRowTag, 0u);
 	}
 
-	internal unsafe static void gwb(CLayoutView* view, object sender, CodeNeededEventArgs e)
+	internal unsafe static void LayoutViewOnCodeNeeded(CLayoutView* view, object sender, CodeNeededEventArgs e)
 	{
 		sbyte* frameType = jcv((ushort)(*(int*)((byte*)GetMainPipeline() + 744 + 188)));
 		e.Code = new string(frameType);
 	}
 
-	internal unsafe static void gwd(CLayoutView* view)
+	internal unsafe static void LayoutViewInsertCommentRow(CLayoutView* view)
 	{
 		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.InsertCommentRow = true;
 		val.InsertRow(true);
 	}
 
-	internal unsafe static void gwe(CLayoutView* view)
+	internal unsafe static void LayoutViewToggleComments(CLayoutView* view)
 	{
 		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		val.ShowComments = !val.ShowComments;
@@ -735,14 +735,14 @@ internal partial class Module1
 	/// set. When a row is deselected, selectedOnly becomes 0 once more than one link stays
 	/// selected.
 	/// </summary>
-	internal unsafe static void gwm(CLayoutView* view, object sender, LayoutViewRowSelectedStateChangedEventArgs e)
+	internal unsafe static void LayoutViewOnRowSelectedStateChanged(CLayoutView* view, object sender, LayoutViewRowSelectedStateChangedEventArgs e)
 	{
 		if (*(int*)((byte*)view + 292) != 0)
 		{
 			int rowIndex = e.RowIndex;
 			LayoutView val2 = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			CLink* rowTag = ((GridView)val2).GetRowTag(rowIndex);
-			if (gsf(rowTag) != 0)
+			if (IsLink(rowTag) != 0)
 			{
 				int num;
 				int selectedOnly;
@@ -764,7 +764,7 @@ internal partial class Module1
 	/// <summary>
 	/// Returns 1 when any of the three fields differs, so 0 means equal.
 	/// </summary>
-	internal unsafe static int gwo(CTeeWrapper* left, CTeeWrapper* right)
+	internal unsafe static int TeeWrapperNotEquals(CTeeWrapper* left, CTeeWrapper* right)
 	{
 		return (*(int*)right != *(int*)left || *(int*)((byte*)right + 4) != *(int*)((byte*)left + 4) || *(int*)((byte*)left + 8) != *(int*)((byte*)right + 8)) ? 1 : 0;
 	}
@@ -843,7 +843,7 @@ internal partial class Module1
 	/// Redraw is switched before ivk runs. A forced refresh follows only when drawing is turned
 	/// back on.
 	/// </summary>
-	internal unsafe static int gxr(CLayoutView* view, uint wp, int lp)
+	internal unsafe static int LayoutViewOnSetRedraw(CLayoutView* view, uint wp, int lp)
 	{
 		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 		((GridView)val).EnableRedraw(wp != 0u);
@@ -890,11 +890,11 @@ internal partial class Module1
 	/// The combo editor is used only for rows holding links that pass fmb and accept some standard.
 	/// Every other row gets a text box.
 	/// </summary>
-	internal unsafe static void gxv(CLayoutView* view, object sender, EditingControlTypeEventArgs e)
+	internal unsafe static void LayoutViewOnEditingControlTypeNeeded(CLayoutView* view, object sender, EditingControlTypeEventArgs e)
 	{
 		int rowIndex = ((DataGridViewCellEventArgs)e).RowIndex;
 		CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(rowIndex);
-		if (gsf(rowTag) != 0 && fmb(rowTag) != 0 && CanSetStandard(rowTag, null) != 0)
+		if (IsLink(rowTag) != 0 && fmb(rowTag) != 0 && CanSetStandard(rowTag, null) != 0)
 		{
 			e.EditType = typeof(DataLib.DataGridViewComboBoxEditingControl);
 		}
@@ -909,7 +909,7 @@ internal partial class Module1
 	/// deleted only when the list's flag at +12 is set; otherwise the caller still owns it. The
 	/// count is decremented only on success.
 	/// </summary>
-	internal unsafe static int gxx(kv* list, CLinkListElement* element)
+	internal unsafe static int LinkListRemove(kv* list, CLinkListElement* element)
 	{
 		if (ixp((CSimpleList*)((byte*)list + 4), (void*)element) == 0)
 		{
@@ -927,7 +927,7 @@ internal partial class Module1
 	/// The next pointer sits inside the element at the byte offset kept in list+8. A null element
 	/// throws instead of being dereferenced.
 	/// </summary>
-	internal unsafe static CLinkListElement* gxy(kv* list, CLinkListElement* element)
+	internal unsafe static CLinkListElement* LinkListGetNext(kv* list, CLinkListElement* element)
 	{
 		if (element == null)
 		{
@@ -1044,9 +1044,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same next-pointer rule as gxy, for a list of CDiagramEx elements.
+	/// Same next-pointer rule as LinkListGetNext, for a list of CDiagramEx elements.
 	/// </summary>
-	internal unsafe static CDiagramEx* gyl(eo* list, CDiagramEx* element)
+	internal unsafe static CDiagramEx* DiagramExListGetNext(eo* list, CDiagramEx* element)
 	{
 		if (element == null)
 		{
@@ -1055,12 +1055,12 @@ internal partial class Module1
 		return (CDiagramEx*)(*(int*)((byte*)element + *(int*)((byte*)list + 8)));
 	}
 
-	internal unsafe static CDiagramEx* gym(eo* list)
+	internal unsafe static CDiagramEx* DiagramExListGetHead(eo* list)
 	{
 		return (CDiagramEx*)(*(int*)((byte*)list + 4));
 	}
 
-	internal unsafe static void gyn(ATL.df* path)
+	internal unsafe static void QuoteSpaces(ATL.df* path)
 	{
 		PathQuoteSpacesA(ink((ATL.ci*)path, 260));
 		ini((ATL.ci*)path, -1);
@@ -1119,10 +1119,10 @@ internal partial class Module1
 
 	/// <summary>
 	/// Bit 0 of the archive flags selects the direction. When it is clear, the element count is
-	/// written first. When it is set, the count is read and the array is resized before gzo runs,
-	/// so gzo always sees a matching size.
+	/// written first. When it is set, the count is read and the array is resized before
+	/// SerializeTeeWrappers runs, so SerializeTeeWrappers always sees a matching size.
 	/// </summary>
-	internal unsafe static void gzh(lk* array, CArchive* archive)
+	internal unsafe static void TeeWrapperArraySerialize(lk* array, CArchive* archive)
 	{
 		if ((*(int*)((byte*)archive + 24) & 1) == 0)
 		{
@@ -1131,16 +1131,16 @@ internal partial class Module1
 		else
 		{
 			uint num = ito(archive);
-			gzl(array, (int)num, -1);
+			TeeWrapperArraySetSize(array, (int)num, -1);
 		}
-		gzo(archive, *(int*)((byte*)array + 4), *(int*)((byte*)array + 8));
+		SerializeTeeWrappers(archive, *(int*)((byte*)array + 4), *(int*)((byte*)array + 8));
 	}
 
 	/// <summary>
-	/// Frees every element only when the flag at +12 is set, matching gxx. The count and head are
-	/// reset in every case, so a list without that flag leaves its elements to the caller.
+	/// Frees every element only when the flag at +12 is set, matching LinkListRemove. The count and
+	/// head are reset in every case, so a list without that flag leaves its elements to the caller.
 	/// </summary>
-	internal unsafe static void gzk(kv* list)
+	internal unsafe static void LinkListRemoveAll(kv* list)
 	{
 		if (*(int*)((byte*)list + 12) != 0)
 		{
@@ -1151,7 +1151,7 @@ internal partial class Module1
 				do
 				{
 					// The next pointer must be read before the element is deleted.
-					ptr2 = gxy(list, ptr);
+					ptr2 = LinkListGetNext(list, ptr);
 					delete((void*)ptr, 8u);
 					ptr = ptr2;
 				}
