@@ -12,7 +12,7 @@ internal partial class Module1
 {
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void hls(gp* d)
+	internal unsafe static void FreeGcRoot(gp* d)
 	{
 		// Reads the GCHandle that is stored as a 32-bit integer in the slot and releases it.
 		IntPtr intPtr = new IntPtr(*(int*)d);
@@ -25,7 +25,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static gp* hlt(gp* d)
+	internal unsafe static gp* InitGcRoot(gp* d)
 	{
 		// This allocates a handle whose target is null. The target is filled in later by the
 		// setter, so the slot holds a valid handle from the start.
@@ -34,7 +34,7 @@ internal partial class Module1
 		return d;
 	}
 
-	internal unsafe static void hlu(go* d)
+	internal unsafe static void SetIdentityMatrix(go* d)
 	{
 		// This clears a 4x4 float matrix (16 × 4 = 64 bytes) and then sets its diagonal to 1,
 		// which gives the identity. The byte offsets 0, 20, 40 and 60 are elements 0, 5, 10 and
@@ -46,7 +46,7 @@ internal partial class Module1
 		*(float*)d = 1f;
 	}
 
-	internal unsafe static void hlv(er* d)
+	internal unsafe static void SetIdentityMatrix(er* d)
 	{
 		// This builds the double version of the identity: 16 × 8 = 128 bytes. The diagonal offsets
 		// 0, 40, 80 and 120 are elements 0, 5, 10 and 15 at 8 bytes each.
@@ -57,7 +57,7 @@ internal partial class Module1
 		*(double*)d = 1.0;
 	}
 
-	internal unsafe static PipeSectionViewControl hlx(CPipeScnView* d)
+	internal unsafe static PipeSectionViewControl GetPipeSectionViewControl(CPipeScnView* d)
 	{
 		// The hosted WinForms control site pointer is kept at offset 260. When no site exists yet,
 		// the method returns null rather than failing.
@@ -90,7 +90,7 @@ internal partial class Module1
 			case 5011u:
 				// The result for this id depends on the grid mode. Both insertion modes give 0 and
 				// every other mode gives 10.
-				return hlx(d).PipeSectionViewMode switch
+				return GetPipeSectionViewControl(d).PipeSectionViewMode switch
 				{
 					PipeSectionViewMode.ImparityAdd => 0, 
 					PipeSectionViewMode.ImparityInsert => 0, 
@@ -120,7 +120,7 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal unsafe static CObject* hmd()
+	internal unsafe static CObject* CreatePipeScnViewObject()
 	{
 		// The view is allocated natively and then constructed. The flag records whether
 		// construction finished. If it did not, the finally block destroys and frees the raw
@@ -133,7 +133,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hmh(ptr);
+				result = ConstructPipeScnView(ptr);
 				flag = true;
 			}
 			else
@@ -152,65 +152,65 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hme()
+	internal unsafe static CRuntimeClass* GetPipeScnViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static AFX_MSGMAP* hmk(CPipeScnView* d)
+	internal unsafe static AFX_MSGMAP* GetPipeScnViewMessageMap(CPipeScnView* d)
 	{
-		return hml();
+		return GetPipeScnViewThisMessageMap();
 	}
 
-	internal unsafe static int hmm(CPipeScnView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)
+	internal unsafe static int CreatePipeScnView(CPipeScnView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)
 	{
 		// The handlers are wired only when both the base window and the toolbar were created.
 		// Otherwise the method returns 0 and no events are attached.
 		if (gjn((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) != 0 && iuh((CPaneToolBar*)((long)d + 304L), (CWnd*)d, 170u) != 0)
 		{
-			CPipeScnView* pNativeTarget = (CPipeScnView*)((long)d + 296L);
-			// Every hog call returns the same proxy object, so all grid events go to one managed
-			// target bound to this view.
-			hlx(d).PipeSectionValueNeeded += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionValueNeeded);
-			hlx(d).BendValueNeeded += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnBendValueNeeded);
-			hlx(d).MiterValueNeeded += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnMiterValueNeeded);
-			hlx(d).PipeSectionProperties += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionProperties);
-			hlx(d).TeeValueNeeded += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnTeeValueNeeded);
-			hlx(d).EditingControlTypeNeeded += new EventHandler<EditingControlTypeEventArgs>(hog((nj*)pNativeTarget, d).OnEditingControlTypeNeeded);
-			hlx(d).InitializeEditingControl += new InitializeEditingControlEventHandler(hog((nj*)pNativeTarget, d).OnInitializeEditingControl);
-			hlx(d).PipeSectionCellValidating += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionCellValidating);
-			hlx(d).PipeSectionValuePushed += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionValuePushed);
-			hlx(d).BendValuePushed += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnBendValuePushed);
-			hlx(d).MiterValuePushed += new GridViewCtrlCellValueEventHandler(hog((nj*)pNativeTarget, d).OnMiterValuePushed);
-			hlx(d).PipeSectionAdded += hog((nj*)pNativeTarget, d).OnPipeSectionAdded;
-			hlx(d).BendAdded += hog((nj*)pNativeTarget, d).OnBendAdded;
-			hlx(d).MiterAdded += hog((nj*)pNativeTarget, d).OnMiterAdded;
-			hlx(d).TeeAdded += hog((nj*)pNativeTarget, d).OnTeeAdded;
-			hlx(d).PipeSectionDeleting += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionDeleting);
-			hlx(d).BendDeleting += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnBendDeleting);
-			hlx(d).MiterDeleting += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnMiterDeleting);
-			hlx(d).TeeDeleting += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnTeeDeleting);
-			hlx(d).RowValidating += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnRowValidating);
-			hlx(d).PipeSectionNeedToValidating += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnPipeSectionNeedToValidating);
-			hlx(d).RowPrePaint += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnRowPrePaint);
-			hlx(d).BendNeedToValidating += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnBendNeedToValidating);
-			hlx(d).MiterNeedToValidating += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnMiterNeedToValidating);
-			hlx(d).TeeNeedToValidating += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnTeeNeedToValidating);
-			hlx(d).CurrentPipeSectionChanged += new EventHandler<CurrentPipeSectionChangedEventArgs>(hog((nj*)pNativeTarget, d).OnCurrentPipeSectionChanged);
-			hlx(d).EditPipeSectionMaterial += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditPipeSectionMaterial);
-			hlx(d).EditPipeSectionCore += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditPipeSectionCore);
-			hlx(d).EditBendSection += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditBendSection);
-			hlx(d).EditMiterSection += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditMiterSection);
-			hlx(d).EditTee += new GridViewCtrlRowEventHandler(hog((nj*)pNativeTarget, d).OnEditTee);
-			hlx(d).BatchRowDeleteChanged += hog((nj*)pNativeTarget, d).OnBatchRowDeleteChanged;
+			nj* delegateMap = (nj*)((long)d + 296L);
+			// Every GetPipeScnViewDelegate call returns the same proxy object, so all grid events go
+			// to one managed target bound to this view.
+			GetPipeSectionViewControl(d).PipeSectionValueNeeded += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionValueNeeded);
+			GetPipeSectionViewControl(d).BendValueNeeded += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnBendValueNeeded);
+			GetPipeSectionViewControl(d).MiterValueNeeded += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnMiterValueNeeded);
+			GetPipeSectionViewControl(d).PipeSectionProperties += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionProperties);
+			GetPipeSectionViewControl(d).TeeValueNeeded += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnTeeValueNeeded);
+			GetPipeSectionViewControl(d).EditingControlTypeNeeded += new EventHandler<EditingControlTypeEventArgs>(GetPipeScnViewDelegate(delegateMap, d).OnEditingControlTypeNeeded);
+			GetPipeSectionViewControl(d).InitializeEditingControl += new InitializeEditingControlEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnInitializeEditingControl);
+			GetPipeSectionViewControl(d).PipeSectionCellValidating += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionCellValidating);
+			GetPipeSectionViewControl(d).PipeSectionValuePushed += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionValuePushed);
+			GetPipeSectionViewControl(d).BendValuePushed += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnBendValuePushed);
+			GetPipeSectionViewControl(d).MiterValuePushed += new GridViewCtrlCellValueEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnMiterValuePushed);
+			GetPipeSectionViewControl(d).PipeSectionAdded += GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionAdded;
+			GetPipeSectionViewControl(d).BendAdded += GetPipeScnViewDelegate(delegateMap, d).OnBendAdded;
+			GetPipeSectionViewControl(d).MiterAdded += GetPipeScnViewDelegate(delegateMap, d).OnMiterAdded;
+			GetPipeSectionViewControl(d).TeeAdded += GetPipeScnViewDelegate(delegateMap, d).OnTeeAdded;
+			GetPipeSectionViewControl(d).PipeSectionDeleting += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionDeleting);
+			GetPipeSectionViewControl(d).BendDeleting += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnBendDeleting);
+			GetPipeSectionViewControl(d).MiterDeleting += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnMiterDeleting);
+			GetPipeSectionViewControl(d).TeeDeleting += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnTeeDeleting);
+			GetPipeSectionViewControl(d).RowValidating += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnRowValidating);
+			GetPipeSectionViewControl(d).PipeSectionNeedToValidating += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnPipeSectionNeedToValidating);
+			GetPipeSectionViewControl(d).RowPrePaint += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnRowPrePaint);
+			GetPipeSectionViewControl(d).BendNeedToValidating += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnBendNeedToValidating);
+			GetPipeSectionViewControl(d).MiterNeedToValidating += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnMiterNeedToValidating);
+			GetPipeSectionViewControl(d).TeeNeedToValidating += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnTeeNeedToValidating);
+			GetPipeSectionViewControl(d).CurrentPipeSectionChanged += new EventHandler<CurrentPipeSectionChangedEventArgs>(GetPipeScnViewDelegate(delegateMap, d).OnCurrentPipeSectionChanged);
+			GetPipeSectionViewControl(d).EditPipeSectionMaterial += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnEditPipeSectionMaterial);
+			GetPipeSectionViewControl(d).EditPipeSectionCore += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnEditPipeSectionCore);
+			GetPipeSectionViewControl(d).EditBendSection += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnEditBendSection);
+			GetPipeSectionViewControl(d).EditMiterSection += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnEditMiterSection);
+			GetPipeSectionViewControl(d).EditTee += new GridViewCtrlRowEventHandler(GetPipeScnViewDelegate(delegateMap, d).OnEditTee);
+			GetPipeSectionViewControl(d).BatchRowDeleteChanged += GetPipeScnViewDelegate(delegateMap, d).OnBatchRowDeleteChanged;
 			// The pipeline-optimize notification from the document is routed to the same proxy.
-			SetOptimizePipelineHandler((lh*)((long)jbv(*(int*)((long)d + 128L), gtx()) + 296), hog((nj*)pNativeTarget, d).OnOptimizePipeline);
+			SetOptimizePipelineHandler((lh*)((long)jbv(*(int*)((long)d + 128L), gtx()) + 296), GetPipeScnViewDelegate(delegateMap, d).OnOptimizePipeline);
 			return 1;
 		}
 		return 0;
 	}
 
-	internal unsafe static void hmo(CPipeScnView* d, CPipeline* pObj, CObjectReplaceEventArgs* e)
+	internal unsafe static void OnPipeScnViewReferenceObjectsReplaced(CPipeScnView* d, CPipeline* pObj, CObjectReplaceEventArgs* e)
 	{
 		// The grid replaces a row only when the new object passes the type check against ite.
 		// Other replacements are ignored here.
@@ -218,21 +218,21 @@ internal partial class Module1
 		{
 			CPLObject* pNewObject = (CPLObject*)*(int*)((long)e + 4L);
 			CPLObject* pOldObject = (CPLObject*)*(int*)e;
-			hlx(d).ReplaceSection(pOldObject, pNewObject);
+			GetPipeSectionViewControl(d).ReplaceSection(pOldObject, pNewObject);
 		}
 	}
 
-	internal unsafe static void hmp(CPipeScnView* d, CPipelineBase* pObj, CObjectEventArgs* e)
+	internal unsafe static void OnPipeScnViewPipelineObjectDeleted(CPipeScnView* d, CPipelineBase* pObj, CObjectEventArgs* e)
 	{
 		*(int*)((long)d + 292L) = 0;
 		CPLObject* pObject = (CPLObject*)*(int*)e;
-		hlx(d).DeletePipeSection(pObject);
+		GetPipeSectionViewControl(d).DeletePipeSection(pObject);
 		*(int*)((long)d + 292L) = 1;
 	}
 
-	internal unsafe static int hms(CPipeScnView* d)
+	internal unsafe static int PipeScnViewSelectedCount(CPipeScnView* d)
 	{
-		return hlx(d).SelectedPipeSectionsCount;
+		return GetPipeSectionViewControl(d).SelectedPipeSectionsCount;
 	}
 
 	internal unsafe static void hmt(CPipeScnView* d, CLayoutView* pView, int bBegin)
@@ -253,7 +253,7 @@ internal partial class Module1
 		*(int*)((long)d + 3700L) = 0;
 	}
 
-	internal unsafe static void hni(CPipeScnView* d, object _, InitializeEditingControlEventArgs e)
+	internal unsafe static void PipeScnViewOnInitializeEditingControl(CPipeScnView* d, object _, InitializeEditingControlEventArgs e)
 	{
 		int num = 0;
 		do
@@ -271,7 +271,7 @@ internal partial class Module1
 		while (num < 3);
 	}
 
-	internal unsafe static void hnj(CPipeScnView* d, object _, EditingControlTypeEventArgs e)
+	internal unsafe static void PipeScnViewOnEditingControlTypeNeeded(CPipeScnView* d, object _, EditingControlTypeEventArgs e)
 	{
 		// Only values other than 1 and 3 force a plain text-box editor. For 1 and 3 the editor
 		// type is left as the grid set it.
@@ -329,17 +329,17 @@ internal partial class Module1
 		*(int*)((long)d + 3696L) = ((int)num << 5 ^ *(int*)((long)d + 3696L)) & 0x20 ^ *(int*)((long)d + 3696L) | 7;
 	}
 
-	internal unsafe static void hny(CPipeScnView* d, CWnd* _, CImportFromDBaseEventArgs* e)
+	internal unsafe static void PipeScnViewOnImportFromDBase(CPipeScnView* d, CWnd* _, CImportFromDBaseEventArgs* e)
 	{
 		iut(*(int*)((long)d + 128L), *(int*)e);
 	}
 
-	internal unsafe static void hob(CPipeScnView* d)
+	internal unsafe static void OnPipeScnViewDraw(CPipeScnView* d)
 	{
 		jed((CView*)d);
 	}
 
-	internal unsafe static void hoc(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnBendValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
 	{
 		// Cell values are filled only for rows that carry a tag. Untagged rows keep the value the
 		// grid already had.
@@ -350,7 +350,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hod(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnMiterValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
 	{
 		CStdMiter* tag = e.Tag;
 		if (tag != null)
@@ -359,7 +359,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hof(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnTeeValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
 	{
 		CStandardTee* tag = e.Tag;
 		if (tag != null)
@@ -368,20 +368,20 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static CPipeScnView.delegate_proxy_type hog(nj* d, CPipeScnView* pNativeTarget)
+	internal unsafe static CPipeScnView.delegate_proxy_type GetPipeScnViewDelegate(nj* d, CPipeScnView* pNativeTarget)
 	{
 		// The proxy is created lazily, once for each handle slot, and every later call reuses it.
-		// This requires hon to have allocated the handle at offset 4 first.
+		// This requires InitPipeScnViewProxy to have allocated the handle at offset 4 first.
 		nk* d2 = (nk*)((long)d + 4L);
-		if (hok(d2) == null)
+		if (GetPipeScnViewProxy(d2) == null)
 		{
-			hol(d2, new CPipeScnView.delegate_proxy_type(pNativeTarget));
+			SetPipeScnViewProxy(d2, new CPipeScnView.delegate_proxy_type(pNativeTarget));
 		}
-		return hok(d2);
+		return GetPipeScnViewProxy(d2);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CPipeScnView.delegate_proxy_type hoj(nk* d)
+	internal unsafe static CPipeScnView.delegate_proxy_type GetPipeScnViewProxyTarget(nk* d)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)d);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -389,7 +389,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CPipeScnView.delegate_proxy_type hok(nk* d)
+	internal unsafe static CPipeScnView.delegate_proxy_type GetPipeScnViewProxy(nk* d)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)d);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -398,7 +398,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static nk* hol(nk* d, CPipeScnView.delegate_proxy_type t)
+	internal unsafe static nk* SetPipeScnViewProxy(nk* d, CPipeScnView.delegate_proxy_type t)
 	{
 		// This only changes the target of a handle that already exists. It allocates nothing, so
 		// the slot must hold a live handle.
@@ -410,7 +410,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void hom(nk* d)
+	internal unsafe static void FreePipeScnViewProxy(nk* d)
 	{
 		// After the handle is freed the slot is zeroed, which marks the proxy slot as empty.
 		IntPtr intPtr = new IntPtr(*(int*)d);
@@ -421,35 +421,35 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static nk* hon(nk* d)
+	internal unsafe static nk* InitPipeScnViewProxy(nk* d)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(int*)d = (int)intPtr.ToPointer();
 		return d;
 	}
 
-	internal unsafe static int how(CSelPipeDlg.nf* d, void* p)
+	internal unsafe static int IsSelPipeDlgHandlerTarget(CSelPipeDlg.nf* d, void* p)
 	{
 		// Returns 1 only when p equals the pointer stored at offset 8, and 0 otherwise.
 		return (((long)p == *(int*)((long)d + 8L)) ? 1 : 0);
 	}
 
-	internal unsafe static int hoy(CPipelineBase.nd* d, void* p)
+	internal unsafe static int IsPipelineHandlerNdTarget(CPipelineBase.nd* d, void* p)
 	{
 		return (((long)p == *(int*)((long)d + 8L)) ? 1 : 0);
 	}
 
-	internal unsafe static int hpa(CPipeline.ng* d, void* p)
+	internal unsafe static int IsPipelineHandlerNgTarget(CPipeline.ng* d, void* p)
 	{
 		return (((long)p == *(int*)((long)d + 8L)) ? 1 : 0);
 	}
 
-	internal unsafe static int hpd(CStandardElementEventHelper.ne* d, void* p)
+	internal unsafe static int IsStandardElementHandlerTarget(CStandardElementEventHelper.ne* d, void* p)
 	{
 		return (((long)p == *(int*)((long)d + 8L)) ? 1 : 0);
 	}
 
-	internal unsafe static CObject* hpf()
+	internal unsafe static CObject* CreateRigidStrutViewObject()
 	{
 		CRigidStrutView* ptr = (CRigidStrutView*)@new(3744u);
 		bool flag = false;
@@ -458,7 +458,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hpj(ptr);
+				result = ConstructRigidStrutView(ptr);
 				flag = true;
 			}
 			else
@@ -477,27 +477,27 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hpg()
+	internal unsafe static CRuntimeClass* GetRigidStrutViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void hpl(CRigidStrutView* d)
+	internal unsafe static void DestroyRigidStrutView(CRigidStrutView* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hpm(nn* d)
+	internal unsafe static void DestroyRigidStrutViewPart(nn* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hpn(no* d)
+	internal unsafe static void DestroyRigidStrutViewPart(no* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static CObject* hpx()
+	internal unsafe static CObject* CreateRodHangerViewObject()
 	{
 		CRodHangerView* ptr = (CRodHangerView*)@new(3744u);
 		bool flag = false;
@@ -506,7 +506,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hqb(ptr);
+				result = ConstructRodHangerView(ptr);
 				flag = true;
 			}
 			else
@@ -525,29 +525,29 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hpy()
+	internal unsafe static CRuntimeClass* GetRodHangerViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void hqd(CRodHangerView* d)
+	internal unsafe static void DestroyRodHangerView(CRodHangerView* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqe(nr* d)
+	internal unsafe static void DestroyRodHangerViewPart(nr* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqf(ns* d)
+	internal unsafe static void DestroyRodHangerViewPart(ns* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqg(CRodHangerView* d, object o, System.Windows.Forms.DataGridViewCellValueEventArgs e)
+	internal unsafe static void OnRodHangerCellValueNeeded(CRodHangerView* d, object o, System.Windows.Forms.DataGridViewCellValueEventArgs e)
 	{
-		CRodHanger* ptr = hql((ns*)d, e);
+		CRodHanger* ptr = RodHangerPtr((ns*)d, e);
 		if (ptr != null)
 		{
 			// Columns 1 to 3 are read from the hanger record: an int at 168 and floats at 172 and
@@ -564,13 +564,13 @@ internal partial class Module1
 				e.Value = *(float*)((long)ptr + 176L);
 				break;
 			default:
-				hbq((CManagedSupportView*)d, o, e);
+				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, o, e);
 				break;
 			}
 		}
 	}
 
-	internal unsafe static CObject* hqp()
+	internal unsafe static CObject* CreateRestraintViewObject()
 	{
 		CRestraintView* ptr = (CRestraintView*)@new(3744u);
 		bool flag = false;
@@ -579,7 +579,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hqt(ptr);
+				result = ConstructRestraintView(ptr);
 				flag = true;
 			}
 			else
@@ -598,29 +598,29 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hqq()
+	internal unsafe static CRuntimeClass* GetRestraintViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void hqv(CRestraintView* d)
+	internal unsafe static void DestroyRestraintView(CRestraintView* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqw(nv* d)
+	internal unsafe static void DestroyRestraintViewPart(nv* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqx(nw* d)
+	internal unsafe static void DestroyRestraintViewPart(nw* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hqy(CRestraintView* d, object _, System.Windows.Forms.DataGridViewCellValueEventArgs e)
+	internal unsafe static void OnRestraintCellValueNeeded(CRestraintView* d, object _, System.Windows.Forms.DataGridViewCellValueEventArgs e)
 	{
-		CRestraint* ptr = hrd((nw*)d, e);
+		CRestraint* ptr = RestraintPtr((nw*)d, e);
 		if (ptr != null)
 		{
 			switch (e.ColumnIndex)
@@ -641,13 +641,13 @@ internal partial class Module1
 				e.Value = ixj((CRestraintBase*)ptr);
 				break;
 			default:
-				hbq((CManagedSupportView*)d, _, e);
+				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, _, e);
 				break;
 			}
 		}
 	}
 
-	internal unsafe static CObject* hrh()
+	internal unsafe static CObject* CreateSlidingViewObject()
 	{
 		CSlidingView* ptr = (CSlidingView*)@new(3744u);
 		bool flag = false;
@@ -656,7 +656,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hrl(ptr);
+				result = ConstructSlidingView(ptr);
 				flag = true;
 			}
 			else
@@ -675,27 +675,27 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hri()
+	internal unsafe static CRuntimeClass* GetSlidingViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void hrn(CSlidingView* d)
+	internal unsafe static void DestroySlidingView(CSlidingView* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hro(nx* d)
+	internal unsafe static void DestroySlidingViewPart(nx* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hrp(ny* d)
+	internal unsafe static void DestroySlidingViewPart(ny* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static CObject* hrz()
+	internal unsafe static CObject* CreateSnubberViewObject()
 	{
 		CSnubberView* ptr = (CSnubberView*)@new(3744u);
 		bool flag = false;
@@ -704,7 +704,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = hsd(ptr);
+				result = ConstructSnubberView(ptr);
 				flag = true;
 			}
 			else
@@ -723,29 +723,29 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hsa()
+	internal unsafe static CRuntimeClass* GetSnubberViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static void hsf(CSnubberView* d)
+	internal unsafe static void DestroySnubberView(CSnubberView* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hsg(ob* d)
+	internal unsafe static void DestroySnubberViewPart(ob* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hsh(oc* d)
+	internal unsafe static void DestroySnubberViewPart(oc* d)
 	{
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void hsk(CSnubberView* d, object _, InitializeEditingControlEventArgs e)
+	internal unsafe static void SnubberViewInitializeEditingControl(CSnubberView* d, object _, InitializeEditingControlEventArgs e)
 	{
-		CSnubber* ptr = hsp((oc*)d, e);
+		CSnubber* ptr = SnubberPtr((oc*)d, e);
 		if (ptr != null)
 		{
 			// Column 11 receives the link combo items. Other columns use the shared support-view
@@ -761,7 +761,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hst(CSolveJob* d, int nIndex)
+	internal unsafe static void SolveJobInsertLoadCase(CSolveJob* d, int nIndex)
 	{
 		// A 28-byte load case is allocated and built for this job. The same unwind rule as the
 		// view factories frees it if construction throws.
@@ -772,7 +772,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = jip(ptr, d);
+				result = ConstructLoadCase(ptr, d);
 				flag = true;
 			}
 			else
@@ -792,7 +792,7 @@ internal partial class Module1
 		jio((CPtrArray*)((long)d + 4L), nIndex, result, 1);
 	}
 
-	internal unsafe static SolvePostViewControl hsz(CSolvePostView* d)
+	internal unsafe static SolvePostViewControl GetSolvePostViewControl(CSolvePostView* d)
 	{
 		CWinFormsControlSite* intPtr = (CWinFormsControlSite*)*(int*)((long)d + 260L);
 		System.Windows.Forms.Control control = null;
@@ -803,12 +803,12 @@ internal partial class Module1
 		return (SolvePostViewControl)control;
 	}
 
-	internal unsafe static void htb(CSolveLoadDlg* d)
+	internal unsafe static void DestroySolveLoadDlg(CSolveLoadDlg* d)
 	{
 		fnh((CDDEDialog*)d);
 	}
 
-	internal unsafe static CObject* htd()
+	internal unsafe static CObject* CreateSolvePostViewObject()
 	{
 		CSolvePostView* ptr = (CSolvePostView*)@new(3984u);
 		bool flag = false;
@@ -817,7 +817,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = htj(ptr);
+				result = ConstructSolvePostView(ptr);
 				flag = true;
 			}
 			else
@@ -836,57 +836,58 @@ internal partial class Module1
 		return (CObject*)result;
 	}
 
-	internal unsafe static CRuntimeClass* hte()
+	internal unsafe static CRuntimeClass* GetSolvePostViewBaseClass()
 	{
 		return gji();
 	}
 
-	internal unsafe static AFX_MSGMAP* hth(CSolvePostView* d)
+	internal unsafe static AFX_MSGMAP* GetSolvePostViewMessageMap(CSolvePostView* d)
 	{
-		return hti();
+		return GetSolvePostViewThisMessageMap();
 	}
 
-	internal unsafe static void htn(CViewPane* d)
+	internal unsafe static void DestroyViewPane(CViewPane* d)
 	{
 		ijs((CWnd*)d);
 	}
 
-	internal unsafe static int hto(CSolvePostView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)
+	internal unsafe static int CreateSolvePostView(CSolvePostView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)
 	{
 		if (gjn((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) == 0)
 		{
 			return 0;
 		}
 		*(int*)((long)pParentWnd + 96L) |= 4096;
-		CSolvePostView* pNativeTarget = (CSolvePostView*)((long)d + 296L);
-		// All load-case, load-set and dynamic-load events go to the single proxy that hux returns.
-		hsz(d).LoadCaseValueNeeded += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadCaseValueNeeded);
-		hsz(d).LoadCaseBeginEdit += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadCaseBeginEdit);
-		hsz(d).LoadCaseInserted += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnLoadCaseInserted);
-		hsz(d).LoadCaseValuePushed += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadCaseValuePushed);
-		hsz(d).LoadCaseDeleting += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnLoadCaseDeleting);
-		hsz(d).SolveViewInitializeIditingControl += new InitializeEditingControlEventHandler(hux((oe*)pNativeTarget, d).OnSolveViewInitializeIditingControl);
-		hsz(d).SolveTitleChanged += hux((oe*)pNativeTarget, d).OnSolveTitleChanged;
-		hsz(d).LoadSetValueNeeded += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetValueNeeded);
-		hsz(d).LoadSetInserted += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetInserted);
-		hsz(d).LoadSetValuePushed += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetValuePushed);
-		hsz(d).LoadSetDeleting += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetDeleting);
-		hsz(d).LoadSetValidating += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetValidating);
-		hsz(d).PostViewInitializeIditingControl += new InitializeEditingControlEventHandler(hux((oe*)pNativeTarget, d).OnPostViewInitializeIditingControl);
-		hsz(d).LoadSetValueValidating += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnLoadSetValueValidating);
-		hsz(d).DynamicLoadValueNeeded += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadValueNeeded);
-		hsz(d).DynamicLoadValueValidating += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadValueValidating);
-		hsz(d).DynamicLoadValuePushed += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadValuePushed);
-		hsz(d).DynamicLoadDeleting += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadDeleting);
-		hsz(d).DynamicLoadInserted += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadInserted);
-		hsz(d).DynamicLoadViewInitializeIditingControl += new InitializeEditingControlEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadViewInitializeIditingControl);
-		hsz(d).DynamicLoadValidating += new GridViewCtrlRowEventHandler(hux((oe*)pNativeTarget, d).OnDynamicLoadValidating);
-		hsz(d).ModalCombButtonClick += new GridViewCtrlCellValueEventHandler(hux((oe*)pNativeTarget, d).OnModalCombButtonClick);
-		hsz(d).ValidatingFailed += hux((oe*)pNativeTarget, d).OnValidatingFailed;
+		oe* delegateMap = (oe*)((long)d + 296L);
+		// All load-case, load-set and dynamic-load events go to the single proxy that
+		// GetSolvePostViewDelegate returns.
+		GetSolvePostViewControl(d).LoadCaseValueNeeded += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadCaseValueNeeded);
+		GetSolvePostViewControl(d).LoadCaseBeginEdit += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadCaseBeginEdit);
+		GetSolvePostViewControl(d).LoadCaseInserted += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadCaseInserted);
+		GetSolvePostViewControl(d).LoadCaseValuePushed += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadCaseValuePushed);
+		GetSolvePostViewControl(d).LoadCaseDeleting += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadCaseDeleting);
+		GetSolvePostViewControl(d).SolveViewInitializeIditingControl += new InitializeEditingControlEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnSolveViewInitializeIditingControl);
+		GetSolvePostViewControl(d).SolveTitleChanged += GetSolvePostViewDelegate(delegateMap, d).OnSolveTitleChanged;
+		GetSolvePostViewControl(d).LoadSetValueNeeded += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetValueNeeded);
+		GetSolvePostViewControl(d).LoadSetInserted += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetInserted);
+		GetSolvePostViewControl(d).LoadSetValuePushed += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetValuePushed);
+		GetSolvePostViewControl(d).LoadSetDeleting += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetDeleting);
+		GetSolvePostViewControl(d).LoadSetValidating += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetValidating);
+		GetSolvePostViewControl(d).PostViewInitializeIditingControl += new InitializeEditingControlEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnPostViewInitializeIditingControl);
+		GetSolvePostViewControl(d).LoadSetValueValidating += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnLoadSetValueValidating);
+		GetSolvePostViewControl(d).DynamicLoadValueNeeded += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadValueNeeded);
+		GetSolvePostViewControl(d).DynamicLoadValueValidating += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadValueValidating);
+		GetSolvePostViewControl(d).DynamicLoadValuePushed += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadValuePushed);
+		GetSolvePostViewControl(d).DynamicLoadDeleting += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadDeleting);
+		GetSolvePostViewControl(d).DynamicLoadInserted += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadInserted);
+		GetSolvePostViewControl(d).DynamicLoadViewInitializeIditingControl += new InitializeEditingControlEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadViewInitializeIditingControl);
+		GetSolvePostViewControl(d).DynamicLoadValidating += new GridViewCtrlRowEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnDynamicLoadValidating);
+		GetSolvePostViewControl(d).ModalCombButtonClick += new GridViewCtrlCellValueEventHandler(GetSolvePostViewDelegate(delegateMap, d).OnModalCombButtonClick);
+		GetSolvePostViewControl(d).ValidatingFailed += GetSolvePostViewDelegate(delegateMap, d).OnValidatingFailed;
 		return 1;
 	}
 
-	internal unsafe static int hts(CSolvePostView* d, tagCREATESTRUCTA* lpCreateStruct)
+	internal unsafe static int OnCreateSolvePostView(CSolvePostView* d, tagCREATESTRUCTA* lpCreateStruct)
 	{
 		// When the toolbar cannot be created the method returns -1. MFC treats this as a failed
 		// OnCreate and aborts window creation.
@@ -897,7 +898,7 @@ internal partial class Module1
 		return -1;
 	}
 
-	internal unsafe static void htw(CSolvePostView* d)
+	internal unsafe static void OnSolvePostViewDraw(CSolvePostView* d)
 	{
 		jed((CView*)d);
 	}
@@ -907,14 +908,14 @@ internal partial class Module1
 		jib(*(int*)((long)d + 128L));
 	}
 
-	internal unsafe static CSolvePostView.delegate_proxy_type hux(oe* d, CSolvePostView* pNativeTarget)
+	internal unsafe static CSolvePostView.delegate_proxy_type GetSolvePostViewDelegate(oe* d, CSolvePostView* pNativeTarget)
 	{
 		of* d2 = (of*)((long)d + 4L);
 		// Same lazy single-proxy rule as for the pipe section view, here for the solve/post view.
-		if (hva(d2) == null)
+		if (GetSolvePostViewProxy(d2) == null)
 		{
-			hvb(d2, new CSolvePostView.delegate_proxy_type(pNativeTarget));
+			SetSolvePostViewProxy(d2, new CSolvePostView.delegate_proxy_type(pNativeTarget));
 		}
-		return hva(d2);
+		return GetSolvePostViewProxy(d2);
 	}
 }
