@@ -270,7 +270,7 @@ internal unsafe partial class Module1
 
     internal static AFX_MSGMAP* GetExtraDataViewMessageMap(CManagedExtraDataView* extraDataView)
     {
-        return has();
+        return GetExtraDataViewThisMessageMap();
     }
 
     [SecuritySafeCritical]
@@ -324,9 +324,9 @@ internal unsafe partial class Module1
         hv* proxyRoot = (hv*)((byte*)map + 4);
         // The proxy is created lazily on first use and then reused for every later subscription on
         // this map.
-        if (gdm(proxyRoot) == null)
+        if (GetExtraDataViewProxyRoot(proxyRoot) == null)
             SetExtraDataViewProxyRoot(proxyRoot, new CManagedExtraDataView.delegate_proxy_type(pNativeTarget));
-        return gdm(proxyRoot);
+        return GetExtraDataViewProxyRoot(proxyRoot);
     }
 
     [SecurityCritical]
@@ -359,7 +359,7 @@ internal unsafe partial class Module1
 
     internal static AFX_MSGMAP* GetSupportViewMessageMap(CManagedSupportView* supportView)
     {
-        return hbo();
+        return GetSupportViewThisMessageMap();
     }
 
     internal static void OnSupportPipelineObjectAdded(CManagedSupportView* supportView, CPipelineBase* pipeline, CObjectEventArgs* e)
@@ -368,7 +368,7 @@ internal unsafe partial class Module1
         // passed is one more than the value ixd returns for the main pipeline.
         if ((*(int*)((byte*)supportView + 348) & 1) != 0)
         {
-            gpz((ho*)((byte*)supportView + 344)).Invoke(new DataLib.ModeCountChangedEventArgs(ixd((CPipelineBase*)GetMainPipeline()) + 1));
+            GetModeCountChanged((ho*)((byte*)supportView + 344)).Invoke(new DataLib.ModeCountChangedEventArgs(ixd((CPipelineBase*)GetMainPipeline()) + 1));
         }
     }
 
@@ -396,7 +396,7 @@ internal unsafe partial class Module1
         }
 
         DataLib.MovementsView movementsView = GetMovementsViewRoot((hp*)((byte*)supportView + 340));
-        geh((CDDEWinFormsView*)supportView).PopulateGridViewData(movementsView, movementIds);
+        WinFormsViewGetGridViewControl((CDDEWinFormsView*)supportView).PopulateGridViewData(movementsView, movementIds);
 
         // Only the two low flag bits matter: bit 0 shows columns 1 to 3, bit 1 shows columns 4 to
         // 6. For example flags 2 hide the first group and show the second.
@@ -583,7 +583,7 @@ internal unsafe partial class Module1
         Microsoft.VisualC.MFC.CWinFormsControlSite* site = *(Microsoft.VisualC.MFC.CWinFormsControlSite**)((byte*)matView + 260);
         System.Windows.Forms.Control control = null;
         if (site != null)
-            control = fin(site);
+            control = GetSiteControl(site);
         return (DataLib.MaterialViewControl)control;
     }
 
@@ -595,7 +595,7 @@ internal unsafe partial class Module1
         CMatView* matView;
         try
         {
-            matView = memory != null ? hea(memory) : null;
+            matView = memory != null ? ConstructMatView(memory) : null;
             constructed = true;
         }
         finally
@@ -603,7 +603,7 @@ internal unsafe partial class Module1
             // If the constructor throws, the raw memory is released through the unwind helper;
             // after a successful construction the object owns it.
             if (!constructed)
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), memory);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
         }
         return (CObject*)matView;
     }
@@ -626,58 +626,58 @@ internal unsafe partial class Module1
         // Every subscription shares the proxy from one delegate map, so the handlers all reach
         // this same native view.
         var handlers = (msclr.delegate_map.@internal.mi*)((byte*)matView + 296);
-        GetMaterialViewControl(matView).MaterialValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnMaterialValueNeeded);
-        GetMaterialViewControl(matView).EditMaterialCurve += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnEditMaterialCurve);
-        GetMaterialViewControl(matView).MaterialValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnMaterialValuePushed);
-        GetMaterialViewControl(matView).MaterialDeleting += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnMaterialDeleting);
-        GetMaterialViewControl(matView).MaterialAdded += new System.Windows.Forms.DataGridViewRowEventHandler(hgo(handlers, matView).OnMaterialAdded);
-        GetMaterialViewControl(matView).CurrentMaterialChanged += new EventHandler(hgo(handlers, matView).OnCurrentMaterialChanged);
-        GetMaterialViewControl(matView).TEValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTEValueNeeded);
-        GetMaterialViewControl(matView).TAValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTAValueNeeded);
-        GetMaterialViewControl(matView).TSuSyValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSuSyValueNeeded);
-        GetMaterialViewControl(matView).TSaTauValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSaTauValueNeeded);
-        GetMaterialViewControl(matView).TSaValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSaValueNeeded);
-        GetMaterialViewControl(matView).TSolValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSolValueNeeded);
-        GetMaterialViewControl(matView).TZValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTZValueNeeded);
-        GetMaterialViewControl(matView).TStValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTStValueNeeded);
-        GetMaterialViewControl(matView).TWeldValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTWeldValueNeeded);
-        GetMaterialViewControl(matView).TSrTauValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSrTauValueNeeded);
-        GetMaterialViewControl(matView).TERowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTERowAdded);
-        GetMaterialViewControl(matView).TARowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTARowAdded);
-        GetMaterialViewControl(matView).TSuSyRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSuSyRowAdded);
-        GetMaterialViewControl(matView).TSaRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSaRowAdded);
-        GetMaterialViewControl(matView).TZRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTZRowAdded);
-        GetMaterialViewControl(matView).TSolRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSolRowAdded);
-        GetMaterialViewControl(matView).TStRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTStRowAdded);
-        GetMaterialViewControl(matView).TWeldRowAdded += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTWeldRowAdded);
-        GetMaterialViewControl(matView).TSaTauBeginEdit += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSaTauBeginEdit);
-        GetMaterialViewControl(matView).TSrTauBeginEdit += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSrTauBeginEdit);
-        GetMaterialViewControl(matView).AddNewSaTauDiagram += new EventHandler(hgo(handlers, matView).OnAddNewSaTauDiagram);
-        GetMaterialViewControl(matView).AddNewSrTauDiagram += new EventHandler(hgo(handlers, matView).OnAddNewSrTauDiagram);
-        GetMaterialViewControl(matView).TSaTauDeleting += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSaTauDeleting);
-        GetMaterialViewControl(matView).TSrTauDeleting += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSrTauDeleting);
-        GetMaterialViewControl(matView).TERowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTERowDeleted);
-        GetMaterialViewControl(matView).TARowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTARowDeleted);
-        GetMaterialViewControl(matView).SuSyRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnSuSyRowDeleted);
-        GetMaterialViewControl(matView).TSaRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSaRowDeleted);
-        GetMaterialViewControl(matView).TStRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTStRowDeleted);
-        GetMaterialViewControl(matView).TZRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTZRowDeleted);
-        GetMaterialViewControl(matView).TSolRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTSolRowDeleted);
-        GetMaterialViewControl(matView).TWeldRowDeleted += new DataLib.GridViewCtrlRowEventHandler(hgo(handlers, matView).OnTWeldRowDeleted);
-        GetMaterialViewControl(matView).TEValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTEValuePushed);
-        GetMaterialViewControl(matView).TAValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTAValuePushed);
-        GetMaterialViewControl(matView).SuSyValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnSuSyValuePushed);
-        GetMaterialViewControl(matView).TSaValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSaValuePushed);
-        GetMaterialViewControl(matView).TStValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTStValuePushed);
-        GetMaterialViewControl(matView).TSolValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTSolValuePushed);
-        GetMaterialViewControl(matView).TZValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTZValuePushed);
-        GetMaterialViewControl(matView).TWeldValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(hgo(handlers, matView).OnTWeldValuePushed);
+        GetMaterialViewControl(matView).MaterialValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnMaterialValueNeeded);
+        GetMaterialViewControl(matView).EditMaterialCurve += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnEditMaterialCurve);
+        GetMaterialViewControl(matView).MaterialValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnMaterialValuePushed);
+        GetMaterialViewControl(matView).MaterialDeleting += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnMaterialDeleting);
+        GetMaterialViewControl(matView).MaterialAdded += new System.Windows.Forms.DataGridViewRowEventHandler(GetMatViewProxy(handlers, matView).OnMaterialAdded);
+        GetMaterialViewControl(matView).CurrentMaterialChanged += new EventHandler(GetMatViewProxy(handlers, matView).OnCurrentMaterialChanged);
+        GetMaterialViewControl(matView).TEValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTEValueNeeded);
+        GetMaterialViewControl(matView).TAValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTAValueNeeded);
+        GetMaterialViewControl(matView).TSuSyValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSuSyValueNeeded);
+        GetMaterialViewControl(matView).TSaTauValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSaTauValueNeeded);
+        GetMaterialViewControl(matView).TSaValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSaValueNeeded);
+        GetMaterialViewControl(matView).TSolValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSolValueNeeded);
+        GetMaterialViewControl(matView).TZValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTZValueNeeded);
+        GetMaterialViewControl(matView).TStValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTStValueNeeded);
+        GetMaterialViewControl(matView).TWeldValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTWeldValueNeeded);
+        GetMaterialViewControl(matView).TSrTauValueNeeded += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSrTauValueNeeded);
+        GetMaterialViewControl(matView).TERowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTERowAdded);
+        GetMaterialViewControl(matView).TARowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTARowAdded);
+        GetMaterialViewControl(matView).TSuSyRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSuSyRowAdded);
+        GetMaterialViewControl(matView).TSaRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSaRowAdded);
+        GetMaterialViewControl(matView).TZRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTZRowAdded);
+        GetMaterialViewControl(matView).TSolRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSolRowAdded);
+        GetMaterialViewControl(matView).TStRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTStRowAdded);
+        GetMaterialViewControl(matView).TWeldRowAdded += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTWeldRowAdded);
+        GetMaterialViewControl(matView).TSaTauBeginEdit += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSaTauBeginEdit);
+        GetMaterialViewControl(matView).TSrTauBeginEdit += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSrTauBeginEdit);
+        GetMaterialViewControl(matView).AddNewSaTauDiagram += new EventHandler(GetMatViewProxy(handlers, matView).OnAddNewSaTauDiagram);
+        GetMaterialViewControl(matView).AddNewSrTauDiagram += new EventHandler(GetMatViewProxy(handlers, matView).OnAddNewSrTauDiagram);
+        GetMaterialViewControl(matView).TSaTauDeleting += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSaTauDeleting);
+        GetMaterialViewControl(matView).TSrTauDeleting += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSrTauDeleting);
+        GetMaterialViewControl(matView).TERowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTERowDeleted);
+        GetMaterialViewControl(matView).TARowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTARowDeleted);
+        GetMaterialViewControl(matView).SuSyRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnSuSyRowDeleted);
+        GetMaterialViewControl(matView).TSaRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSaRowDeleted);
+        GetMaterialViewControl(matView).TStRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTStRowDeleted);
+        GetMaterialViewControl(matView).TZRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTZRowDeleted);
+        GetMaterialViewControl(matView).TSolRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTSolRowDeleted);
+        GetMaterialViewControl(matView).TWeldRowDeleted += new DataLib.GridViewCtrlRowEventHandler(GetMatViewProxy(handlers, matView).OnTWeldRowDeleted);
+        GetMaterialViewControl(matView).TEValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTEValuePushed);
+        GetMaterialViewControl(matView).TAValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTAValuePushed);
+        GetMaterialViewControl(matView).SuSyValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnSuSyValuePushed);
+        GetMaterialViewControl(matView).TSaValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSaValuePushed);
+        GetMaterialViewControl(matView).TStValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTStValuePushed);
+        GetMaterialViewControl(matView).TSolValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTSolValuePushed);
+        GetMaterialViewControl(matView).TZValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTZValuePushed);
+        GetMaterialViewControl(matView).TWeldValuePushed += new DataLib.GridViewCtrlCellValueEventHandler(GetMatViewProxy(handlers, matView).OnTWeldValuePushed);
         return 1;
     }
 
     internal static AFX_MSGMAP* GetMatViewMessageMap(CMatView* matView)
     {
-        return hej();
+        return GetMatViewThisMessageMap();
     }
 
     internal static void OnMatViewDraw(CMatView* matView)

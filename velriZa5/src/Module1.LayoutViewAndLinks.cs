@@ -95,7 +95,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), (void*)memory);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			}
 		}
 		return (CObject*)result;
@@ -150,7 +150,7 @@ internal partial class Module1
 	internal unsafe static int IsLink(CLink* link)
 	{
 		int result;
-		if (link != null && ima((CObject*)link, jcu()) != 0)
+		if (link != null && ObjectIsKindOf((CObject*)link, jcu()) != 0)
 		{
 			result = 1;
 		}
@@ -266,7 +266,7 @@ internal partial class Module1
 
 	internal unsafe static int FindDialogGetCheck(CFindDialog* dialog)
 	{
-		return SendMessageA(*(int*)((byte*)ijo((CWnd*)dialog, 1000) + 32), 240u, 0u, 0);
+		return SendMessageA(*(int*)((byte*)WndGetDlgItem((CWnd*)dialog, 1000) + 32), 240u, 0u, 0);
 	}
 
 	/// <summary>
@@ -278,7 +278,7 @@ internal partial class Module1
 		Control control = null;
 		if (site != null)
 		{
-			control = fin(site);
+			control = GetSiteControl(site);
 		}
 		return (SingleViewControl<LayoutView>)(object)control;
 	}
@@ -292,7 +292,7 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)dialog + 128) == 181)
 		{
-			jbs(ijo((CWnd*)dialog, 1002), 268435456u, 0u, 0u);
+			jbs(WndGetDlgItem((CWnd*)dialog, 1002), 268435456u, 0u, 0u);
 		}
 	}
 
@@ -300,7 +300,7 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)dialog + 128) == 181)
 		{
-			jbs(ijo((CWnd*)dialog, 1003), 268435456u, 0u, 0u);
+			jbs(WndGetDlgItem((CWnd*)dialog, 1003), 268435456u, 0u, 0u);
 		}
 	}
 
@@ -331,7 +331,7 @@ internal partial class Module1
 			case 6:
 				break;
 			default:
-				ilb(ijo((CWnd*)dialog, 1002), 0);
+				WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1002), 0);
 				if (*(int*)((byte*)dialog + 168) == 2)
 				{
 					*(int*)((byte*)dialog + 168) = 0;
@@ -345,7 +345,7 @@ internal partial class Module1
 			case 10:
 				break;
 			default:
-				ilb(ijo((CWnd*)dialog, 1004), 0);
+				WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1004), 0);
 				if (*(int*)((byte*)dialog + 168) == 4)
 				{
 					*(int*)((byte*)dialog + 168) = 0;
@@ -400,7 +400,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), (void*)memory);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			}
 		}
 		return (CObject*)result;
@@ -523,7 +523,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void LayoutViewSelectLink(CLayoutView* view, CLink* pLink, int bSelect)
 	{
-		if (ima((CObject*)pLink, jcl()) == 0 && ima((CObject*)pLink, jcm()) == 0)
+		if (ObjectIsKindOf((CObject*)pLink, jcl()) == 0 && ObjectIsKindOf((CObject*)pLink, jcm()) == 0)
 		{
 			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			int rowIndex = val.GetRowIndex(pLink);
@@ -545,7 +545,7 @@ internal partial class Module1
 	internal unsafe static void LayoutViewSelectRelatedLink(CLayoutView* view, CLink* pLink, int bSelect)
 	{
 		pLink = ilx(pLink);
-		if (pLink != null && ima((CObject*)pLink, jcs()) != 0)
+		if (pLink != null && ObjectIsKindOf((CObject*)pLink, jcs()) != 0)
 		{
 			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
 			int rowIndex = val.GetRowIndex(pLink);
@@ -613,7 +613,7 @@ internal partial class Module1
 				do
 				{
 					ptr = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(num);
-					if (ima((CObject*)ptr, jcu()) != 0 && *(int*)((byte*)ptr + 44) == (int)pNode)
+					if (ObjectIsKindOf((CObject*)ptr, jcu()) != 0 && *(int*)((byte*)ptr + 44) == (int)pNode)
 					{
 						break;
 					}
@@ -802,7 +802,7 @@ internal partial class Module1
 			while (0 <= num)
 			{
 				CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)(*(int*)context + 316))).GetRowTag(num);
-				if (ima((CObject*)rowTag, jcu()) != 0)
+				if (ObjectIsKindOf((CObject*)rowTag, jcu()) != 0)
 				{
 					return rowTag;
 				}
@@ -867,7 +867,7 @@ internal partial class Module1
 		{
 			return 0;
 		}
-		if (ima((CObject*)pLink, ilv()) != 0)
+		if (ObjectIsKindOf((CObject*)pLink, ilv()) != 0)
 		{
 			if (lpLabel == null)
 			{
@@ -875,7 +875,7 @@ internal partial class Module1
 			}
 			return (iyc(scnPipe, lpLabel) == null) ? 0 : 1;
 		}
-		if (ima((CObject*)pLink, ilu()) != 0)
+		if (ObjectIsKindOf((CObject*)pLink, ilu()) != 0)
 		{
 			if (lpLabel == null)
 			{

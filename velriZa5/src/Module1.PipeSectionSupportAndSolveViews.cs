@@ -65,7 +65,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (intPtr != null)
 		{
-			control = fin(intPtr);
+			control = GetSiteControl(intPtr);
 		}
 		return (PipeSectionViewControl)control;
 	}
@@ -146,7 +146,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -214,7 +214,7 @@ internal partial class Module1
 	{
 		// The grid replaces a row only when the new object passes the type check against ite.
 		// Other replacements are ignored here.
-		if (ima(*(int*)((long)e + 4L), ite()) != 0)
+		if (ObjectIsKindOf(*(int*)((long)e + 4L), ite()) != 0)
 		{
 			CPLObject* pNewObject = (CPLObject*)*(int*)((long)e + 4L);
 			CPLObject* pOldObject = (CPLObject*)*(int*)e;
@@ -292,7 +292,7 @@ internal partial class Module1
 		CScnPipe* result;
 		// An object that passes the jgn check yields its pipe through jgq. Any other object is
 		// read as a miter.
-		if (ima(*(int*)d, jgn()) != 0)
+		if (ObjectIsKindOf(*(int*)d, jgn()) != 0)
 		{
 			result = jgq(*(int*)d);
 		}
@@ -311,7 +311,7 @@ internal partial class Module1
 	internal unsafe static void hnt(g.__l2.ni* d, CScnPipe* pPipe)
 	{
 		// The same type split as in the getter picks which setter receives the pipe.
-		if (ima(*(int*)d, jgn()) != 0)
+		if (ObjectIsKindOf(*(int*)d, jgn()) != 0)
 		{
 			isr(*(int*)d, pPipe);
 		}
@@ -471,7 +471,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -519,7 +519,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -592,7 +592,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -669,7 +669,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -717,7 +717,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -785,7 +785,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		// Exactly one entry is inserted at nIndex in the pointer array at offset 4.
@@ -798,7 +798,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (intPtr != null)
 		{
-			control = fin(intPtr);
+			control = GetSiteControl(intPtr);
 		}
 		return (SolvePostViewControl)control;
 	}
@@ -830,7 +830,7 @@ internal partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
 			}
 		}
 		return (CObject*)result;
@@ -848,7 +848,7 @@ internal partial class Module1
 
 	internal unsafe static void DestroyViewPane(CViewPane* d)
 	{
-		ijs((CWnd*)d);
+		WndDestruct((CWnd*)d);
 	}
 
 	internal unsafe static int CreateSolvePostView(CSolvePostView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)

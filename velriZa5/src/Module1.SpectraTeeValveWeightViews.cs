@@ -100,7 +100,7 @@ internal partial class Module1
         // Returns null when no control site is attached.
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
 
         return (DataLib.AccelSpectraViewControl)control;
@@ -108,7 +108,7 @@ internal partial class Module1
     internal static unsafe CObject* CreateAccelSpectraView()
     {
         // If the constructor throws, constructed stays false and the raw block is released through
-        // fja. A null allocation returns null without a constructor call.
+        // OperatorDelete. A null allocation returns null without a constructor call.
         bool constructed = false;
         // The size must match the native object layout; this size is 3704 bytes.
         CAccelSpectraView* acc = (CAccelSpectraView*)@new(3704u);
@@ -117,7 +117,7 @@ internal partial class Module1
         {
             if (acc != null)
             {
-                view = hwm(acc);
+                view = ConstructAccelSpectraView(acc);
                 constructed = true;
             }
             else
@@ -130,7 +130,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), acc);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), acc);
             }
         }
         return (CObject*)view;
@@ -141,7 +141,7 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetAccelSpectraViewMessageMap(CAccelSpectraView* d)
     {
-        return hwq();
+        return GetAccelSpectraViewThisMessageMap();
     }
     internal static unsafe int OnCreateAccelSpectraView(CAccelSpectraView* d, tagCREATESTRUCTA* lpCreateStruct)
     {
@@ -253,23 +253,23 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetSpecDlgMessageMap(CSpecDlg* d)
     {
-        return hyu();
+        return GetSpecDlgThisMessageMap();
     }
     internal static unsafe void OnSpecDlgCheck(CSpecDlg* d)
     {
         // Message 0xF0 asks the check box (control 1007) for its state. The state is stored in
-        // word 45 and passed to control 1006 through ilb().
-        int result = SendMessageA(*((HWND__**)ijo((CWnd*)d, 1007) + 8), 0xF0u, 0u, 0);
+        // word 45 and passed to control 1006 through WndEnableWindow().
+        int result = SendMessageA(*((HWND__**)WndGetDlgItem((CWnd*)d, 1007) + 8), 0xF0u, 0u, 0);
         *((int*)d + 45) = result;
-        ilb(ijo((CWnd*)d, 1006), result);
+        WndEnableWindow(WndGetDlgItem((CWnd*)d, 1006), result);
     }
     internal static unsafe AFX_MSGMAP* GetSaveRelPathsDialogMessageMap(CSaveRelPathsDialog* d)
     {
-        return hyz();
+        return GetSaveRelPathsDialogThisMessageMap();
     }
     internal static unsafe void OnSaveRelPathsCheck(CSaveRelPathsDialog* d)
     {
-        *((int*)d + 44) = SendMessageA(*((HWND__**)ijo((CWnd*)d, 1000) + 8), 0xF0u, 0u, 0);
+        *((int*)d + 44) = SendMessageA(*((HWND__**)WndGetDlgItem((CWnd*)d, 1000) + 8), 0xF0u, 0u, 0);
     }
     internal static unsafe void SaveRelPathsDoDataExchange(CSaveRelPathsDialog* d, CDataExchange* pDX)
     {
@@ -383,7 +383,7 @@ internal partial class Module1
         {
             if (hanger != null)
             {
-                view = iak(hanger);
+                view = ConstructSpringHangerView(hanger);
                 constructed = true;
             }
             else
@@ -396,7 +396,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), hanger);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), hanger);
             }
         }
         return (CObject*)view;
@@ -501,7 +501,7 @@ internal partial class Module1
         {
             if (tee != null)
             {
-                view = ibp(tee);
+                view = ConstructTeeView(tee);
                 constructed = true;
             }
             else
@@ -514,7 +514,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), tee);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), tee);
             }
         }
         return (CObject*)view;
@@ -525,7 +525,7 @@ internal partial class Module1
     }
     internal static unsafe void InvokeExtraDataViewBase(pb* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void OnTeeViewUpdate(CTeeView* d, CView* pSender, int lHint, CObject* pHint)
     {
@@ -562,7 +562,7 @@ internal partial class Module1
                     break;
             }
             // The base view handler always runs after the hint-specific steps.
-            haa((CManagedExtraDataView*)d, pSender, lHint, pHint);
+            ManagedExtraDataViewOnUpdate((CManagedExtraDataView*)d, pSender, lHint, pHint);
         }
     }
     internal static unsafe CRuntimeClass* GetTeeViewRuntimeClass(CTeeView* d, object sender)
@@ -579,12 +579,12 @@ internal partial class Module1
     }
     internal static unsafe void AttachTeeView(CTeeView* d)
     {
-        gzy((CManagedExtraDataView*)d);
+        InstallExtraDataViewHandlers((CManagedExtraDataView*)d);
         CWinFormsControlSite* controlSite = *(CWinFormsControlSite**)((byte*)d + 260);
         System.Windows.Forms.Control control = null;
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
         pc* teeView = (pc*)((byte*)d + 328);
         // The cast assumes the hosted control is a TeeViewControl. A null site gives null here,
@@ -592,7 +592,7 @@ internal partial class Module1
         SetTeeView(teeView, ((DataLib.TeeViewControl)control).TeeView);
         // The tee view handle must be set before the base view is given it, because GetTeeView
         // reads it back.
-        gzy((CManagedExtraDataView*)d, (DataLib.ExtraDataView)GetTeeView(teeView));
+        InstallExtraDataViewHandlers((CManagedExtraDataView*)d, (DataLib.ExtraDataView)GetTeeView(teeView));
     }
     internal static unsafe DataLib.ExtraDataView GetTeeExtraDataView(CTeeView* d, CExtraData* pExtraData)
     {
@@ -600,10 +600,10 @@ internal partial class Module1
 
         // Extra data of the class from jkj() is shown in the tee view; anything else goes to the
         // base view.
-        if (ima((CObject*)pExtraData, jkj()) != 0)
+        if (ObjectIsKindOf((CObject*)pExtraData, jkj()) != 0)
             result = GetTeeView((pc*)((byte*)d + 328));
         else
-            result = gzz((CManagedExtraDataView*)d, pExtraData);
+            result = GetExtraDataView((CManagedExtraDataView*)d, pExtraData);
         return result;
     }
     internal static unsafe DataLib.ExtraDataView GetTeeExtraDataView(CTeeView* d)
@@ -612,7 +612,7 @@ internal partial class Module1
         System.Windows.Forms.Control control = null;
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
         DataLib.ExtraDataView result;
 
@@ -621,7 +621,7 @@ internal partial class Module1
         if (((DataLib.TeeViewControl)control).SelectedPageIndex == 1)
             result = GetTeeView((pc*)((byte*)d + 328));
         else
-            result = gzz((CManagedExtraDataView*)d);
+            result = GetExtraDataView((CManagedExtraDataView*)d);
         return result;
     }
     internal static unsafe void OnTeeCellValueNeeded(CTeeView* d, object sender, DataGridViewCellValueEventArgs e)
@@ -754,7 +754,7 @@ internal partial class Module1
         {
             if (valve != null)
             {
-                view = idg(valve);
+                view = ConstructValveView(valve);
                 constructed = true;
             }
             else
@@ -767,7 +767,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), valve);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), valve);
             }
         }
         return (CObject*)view;
@@ -778,7 +778,7 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetValveViewMessageMap(CValveView* d)
     {
-        return ide();
+        return GetValveViewThisMessageMap();
     }
     internal static unsafe void SetValveWrapperObject(CValveView.CValveWrapper* d, int tag)
     {
@@ -786,7 +786,7 @@ internal partial class Module1
         *((int*)d + 1) = tag;
         // Keeps exactly one of the two slots filled. Slot 1 holds the tag when it is of the
         // runtime class from ing(); otherwise slot 0 holds it. A zero tag clears both slots.
-        if (tag != 0 && ima((CObject*)*((int*)d + 1), ing()) != 0)
+        if (tag != 0 && ObjectIsKindOf((CObject*)*((int*)d + 1), ing()) != 0)
             *((int*)d) = 0;
         else
             *((int*)d + 1) = 0;
@@ -803,12 +803,12 @@ internal partial class Module1
     {
         // Only extra data of the class from jcd() is valve data; other types are skipped on both
         // add and delete.
-        if (ima((CObject*)pData, jcd()) != 0)
+        if (ObjectIsKindOf((CObject*)pData, jcd()) != 0)
             GetValveViewTarget((pn*)((byte*)d + 3696)).AddRow(pData);
     }
     internal static unsafe void OnValveDeleted(CValveView* d, CNode* sender, CExtraData* pData)
     {
-        if (ima((CObject*)pData, jcd()) != 0)
+        if (ObjectIsKindOf((CObject*)pData, jcd()) != 0)
             GetValveViewTarget((pn*)((byte*)d + 3696)).DeleteRowWithTag(pData);
     }
     internal static unsafe CValveDescriptor* InitValveDescriptor(CValveDescriptor* d)
@@ -955,11 +955,11 @@ internal partial class Module1
     }
     internal static unsafe void InvokeExtraDataViewBase(CWeightView* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void InvokeExtraDataViewBase(pr* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void OnWeightCellValueNeeded(CWeightView* d, object sender, DataGridViewCellValueEventArgs e)
     {
@@ -978,7 +978,7 @@ internal partial class Module1
                     e.Value = *(double*)((byte*)weight + 8 * (e.ColumnIndex - 2) + 112);
                     break;
                 default:
-                    hao((CManagedExtraDataView*)d, sender, e);
+                    ManagedExtraDataViewOnCellValueNeeded((CManagedExtraDataView*)d, sender, e);
                     break;
             }
         }

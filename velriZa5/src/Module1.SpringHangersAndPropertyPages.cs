@@ -108,7 +108,7 @@ internal partial class Module1
     var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *)d + 116));
     System.Windows.Forms.Control control = null;
     if (site != null)
-        control = fin(site);
+        control = GetSiteControl(site);
     // Deleted rows are skipped because reading their values throws. DBNull cells are skipped so
     // that an empty cell never matches.
     foreach (DataRow row in ((WinFormsExtension.DataGridView)control).DataTable.Rows)
@@ -157,7 +157,7 @@ internal partial class Module1
     var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *)d + 3372));
     System.Windows.Forms.Control control = null;
     if (site != null)
-        control = fin(site);
+        control = GetSiteControl(site);
     ((WinFormsExtension.DataGridView)control).DataTable.Rows.Clear();
     return 1;
   }
@@ -199,7 +199,7 @@ internal partial class Module1
       case 3U:
         break;
       default:
-        SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1014) + 32)), 4876, (uint)(*((int*)((byte*)d + 0x444)) >> 1), 0);
+        SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 4876, (uint)(*((int*)((byte*)d + 0x444)) >> 1), 0);
         break;
     }
     // The panes are swapped only when some tab remains enabled.
@@ -213,7 +213,7 @@ internal partial class Module1
     uint num2;
     // The combo's selection index 0 gives base flag 1, and any other index gives 17. A table count
     // of at most 1 then adds 12, otherwise 2. For example, 1|12 = 13 and 17|2 = 19.
-    if (SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1003) + 32)), 327, 0, 0) == 0)
+    if (SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), 327, 0, 0) == 0)
       num2 = num1;
     else
       num2 = 17U;
@@ -244,14 +244,14 @@ internal partial class Module1
     int tmp;
     // The spring table combo is enabled only while the field at 0x448 is zero.
     var childIndex = (tmp = *((int*)((IntPtr)d + 0x448))) == 0 ? 1 : 0;
-    ilb(ijo((CWnd *)d, 1002), childIndex);
+    WndEnableWindow(WndGetDlgItem((CWnd *)d, 1002), childIndex);
   }
   
 
   
   unsafe internal static AFX_MSGMAP* GetSpringHangersMessageMap(CSetSpringHangersDlg *d)
   {
-    return fpw();
+    return GetSpringHangersThisMessageMap();
   }
   
   
@@ -270,7 +270,7 @@ internal partial class Module1
 
   unsafe internal static void OnSpringHangersTabChanging(CSetSpringHangersDlg *d,tagNMHDR *pNMHdr,int *pResult)
   {
-    int num1 = SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1014) + 32)), 0x130B, 0u, 0);
+    int num1 = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0u, 0);
     int num2;
     // TCM_GETCURSEL (0x130B) gives the current tab. Leaving is allowed (*pResult = 0) only if the
     // other tab (num ^ 1) has its bit in the enabled mask. This logic assumes exactly two tabs.
@@ -283,7 +283,7 @@ internal partial class Module1
   
   unsafe internal static void OnSpringHangersTabChange(CSetSpringHangersDlg *d, tagNMHDR *pNMHdr, int *__unnamed001)
   {
-    int num = SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1014) + 32)), 0x130B, 0U, 0);
+    int num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0U, 0);
     int tmp;
     // The pane of the current tab is placed at the other pane's position. Then the other pane is
     // hidden (show state 0), so one pane area serves both tabs.
@@ -293,7 +293,7 @@ internal partial class Module1
   
   unsafe internal static void OnSpringTableSelChange(CSetSpringHangersDlg *d)
   {
-    int num = SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1002) + 32)), 0x147, 0, 0);
+    int num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1002) + 32)), 0x147, 0, 0);
     int tmp;
     // The reset below runs only when the CB_GETCURSEL index actually differs from the stored one.
     // Re-selecting the same table does nothing.
@@ -310,7 +310,7 @@ internal partial class Module1
     uint nIDC1 = 1008;
     uint nIDC2 = 1011;
     int nCmdShow = 5;
-    var num = SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1003) + 32)), 0x147, 0, 0);
+    var num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), 0x147, 0, 0);
     // Modes 0 and 2 show group 1008 and hide 1011, with mode 0 using SW_HIDE (0) so both end up
     // hidden. They also clear bit 16. Mode 1 keeps the defaults: it hides 1008, shows 1011 and
     // sets bit 16. Any other index only swaps the groups.
@@ -328,8 +328,8 @@ internal partial class Module1
             *((int *)((byte *)d + 1100)) = *((int *)((byte *)d + 1100)) | 16;
             break;
     }
-    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC1), 0);
-    ShowCtrlsCroup(ijo((CWnd *)d, (int)nIDC2), nCmdShow);
+    ShowCtrlsCroup(WndGetDlgItem((CWnd *)d, (int)nIDC1), 0);
+    ShowCtrlsCroup(WndGetDlgItem((CWnd *)d, (int)nIDC2), nCmdShow);
     fps(d);
   }
   
@@ -338,7 +338,7 @@ internal partial class Module1
     int num1;
     // BM_GETCHECK (0xF0). When the box is checked, the control at offset 176 is first given 0 and
     // then disabled. When unchecked, it is enabled.
-    if (SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1007) + 32)), 0xF0, 0U, 0) == 0)
+    if (SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1007) + 32)), 0xF0, 0U, 0) == 0)
     {
       num1 = 1;
     }
@@ -349,13 +349,13 @@ internal partial class Module1
       num1 = 0;
     }
     int tmp;
-    ilb((CWnd *)((byte *) d + (tmp=176)), num1);
+    WndEnableWindow((CWnd *)((byte *) d + (tmp=176)), num1);
   }
   
   unsafe internal static void OnSpringDefaultCheck(CSetSpringHangersDlg *d)
   {
-    *((int *)((byte *)d + 1096ul)) = SendMessageA(*((int*)((byte*)ijo((CWnd*)d, 1010) + 32)), 0xF0, 0U, 0);
-    var childWindow = ijo((CWnd*)d, 1002);
+    *((int *)((byte *)d + 1096ul)) = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1010) + 32)), 0xF0, 0U, 0);
+    var childWindow = WndGetDlgItem((CWnd*)d, 1002);
     // With defaults on, the combo is pointed at the pipeline's default table name via
     // CB_SELECTSTRING from the start (-1). If there is no name, the selection is cleared with
     // CB_SETCURSEL. The stored index becomes 1 or 0 to match.
@@ -435,7 +435,7 @@ internal partial class Module1
     var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *)d + 0x74));
     System.Windows.Forms.Control control = null;
     if (site != null)
-        control = fin(site);
+        control = GetSiteControl(site);
     foreach (DataRow row in ((WinFormsExtension.DataGridView)control).DataTable.Rows)
       if (row.RowState != DataRowState.Deleted && row[col] != DBNull.Value && (int) row[col] == val)
         return 1;
@@ -465,7 +465,7 @@ internal partial class Module1
 
   unsafe internal static AFX_MSGMAP *GetSolvePostMessageMap(CSolvePostManagedPage *d)
   {
-    return fqx();
+    return GetSolvePostThisMessageMap();
   }
   
   unsafe internal static int PreTranslateSolvePostMessage(CSolvePostManagedPage *d,tagMSG *pMsg)
@@ -529,7 +529,7 @@ internal partial class Module1
       var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *) d + 348));
       WinFormsExtension.DataGridView gridV = null;
       if (site != null)
-          gridV = (WinFormsExtension.DataGridView)fin(site);
+          gridV = (WinFormsExtension.DataGridView)GetSiteControl(site);
       gridView = gridV;
   }
   unsafe internal static void InitFatAdditionalPage(CFatAdditionalPage *d)
@@ -595,7 +595,7 @@ internal partial class Module1
   
   unsafe internal static AFX_MSGMAP *GetDefSupDbRefMessageMap(CDefSupDbRefDlg *d)
   {
-    return frz();
+    return GetDefSupDbRefThisMessageMap();
   }
   
   unsafe internal static __POSITION *GetLabelMapStartPosition(CMapLabelToObj *d)
@@ -605,7 +605,7 @@ internal partial class Module1
   
   unsafe internal static void CallWindowBase(Microsoft.VisualC.MFC.fz* d)
   {
-    ijs((CWnd *) d);
+    WndDestruct((CWnd *) d);
   }
   
   unsafe internal static void InitSupportLoadsPage(CSupportLoadsPage *d)
@@ -655,12 +655,12 @@ internal partial class Module1
   
   unsafe internal static AFX_MSGMAP *GetSupportLoadsMessageMap(CSupportLoadsPage *d)
   {
-    return fth();
+    return GetSupportLoadsThisMessageMap();
   }
   
 unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d,uint A_0)
   {
-      uint flag = SendMessageA( *((int *)((byte *)ijo((CWnd *)d, 1008) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
+      uint flag = SendMessageA( *((int *)((byte *)WndGetDlgItem((CWnd *)d, 1008) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
       CReport* pReports = (CReport*)*((int*)((byte*)d + 224));
       *((int*)((byte*)pReports + 104)) ^= ((int)flag << 1 ^ *((int *)((byte *)pReports + 104))) & 2;
   }
@@ -673,14 +673,14 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   
   unsafe internal static void OnSupportLoadsFirstOptionCheck(CSupportLoadsPage *d,uint A_0)
   {
-      uint flag = SendMessageA( *((int*)((byte*)ijo((CWnd *)d, 1006) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
+      uint flag = SendMessageA( *((int*)((byte*)WndGetDlgItem((CWnd *)d, 1006) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
       CReport* pReports = (CReport*)*((int*)((byte*)d + 224));
       *((int*)((byte*)pReports + 104)) ^= (*((int *)((byte*)pReports + 104)) ^ (int)flag) & 1;
   }
   
   unsafe internal static void OnSupportLoadsLoadCaseSelChange(CSupportLoadsPage *d,uint nID)
   {
-      var comboBox = (CComboBox*)ijo((CWnd*)d, (int)nID);
+      var comboBox = (CComboBox*)WndGetDlgItem((CWnd*)d, (int)nID);
       int nValue = SendMessageA(*((int*)((byte*)comboBox + 32)), 327, 0, 0);
 
       CLoadCase* pLoadCase;

@@ -34,7 +34,7 @@ static unsafe partial class Module1
 
     private static HWND__* GetItemHwnd(CWnd* parent, int id)
     {
-        return (HWND__*)ReadPointer(ijo(parent, id), 32);
+        return (HWND__*)ReadPointer(WndGetDlgItem(parent, id), 32);
     }
 
     internal static int GetEditOnCellDoubleClick()
@@ -54,7 +54,7 @@ static unsafe partial class Module1
 
     internal static void DestructGridControl(cj* d)
     {
-        ijs((CWnd*)d);
+        WndDestruct((CWnd*)d);
     }
 
     internal static CRuntimeClass* GetControlRuntimeClass()
@@ -84,7 +84,7 @@ static unsafe partial class Module1
 
     internal static AFX_MSGMAP* SupLoadsDialog_GetMessageMap(CSupLoadsDialog* d)
     {
-        return fhx();
+        return SupLoadsDialog_GetThisMessageMap();
     }
 
     internal static int SupLoadsDialog_OnHelpInfo(CSupLoadsDialog* d, tagHELPINFO* A_0)
@@ -300,7 +300,7 @@ static unsafe partial class Module1
 
     internal static void DestructViewControl(da* d)
     {
-        ijs((CWnd*)d);
+        WndDestruct((CWnd*)d);
     }
 
     internal static void DpToLicadPage_SetupOptions(CDpToLicadPage* d)
@@ -332,7 +332,7 @@ static unsafe partial class Module1
 
     internal static AFX_MSGMAP* DpToLicadPage_GetMessageMap(CDpToLicadPage* d)
     {
-        return fka();
+        return DpToLicadPage_GetThisMessageMap();
     }
 
     internal static void DpToLicadPage_OnSelChangeOption(CDpToLicadPage* d)
@@ -355,7 +355,7 @@ static unsafe partial class Module1
 
         // The second argument is 1 only when the stored type is 0, so the option combo's state
         // follows the type choice.
-        ilb(ijo((CWnd*)d, 1004), *(int*)((byte*)d + 224) == 0 ? 1 : 0);
+        WndEnableWindow(WndGetDlgItem((CWnd*)d, 1004), *(int*)((byte*)d + 224) == 0 ? 1 : 0);
         DpToLicadPage_RevalidateRows(d);
     }
 
@@ -656,7 +656,7 @@ static unsafe partial class Module1
     internal static int Link_IsOfKnownKind(CLink* d)
     {
         // Returns 1 when the object matches either of the two runtime classes.
-        if (ima((CObject*)d, ilv()) != 0 || ima((CObject*)d, ilu()) != 0)
+        if (ObjectIsKindOf((CObject*)d, ilv()) != 0 || ObjectIsKindOf((CObject*)d, ilu()) != 0)
             return 1;
         return 0;
     }
@@ -690,17 +690,17 @@ static unsafe partial class Module1
 
     internal static void DDEPropPage_Destruct(CDDEPropPage* d)
     {
-        img((CPropertyPage*)d);
+        DestroyPropertyPage((CPropertyPage*)d);
     }
 
     internal static void PPSupportBase_Destruct(CPPSupportBase* d)
     {
-        img((CPropertyPage*)d);
+        DestroyPropertyPage((CPropertyPage*)d);
     }
 
     internal static AFX_MSGMAP* PropPageLoad_GetMessageMap(CPropPageLoad* d)
     {
-        return fmu();
+        return PropPageLoad_GetThisMessageMap();
     }
 
     internal static void PropPageLoad_CallHandler(CPropPageLoad* d)
@@ -726,7 +726,7 @@ static unsafe partial class Module1
 
     internal static AFX_MSGMAP* ReadSprHangersDlg_GetMessageMap(CReadSprHangersDlg* d)
     {
-        return fno();
+        return ReadSprHangersDlg_GetThisMessageMap();
     }
 
     internal static void PathString_Destruct(ATL.df* d)
@@ -749,7 +749,7 @@ static unsafe partial class Module1
             fns(d);
 
         // The second argument is 1 only for selection 3.
-        ilb(ijo((CWnd*)d, 1000), *selection == 3 ? 1 : 0);
+        WndEnableWindow(WndGetDlgItem((CWnd*)d, 1000), *selection == 3 ? 1 : 0);
     }
 
     internal static int SelectLoadCaseDialog_DoModal(CSelectLoadCaseDialog* d)
