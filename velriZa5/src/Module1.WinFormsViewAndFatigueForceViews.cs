@@ -53,14 +53,14 @@ internal partial class Module1
 	/// The proxy delegate is created lazily on the first request and kept in the handle at factory
 	/// offset 4. Later calls return the same delegate, so events can be unsubscribed with it.
 	/// </summary>
-	internal unsafe static CCreepView.delegate_proxy_type GetDataGridViewCellValueNeeded(msclr.delegate_map.@internal.CreepViewProxyFactory* factory, CCreepView* pNativeTarget)
+	internal unsafe static CCreepView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.CreepViewProxyFactory* factory, CCreepView* pNativeTarget)
 	{
 		CreepViewProxyHandle* proxy = (CreepViewProxyHandle*)((nint)factory + 4);
-		if (GethDataGridViewCellValueNeeded(proxy) == null)
+		if (GetProxy(proxy) == null)
 		{
-			SethDataGridViewCellValueNeeded(proxy, new CCreepView.delegate_proxy_type(pNativeTarget));
+			SetProxy(proxy, new CCreepView.delegate_proxy_type(pNativeTarget));
 		}
-		return GethDataGridViewCellValueNeeded(proxy);
+		return GetProxy(proxy);
 	}
 
 	[SecuritySafeCritical]
@@ -71,7 +71,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CCreepView.delegate_proxy_type GethDataGridViewCellValueNeeded(CreepViewProxyHandle* proxy)
+	internal unsafe static CCreepView.delegate_proxy_type GetProxy(CreepViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		return (CCreepView.delegate_proxy_type)handle.Target;
@@ -79,7 +79,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static CreepViewProxyHandle* SethDataGridViewCellValueNeeded(CreepViewProxyHandle* proxy, CCreepView.delegate_proxy_type target)
+	internal unsafe static CreepViewProxyHandle* SetProxy(CreepViewProxyHandle* proxy, CCreepView.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Target = target;
@@ -88,7 +88,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreehDataGridViewCellValueNeeded(CreepViewProxyHandle* proxy)
+	internal unsafe static void FreeProxy(CreepViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Free();
@@ -97,7 +97,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static CreepViewProxyHandle* InithDataGridViewCellValueNeeded(CreepViewProxyHandle* proxy)
+	internal unsafe static CreepViewProxyHandle* InitProxy(CreepViewProxyHandle* proxy)
 	{
 		IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*(int*)proxy = handle.ToInt32();
@@ -467,19 +467,19 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal unsafe static CDDEWinFormsView.delegate_proxy_type GetDataGridViewCellValueNeeded(msclr.delegate_map.@internal.WinFormsViewProxyFactory* factory, CDDEWinFormsView* pNativeTarget)
+	internal unsafe static CDDEWinFormsView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.WinFormsViewProxyFactory* factory, CDDEWinFormsView* pNativeTarget)
 	{
 		msclr.delegate_map.@internal.WinFormsViewProxyFactory* proxy = (msclr.delegate_map.@internal.WinFormsViewProxyFactory*)((nint)factory + 4);
-		if (GethDataGridViewCellValueNeeded((WinFormsViewProxyHandle*)proxy) == null)
+		if (GetProxy((WinFormsViewProxyHandle*)proxy) == null)
 		{
-			SethDataGridViewCellValueNeeded((WinFormsViewProxyHandle*)proxy, new CDDEWinFormsView.delegate_proxy_type(pNativeTarget));
+			SetProxy((WinFormsViewProxyHandle*)proxy, new CDDEWinFormsView.delegate_proxy_type(pNativeTarget));
 		}
-		return GethDataGridViewCellValueNeeded((WinFormsViewProxyHandle*)proxy);
+		return GetProxy((WinFormsViewProxyHandle*)proxy);
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static WinFormsViewProxyHandle* SethDataGridViewCellValueNeeded(WinFormsViewProxyHandle* proxy, CDDEWinFormsView.delegate_proxy_type target)
+	internal unsafe static WinFormsViewProxyHandle* SetProxy(WinFormsViewProxyHandle* proxy, CDDEWinFormsView.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Target = target;
@@ -488,7 +488,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static WinFormsViewProxyHandle* InithDataGridViewCellValueNeeded(WinFormsViewProxyHandle* proxy)
+	internal unsafe static WinFormsViewProxyHandle* InitProxy(WinFormsViewProxyHandle* proxy)
 	{
 		IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*(int*)proxy = handle.ToInt32();
@@ -642,14 +642,14 @@ internal partial class Module1
 		DestroyManagedExtraDataView((CManagedExtraDataView*)part);
 	}
 
-	internal unsafe static CDynamicForceView.delegate_proxy_type GetDataGridViewCellValueNeeded(msclr.delegate_map.@internal.DynamicForceViewProxyFactory* factory, CDynamicForceView* pNativeTarget)
+	internal unsafe static CDynamicForceView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.DynamicForceViewProxyFactory* factory, CDynamicForceView* pNativeTarget)
 	{
 		msclr.delegate_map.@internal.DynamicForceViewProxyFactory* proxy = (msclr.delegate_map.@internal.DynamicForceViewProxyFactory*)((nint)factory + 4);
-		if (GethDataGridViewCellValueNeeded((DynamicForceViewProxyHandle*)proxy) == null)
+		if (GetProxy((DynamicForceViewProxyHandle*)proxy) == null)
 		{
-			SethDataGridViewCellValueNeeded((DynamicForceViewProxyHandle*)proxy, new CDynamicForceView.delegate_proxy_type(pNativeTarget));
+			SetProxy((DynamicForceViewProxyHandle*)proxy, new CDynamicForceView.delegate_proxy_type(pNativeTarget));
 		}
-		return GethDataGridViewCellValueNeeded((DynamicForceViewProxyHandle*)proxy);
+		return GetProxy((DynamicForceViewProxyHandle*)proxy);
 	}
 
 	[SecuritySafeCritical]
@@ -660,7 +660,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CDynamicForceView.delegate_proxy_type GethDataGridViewCellValueNeeded(DynamicForceViewProxyHandle* proxy)
+	internal unsafe static CDynamicForceView.delegate_proxy_type GetProxy(DynamicForceViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		return (CDynamicForceView.delegate_proxy_type)handle.Target;
@@ -668,7 +668,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static DynamicForceViewProxyHandle* SethDataGridViewCellValueNeeded(DynamicForceViewProxyHandle* proxy, CDynamicForceView.delegate_proxy_type target)
+	internal unsafe static DynamicForceViewProxyHandle* SetProxy(DynamicForceViewProxyHandle* proxy, CDynamicForceView.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Target = target;
@@ -677,7 +677,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreehDataGridViewCellValueNeeded(DynamicForceViewProxyHandle* proxy)
+	internal unsafe static void FreeProxy(DynamicForceViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Free();
@@ -686,7 +686,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static DynamicForceViewProxyHandle* InithDataGridViewCellValueNeeded(DynamicForceViewProxyHandle* proxy)
+	internal unsafe static DynamicForceViewProxyHandle* InitProxy(DynamicForceViewProxyHandle* proxy)
 	{
 		IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*(int*)proxy = handle.ToInt32();
@@ -844,14 +844,14 @@ internal partial class Module1
 		return root;
 	}
 
-	internal unsafe static CFatigueView.delegate_proxy_type GetDataGridViewCellValueNeeded(msclr.delegate_map.@internal.FatigueViewProxyFactory* factory, CFatigueView* pNativeTarget)
+	internal unsafe static CFatigueView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.FatigueViewProxyFactory* factory, CFatigueView* pNativeTarget)
 	{
 		msclr.delegate_map.@internal.FatigueViewProxyFactory* proxy = (msclr.delegate_map.@internal.FatigueViewProxyFactory*)((nint)factory + 4);
-		if (GethDataGridViewCellValueNeeded((FatigueViewProxyHandle*)proxy) == null)
+		if (GetProxy((FatigueViewProxyHandle*)proxy) == null)
 		{
-			SethDataGridViewCellValueNeeded((FatigueViewProxyHandle*)proxy, new CFatigueView.delegate_proxy_type(pNativeTarget));
+			SetProxy((FatigueViewProxyHandle*)proxy, new CFatigueView.delegate_proxy_type(pNativeTarget));
 		}
-		return GethDataGridViewCellValueNeeded((FatigueViewProxyHandle*)proxy);
+		return GetProxy((FatigueViewProxyHandle*)proxy);
 	}
 
 	[SecuritySafeCritical]
@@ -862,7 +862,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CFatigueView.delegate_proxy_type GethDataGridViewCellValueNeeded(FatigueViewProxyHandle* proxy)
+	internal unsafe static CFatigueView.delegate_proxy_type GetProxy(FatigueViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		return (CFatigueView.delegate_proxy_type)handle.Target;
@@ -870,7 +870,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static FatigueViewProxyHandle* SethDataGridViewCellValueNeeded(FatigueViewProxyHandle* proxy, CFatigueView.delegate_proxy_type target)
+	internal unsafe static FatigueViewProxyHandle* SetProxy(FatigueViewProxyHandle* proxy, CFatigueView.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Target = target;
@@ -879,7 +879,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreehDataGridViewCellValueNeeded(FatigueViewProxyHandle* proxy)
+	internal unsafe static void FreeProxy(FatigueViewProxyHandle* proxy)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)proxy));
 		handle.Free();
@@ -888,7 +888,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static FatigueViewProxyHandle* InithDataGridViewCellValueNeeded(FatigueViewProxyHandle* proxy)
+	internal unsafe static FatigueViewProxyHandle* InitProxy(FatigueViewProxyHandle* proxy)
 	{
 		IntPtr handle = GCHandle.ToIntPtr(GCHandle.Alloc(null));
 		*(int*)proxy = handle.ToInt32();
@@ -997,14 +997,14 @@ internal partial class Module1
 		return root;
 	}
 
-	internal unsafe static CForceView.delegate_proxy_type GetDataGridViewCellValueNeeded(msclr.delegate_map.@internal.ForceViewProxyFactory* factory, CForceView* pNativeTarget)
+	internal unsafe static CForceView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.ForceViewProxyFactory* factory, CForceView* pNativeTarget)
 	{
 		msclr.delegate_map.@internal.ForceViewProxyFactory* proxy = (msclr.delegate_map.@internal.ForceViewProxyFactory*)((nint)factory + 4);
-		if (GethDataGridViewCellValueNeeded((ForceViewProxyHandle*)proxy) == null)
+		if (GetProxy((ForceViewProxyHandle*)proxy) == null)
 		{
-			SethDataGridViewCellValueNeeded((ForceViewProxyHandle*)proxy, new CForceView.delegate_proxy_type(pNativeTarget));
+			SetProxy((ForceViewProxyHandle*)proxy, new CForceView.delegate_proxy_type(pNativeTarget));
 		}
-		return GethDataGridViewCellValueNeeded((ForceViewProxyHandle*)proxy);
+		return GetProxy((ForceViewProxyHandle*)proxy);
 	}
 
 	[SecuritySafeCritical]
