@@ -104,7 +104,7 @@ internal partial class Module1
 
   unsafe internal static int ContainsStringValue(CDataGridViewControl *d,int col, sbyte *val)
   {
-    string val1 = new string(val);
+    string text = new string(val);
     var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *)d + 116));
     System.Windows.Forms.Control control = null;
     if (site != null)
@@ -112,7 +112,7 @@ internal partial class Module1
     // Deleted rows are skipped because reading their values throws. DBNull cells are skipped so
     // that an empty cell never matches.
     foreach (DataRow row in ((WinFormsExtension.DataGridView)control).DataTable.Rows)
-        if (row.RowState != System.Data.DataRowState.Deleted && row[col] != System.DBNull.Value && val1 == row[col] as string)
+        if (row.RowState != System.Data.DataRowState.Deleted && row[col] != System.DBNull.Value && text == row[col] as string)
         return 1;
     return 0;
 
@@ -141,11 +141,11 @@ internal partial class Module1
   unsafe internal static int FindSpringHanger(CSetSpringHangersDlg *d, void *pKey, SGOD_FINDFLAGS Flag)
   {
       int found;
-      var inDatGrid = (CDataGridViewControl *)((IntPtr)d + 3256).ToPointer();
+      var grid = (CDataGridViewControl *)((IntPtr)d + 3256).ToPointer();
       if (Flag == SGOD_FINDFLAGS.SGOD_FIND_BY_ROW )
-          found = ContainsIntValue(inDatGrid, 0, (int)pKey);
+          found = ContainsIntValue(grid, 0, (int)pKey);
       else
-          found = ContainsStringValue(inDatGrid, 1, (sbyte*)pKey);
+          found = ContainsStringValue(grid, 1, (sbyte*)pKey);
       // The result is inverted: -1 (~0) means the key is not in the grid, and 0 means it is
       // already there. Callers must not read it as a boolean "found".
       return found == 0 ? ~0 : 0;
@@ -164,36 +164,34 @@ internal partial class Module1
   
   unsafe internal static int IsSpringHangersChildWindow(CSetSpringHangersDlg *d,HWND__* hWnd)
   {
-      int n;
+      int result;
       // The window belongs to the dialog if it is the dialog's own child, or the edit part of
       // either of its two combo boxes, or of the combo box on the embedded parameters page.
       if (iog((CWndModalDialog *) d, hWnd) == 0 && IsChildComboBox(hWnd, (CWnd *) d, 0x3ea) == 0 && (IsChildComboBox(hWnd, (CWnd *) d, 0x3eb) == 0 && IsChildComboBox(hWnd, (CWnd *) ((byte *) d + 0xbe8), 0x41f) == 0))
-          n = 0;
+          result = 0;
       else
-          n = 1;
-      return n;
+          result = 1;
+      return result;
   }
   
    unsafe internal static void EnableSpringHangersPage(CSetSpringHangersDlg *d, int nPage, int bEnable)
   {
-    uint num;
+    uint mask;
     // The field at 0x444 is a bit mask of enabled tabs, one bit per page. For example, enabling
     // page 1 on mask 1 gives 3.
     if (bEnable != 0)
     {
-      int tmp;
-      num = (uint )(tmp = *((int*)((byte*)d + 0x444)) ) | (uint)(1 << nPage);
+      mask = (uint)*((int*)((byte*)d + 0x444)) | (uint)(1 << nPage);
     }
     else
     {
-      int tmp;
-      num = (uint)(tmp = *((int*)((byte*)d + 0x444)) ) & ~(uint)(1 << nPage);
+      mask = (uint)*((int*)((byte*)d + 0x444)) & ~(uint)(1 << nPage);
     }
-    *((int *)((byte *)d + 0x444)) = (int) num;
+    *((int *)((byte *)d + 0x444)) = (int) mask;
     // Mask 3 means both tabs are enabled and 0 means none, so the current tab is left alone. With
     // mask 1 or 2, TCM_SETCURSEL (4876) moves to the single enabled tab: mask >> 1 gives tab 0 for
     // mask 1 and tab 1 for mask 2.
-    switch (num)
+    switch (mask)
     {
       case 0U:
       case 3U:
@@ -203,48 +201,44 @@ internal partial class Module1
         break;
     }
     // The panes are swapped only when some tab remains enabled.
-    if (0U != num)
+    if (0U != mask)
         OnSpringHangersTabChange(d, (tagNMHDR *)0, (int *)0);
   }
   
   unsafe internal static uint GetSpringHangersFlags(CSetSpringHangersDlg *d)
   {
-    uint num1 = 1;
-    uint num2;
+    uint flags;
     // The combo's selection index 0 gives base flag 1, and any other index gives 17. A table count
     // of at most 1 then adds 12, otherwise 2. For example, 1|12 = 13 and 17|2 = 19.
-    if (SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), 327, 0, 0) == 0)
-      num2 = num1;
+    if (SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), CB_GETCURSEL, 0, 0) == 0)
+      flags = 1;
     else
-      num2 = 17U;
-    uint num3 = num2;
+      flags = 17U;
     int springTable = *((int *)((byte *)d + 0x440));
     if (springTable <= 1)
-      num3 = num3 | 12U;
+      flags = flags | 12U;
     else
-      num3 = num3 | 2U;
-    return num3;
+      flags = flags | 2U;
+    return flags;
   }
   
   unsafe internal static void UpdateSpringHangersParams(CSetSpringHangersDlg *d)
   {
-    int num1;
+    int value;
     if (*((int *)((byte *)d + 1096ul)) != 0)
     {
-      num1 = 0;
+      value = 0;
     }
     else
     {
       // When defaults are off, the value passed is 0xFF if flag bit 2 is set and 1 if it is not.
       // When defaults are on, it is 0.
-      int num2 = (GetSpringHangersFlags(d) & 2U) != 0U ? 0xff : 1;
-      num1 = num2;
+      value = (GetSpringHangersFlags(d) & 2U) != 0U ? 0xff : 1;
     }
-    iof((CPPSprHangerParams *)((byte *)d + 0x458), (uint) num1);
-    int tmp;
+    iof((CPPSprHangerParams *)((byte *)d + 0x458), (uint) value);
     // The spring table combo is enabled only while the field at 0x448 is zero.
-    var childIndex = (tmp = *((int*)((IntPtr)d + 0x448))) == 0 ? 1 : 0;
-    WndEnableWindow(WndGetDlgItem((CWnd *)d, 1002), childIndex);
+    var enable = *((int*)((IntPtr)d + 0x448)) == 0 ? 1 : 0;
+    WndEnableWindow(WndGetDlgItem((CWnd *)d, 1002), enable);
   }
   
 
@@ -270,36 +264,33 @@ internal partial class Module1
 
   unsafe internal static void OnSpringHangersTabChanging(CSetSpringHangersDlg *d,tagNMHDR *pNMHdr,int *pResult)
   {
-    int num1 = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0u, 0);
-    int num2;
+    int currentTab = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0u, 0);
     // TCM_GETCURSEL (0x130B) gives the current tab. Leaving is allowed (*pResult = 0) only if the
-    // other tab (num ^ 1) has its bit in the enabled mask. This logic assumes exactly two tabs.
-    if ((1 << (num1 ^ 1) & *((int *)((byte *)d + 1092ul))) == 0)
-      num2 = 1;
+    // other tab (currentTab ^ 1) has its bit in the enabled mask. This logic assumes exactly two
+    // tabs.
+    if ((1 << (currentTab ^ 1) & *((int *)((byte *)d + 1092ul))) == 0)
+      *pResult = 1;
     else
-      num2 = 0;
-    *pResult = num2;
+      *pResult = 0;
   }
   
-  unsafe internal static void OnSpringHangersTabChange(CSetSpringHangersDlg *d, tagNMHDR *pNMHdr, int *__unnamed001)
+  unsafe internal static void OnSpringHangersTabChange(CSetSpringHangersDlg *d, tagNMHDR *pNMHdr, int *pResult)
   {
-    int num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0U, 0);
-    int tmp;
+    int currentTab = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1014) + 32)), 0x130B, 0U, 0);
     // The pane of the current tab is placed at the other pane's position. Then the other pane is
     // hidden (show state 0), so one pane area serves both tabs.
-    ins(*((int*)((byte*)d + 4 * num + 1104)), *((int*)((byte*)d + 4 * (tmp=(num ^ 1)) + 1104)), 0, 0, 0, 0, 0x43U);
-    inj(*((int*)((byte*)d + 4 * (tmp=(num ^ 1)) + 1104)), 0);
+    ins(*((int*)((byte*)d + 4 * currentTab + 1104)), *((int*)((byte*)d + 4 * (currentTab ^ 1) + 1104)), 0, 0, 0, 0, 0x43U);
+    inj(*((int*)((byte*)d + 4 * (currentTab ^ 1) + 1104)), 0);
   }
   
   unsafe internal static void OnSpringTableSelChange(CSetSpringHangersDlg *d)
   {
-    int num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1002) + 32)), 0x147, 0, 0);
-    int tmp;
+    int selection = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1002) + 32)), CB_GETCURSEL, 0, 0);
     // The reset below runs only when the CB_GETCURSEL index actually differs from the stored one.
     // Re-selecting the same table does nothing.
-    if (*((int*)((byte*)d + 1088)) != (tmp = num ) )
+    if (*((int*)((byte*)d + 1088)) != selection)
     {
-      *((int*)((byte*)d + 1088)) = (int)tmp;
+      *((int*)((byte*)d + 1088)) = selection;
       *((int *)((byte *)d + 1100)) |= 268435456;
       fps(d);
     }
@@ -307,69 +298,67 @@ internal partial class Module1
   
   unsafe internal static void OnSpringModeSelChange(CSetSpringHangersDlg *d)
   {
-    uint nIDC1 = 1008;
-    uint nIDC2 = 1011;
+    uint hiddenGroupId = 1008;
+    uint shownGroupId = 1011;
     int nCmdShow = 5;
-    var num = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), 0x147, 0, 0);
+    var mode = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1003) + 32)), CB_GETCURSEL, 0, 0);
     // Modes 0 and 2 show group 1008 and hide 1011, with mode 0 using SW_HIDE (0) so both end up
     // hidden. They also clear bit 16. Mode 1 keeps the defaults: it hides 1008, shows 1011 and
     // sets bit 16. Any other index only swaps the groups.
-    switch (num)
+    switch (mode)
     {
         case 0:
         case 2:
-            if (num == 0)
+            if (mode == 0)
                 nCmdShow = 0;
-            nIDC1 = 1011;
-            nIDC2 = 1008;
+            hiddenGroupId = 1011;
+            shownGroupId = 1008;
             *((int *)((byte *)d + 1100)) = (*((int *)((byte *)d + 1100)) & ~16);
             break;
         case 1:
             *((int *)((byte *)d + 1100)) = *((int *)((byte *)d + 1100)) | 16;
             break;
     }
-    ShowCtrlsCroup(WndGetDlgItem((CWnd *)d, (int)nIDC1), 0);
-    ShowCtrlsCroup(WndGetDlgItem((CWnd *)d, (int)nIDC2), nCmdShow);
+    ShowCtrlsGroup(WndGetDlgItem((CWnd *)d, (int)hiddenGroupId), 0);
+    ShowCtrlsGroup(WndGetDlgItem((CWnd *)d, (int)shownGroupId), nCmdShow);
     fps(d);
   }
   
   unsafe internal static void OnSpringOptionCheck(CSetSpringHangersDlg *d)
   {
-    int num1;
+    int enable;
     // BM_GETCHECK (0xF0). When the box is checked, the control at offset 176 is first given 0 and
     // then disabled. When unchecked, it is enabled.
     if (SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1007) + 32)), 0xF0, 0U, 0) == 0)
     {
-      num1 = 1;
+      enable = 1;
     }
     else
     {
-      int tmp2;
-      inn((CWnd *)((byte *) d + (tmp2=176)), 0);
-      num1 = 0;
+      inn((CWnd *)((byte *) d + 176), 0);
+      enable = 0;
     }
-    int tmp;
-    WndEnableWindow((CWnd *)((byte *) d + (tmp=176)), num1);
+    WndEnableWindow((CWnd *)((byte *) d + 176), enable);
   }
   
   unsafe internal static void OnSpringDefaultCheck(CSetSpringHangersDlg *d)
   {
     *((int *)((byte *)d + 1096ul)) = SendMessageA(*((int*)((byte*)WndGetDlgItem((CWnd*)d, 1010) + 32)), 0xF0, 0U, 0);
-    var childWindow = WndGetDlgItem((CWnd*)d, 1002);
+    var tableCombo = WndGetDlgItem((CWnd*)d, 1002);
     // With defaults on, the combo is pointed at the pipeline's default table name via
     // CB_SELECTSTRING from the start (-1). If there is no name, the selection is cleared with
     // CB_SETCURSEL. The stored index becomes 1 or 0 to match.
     if (*((int *)((byte *)d + 1096ul)) != 0)
     {
-      var str = foq((CSprDef*)((byte*)GetMainPipeline() + 568));
-      if (str == null)
+      var tableName = foq((CSprDef*)((byte*)GetMainPipeline() + 568));
+      if (tableName == null)
       {
-          SendMessageA(*((int*)((byte*)childWindow + 32)), 0x14E, uint.MaxValue, 0);
+          SendMessageA(*((int*)((byte*)tableCombo + 32)), 0x14E, uint.MaxValue, 0);
         *((int *)((byte *)d + 1088ul)) = 0;
       }
       else
       {
-          SendMessageA(*((int*)((byte*)childWindow + 32)), 0x14D, uint.MaxValue, (sbyte *)str);
+          SendMessageA(*((int*)((byte*)tableCombo + 32)), CB_SELECTSTRING, uint.MaxValue, (sbyte *)tableName);
         *((int *)((byte *)d + 1088ul)) = 1;
       }
     }
@@ -408,8 +397,8 @@ internal partial class Module1
   {
       // The slot holds a GCHandle whose target is replaced in place. No new handle is allocated,
       // so Init must have run first.
-      GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)d);
-      gCHandle.Target = t;
+      GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+      handle.Target = t;
       return d;
   }
   
@@ -426,7 +415,7 @@ internal partial class Module1
   [SecuritySafeCritical]
   unsafe internal static fs *SpringHangersProxyInit(fs*d)
   {
-    *(int *) d = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int *) d = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return d;
   }
 
@@ -446,16 +435,16 @@ internal partial class Module1
   unsafe internal static CSprHanger* GetSprHangerFromValue(object o)
   {
     // The cell stores the native pointer as an int. Null or DBNull maps to a null pointer.
-    return o == null || o == DBNull.Value ? (CSprHanger*) (int) (char)0 : (CSprHanger*) (int) o;
+    return o == null || o == DBNull.Value ? null : (CSprHanger*) (int) o;
   }
   
   unsafe internal static __POSITION *GetFatigueStartPosition(CFatigue *d,int bSkipEmpty)
   {
     if (bSkipEmpty != 0 && 0 == *((int *)((byte *)d + 28)))
-      return (__POSITION *) (int) (char) 0;
+      return null;
     // A non-empty map returns the sentinel position -1 rather than a real node pointer. With
     // bSkipEmpty set and a zero count at offset 28, null is returned first.
-    return *((int *)((byte *)d + 44)) != 0 ? (__POSITION *) new IntPtr(-1).ToPointer() : (__POSITION *) (int) (char) 0;
+    return *((int *)((byte *)d + 44)) != 0 ? (__POSITION *) new IntPtr(-1).ToPointer() : null;
   }
   
   unsafe internal static CRuntimeClass *GetModuleRuntimeClass()
@@ -470,32 +459,32 @@ internal partial class Module1
   
   unsafe internal static int PreTranslateSolvePostMessage(CSolvePostManagedPage *d,tagMSG *pMsg)
   {
-    var value = fjn(d);
-    if (value.EditingControl != null)
+    var grid = fjn(d);
+    if (grid.EditingControl != null)
     {
-        var val1 = *((uint*)((byte*)pMsg + 4));
+        var msg = *((uint*)((byte*)pMsg + 4));
         // Only keyboard messages (WM_KEYFIRST 0x100 through 0x109) are handled, and only while a
         // cell is being edited.
-        if ((0x100u <= val1 && val1 <= 0x109u))
+        if ((0x100u <= msg && msg <= 0x109u))
         {
-            uint uint32 = (uint)*((int*)((byte*)pMsg + 8));
-            switch (uint32)
+            uint key = (uint)*((int*)((byte*)pMsg + 8));
+            switch (key)
             {
                 // Tab, Enter, Left and Right go to the grid's own preprocessing, so that they move
                 // between cells instead of dialog controls.
                 case 0x9u:
-                case 0xDu:
+                case VK_RETURN:
                 case 0x25u:
                 case 39:
                     var wParam = new IntPtr(*((int*)((byte*)pMsg + 8)));
                     var lParam = new IntPtr(*((int*)((byte*)pMsg + 12)));
                     var hWnd = new IntPtr(*((int*)((byte*)pMsg + 0)));
                     var message = Message.Create(hWnd, *((int*)((byte*)pMsg + 4)), wParam, lParam);
-                    return value.PreProcessMessage(ref message) ? 1 : 0;
+                    return grid.PreProcessMessage(ref message) ? 1 : 0;
                 // Escape cancels the cell edit and is reported as handled, so the page does not
                 // close.
                 case 0x1Bu:
-                    value.AbortEdit();
+                    grid.AbortEdit();
                     return 1;
 
                 default:
@@ -507,7 +496,7 @@ internal partial class Module1
     return 0;
   }
   
-  unsafe internal static void OnSolvePostActivate(CSolvePostManagedPage *d, uint A_0, CWnd *A_1, int A_2)
+  unsafe internal static void OnSolvePostActivate(CSolvePostManagedPage *d, uint nState, CWnd *pWndOther, int bMinimized)
   {
   }
   
@@ -524,13 +513,13 @@ internal partial class Module1
     return fjn(d).CommitAndEndEdit() && iou((CDDEPropPage *) d) != 0 ? 1 : 0;
   }
 
-  unsafe internal static void GetFatAdditionalGridView(CFatAdditionalPage *d,object __unnamed000, ref WinFormsExtension.DataGridViewBase gridView)
+  unsafe internal static void GetFatAdditionalGridView(CFatAdditionalPage *d,object sender, ref WinFormsExtension.DataGridViewBase gridView)
   {
       var site = (Microsoft.VisualC.MFC.CWinFormsControlSite *) *((int *)((byte *) d + 348));
-      WinFormsExtension.DataGridView gridV = null;
+      WinFormsExtension.DataGridView grid = null;
       if (site != null)
-          gridV = (WinFormsExtension.DataGridView)GetSiteControl(site);
-      gridView = gridV;
+          grid = (WinFormsExtension.DataGridView)GetSiteControl(site);
+      gridView = grid;
   }
   unsafe internal static void InitFatAdditionalPage(CFatAdditionalPage *d)
   {
@@ -570,9 +559,8 @@ internal partial class Module1
   [DebuggerStepThrough]
   unsafe internal static dl *FatAdditionalProxySet(dl *d,CFatAdditionalPage.delegate_proxy_type t)
   {
-    var maintPtr = new IntPtr(*(int*)d);
-    var gHandle = (GCHandle)maintPtr;
-    gHandle.Target = t;
+    var handle = (GCHandle)new IntPtr(*(int*)d);
+    handle.Target = t;
     return d;
   }
   
@@ -589,7 +577,7 @@ internal partial class Module1
   [DebuggerStepThrough]
   unsafe internal static dl *FatAdditionalProxyInit(dl *d)
   {
-    *(int *) d = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int *) d = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return d;
   }
   
@@ -600,7 +588,7 @@ internal partial class Module1
   
   unsafe internal static __POSITION *GetLabelMapStartPosition(CMapLabelToObj *d)
   {
-    return ((int) (*((int *) ((byte *) d + 12)))) == 0 ? (__POSITION *) (int) (char) 0 : (__POSITION*) (*((int*)((byte*)d + 32)));
+    return *((int *) ((byte *) d + 12)) == 0 ? null : (__POSITION*) (*((int*)((byte*)d + 32)));
   }
   
   unsafe internal static void CallWindowBase(Microsoft.VisualC.MFC.fz* d)
@@ -615,35 +603,35 @@ internal partial class Module1
     iko((COptPropPage *)d, 1110, 1111, 0);
   }
     
-  unsafe internal static void GetSupportLoadsGridView(CSupportLoadsPage *d, object __unnamed000, ref WinFormsExtension.DataGridViewBase gridView)
+  unsafe internal static void GetSupportLoadsGridView(CSupportLoadsPage *d, object sender, ref WinFormsExtension.DataGridViewBase gridView)
   {
       gridView = GetSupportLoadsView((ga*)((byte*)d + 360)).ActiveView;
   }
   
   
-  unsafe internal static void OnSupportLoadsPopulateModes(CSupportLoadsPage *d,object __unnamed000, DataLib.GridViewCtrlRowEventArgs e)
+  unsafe internal static void OnSupportLoadsPopulateModes(CSupportLoadsPage *d,object sender, DataLib.GridViewCtrlRowEventArgs e)
   {
       var pSupportLoads = (CSupportLoads*)e.Tag;
       // The array is sized from the count at offset 64. The list walk assumes that count matches
       // the number of linked nodes.
       var modeIDs = new int[*((int*)((byte*)pSupportLoads + 64))];
       var length = 0;
-      CSupportLoadsMode* pTmp;
-      if ((pTmp = (CSupportLoadsMode*)*((int*)((byte*)pSupportLoads + 52))) != null)
+      CSupportLoadsMode* pMode;
+      if ((pMode = (CSupportLoadsMode*)*((int*)((byte*)pSupportLoads + 52))) != null)
       {
           var pModes = (di*)((byte*)pSupportLoads + 48);
           do
           {
               // Mode pointers are passed as int IDs. OnSupportLoadsModeNameNeeded later turns the
               // row value back into a pointer.
-              modeIDs[length] = (int)pTmp;
+              modeIDs[length] = (int)pMode;
               ++length;
-          } while ((pTmp = GetNextSupportLoadsMode(pModes, pTmp)) != null);
+          } while ((pMode = GetNextSupportLoadsMode(pModes, pMode)) != null);
       }
       GetSupportLoadsView((ga*)((byte*)d + 360)).PopulateModes(modeIDs);
     }
   
-  unsafe internal static void OnSupportLoadsModeNameNeeded(CSupportLoadsPage *d,object __unnamed000, DataGridViewCellValueEventArgs e)
+  unsafe internal static void OnSupportLoadsModeNameNeeded(CSupportLoadsPage *d,object sender, DataGridViewCellValueEventArgs e)
   {
       var pMode = (CSupportLoadsMode*)e.RowIndex;
       if (pMode != null)
@@ -658,7 +646,7 @@ internal partial class Module1
     return GetSupportLoadsThisMessageMap();
   }
   
-unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d,uint A_0)
+unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d,uint nID)
   {
       uint flag = SendMessageA( *((int *)((byte *)WndGetDlgItem((CWnd *)d, 1008) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
       CReport* pReports = (CReport*)*((int*)((byte*)d + 224));
@@ -671,7 +659,7 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
     GetSupportLoadsView((ga*)((byte*)d + 360)).CloseDatabase();
   }
   
-  unsafe internal static void OnSupportLoadsFirstOptionCheck(CSupportLoadsPage *d,uint A_0)
+  unsafe internal static void OnSupportLoadsFirstOptionCheck(CSupportLoadsPage *d,uint nID)
   {
       uint flag = SendMessageA( *((int*)((byte*)WndGetDlgItem((CWnd *)d, 1006) + 32)), 240U, 0U, 0) == 0 ? 0U : 1U;
       CReport* pReports = (CReport*)*((int*)((byte*)d + 224));
@@ -681,17 +669,16 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   unsafe internal static void OnSupportLoadsLoadCaseSelChange(CSupportLoadsPage *d,uint nID)
   {
       var comboBox = (CComboBox*)WndGetDlgItem((CWnd*)d, (int)nID);
-      int nValue = SendMessageA(*((int*)((byte*)comboBox + 32)), 327, 0, 0);
+      int selection = SendMessageA(*((int*)((byte*)comboBox + 32)), CB_GETCURSEL, 0, 0);
 
-      CLoadCase* pLoadCase;
-      pLoadCase = (CLoadCase *) 0;
+      CLoadCase* pLoadCase = null;
       // Combo index 0 (or no selection, -1) means no load case, and the selection is cleared with
       // CB_SETCURSEL -1. Index n selects load case n-1.
-      if (nValue <= 0)
+      if (selection <= 0)
       {
           SendMessageA(*((int *)((byte *)comboBox + 32)), 334, uint.MaxValue, 0);
       } else
-          pLoadCase = fjd((CSolveJob*)((byte*)GetMainPipeline() + 1000), nValue-1);
+          pLoadCase = fjd((CSolveJob*)((byte*)GetMainPipeline() + 1000), selection-1);
       int pReports = *((int*)((byte*)d + 0xe0));
       // Each combo ID 1000 to 1003 writes its own slot at offset 4, 8, 12 or 16 in the report.
       // Other IDs change nothing.
@@ -722,8 +709,8 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   [DebuggerStepThrough]
   unsafe internal static ga *SetSupportLoadsView(ga *d,SupportLoadsViewControl t)
   {
-      GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)d);
-      gCHandle.Target = t;
+      GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+      handle.Target = t;
       return d;
   }
   
@@ -740,7 +727,7 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   [DebuggerStepThrough]
   unsafe internal static ga *InitSupportLoadsView(ga *d)
   {
-    *(int *) d = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int *) d = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return d;
   }
   
@@ -776,8 +763,8 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   [DebuggerStepThrough]
   unsafe internal static dj *SupportLoadsProxySet(dj *d, CSupportLoadsPage.delegate_proxy_type t)
   {
-      GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)d);
-      gCHandle.Target = t;
+      GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+      handle.Target = t;
       return d;
   }
   
@@ -794,7 +781,7 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   [DebuggerStepThrough]
   unsafe internal static dj *SupportLoadsProxyInit(dj *d)
   {
-    *(int *) d = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int *) d = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return d;
   }
   
@@ -802,22 +789,22 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
   {
       if (*((int *)((byte *) d + 12)) != 0)
       {
-          CSupportLoadsMode* pNext;
-          if ((pNext = (CSupportLoadsMode*)*((int *) ((byte *)d + 4))) != null)
+          CSupportLoadsMode* pMode;
+          if ((pMode = (CSupportLoadsMode*)*((int *) ((byte *)d + 4))) != null)
           {
-              CSupportLoadsMode* pBuf;
+              CSupportLoadsMode* pNext;
               do
               {
                   // The next node is read before the current one is deleted, because the walk
                   // cannot read the link after delete frees the node.
-                  pBuf = GetNextSupportLoadsMode(d, pNext);
-                  if (pNext != null)
+                  pNext = GetNextSupportLoadsMode(d, pMode);
+                  if (pMode != null)
                   {
-                      fsm(pNext);
-                      delete((void*)pNext, 12u);
+                      fsm(pMode);
+                      delete((void*)pMode, 12u);
                   }
-                  pNext = pBuf;
-              } while (pBuf != null);
+                  pMode = pNext;
+              } while (pNext != null);
           }
       }
       *((int *)((byte *) d + 16)) = 0;
@@ -835,16 +822,10 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
         DataLib.Localizer.LCID = langID;
     }
 
-  unsafe internal static int CompareNativeStrings(sbyte* str1, sbyte* str2, int bWholeWord)
+  unsafe internal static int CompareNativeStrings(sbyte* csz1, sbyte* csz2, int bWholeWord)
   {
-    byte num;
-    if (bWholeWord == 0)
-      num = (byte) 0;
-    else
-      num = (byte) 1;
-
-    string item2 = new string(str2);
-    return (DataLib.LibNet.CompareString(new string(str1),item2, num != (byte) 0)? 1 : 0);
+    string second = new string(csz2);
+    return (DataLib.LibNet.CompareString(new string(csz1),second, bWholeWord != 0)? 1 : 0);
   }
   
   unsafe internal static CMainFrame *GetMainFrame(CDDEApp *d)
@@ -876,12 +857,12 @@ unsafe internal static void OnSupportLoadsSecondOptionCheck(CSupportLoadsPage *d
     return d != null && fuv((gh*)((byte*)d + 12)).ContainsFocus ? 1 : 0;
   }
   
-  unsafe internal static void OnConverterEvent(CPcfConverter *d,Object A_0, System.EventArgs A_1)
+  unsafe internal static void OnConverterEvent(CPcfConverter *d,Object sender, System.EventArgs e)
   {
     fum(d);
   }
   
-  unsafe internal static void OnConverterRunSpecToMap(CPcfConverter *d,Object A_0, System.EventArgs A_1)
+  unsafe internal static void OnConverterRunSpecToMap(CPcfConverter *d,Object sender, System.EventArgs e)
   {
     RunSpecToMap(SystemStringToMultyByte(fuv((gh*)((byte*)d + 12)).MapFileName));
   }
