@@ -29,23 +29,19 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal static unsafe PcfToDp5Dialog GetPcfDialog(GcRootPcfToDp5Dialog* d)
 	{
-		PcfToDp5Dialog dialog;
 		System.IntPtr ptr = (nint)(*(int*)d);
 		GCHandle handle = (GCHandle)ptr;
-		dialog = (PcfToDp5Dialog)handle.Target;
-		return dialog;
+		return (PcfToDp5Dialog)handle.Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static unsafe GcRootPcfToDp5Dialog* SetPcfDialog(GcRootPcfToDp5Dialog* d, PcfToDp5Dialog t)
 	{
-		GcRootPcfToDp5Dialog* dialog;
 		System.IntPtr ptr = (nint)(*(int*)d);
 		GCHandle handle = (GCHandle)ptr;
 		handle.Target = t;
-		dialog = d;
-		return dialog;
+		return d;
 	}
 
 	/// <summary>
@@ -85,8 +81,7 @@ internal partial class Module1
 		{
 			SetPcfConverterProxy((GcRootPcfConverterProxy*)((nint)d + 4), new CPcfConverter.delegate_proxy_type(pNativeTarget));
 		}
-		CPcfConverter.delegate_proxy_type proxy = GetPcfConverterProxy((GcRootPcfConverterProxy*)((nint)d + 4));
-		return proxy;
+		return GetPcfConverterProxy((GcRootPcfConverterProxy*)((nint)d + 4));
 	}
 
 	[SecuritySafeCritical]
@@ -94,8 +89,7 @@ internal partial class Module1
 	{
 		System.IntPtr ptr = (nint)(*(int*)d);
 		GCHandle handle = (GCHandle)ptr;
-		CPcfConverter.delegate_proxy_type type = (CPcfConverter.delegate_proxy_type)handle.Target;
-		return type;
+		return (CPcfConverter.delegate_proxy_type)handle.Target;
 	}
 
 	[SecuritySafeCritical]
@@ -103,20 +97,17 @@ internal partial class Module1
 	{
 		System.IntPtr ptr = (nint)(*(int*)d);
 		GCHandle handle = (GCHandle)ptr;
-		CPcfConverter.delegate_proxy_type type = (CPcfConverter.delegate_proxy_type)handle.Target;
-		return type;
+		return (CPcfConverter.delegate_proxy_type)handle.Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static unsafe GcRootPcfConverterProxy* SetPcfConverterProxy(GcRootPcfConverterProxy* d, CPcfConverter.delegate_proxy_type t)
 	{
-		GcRootPcfConverterProxy* num;
 		System.IntPtr ptr = (nint)(*(int*)d);
 		GCHandle handle = (GCHandle)ptr;
 		handle.Target = t;
-		num = d;
-		return num;
+		return d;
 	}
 
 	[DebuggerStepThrough]
@@ -163,10 +154,10 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void ClearDocument(CPipeDoc* d)
 	{
-		GcRootXmlDocument* numPtr = (GcRootXmlDocument*)((nint)d + 452);
-		if (GetXmlDocument(numPtr) != null)
+		GcRootXmlDocument* root = (GcRootXmlDocument*)((nint)d + 452);
+		if (GetXmlDocument(root) != null)
 		{
-			SetXmlDocument(numPtr, null);
+			SetXmlDocument(root, null);
 		}
 	}
 
@@ -247,30 +238,29 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int FindFileName(ATL.CPathA* d)
 	{
-		sbyte* src;
-		sbyte* numPtr2 = GetString((ATL.CStringA*)d);
-		src = PathFindFileNameA(numPtr2);
-		if (*src == 0)
+		sbyte* path = GetString((ATL.CStringA*)d);
+		sbyte* fileName = PathFindFileNameA(path);
+		if (*fileName == 0)
 		{
 			return -1;
 		}
-		return (int)((nint)src - (nint)numPtr2);
+		return (int)((nint)fileName - (nint)path);
 	}
 
 	internal static unsafe int AddExtension(ATL.CPathA* d, sbyte* pszExtension)
 	{
 		// The buffer is grown to 260 characters, the MAX_PATH size the shell path routines write
 		// into.
-		int num = PathAddExtensionA(GetBuffer((ATL.CStringA*)d, 260), pszExtension);
+		int result = PathAddExtensionA(GetBuffer((ATL.CStringA*)d, 260), pszExtension);
 		ReleaseBuffer((ATL.CStringA*)d, -1);
-		return num;
+		return result;
 	}
 
 	internal static unsafe int Append(ATL.CPathA* d, sbyte* pszMore)
 	{
-		int num = PathAppendA(GetBuffer((ATL.CStringA*)d, 260), pszMore);
+		int result = PathAppendA(GetBuffer((ATL.CStringA*)d, 260), pszMore);
 		ReleaseBuffer((ATL.CStringA*)d, -1);
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -280,31 +270,30 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int StringCchCopyNA(sbyte* pszDest, uint cchDest, uint* pcchNewDestLength, sbyte* pszSrc, uint cchToCopy)
 	{
-		uint num;
-		uint num2;
-		sbyte info;
-		int num3 = 0;
+		uint copied = 0;
+		uint remaining;
+		sbyte ch;
+		int hr = 0;
 		bool truncated = true;
-		num = 0;
 		if (cchDest != 0)
 		{
-			num2 = cchToCopy;
+			remaining = cchToCopy;
 			// Holding the distance from destination to source lets one moving pointer address both
 			// buffers.
-			nint num5 = (nint)pszSrc - (nint)pszDest;
-			while (num2 != 0)
+			nint sourceOffset = (nint)pszSrc - (nint)pszDest;
+			while (remaining != 0)
 			{
-				info = *(sbyte*)(num5 + (nint)pszDest);
+				ch = *(sbyte*)(sourceOffset + (nint)pszDest);
 				// The copy stops at the source terminator even when cchToCopy is not yet used up.
-				if (info == 0)
+				if (ch == 0)
 				{
 					break;
 				}
-				*pszDest = info;
+				*pszDest = ch;
 				pszDest += 1;
 				cchDest--;
-				num2--;
-				num++;
+				remaining--;
+				copied++;
 				// Once the last destination slot is filled there is no room left for a terminator,
 				// so the loop ends here.
 				if (cchDest == 0)
@@ -323,16 +312,16 @@ internal partial class Module1
 		if (truncated)
 		{
 			pszDest -= 1;
-			num--;
-			num3 = -2147024774;
+			copied--;
+			hr = -2147024774;
 		}
 		*pszDest = 0;
 		// The new length is optional; callers that pass null get only the result code.
 		if (pcchNewDestLength != null)
 		{
-			*pcchNewDestLength = num;
+			*pcchNewDestLength = copied;
 		}
-		return num3;
+		return hr;
 	}
 
 	/// <summary>
@@ -342,13 +331,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int StringCchCopyA(sbyte* pszDest, uint cchDest, sbyte* pszSrc)
 	{
-		int num = 0;
+		int hr = 0;
 		if ((cchDest == 0) || (cchDest > 0x7fffffff))
 		{
-			num = -2147024809;
+			hr = -2147024809;
 		}
-		int hr = num;
-		if (num >= 0)
+		if (hr >= 0)
 		{
 			// 0x7ffffffe is used as "copy until the terminator", so the destination size alone
 			// bounds the copy.
@@ -377,23 +365,23 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int CommitAndEndEdit(CPipeAccessoriesControl* d)
 	{
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control site = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
-		return ((DataGridViewBase)site).CommitAndEndEdit() ? 1 : 0;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control control = (site != null) ? GetSiteControl(site) : null;
+		return ((DataGridViewBase)control).CommitAndEndEdit() ? 1 : 0;
 	}
 
 	internal static unsafe void AbortEdit(CPipeAccessoriesControl* d)
 	{
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control site = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
-		((DataGridViewBase)site).AbortEdit();
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control control = (site != null) ? GetSiteControl(site) : null;
+		((DataGridViewBase)control).AbortEdit();
 	}
 
 	internal static unsafe int IsBatchDelete(CPipeAccessoriesControl* d)
 	{
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control site = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
-		return ((GridView)site).BatchDelete ? 1 : 0;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control control = (site != null) ? GetSiteControl(site) : null;
+		return ((GridView)control).BatchDelete ? 1 : 0;
 	}
 
 	internal static unsafe void DestroyAccessoriesPage(CPipeAccessoriesPage* d)
@@ -417,8 +405,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void AttachGridEvents(CPipeAccessoriesControl* d)
 	{
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		GridView control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		GridView control = (site != null) ? (GridView)GetSiteControl(site) : null;
 		msclr.delegate_map.@internal.AccessoriesControlDelegateMap* delegateMap = (msclr.delegate_map.@internal.AccessoriesControlDelegateMap*)((nint)d + 0x80);
 		((DataGridView)control).CellValueNeeded += new DataGridViewCellValueEventHandler(GetAccessoriesDelegate(delegateMap, d).OnCellValueNeeded);
 		((DataGridView)control).CellBeginEdit += new DataGridViewCellCancelEventHandler(GetAccessoriesDelegate(delegateMap, d).OnCellBeginEdit);
@@ -439,8 +427,8 @@ internal partial class Module1
 		uint msg = (uint)(*(int*)((nint)pMsg + 4));
 		if ((msg >= 0x100) && (msg <= 0x109))
 		{
-			CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-			control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+			CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+			control = (site != null) ? (GridView)GetSiteControl(site) : null;
 			// Escape (0x1b) while a cell is being edited cancels that edit and consumes the key,
 			// so it does not also close the dialog.
 			if ((*(int*)((nint)pMsg + 8) == 0x1b) && ((DataGridView)control).IsCurrentCellInEditMode)
@@ -469,19 +457,19 @@ internal partial class Module1
 	internal static unsafe void AttachBendGridEvents(CPipeBendCotrol* d)
 	{
 		AttachGridEvents((CPipeAccessoriesControl*)d);
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		GridView control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		GridView control = (site != null) ? (GridView)GetSiteControl(site) : null;
 		msclr.delegate_map.@internal.BendControlDelegateMap* delegateMap = (msclr.delegate_map.@internal.BendControlDelegateMap*)((nint)d + 0x90);
 		((DataGridView)control).CellValuePushed += new DataGridViewCellValueEventHandler(GetBendDelegate(delegateMap, d).OnCellValuePushed);
 		control.RowNeedToValidating += new DataGridViewCellCancelEventHandler(GetBendDelegate(delegateMap, d).OnRowNeedToValidating);
 		((SectionBendView)control).PipeSectionValueNeeded = (EventHandler<GridViewCtrlCellValueEventArgs>)Delegate.Combine(((SectionBendView)control).PipeSectionValueNeeded, new EventHandler<GridViewCtrlCellValueEventArgs>(GetBendDelegate(delegateMap, d).OnPipeSectionValueNeeded));
 	}
 
-	internal static unsafe void OnBendCellValueNeeded(CPipeBendCotrol* d, object __unnamed000, DataGridViewCellValueEventArgs e)
+	internal static unsafe void OnBendCellValueNeeded(CPipeBendCotrol* d, object sender, DataGridViewCellValueEventArgs e)
 	{
 		CStdBend* bend;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		bend = GetBend((GridView)view, e);
 		if (bend != null)
 		{
@@ -489,20 +477,20 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void OnBendRowNeedToValidating(CPipeBendCotrol* d, object __unnamed000, DataGridViewCellCancelEventArgs e)
+	internal static unsafe void OnBendRowNeedToValidating(CPipeBendCotrol* d, object sender, DataGridViewCellCancelEventArgs e)
 	{
 		GridView control;
 		CStdBend* bend;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		bend = GetBend((GridView)view, e);
 		// Column 5 opens the section editor instead of editing in place. The grid is disabled
 		// during the native edit so it takes no input, then it is refocused and redrawn, and the
 		// cell edit is cancelled.
 		if ((bend != null) && (e.ColumnIndex == 5))
 		{
-			itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-			control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+			site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+			control = (site != null) ? (GridView)GetSiteControl(site) : null;
 			((Control)control).Enabled = false;
 			EditStandardSection((CPLObject*)bend);
 			((Control)control).Enabled = true;
@@ -512,11 +500,11 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void OnBendCellValuePushed(CPipeBendCotrol* d, object __unnamed000, DataGridViewCellValueEventArgs e)
+	internal static unsafe void OnBendCellValuePushed(CPipeBendCotrol* d, object sender, DataGridViewCellValueEventArgs e)
 	{
 		CStdBend* bend;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		bend = GetBend((GridView)view, e);
 		if (bend != null)
 		{
@@ -527,18 +515,18 @@ internal partial class Module1
 	internal static unsafe void AttachMiterGridEvents(CPipeMiterCotrol* d)
 	{
 		AttachGridEvents((CPipeAccessoriesControl*)d);
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		GridView control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		GridView control = (site != null) ? (GridView)GetSiteControl(site) : null;
 		msclr.delegate_map.@internal.MiterControlDelegateMap* delegateMap = (msclr.delegate_map.@internal.MiterControlDelegateMap*)((nint)d + 0x90);
 		((DataGridView)control).CellValuePushed += new DataGridViewCellValueEventHandler(GetMiterDelegate(delegateMap, d).OnCellValuePushed);
 		control.RowNeedToValidating += new DataGridViewCellCancelEventHandler(GetMiterDelegate(delegateMap, d).OnRowNeedToValidating);
 	}
 
-	internal static unsafe void OnMiterCellValueNeeded(CPipeMiterCotrol* d, object __unnamed000, DataGridViewCellValueEventArgs e)
+	internal static unsafe void OnMiterCellValueNeeded(CPipeMiterCotrol* d, object sender, DataGridViewCellValueEventArgs e)
 	{
 		CStdMiter* miter;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		miter = GetMiter((GridView)view, e);
 		if (miter != null)
 		{
@@ -546,17 +534,17 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void OnMiterRowNeedToValidating(CPipeMiterCotrol* d, object __unnamed000, DataGridViewCellCancelEventArgs e)
+	internal static unsafe void OnMiterRowNeedToValidating(CPipeMiterCotrol* d, object sender, DataGridViewCellCancelEventArgs e)
 	{
 		GridView control;
 		CStdMiter* miter;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		miter = GetMiter((GridView)view, e);
 		if ((miter != null) && (e.ColumnIndex == 5))
 		{
-			itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-			control = (itemPtr != null) ? (GridView)GetSiteControl(itemPtr) : null;
+			site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+			control = (site != null) ? (GridView)GetSiteControl(site) : null;
 			((Control)control).Enabled = false;
 			EditStandardSection((CPLObject*)miter);
 			((Control)control).Enabled = true;
@@ -566,11 +554,11 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void OnMiterCellValuePushed(CPipeMiterCotrol* d, object __unnamed000, DataGridViewCellValueEventArgs e)
+	internal static unsafe void OnMiterCellValuePushed(CPipeMiterCotrol* d, object sender, DataGridViewCellValueEventArgs e)
 	{
 		CStdMiter* miter;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		miter = GetMiter((GridView)view, e);
 		if (miter != null)
 		{
@@ -578,11 +566,11 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void OnTeeCellValueNeeded(CPipeTeeCotrol* d, object __unnamed000, DataGridViewCellValueEventArgs e)
+	internal static unsafe void OnTeeCellValueNeeded(CPipeTeeCotrol* d, object sender, DataGridViewCellValueEventArgs e)
 	{
 		CStandardTee* tee;
-		CWinFormsControlSite* itemPtr = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
-		Control view = (itemPtr != null) ? GetSiteControl(itemPtr) : null;
+		CWinFormsControlSite* site = (CWinFormsControlSite*)(*(int*)((nint)d + 0x74));
+		Control view = (site != null) ? GetSiteControl(site) : null;
 		tee = GetTee((GridView)view, e);
 		if (tee != null)
 		{
@@ -617,26 +605,26 @@ internal partial class Module1
 	internal static unsafe CObject* CreatePipeScnDlg()
 	{
 		// 0x12a0 is the byte size allocated for the native dialog object.
-		CPipeScnDlg* notnull = (CPipeScnDlg*)@new(0x12a0);
-		bool flag = false;
+		CPipeScnDlg* memory = (CPipeScnDlg*)@new(0x12a0);
+		bool constructed = false;
 		CPipeScnDlg* dlg;
 		try
 		{
-			if (notnull != null)
+			if (memory != null)
 			{
-				dlg = ConstructPipeScnDlg(notnull);
+				dlg = ConstructPipeScnDlg(memory);
 			}
 			else
 			{
 				dlg = null;
 			}
-			flag = true;
+			constructed = true;
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&DeletePipeScnDlg), (void*)notnull);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&DeletePipeScnDlg), (void*)memory);
 			}
 		}
 		return (CObject*)dlg;
@@ -646,9 +634,9 @@ internal partial class Module1
 	/// The proxy is created on first use and cached in the root 4 bytes into the map, so repeated
 	/// event wiring shares one delegate.
 	/// </summary>
-	internal static unsafe CPipeMiterCotrol.delegate_proxy_type GetMiterDelegate(msclr.delegate_map.@internal.MiterControlDelegateMap* vftable, CPipeMiterCotrol* pNativeTarget)
+	internal static unsafe CPipeMiterCotrol.delegate_proxy_type GetMiterDelegate(msclr.delegate_map.@internal.MiterControlDelegateMap* map, CPipeMiterCotrol* pNativeTarget)
 	{
-		GcRootMiterProxy* root = (GcRootMiterProxy*)((nint)vftable + 4);
+		GcRootMiterProxy* root = (GcRootMiterProxy*)((nint)map + 4);
 		if (GetMiterProxy(root) == null)
 		{
 			SetMiterProxy(root, new CPipeMiterCotrol.delegate_proxy_type(pNativeTarget));
@@ -656,9 +644,9 @@ internal partial class Module1
 		return GetMiterProxy(root);
 	}
 
-	internal static unsafe CPipeBendCotrol.delegate_proxy_type GetBendDelegate(msclr.delegate_map.@internal.BendControlDelegateMap* vftable, CPipeBendCotrol* pNativeTarget)
+	internal static unsafe CPipeBendCotrol.delegate_proxy_type GetBendDelegate(msclr.delegate_map.@internal.BendControlDelegateMap* map, CPipeBendCotrol* pNativeTarget)
 	{
-		GcRootBendProxy* root = (GcRootBendProxy*)((nint)vftable + 4);
+		GcRootBendProxy* root = (GcRootBendProxy*)((nint)map + 4);
 		if (GetBendProxy(root) == null)
 		{
 			SetBendProxy(root, new CPipeBendCotrol.delegate_proxy_type(pNativeTarget));
@@ -666,9 +654,9 @@ internal partial class Module1
 		return GetBendProxy(root);
 	}
 
-	internal static unsafe CPipeAccessoriesControl.delegate_proxy_type GetAccessoriesDelegate(msclr.delegate_map.@internal.AccessoriesControlDelegateMap* vftable, CPipeAccessoriesControl* pNativeTarget)
+	internal static unsafe CPipeAccessoriesControl.delegate_proxy_type GetAccessoriesDelegate(msclr.delegate_map.@internal.AccessoriesControlDelegateMap* map, CPipeAccessoriesControl* pNativeTarget)
 	{
-		GcRootAccessoriesProxy* root = (GcRootAccessoriesProxy*)((nint)vftable + 4);
+		GcRootAccessoriesProxy* root = (GcRootAccessoriesProxy*)((nint)map + 4);
 		if (GetAccessoriesProxy(root) == null)
 		{
 			SetAccessoriesProxy(root, new CPipeAccessoriesControl.delegate_proxy_type(pNativeTarget));
@@ -844,30 +832,30 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe CStdBend* GetBend(GridView view, DataGridViewCellValueEventArgs e)
 	{
-		int num;
+		int tag;
 		if (((DataGridView)view).NewRowIndex == e.RowIndex)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
+			tag = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
 		}
-		return (CStdBend*)num;
+		return (CStdBend*)tag;
 	}
 
 	internal static unsafe CStdBend* GetBend(GridView view, DataGridViewCellCancelEventArgs e)
 	{
-		int num;
+		int tag;
 		if (((DataGridView)view).NewRowIndex == e.RowIndex)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
+			tag = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
 		}
-		return (CStdBend*)num;
+		return (CStdBend*)tag;
 	}
 
 	/// <summary>
@@ -876,71 +864,71 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe CStdBend* GetBend(DataGridViewRowCancelEventArgs e)
 	{
-		int num;
+		int tag;
 		if (e.Row.IsNewRow)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)e.Row.Tag;
+			tag = (int)e.Row.Tag;
 		}
-		return (CStdBend*)num;
+		return (CStdBend*)tag;
 	}
 
 	internal static unsafe CStdMiter* GetMiter(GridView view, DataGridViewCellValueEventArgs e)
 	{
-		int num;
+		int tag;
 		if (((DataGridView)view).NewRowIndex == e.RowIndex)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
+			tag = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
 		}
-		return (CStdMiter*)num;
+		return (CStdMiter*)tag;
 	}
 
 	internal static unsafe CStdMiter* GetMiter(GridView view, DataGridViewCellCancelEventArgs e)
 	{
-		int num;
+		int tag;
 		if (((DataGridView)view).NewRowIndex == e.RowIndex)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
+			tag = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
 		}
-		return (CStdMiter*)num;
+		return (CStdMiter*)tag;
 	}
 
 	internal static unsafe CStdMiter* GetMiter(DataGridViewRowCancelEventArgs e)
 	{
-		int num;
+		int tag;
 		if (e.Row.IsNewRow)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)e.Row.Tag;
+			tag = (int)e.Row.Tag;
 		}
-		return (CStdMiter*)num;
+		return (CStdMiter*)tag;
 	}
 
 	internal static unsafe CStandardTee* GetTee(GridView view, DataGridViewCellValueEventArgs e)
 	{
-		int num;
+		int tag;
 		if (((DataGridView)view).NewRowIndex == e.RowIndex)
 		{
-			num = 0;
+			tag = 0;
 		}
 		else
 		{
-			num = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
+			tag = (int)((DataGridView)view).Rows[e.RowIndex].Tag;
 		}
-		return (CStandardTee*)num;
+		return (CStandardTee*)tag;
 	}
 }
