@@ -12,12 +12,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CStandardTee* StandardTeePtr(DataLib.GridView view, DataGridViewCellCancelEventArgs e)
     {
-        CStandardTee* nRow;
+        CStandardTee* tee;
         if (view.NewRowIndex == e.RowIndex)
-            nRow = null;
+            tee = null;
         else
-            nRow = (CStandardTee*)(int)view.Rows[e.RowIndex].Tag;
-        return nRow;
+            tee = (CStandardTee*)(int)view.Rows[e.RowIndex].Tag;
+        return tee;
     }
 
     /// <summary>
@@ -26,12 +26,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CStandardTee* StandardTeePtr(DataGridViewRowCancelEventArgs e)
     {
-        CStandardTee* nRow;
+        CStandardTee* tee;
         if (e.Row.IsNewRow)
-            nRow = null;
+            tee = null;
         else
-            nRow = (CStandardTee*)(int)e.Row.Tag;
-        return nRow;
+            tee = (CStandardTee*)(int)e.Row.Tag;
+        return tee;
     }
 
     [System.Security.SecurityCritical]
@@ -41,8 +41,8 @@ internal partial class Module1
         // The first 32-bit word of the root is a GCHandle stored as an int. After Free the word is
         // set to zero so that it no longer holds the freed handle.
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -58,8 +58,7 @@ internal partial class Module1
 
     internal static unsafe CPipeDoc* GetPipeDocPtr(CDDEApp* pThis)
     {
-        CPipeDoc* pPipeDoc = *(CPipeDoc**)((byte*)pThis + 856);
-        return pPipeDoc;
+        return *(CPipeDoc**)((byte*)pThis + 856);
     }
 
     internal static unsafe void ImportFromDBaseEventArgsConstruct(CImportFromDBaseEventArgs* thisptr)
@@ -107,12 +106,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CSelPipeDlg.delegate_proxy_type SelPipeDlgGetDelegateProxy(msclr.delegate_map.@internal.SelPipeDlgProxyFactory* thisptr, CSelPipeDlg* pNativeTarget)
     {
-        SelPipeDlgProxyRoot* _All_event_delegates = (SelPipeDlgProxyRoot*)((byte*)thisptr + 4);
-        if (SelPipeDlgProxyRootTarget(_All_event_delegates) == null)
+        SelPipeDlgProxyRoot* proxyRoot = (SelPipeDlgProxyRoot*)((byte*)thisptr + 4);
+        if (SelPipeDlgProxyRootTarget(proxyRoot) == null)
         {
-            SelPipeDlgProxyRootAssign(_All_event_delegates, new CSelPipeDlg.delegate_proxy_type(pNativeTarget));
+            SelPipeDlgProxyRootAssign(proxyRoot, new CSelPipeDlg.delegate_proxy_type(pNativeTarget));
         }
-        return SelPipeDlgProxyRootTarget(_All_event_delegates);
+        return SelPipeDlgProxyRootTarget(proxyRoot);
     }
 
     [System.Security.SecuritySafeCritical]
@@ -120,16 +119,16 @@ internal partial class Module1
     {
         // Value and Target read the same handle and return the same object.
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CSelPipeDlg.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CSelPipeDlg.delegate_proxy_type)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CSelPipeDlg.delegate_proxy_type SelPipeDlgProxyRootTarget(SelPipeDlgProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CSelPipeDlg.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CSelPipeDlg.delegate_proxy_type)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -139,8 +138,8 @@ internal partial class Module1
         // Replaces the target of the existing handle rather than allocating a new one, so the
         // stored int stays valid; Alloc must have run first.
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Target = t;
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Target = t;
         return thisptr;
     }
 
@@ -149,8 +148,8 @@ internal partial class Module1
     internal static unsafe void SelPipeDlgProxyRootFree(SelPipeDlgProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -288,8 +287,8 @@ internal partial class Module1
     internal static unsafe void AnchorViewProxyRootFree(AnchorViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -298,8 +297,8 @@ internal partial class Module1
     internal static unsafe void AnchorViewBaseProxyRootFree(AnchorViewBaseProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -308,8 +307,8 @@ internal partial class Module1
     internal static unsafe void SupportViewProxyRootFree(SupportViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -317,16 +316,16 @@ internal partial class Module1
     internal static unsafe CManagedSupportView.delegate_proxy_type ManagedSupportViewProxyRootValue(ManagedSupportViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CManagedSupportView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CManagedSupportView.delegate_proxy_type)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CManagedSupportView.delegate_proxy_type ManagedSupportViewProxyRootTarget(ManagedSupportViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CManagedSupportView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CManagedSupportView.delegate_proxy_type)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -334,8 +333,8 @@ internal partial class Module1
     internal static unsafe void ManagedSupportViewProxyRootFree(ManagedSupportViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -343,16 +342,16 @@ internal partial class Module1
     internal static unsafe CManagedExtraDataView.delegate_proxy_type ManagedExtraDataViewProxyRootValue(ManagedExtraDataViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CManagedExtraDataView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CManagedExtraDataView.delegate_proxy_type)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CManagedExtraDataView.delegate_proxy_type ManagedExtraDataViewProxyRootTarget(ManagedExtraDataViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CManagedExtraDataView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CManagedExtraDataView.delegate_proxy_type)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -360,8 +359,8 @@ internal partial class Module1
     internal static unsafe void ManagedExtraDataViewProxyRootFree(ManagedExtraDataViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -369,16 +368,16 @@ internal partial class Module1
     internal static unsafe CDDEWinFormsView.delegate_proxy_type WinFormsViewProxyRootValue(WinFormsViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CDDEWinFormsView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CDDEWinFormsView.delegate_proxy_type)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CDDEWinFormsView.delegate_proxy_type WinFormsViewProxyRootTarget(WinFormsViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CDDEWinFormsView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CDDEWinFormsView.delegate_proxy_type)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -386,8 +385,8 @@ internal partial class Module1
     internal static unsafe void WinFormsViewProxyRootFree(WinFormsViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -405,8 +404,8 @@ internal partial class Module1
     internal static unsafe void WinFormsViewControlRootFree(WinFormsViewControlRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -421,8 +420,7 @@ internal partial class Module1
     internal static unsafe int DataSourceLoad(CDataSource* source, ATL.CString* rstrPath, uint* pFlags)
     {
         // Forwards to the four-argument load with 0 for the third argument.
-        int result = DataSourceLoad(source, rstrPath, 0, pFlags);
-        return result;
+        return DataSourceLoad(source, rstrPath, 0, pFlags);
     }
 
     internal static unsafe DataLib.GridViewControl WinFormsViewGetGridViewControl(CDDEWinFormsView* view)
@@ -513,8 +511,7 @@ internal partial class Module1
 
     internal static unsafe void BeamViewOnCellBeginEdit(CBeamView* view, object sender, DataGridViewCellCancelEventArgs e)
     {
-        int row = e.RowIndex;
-        CScnBeam* pSection = BeamViewGridRootTarget((BeamViewGridRoot*)((byte*)view + 304)).GetRowTag(row);
+        CScnBeam* pSection = BeamViewGridRootTarget((BeamViewGridRoot*)((byte*)view + 304)).GetRowTag(e.RowIndex);
         // Only column 8 on a row with a section opens the material editor; the new-row placeholder
         // yields null and is skipped.
         if (pSection != null && e.ColumnIndex == 8)
@@ -546,16 +543,16 @@ internal partial class Module1
     internal static unsafe DataLib.BeamView BeamViewGridRootTarget(BeamViewGridRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (DataLib.BeamView)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (DataLib.BeamView)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe DataLib.BeamView BeamViewGridRootValue(BeamViewGridRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (DataLib.BeamView)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (DataLib.BeamView)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -563,8 +560,8 @@ internal partial class Module1
     internal static unsafe BeamViewGridRoot* BeamViewGridRootAssign(BeamViewGridRoot* thisptr, DataLib.BeamView t)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Target = t;
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Target = t;
         return thisptr;
     }
 
@@ -573,8 +570,8 @@ internal partial class Module1
     internal static unsafe void BeamViewGridRootFree(BeamViewGridRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
@@ -589,28 +586,28 @@ internal partial class Module1
 
     internal static unsafe CBeamView.delegate_proxy_type BeamViewGetDelegateProxy(msclr.delegate_map.@internal.BeamViewProxyFactory* thisptr, CBeamView* pNativeTarget)
     {
-        BeamViewProxyRoot* _All_event_delegates = (BeamViewProxyRoot*)((byte*)thisptr + 4);
-        if (BeamViewProxyRootTarget(_All_event_delegates) == null)
+        BeamViewProxyRoot* proxyRoot = (BeamViewProxyRoot*)((byte*)thisptr + 4);
+        if (BeamViewProxyRootTarget(proxyRoot) == null)
         {
-            BeamViewProxyRootAssign(_All_event_delegates, new CBeamView.delegate_proxy_type(pNativeTarget));
+            BeamViewProxyRootAssign(proxyRoot, new CBeamView.delegate_proxy_type(pNativeTarget));
         }
-        return BeamViewProxyRootTarget(_All_event_delegates);
+        return BeamViewProxyRootTarget(proxyRoot);
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CBeamView.delegate_proxy_type BeamViewProxyRootValue(BeamViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CBeamView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CBeamView.delegate_proxy_type)handle.Target;
     }
 
     [System.Security.SecuritySafeCritical]
     internal static unsafe CBeamView.delegate_proxy_type BeamViewProxyRootTarget(BeamViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        return (CBeamView.delegate_proxy_type)target.Target;
+        GCHandle handle = (GCHandle)ptrHandle;
+        return (CBeamView.delegate_proxy_type)handle.Target;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -618,8 +615,8 @@ internal partial class Module1
     internal static unsafe BeamViewProxyRoot* BeamViewProxyRootAssign(BeamViewProxyRoot* thisptr, CBeamView.delegate_proxy_type t)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Target = t;
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Target = t;
         return thisptr;
     }
 
@@ -628,8 +625,8 @@ internal partial class Module1
     internal static unsafe void BeamViewProxyRootFree(BeamViewProxyRoot* thisptr)
     {
         IntPtr ptrHandle = new IntPtr(*(int*)thisptr);
-        GCHandle target = (GCHandle)ptrHandle;
-        target.Free();
+        GCHandle handle = (GCHandle)ptrHandle;
+        handle.Free();
         *(int*)thisptr = 0;
     }
 
