@@ -119,8 +119,7 @@ internal partial class Module1
 
 	internal unsafe static CCreep* CreepRowTag(CCreepView* view, DataGridViewCellValueEventArgs e)
 	{
-		int num = e.RowIndex;
-		return ((DataLib.GridView)GetDataGridView((CreepViewRoot*)((nint)view + 304))).GetRowTag(num);
+		return ((DataLib.GridView)GetDataGridView((CreepViewRoot*)((nint)view + 304))).GetRowTag(e.RowIndex);
 	}
 
 	internal unsafe static int IsEqual(CDBaseDlg.CreepViewSink* sink, void* p)
@@ -140,33 +139,30 @@ internal partial class Module1
 
 	internal unsafe static sbyte* GetLoadName(CSaveLoadStateEventArgs* args)
 	{
-		sbyte* name = GetString((ATL.CStringA*)((nint)args + 4));
-		return name;
+		return GetString((ATL.CStringA*)((nint)args + 4));
 	}
 
 	internal unsafe static int GetLoadWithBitmaps(CSaveLoadStateEventArgs* args)
 	{
 		// Bit 1 of the first flags word holds the "with bitmaps" state. For example, flags 0b0110
 		// give 1.
-		int result = (int)((uint)(*(int*)args) >> 1) & 1;
-		return result;
+		return (int)((uint)(*(int*)args) >> 1) & 1;
 	}
 
 	internal unsafe static CView* ActivePaneViewOrDefault(CMainFrame* frame)
 	{
-		int num;
+		int view;
 		// The view stored at offset 220 is preferred. When it is zero, the fallback at offset
 		// 55976 is used.
 		if (*(int*)((nint)frame + 220) == 0)
 		{
-			num = *(int*)((nint)frame + 55976);
+			view = *(int*)((nint)frame + 55976);
 		}
 		else
 		{
-			num = *(int*)((nint)frame + 220);
+			view = *(int*)((nint)frame + 220);
 		}
-		CView* result = (CView*)num;
-		return result;
+		return (CView*)view;
 	}
 
 	/// <summary>
@@ -175,17 +171,17 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static HWND__* GetControlHWnd(Control ctrl)
 	{
-		int num;
+		int hwnd;
 		if (ctrl == null)
 		{
-			num = 0;
+			hwnd = 0;
 		}
 		else
 		{
 			IntPtr handle = ctrl.Handle;
-			num = handle.ToInt32();
+			hwnd = handle.ToInt32();
 		}
-		return (HWND__*)num;
+		return (HWND__*)hwnd;
 	}
 
 	internal unsafe static int HasBatchDeleteRows(CDDEWinFormsView* view)
@@ -214,14 +210,14 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int PreProcessMessage(CDDEWinFormsView* view, tagMSG* pMsg)
 	{
-		uint num = (uint)(*(int*)((nint)pMsg + 4));
-		if (num >= 256u && num <= 265u)
+		uint msg = (uint)(*(int*)((nint)pMsg + 4));
+		if (msg >= 256u && msg <= 265u)
 		{
 			byte[] array;
 			// Message 258 carries a character in the ANSI code page. It is converted to a UTF-16
 			// unit so the managed grid gets the same character a Unicode window would. Only the
 			// low byte of wParam is used, so double-byte characters are not combined.
-			if (num == 258u)
+			if (msg == 258u)
 			{
 				array = Encoding.Convert(Encoding.Default, Encoding.Unicode, new byte[]
 				{
@@ -367,24 +363,24 @@ internal partial class Module1
 		// the main frame, the direct parent's window is returned; otherwise the grandparent's
 		// window is returned, or null if there is none.
 		CWnd* parent = WndFromHandle(GetParent(*(int*)((nint)view + 32)));
-		CWnd* parent2 = WndFromHandle(GetParent(*(int*)((nint)parent + 32)));
+		CWnd* grandparent = WndFromHandle(GetParent(*(int*)((nint)parent + 32)));
 		HWND__* result;
-		if (parent2 == GetMainFrame((CWnd*)view))
+		if (grandparent == GetMainFrame((CWnd*)view))
 		{
 			result = (HWND__*)(*(int*)((nint)parent + 32));
 		}
 		else
 		{
-			int num;
-			if (parent2 == null)
+			int hwnd;
+			if (grandparent == null)
 			{
-				num = 0;
+				hwnd = 0;
 			}
 			else
 			{
-				num = *(int*)((nint)parent2 + 32);
+				hwnd = *(int*)((nint)grandparent + 32);
 			}
-			result = (HWND__*)num;
+			result = (HWND__*)hwnd;
 		}
 		return result;
 	}
@@ -410,21 +406,21 @@ internal partial class Module1
 	internal unsafe static int ProcessMouseMessageLoop(CDDEWinFormsView* view, tagMSG* pMsg)
 	{
 		HWND__* mainFrameHwnd = GetMainFrameHwnd(view);
-		HWND__* controlHWnd = GetControlHWnd(GetGridControl(view));
-		HWND__* controlHWnd2 = GetControlHWnd(GetGridControl(view).ActiveView);
-		uint num = (uint)(*(int*)pMsg);
+		HWND__* gridControlHWnd = GetControlHWnd(GetGridControl(view));
+		HWND__* activeViewHWnd = GetControlHWnd(GetGridControl(view).ActiveView);
+		uint hwnd = (uint)(*(int*)pMsg);
 		int result;
-		if (num != 0u && (int)num != *(int*)((nint)view + 32) && (nint)num != (nint)controlHWnd && (nint)num != (nint)controlHWnd2 && (nint)num != (nint)mainFrameHwnd && IsChild(controlHWnd, num) == 0 && IsPreProcessWindow(view, *(int*)pMsg) == 0)
+		if (hwnd != 0u && (int)hwnd != *(int*)((nint)view + 32) && (nint)hwnd != (nint)gridControlHWnd && (nint)hwnd != (nint)activeViewHWnd && (nint)hwnd != (nint)mainFrameHwnd && IsChild(gridControlHWnd, hwnd) == 0 && IsPreProcessWindow(view, *(int*)pMsg) == 0)
 		{
-			uint num2 = (uint)(*(int*)((nint)pMsg + 4));
+			uint msg = (uint)(*(int*)((nint)pMsg + 4));
 			// The filter catches keyboard messages (256-265), non-client mouse messages (161-173)
 			// and client mouse button messages (513-525). The mouse wheel (522) is excluded so
 			// that scrolling elsewhere is not blocked during an edit.
-			if ((num2 >= 256u && num2 <= 265u) || (num2 >= 161u && num2 <= 173u) || (num2 >= 513u && num2 <= 525u && num2 != 522u))
+			if ((msg >= 256u && msg <= 265u) || (msg >= 161u && msg <= 173u) || (msg >= 513u && msg <= 525u && msg != 522u))
 			{
 				// A click outside the grid first tries to commit the edit. When the commit
 				// succeeds, 0 is returned and the click goes through normally.
-				if (IsWindow(*(int*)pMsg) != 0 && ((num2 >= 512u && num2 <= 526u) || (num2 >= 160u && num2 <= 169u)) && ((WinFormsExtension.DataGridViewBase)GetGridControl(view).ActiveView).CommitAndEndEdit())
+				if (IsWindow(*(int*)pMsg) != 0 && ((msg >= 512u && msg <= 526u) || (msg >= 160u && msg <= 169u)) && ((WinFormsExtension.DataGridViewBase)GetGridControl(view).ActiveView).CommitAndEndEdit())
 				{
 					result = 0;
 					return result;
@@ -434,10 +430,10 @@ internal partial class Module1
 				// is answered without its own handler. The original procedure must be put back
 				// straight after, or the window keeps the skip procedure.
 				previousWndProc = SetWindowLongA(*(int*)pMsg, -4, skipMouseEventProc);
-				uint num3 = (uint)(*(int*)((nint)pMsg + 4));
+				uint message = (uint)(*(int*)((nint)pMsg + 4));
 				// The message is removed with PM_REMOVE (1), filtered to that window and to that
 				// exact message number, so the click or key is swallowed.
-				PeekMessageA(pMsg, *(int*)pMsg, num3, num3, 1u);
+				PeekMessageA(pMsg, *(int*)pMsg, message, message, 1u);
 				if (previousWndProc != 0)
 				{
 					SetWindowLongA(*(int*)pMsg, -4, previousWndProc);
@@ -469,12 +465,12 @@ internal partial class Module1
 
 	internal unsafe static CDDEWinFormsView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.WinFormsViewProxyFactory* factory, CDDEWinFormsView* pNativeTarget)
 	{
-		msclr.delegate_map.@internal.WinFormsViewProxyFactory* proxy = (msclr.delegate_map.@internal.WinFormsViewProxyFactory*)((nint)factory + 4);
-		if (GetProxy((WinFormsViewProxyHandle*)proxy) == null)
+		WinFormsViewProxyHandle* proxy = (WinFormsViewProxyHandle*)((nint)factory + 4);
+		if (GetProxy(proxy) == null)
 		{
-			SetProxy((WinFormsViewProxyHandle*)proxy, new CDDEWinFormsView.delegate_proxy_type(pNativeTarget));
+			SetProxy(proxy, new CDDEWinFormsView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetProxy((WinFormsViewProxyHandle*)proxy);
+		return GetProxy(proxy);
 	}
 
 	[SecurityCritical]
@@ -644,12 +640,12 @@ internal partial class Module1
 
 	internal unsafe static CDynamicForceView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.DynamicForceViewProxyFactory* factory, CDynamicForceView* pNativeTarget)
 	{
-		msclr.delegate_map.@internal.DynamicForceViewProxyFactory* proxy = (msclr.delegate_map.@internal.DynamicForceViewProxyFactory*)((nint)factory + 4);
-		if (GetProxy((DynamicForceViewProxyHandle*)proxy) == null)
+		DynamicForceViewProxyHandle* proxy = (DynamicForceViewProxyHandle*)((nint)factory + 4);
+		if (GetProxy(proxy) == null)
 		{
-			SetProxy((DynamicForceViewProxyHandle*)proxy, new CDynamicForceView.delegate_proxy_type(pNativeTarget));
+			SetProxy(proxy, new CDynamicForceView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetProxy((DynamicForceViewProxyHandle*)proxy);
+		return GetProxy(proxy);
 	}
 
 	[SecuritySafeCritical]
@@ -846,12 +842,12 @@ internal partial class Module1
 
 	internal unsafe static CFatigueView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.FatigueViewProxyFactory* factory, CFatigueView* pNativeTarget)
 	{
-		msclr.delegate_map.@internal.FatigueViewProxyFactory* proxy = (msclr.delegate_map.@internal.FatigueViewProxyFactory*)((nint)factory + 4);
-		if (GetProxy((FatigueViewProxyHandle*)proxy) == null)
+		FatigueViewProxyHandle* proxy = (FatigueViewProxyHandle*)((nint)factory + 4);
+		if (GetProxy(proxy) == null)
 		{
-			SetProxy((FatigueViewProxyHandle*)proxy, new CFatigueView.delegate_proxy_type(pNativeTarget));
+			SetProxy(proxy, new CFatigueView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetProxy((FatigueViewProxyHandle*)proxy);
+		return GetProxy(proxy);
 	}
 
 	[SecuritySafeCritical]
@@ -897,8 +893,7 @@ internal partial class Module1
 
 	internal unsafe static CStressCycleDiagram* StressCycleRowTag(CFatigueView* view, DataGridViewCellValueEventArgs e)
 	{
-		int num = e.RowIndex;
-		return ((DataLib.GridView)GetDataGridView((FatigueViewRoot*)((nint)view + 304))).GetRowTag(num);
+		return ((DataLib.GridView)GetDataGridView((FatigueViewRoot*)((nint)view + 304))).GetRowTag(e.RowIndex);
 	}
 
 	internal unsafe static int IsEqual(CDBaseDlg.FatigueViewSink* sink, void* p)
@@ -999,12 +994,12 @@ internal partial class Module1
 
 	internal unsafe static CForceView.delegate_proxy_type GetDelegateProxy(msclr.delegate_map.@internal.ForceViewProxyFactory* factory, CForceView* pNativeTarget)
 	{
-		msclr.delegate_map.@internal.ForceViewProxyFactory* proxy = (msclr.delegate_map.@internal.ForceViewProxyFactory*)((nint)factory + 4);
-		if (GetProxy((ForceViewProxyHandle*)proxy) == null)
+		ForceViewProxyHandle* proxy = (ForceViewProxyHandle*)((nint)factory + 4);
+		if (GetProxy(proxy) == null)
 		{
-			SetProxy((ForceViewProxyHandle*)proxy, new CForceView.delegate_proxy_type(pNativeTarget));
+			SetProxy(proxy, new CForceView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetProxy((ForceViewProxyHandle*)proxy);
+		return GetProxy(proxy);
 	}
 
 	[SecuritySafeCritical]
