@@ -17,18 +17,16 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static CForceView.delegate_proxy_type GetForceViewProxy(kl* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (CForceView.delegate_proxy_type)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (CForceView.delegate_proxy_type)handle.Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal unsafe static kl* SetForceViewProxy(kl* handleSlot, CForceView.delegate_proxy_type target)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Target = target;
 		return handleSlot;
 	}
 
@@ -40,9 +38,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeForceViewProxy(kl* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Free();
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Free();
 		*(int*)handleSlot = 0;
 	}
 
@@ -54,8 +51,8 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static kl* InitForceViewProxy(kl* handleSlot)
 	{
-		GCHandle gCHandle = GCHandle.Alloc(null);
-		IntPtr value = GCHandle.ToIntPtr(gCHandle);
+		GCHandle handle = GCHandle.Alloc(null);
+		IntPtr value = GCHandle.ToIntPtr(handle);
 		*(int*)handleSlot = value.ToInt32();
 		return handleSlot;
 	}
@@ -163,14 +160,14 @@ internal partial class Module1
 
 	/// <summary>
 	/// Copies bit 0 of value into bit 8 of the flags and leaves every other bit unchanged. With
-	/// value 1 and flags 0, num is 0x100, so flags becomes 0x100. With value 0 and flags 0x100, num
+	/// value 1 and flags 0, diff is 0x100, so flags becomes 0x100. With value 0 and flags 0x100, diff
 	/// is again 0x100, so the bit is cleared.
 	/// </summary>
 	internal unsafe static void LinkSetBit8(CLink* link, int value)
 	{
 		int* flags = (int*)((byte*)link + 148);
-		int num = value << 8 ^ *flags;
-		*flags ^= (num & 0x100);
+		int diff = value << 8 ^ *flags;
+		*flags ^= (diff & 0x100);
 		// The change is reported through inh after the flag word is updated, so the update is seen
 		// with the new bit.
 		inh(*(int*)((byte*)link + 16), 1);
@@ -183,8 +180,8 @@ internal partial class Module1
 	internal unsafe static void LinkSetBits12To13(CLink* link, int value)
 	{
 		int* flags = (int*)((byte*)link + 148);
-		int num = value << 12 ^ *flags;
-		*flags ^= (num & 0x3000);
+		int diff = value << 12 ^ *flags;
+		*flags ^= (diff & 0x3000);
 		inh(*(int*)((byte*)link + 16), 1);
 	}
 
@@ -435,21 +432,21 @@ internal partial class Module1
 	{
 		if (pLink1 != pLink2)
 		{
-			CLinkListElement* value = (CLinkListElement*)@new(8u);
+			CLinkListElement* memory = (CLinkListElement*)@new(8u);
 			bool firstBuilt = false;
-			CLinkListElement* result;
-			CLinkListElement* ptr;
+			CLinkListElement* first;
+			CLinkListElement* second;
 			try
 			{
-				if (value != null)
+				if (memory != null)
 				{
-					*(int*)((byte*)value + 4) = (int)pLink1;
-					*(int*)value = 0;
-					result = value;
+					*(int*)((byte*)memory + 4) = (int)pLink1;
+					*(int*)memory = 0;
+					first = memory;
 				}
 				else
 				{
-					result = null;
+					first = null;
 				}
 				firstBuilt = true;
 			}
@@ -459,24 +456,24 @@ internal partial class Module1
 				// left allocated.
 				if (!firstBuilt)
 				{
-					delete((void*)value, 8u);
+					delete((void*)memory, 8u);
 				}
 			}
-			iph((CSinglyLinkedList*)listPieces, (void*)result);
+			iph((CSinglyLinkedList*)listPieces, (void*)first);
 			*(int*)((byte*)listPieces + 16) = *(int*)((byte*)listPieces + 16) + 1;
-			CLinkListElement* value2 = (CLinkListElement*)@new(8u);
+			CLinkListElement* memory2 = (CLinkListElement*)@new(8u);
 			bool secondBuilt = false;
 			try
 			{
-				if (value2 != null)
+				if (memory2 != null)
 				{
-					*(int*)((byte*)value2 + 4) = (int)pLink2;
-					*(int*)value2 = 0;
-					ptr = value2;
+					*(int*)((byte*)memory2 + 4) = (int)pLink2;
+					*(int*)memory2 = 0;
+					second = memory2;
 				}
 				else
 				{
-					ptr = null;
+					second = null;
 				}
 				secondBuilt = true;
 			}
@@ -484,10 +481,10 @@ internal partial class Module1
 			{
 				if (!secondBuilt)
 				{
-					delete((void*)value2, 8u);
+					delete((void*)memory2, 8u);
 				}
 			}
-			iph((CSinglyLinkedList*)listPieces, (void*)ptr);
+			iph((CSinglyLinkedList*)listPieces, (void*)second);
 			*(int*)((byte*)listPieces + 16) = *(int*)((byte*)listPieces + 16) + 1;
 		}
 	}
@@ -525,18 +522,18 @@ internal partial class Module1
 	{
 		if (ObjectIsKindOf((CObject*)pLink, jcl()) == 0 && ObjectIsKindOf((CObject*)pLink, jcm()) == 0)
 		{
-			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-			int rowIndex = val.GetRowIndex(pLink);
-			val.SelectRow(rowIndex, bSelect != 0);
+			LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+			int rowIndex = layoutView.GetRowIndex(pLink);
+			layoutView.SelectRow(rowIndex, bSelect != 0);
 			LayoutViewSelectRelatedLink(view, pLink, bSelect);
 		}
 	}
 
 	internal unsafe static void LayoutViewSelectLink(CLayoutView* view, int nLink, int bSelect)
 	{
-		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		val.SelectRow(nLink, bSelect != 0);
-		LayoutViewSelectRelatedLink(view, ((GridView)val).GetRowTag(nLink), bSelect);
+		LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		layoutView.SelectRow(nLink, bSelect != 0);
+		LayoutViewSelectRelatedLink(view, ((GridView)layoutView).GetRowTag(nLink), bSelect);
 	}
 
 	/// <summary>
@@ -547,9 +544,9 @@ internal partial class Module1
 		pLink = ilx(pLink);
 		if (pLink != null && ObjectIsKindOf((CObject*)pLink, jcs()) != 0)
 		{
-			LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-			int rowIndex = val.GetRowIndex(pLink);
-			val.SelectRow(rowIndex, bSelect != 0);
+			LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+			int rowIndex = layoutView.GetRowIndex(pLink);
+			layoutView.SelectRow(rowIndex, bSelect != 0);
 		}
 	}
 
@@ -604,27 +601,27 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void LayoutViewSetCurrentRow(CLayoutView* view, CNode* pNode)
 	{
-		CLink* ptr = gul(view);
-		if (ptr == null || *(int*)((byte*)ptr + 44) != (int)pNode)
+		CLink* link = gul(view);
+		if (link == null || *(int*)((byte*)link + 44) != (int)pNode)
 		{
-			int num = 0;
+			int row = 0;
 			if (0 < ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1)
 			{
 				do
 				{
-					ptr = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(num);
-					if (ObjectIsKindOf((CObject*)ptr, jcu()) != 0 && *(int*)((byte*)ptr + 44) == (int)pNode)
+					link = ((GridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).GetRowTag(row);
+					if (ObjectIsKindOf((CObject*)link, jcu()) != 0 && *(int*)((byte*)link + 44) == (int)pNode)
 					{
 						break;
 					}
-					num++;
+					row++;
 				}
-				while (num < ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1);
+				while (row < ((DataGridView)GetLayoutViewTarget((lf*)((byte*)view + 316))).RowCount - 1);
 			}
 		}
-		GridView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		val.SetRowWithTagCurrent(ptr);
-		LayoutViewSetCurrentRow(view, val.CurrentRowIndex);
+		GridView grid = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		grid.SetRowWithTagCurrent(link);
+		LayoutViewSetCurrentRow(view, grid.CurrentRowIndex);
 	}
 
 	/// <summary>
@@ -700,9 +697,9 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void gwa(CLayoutView* view, object sender, System.Windows.Forms.QuestionEventArgs e)
 	{
-		GridView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		CLink* currentRowTag = val.CurrentRowTag;
-		val.CurrentRowTag = null;
+		GridView grid = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		CLink* currentRowTag = grid.CurrentRowTag;
+		grid.CurrentRowTag = null;
 		gut(view, currentRowTag, 0u);
 	}
 
@@ -714,15 +711,15 @@ internal partial class Module1
 
 	internal unsafe static void LayoutViewInsertCommentRow(CLayoutView* view)
 	{
-		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		val.InsertCommentRow = true;
-		val.InsertRow(true);
+		LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		layoutView.InsertCommentRow = true;
+		layoutView.InsertRow(true);
 	}
 
 	internal unsafe static void LayoutViewToggleComments(CLayoutView* view)
 	{
-		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		val.ShowComments = !val.ShowComments;
+		LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		layoutView.ShowComments = !layoutView.ShowComments;
 	}
 
 	internal unsafe static void DestroyIntSet(ky* set)
@@ -740,23 +737,23 @@ internal partial class Module1
 		if (*(int*)((byte*)view + 292) != 0)
 		{
 			int rowIndex = e.RowIndex;
-			LayoutView val2 = GetLayoutViewTarget((lf*)((byte*)view + 316));
-			CLink* rowTag = ((GridView)val2).GetRowTag(rowIndex);
+			LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+			CLink* rowTag = ((GridView)layoutView).GetRowTag(rowIndex);
 			if (IsLink(rowTag) != 0)
 			{
-				int num;
+				int selected;
 				int selectedOnly;
 				if (e.Selected)
 				{
-					num = 1;
+					selected = 1;
 					selectedOnly = 1;
 				}
 				else
 				{
-					num = 0;
-					selectedOnly = (val2.SelectedLinksCount > 1) ? 0 : 1;
+					selected = 0;
+					selectedOnly = (layoutView.SelectedLinksCount > 1) ? 0 : 1;
 				}
-				izh((CPipe3DXView*)jbv(*(int*)((byte*)view + 128), jbu()), (CObject*)rowTag, (uint)num, selectedOnly);
+				izh((CPipe3DXView*)jbv(*(int*)((byte*)view + 128), jbu()), (CObject*)rowTag, (uint)selected, selectedOnly);
 			}
 		}
 	}
@@ -798,22 +795,22 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)context + 4) != 0)
 		{
-			int num = ((DataGridViewCellCancelEventArgs)e).RowIndex - 1;
-			while (0 <= num)
+			int row = ((DataGridViewCellCancelEventArgs)e).RowIndex - 1;
+			while (0 <= row)
 			{
-				CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)(*(int*)context + 316))).GetRowTag(num);
+				CLink* rowTag = ((GridView)GetLayoutViewTarget((lf*)(*(int*)context + 316))).GetRowTag(row);
 				if (ObjectIsKindOf((CObject*)rowTag, jcu()) != 0)
 				{
 					return rowTag;
 				}
-				num--;
+				row--;
 			}
 			return null;
 		}
-		uint num2 = (uint)(*(int*)((byte*)context + 8));
-		if (num2 != 0u)
+		uint link = (uint)(*(int*)((byte*)context + 8));
+		if (link != 0u)
 		{
-			return ilx(num2);
+			return ilx(link);
 		}
 		return null;
 	}
@@ -825,10 +822,10 @@ internal partial class Module1
 
 	internal unsafe static void gxf(CLayoutView* view, uint pObject, int lParam)
 	{
-		CSection* ptr = gxs(view, lParam);
-		if (ptr != null)
+		CSection* section = gxs(view, lParam);
+		if (section != null)
 		{
-			ixm(pObject, ptr);
+			ixm(pObject, section);
 			((Control)GetLayoutViewTarget((lf*)((byte*)view + 316))).Refresh();
 		}
 	}
@@ -845,12 +842,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int LayoutViewOnSetRedraw(CLayoutView* view, uint wp, int lp)
 	{
-		LayoutView val = GetLayoutViewTarget((lf*)((byte*)view + 316));
-		((GridView)val).EnableRedraw(wp != 0u);
+		LayoutView layoutView = GetLayoutViewTarget((lf*)((byte*)view + 316));
+		((GridView)layoutView).EnableRedraw(wp != 0u);
 		int result = ivk((CWnd*)view);
 		if (wp != 0u)
 		{
-			((Control)val).Refresh();
+			((Control)layoutView).Refresh();
 		}
 		return result;
 	}
@@ -939,26 +936,23 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static LayoutView GetLayoutViewTarget(lf* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (LayoutView)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (LayoutView)handle.Target;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static LayoutView GetLayoutView(lf* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (LayoutView)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (LayoutView)handle.Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal unsafe static lf* SetLayoutView(lf* handleSlot, LayoutView target)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Target = target;
 		return handleSlot;
 	}
 
@@ -966,9 +960,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeLayoutView(lf* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Free();
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Free();
 		*(int*)handleSlot = 0;
 	}
 
@@ -976,8 +969,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static lf* InitLayoutViewHandle(lf* handleSlot)
 	{
-		GCHandle gCHandle = GCHandle.Alloc(null);
-		IntPtr value = GCHandle.ToIntPtr(gCHandle);
+		GCHandle handle = GCHandle.Alloc(null);
+		IntPtr value = GCHandle.ToIntPtr(handle);
 		*(int*)handleSlot = value.ToInt32();
 		return handleSlot;
 	}
@@ -988,38 +981,34 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewDelegate(msclr.delegate_map.@internal.lg* map, CLayoutView* pNativeTarget)
 	{
-		msclr.delegate_map.@internal.lg* ptr = (msclr.delegate_map.@internal.lg*)((byte*)map + 4);
-		if (GetLayoutViewProxy((lj*)ptr) == null)
+		lj* proxyRoot = (lj*)((byte*)map + 4);
+		if (GetLayoutViewProxy(proxyRoot) == null)
 		{
-			CLayoutView.delegate_proxy_type value = new CLayoutView.delegate_proxy_type(pNativeTarget);
-			SetLayoutViewProxy((lj*)ptr, value);
+			SetLayoutViewProxy(proxyRoot, new CLayoutView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetLayoutViewProxy((lj*)ptr);
+		return GetLayoutViewProxy(proxyRoot);
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static OptimizePipelineEventHandler GetOptimizePipelineHandlerTarget(lh* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (OptimizePipelineEventHandler)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (OptimizePipelineEventHandler)handle.Target;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static OptimizePipelineEventHandler GetOptimizePipelineHandler(lh* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (OptimizePipelineEventHandler)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (OptimizePipelineEventHandler)handle.Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal unsafe static lh* SetOptimizePipelineHandler(lh* handleSlot, OptimizePipelineEventHandler target)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Target = target;
 		return handleSlot;
 	}
 
@@ -1027,9 +1016,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeOptimizePipelineHandler(lh* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Free();
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Free();
 		*(int*)handleSlot = 0;
 	}
 
@@ -1037,8 +1025,8 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static lh* InitOptimizePipelineHandler(lh* handleSlot)
 	{
-		GCHandle gCHandle = GCHandle.Alloc(null);
-		IntPtr value = GCHandle.ToIntPtr(gCHandle);
+		GCHandle handle = GCHandle.Alloc(null);
+		IntPtr value = GCHandle.ToIntPtr(handle);
 		*(int*)handleSlot = value.ToInt32();
 		return handleSlot;
 	}
@@ -1074,26 +1062,23 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewProxyTarget(lj* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (CLayoutView.delegate_proxy_type)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (CLayoutView.delegate_proxy_type)handle.Target;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static CLayoutView.delegate_proxy_type GetLayoutViewProxy(lj* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (CLayoutView.delegate_proxy_type)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		return (CLayoutView.delegate_proxy_type)handle.Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal unsafe static lj* SetLayoutViewProxy(lj* handleSlot, CLayoutView.delegate_proxy_type target)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Target = target;
 		return handleSlot;
 	}
 
@@ -1101,9 +1086,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void FreeLayoutViewProxy(lj* handleSlot)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)handleSlot);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Free();
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)handleSlot);
+		handle.Free();
 		*(int*)handleSlot = 0;
 	}
 
@@ -1111,8 +1095,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static lj* InitLayoutViewProxy(lj* handleSlot)
 	{
-		GCHandle gCHandle = GCHandle.Alloc(null);
-		IntPtr value = GCHandle.ToIntPtr(gCHandle);
+		GCHandle handle = GCHandle.Alloc(null);
+		IntPtr value = GCHandle.ToIntPtr(handle);
 		*(int*)handleSlot = value.ToInt32();
 		return handleSlot;
 	}
@@ -1130,8 +1114,8 @@ internal partial class Module1
 		}
 		else
 		{
-			uint num = ito(archive);
-			TeeWrapperArraySetSize(array, (int)num, -1);
+			uint count = ito(archive);
+			TeeWrapperArraySetSize(array, (int)count, -1);
 		}
 		SerializeTeeWrappers(archive, *(int*)((byte*)array + 4), *(int*)((byte*)array + 8));
 	}
@@ -1144,18 +1128,18 @@ internal partial class Module1
 	{
 		if (*(int*)((byte*)list + 12) != 0)
 		{
-			CLinkListElement* ptr = (CLinkListElement*)(*(int*)((byte*)list + 4));
-			if (ptr != null)
+			CLinkListElement* element = (CLinkListElement*)(*(int*)((byte*)list + 4));
+			if (element != null)
 			{
-				CLinkListElement* ptr2;
+				CLinkListElement* next;
 				do
 				{
 					// The next pointer must be read before the element is deleted.
-					ptr2 = LinkListGetNext(list, ptr);
-					delete((void*)ptr, 8u);
-					ptr = ptr2;
+					next = LinkListGetNext(list, element);
+					delete((void*)element, 8u);
+					element = next;
 				}
-				while (ptr2 != null);
+				while (next != null);
 			}
 		}
 		*(int*)((byte*)list + 16) = 0;
