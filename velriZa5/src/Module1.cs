@@ -87,7 +87,7 @@ static unsafe partial class Module1
         return SupLoadsDialog_GetThisMessageMap();
     }
 
-    internal static int SupLoadsDialog_OnHelpInfo(CSupLoadsDialog* d, tagHELPINFO* A_0)
+    internal static int SupLoadsDialog_OnHelpInfo(CSupLoadsDialog* d, tagHELPINFO* pHelpInfo)
     {
         fhy(d);
         return 1;
