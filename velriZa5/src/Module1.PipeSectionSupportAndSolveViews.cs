@@ -15,11 +15,10 @@ internal partial class Module1
 	internal unsafe static void FreeGcRoot(gp* d)
 	{
 		// Reads the GCHandle that is stored as a 32-bit integer in the slot and releases it.
-		IntPtr intPtr = new IntPtr(*(int*)d);
-		GCHandle gCHandle = (GCHandle)intPtr;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
 		// The slot is zeroed straight after Free, so a later read or free of this slot cannot act
 		// on a handle that no longer exists.
-		gCHandle.Free();
+		handle.Free();
 		*(int*)d = 0;
 	}
 
@@ -29,8 +28,8 @@ internal partial class Module1
 	{
 		// This allocates a handle whose target is null. The target is filled in later by the
 		// setter, so the slot holds a valid handle from the start.
-		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
-		*(int*)d = (int)intPtr.ToPointer();
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)d = (int)handle.ToPointer();
 		return d;
 	}
 
@@ -61,11 +60,11 @@ internal partial class Module1
 	{
 		// The hosted WinForms control site pointer is kept at offset 260. When no site exists yet,
 		// the method returns null rather than failing.
-		CWinFormsControlSite* intPtr = (CWinFormsControlSite*)*(int*)((long)d + 260L);
+		CWinFormsControlSite* site = (CWinFormsControlSite*)*(int*)((long)d + 260L);
 		System.Windows.Forms.Control control = null;
-		if (intPtr != null)
+		if (site != null)
 		{
-			control = GetSiteControl(intPtr);
+			control = GetSiteControl(site);
 		}
 		return (PipeSectionViewControl)control;
 	}
@@ -126,27 +125,27 @@ internal partial class Module1
 		// construction finished. If it did not, the finally block destroys and frees the raw
 		// memory so nothing leaks. A null allocation gives a null result instead of a construction
 		// attempt.
-		CPipeScnView* ptr = (CPipeScnView*)@new(3704u);
-		bool flag = false;
+		CPipeScnView* memory = (CPipeScnView*)@new(3704u);
+		bool constructed = false;
 		CPipeScnView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructPipeScnView(ptr);
-				flag = true;
+				result = ConstructPipeScnView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -238,40 +237,39 @@ internal partial class Module1
 	internal unsafe static void hmt(CPipeScnView* d, CLayoutView* pView, int bBegin)
 	{
 		*(int*)((long)d + 3696L) |= 7;
-		uint num = (uint)(*(int*)((long)d + 3696L));
-		int num2;
+		uint flags = (uint)(*(int*)((long)d + 3696L));
+		int begin;
 		if (bBegin != 0)
 		{
-			num2 = 1;
+			begin = 1;
 		}
 		else
 		{
-			num2 = 0;
+			begin = 0;
 		}
-		uint num3 = (uint)num2;
-		*(int*)((long)d + 3696L) = ((int)num3 << 4 ^ (int)num) & 0x10 ^ (int)num;
+		*(int*)((long)d + 3696L) = (begin << 4 ^ (int)flags) & 0x10 ^ (int)flags;
 		*(int*)((long)d + 3700L) = 0;
 	}
 
-	internal unsafe static void PipeScnViewOnInitializeEditingControl(CPipeScnView* d, object _, InitializeEditingControlEventArgs e)
+	internal unsafe static void PipeScnViewOnInitializeEditingControl(CPipeScnView* d, object sender, InitializeEditingControlEventArgs e)
 	{
-		int num = 0;
+		int index = 0;
 		do
 		{
 			// Up to three entries, for indices 0 to 2, are offered. An index whose string is null
 			// is skipped rather than added as empty.
-			sbyte* ptr = irv(num);
-			if (ptr != null)
+			sbyte* text = irv(index);
+			if (text != null)
 			{
-				string item = new string(ptr);
+				string item = new string(text);
 				e.Items.Add(item);
 			}
-			num++;
+			index++;
 		}
-		while (num < 3);
+		while (index < 3);
 	}
 
-	internal unsafe static void PipeScnViewOnEditingControlTypeNeeded(CPipeScnView* d, object _, EditingControlTypeEventArgs e)
+	internal unsafe static void PipeScnViewOnEditingControlTypeNeeded(CPipeScnView* d, object sender, EditingControlTypeEventArgs e)
 	{
 		// Only values other than 1 and 3 force a plain text-box editor. For 1 and 3 the editor
 		// type is left as the grid set it.
@@ -298,12 +296,12 @@ internal partial class Module1
 		}
 		else
 		{
-			CStdMiter* ptr = (CStdMiter*)*(int*)d;
-			uint num = (uint)(*(int*)((long)ptr + 76L));
+			CStdMiter* miter = (CStdMiter*)*(int*)d;
+			uint preferred = (uint)(*(int*)((long)miter + 76L));
 			// The field at 76 is preferred. The field at 72 is used only when the field at 76 is
 			// 0.
-			int num2 = ((num != 0) ? ((int)num) : (*(int*)((long)ptr + 72L)));
-			result = (CScnPipe*)num2;
+			int pipe = ((preferred != 0) ? ((int)preferred) : (*(int*)((long)miter + 72L)));
+			result = (CScnPipe*)pipe;
 		}
 		return result;
 	}
@@ -321,15 +319,15 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hnx(CPipeScnView* d, object _, EventArgs __unnamed001)
+	internal unsafe static void hnx(CPipeScnView* d, object sender, EventArgs e)
 	{
 		// This flips bit 5 and always sets the low three bits. For example, 0x07 becomes 0x27, and
 		// 0x27 becomes 0x07.
-		uint num = (uint)(~(*(int*)((long)d + 3696L) >>> 5) & 1);
-		*(int*)((long)d + 3696L) = ((int)num << 5 ^ *(int*)((long)d + 3696L)) & 0x20 ^ *(int*)((long)d + 3696L) | 7;
+		uint flipped = (uint)(~(*(int*)((long)d + 3696L) >>> 5) & 1);
+		*(int*)((long)d + 3696L) = ((int)flipped << 5 ^ *(int*)((long)d + 3696L)) & 0x20 ^ *(int*)((long)d + 3696L) | 7;
 	}
 
-	internal unsafe static void PipeScnViewOnImportFromDBase(CPipeScnView* d, CWnd* _, CImportFromDBaseEventArgs* e)
+	internal unsafe static void PipeScnViewOnImportFromDBase(CPipeScnView* d, CWnd* pWnd, CImportFromDBaseEventArgs* e)
 	{
 		iut(*(int*)((long)d + 128L), *(int*)e);
 	}
@@ -339,7 +337,7 @@ internal partial class Module1
 		jed((CView*)d);
 	}
 
-	internal unsafe static void PipeScnViewOnBendValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnBendValueNeeded(CPipeScnView* d, object sender, GridViewCtrlCellValueEventArgs e)
 	{
 		// Cell values are filled only for rows that carry a tag. Untagged rows keep the value the
 		// grid already had.
@@ -350,7 +348,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void PipeScnViewOnMiterValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnMiterValueNeeded(CPipeScnView* d, object sender, GridViewCtrlCellValueEventArgs e)
 	{
 		CStdMiter* tag = e.Tag;
 		if (tag != null)
@@ -359,7 +357,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void PipeScnViewOnTeeValueNeeded(CPipeScnView* d, object _, GridViewCtrlCellValueEventArgs e)
+	internal unsafe static void PipeScnViewOnTeeValueNeeded(CPipeScnView* d, object sender, GridViewCtrlCellValueEventArgs e)
 	{
 		CStandardTee* tag = e.Tag;
 		if (tag != null)
@@ -372,28 +370,26 @@ internal partial class Module1
 	{
 		// The proxy is created lazily, once for each handle slot, and every later call reuses it.
 		// This requires InitPipeScnViewProxy to have allocated the handle at offset 4 first.
-		nk* d2 = (nk*)((long)d + 4L);
-		if (GetPipeScnViewProxy(d2) == null)
+		nk* proxyRoot = (nk*)((long)d + 4L);
+		if (GetPipeScnViewProxy(proxyRoot) == null)
 		{
-			SetPipeScnViewProxy(d2, new CPipeScnView.delegate_proxy_type(pNativeTarget));
+			SetPipeScnViewProxy(proxyRoot, new CPipeScnView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetPipeScnViewProxy(d2);
+		return GetPipeScnViewProxy(proxyRoot);
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static CPipeScnView.delegate_proxy_type GetPipeScnViewProxyTarget(nk* d)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)d);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (CPipeScnView.delegate_proxy_type)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+		return (CPipeScnView.delegate_proxy_type)handle.Target;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static CPipeScnView.delegate_proxy_type GetPipeScnViewProxy(nk* d)
 	{
-		IntPtr intPtr = new IntPtr(*(int*)d);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		return (CPipeScnView.delegate_proxy_type)gCHandle.Target;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+		return (CPipeScnView.delegate_proxy_type)handle.Target;
 	}
 
 	[SecurityCritical]
@@ -402,9 +398,8 @@ internal partial class Module1
 	{
 		// This only changes the target of a handle that already exists. It allocates nothing, so
 		// the slot must hold a live handle.
-		IntPtr intPtr = new IntPtr(*(int*)d);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Target = t;
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+		handle.Target = t;
 		return d;
 	}
 
@@ -413,9 +408,8 @@ internal partial class Module1
 	internal unsafe static void FreePipeScnViewProxy(nk* d)
 	{
 		// After the handle is freed the slot is zeroed, which marks the proxy slot as empty.
-		IntPtr intPtr = new IntPtr(*(int*)d);
-		GCHandle gCHandle = (GCHandle)intPtr;
-		gCHandle.Free();
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)d);
+		handle.Free();
 		*(int*)d = 0;
 	}
 
@@ -423,8 +417,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static nk* InitPipeScnViewProxy(nk* d)
 	{
-		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
-		*(int*)d = (int)intPtr.ToPointer();
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)d = (int)handle.ToPointer();
 		return d;
 	}
 
@@ -451,27 +445,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateRigidStrutViewObject()
 	{
-		CRigidStrutView* ptr = (CRigidStrutView*)@new(3744u);
-		bool flag = false;
+		CRigidStrutView* memory = (CRigidStrutView*)@new(3744u);
+		bool constructed = false;
 		CRigidStrutView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructRigidStrutView(ptr);
-				flag = true;
+				result = ConstructRigidStrutView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -499,27 +493,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateRodHangerViewObject()
 	{
-		CRodHangerView* ptr = (CRodHangerView*)@new(3744u);
-		bool flag = false;
+		CRodHangerView* memory = (CRodHangerView*)@new(3744u);
+		bool constructed = false;
 		CRodHangerView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructRodHangerView(ptr);
-				flag = true;
+				result = ConstructRodHangerView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -545,26 +539,26 @@ internal partial class Module1
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void OnRodHangerCellValueNeeded(CRodHangerView* d, object o, System.Windows.Forms.DataGridViewCellValueEventArgs e)
+	internal unsafe static void OnRodHangerCellValueNeeded(CRodHangerView* d, object sender, System.Windows.Forms.DataGridViewCellValueEventArgs e)
 	{
-		CRodHanger* ptr = RodHangerPtr((ns*)d, e);
-		if (ptr != null)
+		CRodHanger* hanger = RodHangerPtr((ns*)d, e);
+		if (hanger != null)
 		{
 			// Columns 1 to 3 are read from the hanger record: an int at 168 and floats at 172 and
 			// 176. All other columns fall back to the shared support-view handler.
 			switch (e.ColumnIndex)
 			{
 			case 1:
-				e.Value = *(int*)((long)ptr + 168L);
+				e.Value = *(int*)((long)hanger + 168L);
 				break;
 			case 2:
-				e.Value = *(float*)((long)ptr + 172L);
+				e.Value = *(float*)((long)hanger + 172L);
 				break;
 			case 3:
-				e.Value = *(float*)((long)ptr + 176L);
+				e.Value = *(float*)((long)hanger + 176L);
 				break;
 			default:
-				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, o, e);
+				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, sender, e);
 				break;
 			}
 		}
@@ -572,27 +566,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateRestraintViewObject()
 	{
-		CRestraintView* ptr = (CRestraintView*)@new(3744u);
-		bool flag = false;
+		CRestraintView* memory = (CRestraintView*)@new(3744u);
+		bool constructed = false;
 		CRestraintView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructRestraintView(ptr);
-				flag = true;
+				result = ConstructRestraintView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -618,30 +612,30 @@ internal partial class Module1
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void OnRestraintCellValueNeeded(CRestraintView* d, object _, System.Windows.Forms.DataGridViewCellValueEventArgs e)
+	internal unsafe static void OnRestraintCellValueNeeded(CRestraintView* d, object sender, System.Windows.Forms.DataGridViewCellValueEventArgs e)
 	{
-		CRestraint* ptr = RestraintPtr((nw*)d, e);
-		if (ptr != null)
+		CRestraint* restraint = RestraintPtr((nw*)d, e);
+		if (restraint != null)
 		{
 			switch (e.ColumnIndex)
 			{
 			case 1:
 			{
-				float num = *(float*)((long)ptr + 168L);
+				float stored = *(float*)((long)restraint + 168L);
 				// A negative stored value means "not set". In that case the main pipeline's value
 				// at 744 + 36 is shown instead.
-				float num2 = ((num < 0f) ? (*(float*)((long)GetMainPipeline() + 744L + 36L)) : num);
-				e.Value = num2;
+				float shown = ((stored < 0f) ? (*(float*)((long)GetMainPipeline() + 744L + 36L)) : stored);
+				e.Value = shown;
 				break;
 			}
 			case 2:
-				e.Value = jgt((CRestraintBase*)ptr);
+				e.Value = jgt((CRestraintBase*)restraint);
 				break;
 			case 3:
-				e.Value = ixj((CRestraintBase*)ptr);
+				e.Value = ixj((CRestraintBase*)restraint);
 				break;
 			default:
-				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, _, e);
+				ManagedSupportViewOnCellValueNeeded((CManagedSupportView*)d, sender, e);
 				break;
 			}
 		}
@@ -649,27 +643,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateSlidingViewObject()
 	{
-		CSlidingView* ptr = (CSlidingView*)@new(3744u);
-		bool flag = false;
+		CSlidingView* memory = (CSlidingView*)@new(3744u);
+		bool constructed = false;
 		CSlidingView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructSlidingView(ptr);
-				flag = true;
+				result = ConstructSlidingView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -697,27 +691,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateSnubberViewObject()
 	{
-		CSnubberView* ptr = (CSnubberView*)@new(3744u);
-		bool flag = false;
+		CSnubberView* memory = (CSnubberView*)@new(3744u);
+		bool constructed = false;
 		CSnubberView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructSnubberView(ptr);
-				flag = true;
+				result = ConstructSnubberView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -743,20 +737,20 @@ internal partial class Module1
 		DestroyManagedSupportView((CManagedSupportView*)d);
 	}
 
-	internal unsafe static void SnubberViewInitializeEditingControl(CSnubberView* d, object _, InitializeEditingControlEventArgs e)
+	internal unsafe static void SnubberViewInitializeEditingControl(CSnubberView* d, object sender, InitializeEditingControlEventArgs e)
 	{
-		CSnubber* ptr = SnubberPtr((oc*)d, e);
-		if (ptr != null)
+		CSnubber* snubber = SnubberPtr((oc*)d, e);
+		if (snubber != null)
 		{
 			// Column 11 receives the link combo items. Other columns use the shared support-view
 			// initialisation.
 			if (e.ColumnIndex == 11)
 			{
-				InitializeLinkComboBox((CExtraData*)ptr, e);
+				InitializeLinkComboBox((CExtraData*)snubber, e);
 			}
 			else
 			{
-				ManagedSupportViewInitializeEditingControl((CManagedSupportView*)d, _, e);
+				ManagedSupportViewInitializeEditingControl((CManagedSupportView*)d, sender, e);
 			}
 		}
 	}
@@ -765,40 +759,40 @@ internal partial class Module1
 	{
 		// A 28-byte load case is allocated and built for this job. The same unwind rule as the
 		// view factories frees it if construction throws.
-		CLoadCase* ptr = (CLoadCase*)@new(28u);
-		bool flag = false;
-		CLoadCase* result;
+		CLoadCase* memory = (CLoadCase*)@new(28u);
+		bool constructed = false;
+		CLoadCase* loadCase;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructLoadCase(ptr, d);
-				flag = true;
+				loadCase = ConstructLoadCase(memory, d);
+				constructed = true;
 			}
 			else
 			{
-				result = null;
-				flag = true;
+				loadCase = null;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		// Exactly one entry is inserted at nIndex in the pointer array at offset 4.
-		jio((CPtrArray*)((long)d + 4L), nIndex, result, 1);
+		jio((CPtrArray*)((long)d + 4L), nIndex, loadCase, 1);
 	}
 
 	internal unsafe static SolvePostViewControl GetSolvePostViewControl(CSolvePostView* d)
 	{
-		CWinFormsControlSite* intPtr = (CWinFormsControlSite*)*(int*)((long)d + 260L);
+		CWinFormsControlSite* site = (CWinFormsControlSite*)*(int*)((long)d + 260L);
 		System.Windows.Forms.Control control = null;
-		if (intPtr != null)
+		if (site != null)
 		{
-			control = GetSiteControl(intPtr);
+			control = GetSiteControl(site);
 		}
 		return (SolvePostViewControl)control;
 	}
@@ -810,27 +804,27 @@ internal partial class Module1
 
 	internal unsafe static CObject* CreateSolvePostViewObject()
 	{
-		CSolvePostView* ptr = (CSolvePostView*)@new(3984u);
-		bool flag = false;
+		CSolvePostView* memory = (CSolvePostView*)@new(3984u);
+		bool constructed = false;
 		CSolvePostView* result;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = ConstructSolvePostView(ptr);
-				flag = true;
+				result = ConstructSolvePostView(memory);
+				constructed = true;
 			}
 			else
 			{
 				result = null;
-				flag = true;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), ptr);
+				___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), memory);
 			}
 		}
 		return (CObject*)result;
@@ -910,12 +904,12 @@ internal partial class Module1
 
 	internal unsafe static CSolvePostView.delegate_proxy_type GetSolvePostViewDelegate(oe* d, CSolvePostView* pNativeTarget)
 	{
-		of* d2 = (of*)((long)d + 4L);
+		of* proxyRoot = (of*)((long)d + 4L);
 		// Same lazy single-proxy rule as for the pipe section view, here for the solve/post view.
-		if (GetSolvePostViewProxy(d2) == null)
+		if (GetSolvePostViewProxy(proxyRoot) == null)
 		{
-			SetSolvePostViewProxy(d2, new CSolvePostView.delegate_proxy_type(pNativeTarget));
+			SetSolvePostViewProxy(proxyRoot, new CSolvePostView.delegate_proxy_type(pNativeTarget));
 		}
-		return GetSolvePostViewProxy(d2);
+		return GetSolvePostViewProxy(proxyRoot);
 	}
 }
