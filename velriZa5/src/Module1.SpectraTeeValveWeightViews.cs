@@ -30,9 +30,9 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeSolvePostViewProxy(of* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
         // After Free the slot is zeroed, so later reads see no handle.
-        gch.Free();
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -58,27 +58,21 @@ internal partial class Module1
     }
     internal static unsafe int IsNullOrEmpty(sbyte* str)
     {
-        int v4 = default;
-
         // Returns 1 for a null pointer or an empty string, and 0 otherwise.
-        v4 = (str != null && *str != 0) ? 0 : 1;
-        return v4;
+        return (str != null && *str != 0) ? 0 : 1;
     }
     internal static unsafe int GetBufferCount(CBuffer* d)
     {
-        int v1 = *((int*)d + 3);
-        return v1;
+        return *((int*)d + 3);
     }
     internal static unsafe void* GetBufferCurrent(CBuffer* d)
     {
-        void* v1 = (void*)*((int*)d + 6);
-        return v1;
+        return (void*)*((int*)d + 6);
     }
     internal static unsafe int GetBufferRemaining(CBuffer* d)
     {
         // The remaining count is the int at word 4 minus the current position at word 6.
-        int v2 = *((int*)d + 4) - *((int*)d + 6);
-        return v2;
+        return *((int*)d + 4) - *((int*)d + 6);
     }
     internal static unsafe void SetSpectraNameX(CSpectraData* d, sbyte* value)
     {
@@ -96,7 +90,7 @@ internal partial class Module1
     internal static unsafe DataLib.AccelSpectraViewControl GetAccelSpectraViewControl(CAccelSpectraView* d)
     {
         var controlSite = *(CWinFormsControlSite**)((byte*)d + 260);
-        var control = null as System.Windows.Forms.Control;
+        System.Windows.Forms.Control control = null;
         // Returns null when no control site is attached.
         if (controlSite != null)
         {
@@ -216,8 +210,8 @@ internal partial class Module1
     {
         *((int*)d + 73) = 0;
         // The first word of the event args is read as the deleted pipeline object.
-        CPLObject* ext = (CPLObject*)*(int*)e;
-        GetAccelSpectraViewControl(d).DeleteSpectrum(ext);
+        CPLObject* deletedObject = (CPLObject*)*(int*)e;
+        GetAccelSpectraViewControl(d).DeleteSpectrum(deletedObject);
         *((int*)d + 73) = 1;
     }
     internal static unsafe void OnAccelCellValueNeeded(CAccelSpectraView* d, object sender, DataLib.GridViewCtrlCellValueEventArgs args)
@@ -282,11 +276,10 @@ internal partial class Module1
     {
         // The proxy handle is 4 bytes into the delegate map. The proxy is created once, on first
         // request, and reused after that.
-        msclr.delegate_map.@internal.oq* proxyHandle =
-			(msclr.delegate_map.@internal.oq*)((byte*)d + 4);
-        if (GetAccelSpectraViewProxy((os*)proxyHandle) == null)
-            SetAccelSpectraViewProxy((os*)proxyHandle, new CAccelSpectraView.delegate_proxy_type(pNativeTarget));
-        return GetAccelSpectraViewProxy((os*)proxyHandle);
+        os* proxyHandle = (os*)((byte*)d + 4);
+        if (GetAccelSpectraViewProxy(proxyHandle) == null)
+            SetAccelSpectraViewProxy(proxyHandle, new CAccelSpectraView.delegate_proxy_type(pNativeTarget));
+        return GetAccelSpectraViewProxy(proxyHandle);
     }
     internal static unsafe void StripPath(ATL.df* d)
     {
@@ -319,8 +312,8 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeAccelSpectraViewProxy(os* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -415,27 +408,26 @@ internal partial class Module1
     }
     internal static unsafe void OnSpringHangerCellValueNeeded(CSpringHangerView* d, object sender, DataGridViewCellValueEventArgs e)
     {
-        byte flag;
+        bool value;
 
         CSprHanger* hanger = ibe((ow*)d, e);
         if (hanger != null && jkb(hanger) != 0)
         {
-            flag = 0;
+            value = false;
         }
         else
         {
-            flag = 1;
+            value = true;
         }
         // The cell is true when there is no hanger or when jkb() returns 0.
-        e.Value = flag != 0;
+        e.Value = value;
     }
     internal static unsafe CSpringHangerView.delegate_proxy_type GetSpringHangerViewDelegate(msclr.delegate_map.@internal.ox* d, CSpringHangerView* pNativeTarget)
     {
-        msclr.delegate_map.@internal.ox* proxyHandle =
-	(msclr.delegate_map.@internal.ox*)((byte*)d + 4);
-        if (GetSpringHangerViewProxy((oy*)proxyHandle) == null)
-            SetSpringHangerViewProxy((oy*)proxyHandle, new CSpringHangerView.delegate_proxy_type(pNativeTarget));
-        return GetSpringHangerViewProxy((oy*)proxyHandle);
+        oy* proxyHandle = (oy*)((byte*)d + 4);
+        if (GetSpringHangerViewProxy(proxyHandle) == null)
+            SetSpringHangerViewProxy(proxyHandle, new CSpringHangerView.delegate_proxy_type(pNativeTarget));
+        return GetSpringHangerViewProxy(proxyHandle);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CSpringHangerView.delegate_proxy_type GetSpringHangerViewProxyTarget(oy* d)
@@ -461,8 +453,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeSpringHangerViewProxy(oy* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -835,8 +827,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeGridCell(pm* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -863,8 +855,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeValveView(pn* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Diagnostics.DebuggerStepThrough]
@@ -877,11 +869,10 @@ internal partial class Module1
     }
     internal static unsafe CValveView.delegate_proxy_type GetValveViewDelegate(msclr.delegate_map.@internal.po* d, CValveView* pNativeTarget)
     {
-        msclr.delegate_map.@internal.po* proxyHandle = 
-        (msclr.delegate_map.@internal.po*)((byte*)d + 4);
-        if (GetValveViewProxy((pp*)proxyHandle) == null)
-            SetValveViewProxy((pp*)proxyHandle, new CValveView.delegate_proxy_type(pNativeTarget));
-        return GetValveViewProxy((pp*)proxyHandle);
+        pp* proxyHandle = (pp*)((byte*)d + 4);
+        if (GetValveViewProxy(proxyHandle) == null)
+            SetValveViewProxy(proxyHandle, new CValveView.delegate_proxy_type(pNativeTarget));
+        return GetValveViewProxy(proxyHandle);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CValveView.delegate_proxy_type GetValveViewProxyTarget(pp* d)
@@ -907,8 +898,8 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeValveViewProxy(pp* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
