@@ -617,8 +617,8 @@ internal unsafe partial class Module1
     {
         // Creation fails if either the base view or its toolbar cannot be created, and in that
         // case no grid events are subscribed.
-        if (gjn((CDDEWinFormsView*)matView, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) == 0
-            || iuh((CPaneToolBar*)((byte*)matView + 304), (CWnd*)matView, 170u) == 0)
+        if (WinFormsViewCreate((CDDEWinFormsView*)matView, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) == 0
+            || PaneToolBarCreate((CPaneToolBar*)((byte*)matView + 304), (CWnd*)matView, 170u) == 0)
         {
             return 0;
         }

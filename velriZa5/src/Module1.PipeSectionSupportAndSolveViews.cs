@@ -165,7 +165,7 @@ internal partial class Module1
 	{
 		// The handlers are wired only when both the base window and the toolbar were created.
 		// Otherwise the method returns 0 and no events are attached.
-		if (gjn((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) != 0 && iuh((CPaneToolBar*)((long)d + 304L), (CWnd*)d, 170u) != 0)
+		if (WinFormsViewCreate((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) != 0 && PaneToolBarCreate((CPaneToolBar*)((long)d + 304L), (CWnd*)d, 170u) != 0)
 		{
 			nj* delegateMap = (nj*)((long)d + 296L);
 			// Every GetPipeScnViewDelegate call returns the same proxy object, so all grid events go
@@ -847,7 +847,7 @@ internal partial class Module1
 
 	internal unsafe static int CreateSolvePostView(CSolvePostView* d, sbyte* lpszClassName, sbyte* lpszWindowName, uint dwStyle, tagRECT* rect, CWnd* pParentWnd, uint nID, CCreateContext* pContext)
 	{
-		if (gjn((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) == 0)
+		if (WinFormsViewCreate((CDDEWinFormsView*)d, lpszClassName, lpszWindowName, dwStyle, rect, pParentWnd, nID, pContext) == 0)
 		{
 			return 0;
 		}
@@ -885,7 +885,7 @@ internal partial class Module1
 	{
 		// When the toolbar cannot be created the method returns -1. MFC treats this as a failed
 		// OnCreate and aborts window creation.
-		if (iuh((CPaneToolBar*)((long)d + 320L), (CWnd*)d, 139u) != 0)
+		if (PaneToolBarCreate((CPaneToolBar*)((long)d + 320L), (CWnd*)d, 139u) != 0)
 		{
 			return jdq((CView*)d, lpCreateStruct);
 		}

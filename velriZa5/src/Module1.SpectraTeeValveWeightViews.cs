@@ -142,7 +142,7 @@ internal partial class Module1
         // Returns 0 only when the base view creation reports 0 and the toolbar at offset 312 is
         // created with id 0x8A. Any other outcome returns -1, which makes creation fail.
         if (0 == jdq((CView*)d, lpCreateStruct)
-        && iuh((CPaneToolBar*)((byte*)d + 312), (CWnd*)d, 0x8Au) != 0)
+        && PaneToolBarCreate((CPaneToolBar*)((byte*)d + 312), (CWnd*)d, 0x8Au) != 0)
             return 0;
         else
             return -1;

@@ -459,7 +459,7 @@ internal partial class Module1
   
   unsafe internal static int PreTranslateSolvePostMessage(CSolvePostManagedPage *d,tagMSG *pMsg)
   {
-    var grid = fjn(d);
+    var grid = SolvePostPage_GetDataGridView(d);
     if (grid.EditingControl != null)
     {
         var msg = *((uint*)((byte*)pMsg + 4));
@@ -502,7 +502,7 @@ internal partial class Module1
   
   unsafe internal static void OnSolvePostCancel(CSolvePostManagedPage *d)
   {
-    fjn(d).CancelEdit();
+    SolvePostPage_GetDataGridView(d).CancelEdit();
     iov((CPropertyPage *) d);
   }
   
@@ -510,7 +510,7 @@ internal partial class Module1
   {
     // Leaving the page is blocked when the edit cannot be committed. The base check runs only
     // after a commit succeeds.
-    return fjn(d).CommitAndEndEdit() && iou((CDDEPropPage *) d) != 0 ? 1 : 0;
+    return SolvePostPage_GetDataGridView(d).CommitAndEndEdit() && iou((CDDEPropPage *) d) != 0 ? 1 : 0;
   }
 
   unsafe internal static void GetFatAdditionalGridView(CFatAdditionalPage *d,object sender, ref WinFormsExtension.DataGridViewBase gridView)
