@@ -30,9 +30,9 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeSolvePostViewProxy(of* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
         // After Free the slot is zeroed, so later reads see no handle.
-        gch.Free();
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -58,27 +58,21 @@ internal partial class Module1
     }
     internal static unsafe int IsNullOrEmpty(sbyte* str)
     {
-        int v4 = default;
-
         // Returns 1 for a null pointer or an empty string, and 0 otherwise.
-        v4 = (str != null && *str != 0) ? 0 : 1;
-        return v4;
+        return (str != null && *str != 0) ? 0 : 1;
     }
     internal static unsafe int GetBufferCount(CBuffer* d)
     {
-        int v1 = *((int*)d + 3);
-        return v1;
+        return *((int*)d + 3);
     }
     internal static unsafe void* GetBufferCurrent(CBuffer* d)
     {
-        void* v1 = (void*)*((int*)d + 6);
-        return v1;
+        return (void*)*((int*)d + 6);
     }
     internal static unsafe int GetBufferRemaining(CBuffer* d)
     {
         // The remaining count is the int at word 4 minus the current position at word 6.
-        int v2 = *((int*)d + 4) - *((int*)d + 6);
-        return v2;
+        return *((int*)d + 4) - *((int*)d + 6);
     }
     internal static unsafe void SetSpectraNameX(CSpectraData* d, sbyte* value)
     {
@@ -96,11 +90,11 @@ internal partial class Module1
     internal static unsafe DataLib.AccelSpectraViewControl GetAccelSpectraViewControl(CAccelSpectraView* d)
     {
         var controlSite = *(CWinFormsControlSite**)((byte*)d + 260);
-        var control = null as System.Windows.Forms.Control;
+        System.Windows.Forms.Control control = null;
         // Returns null when no control site is attached.
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
 
         return (DataLib.AccelSpectraViewControl)control;
@@ -108,7 +102,7 @@ internal partial class Module1
     internal static unsafe CObject* CreateAccelSpectraView()
     {
         // If the constructor throws, constructed stays false and the raw block is released through
-        // fja. A null allocation returns null without a constructor call.
+        // OperatorDelete. A null allocation returns null without a constructor call.
         bool constructed = false;
         // The size must match the native object layout; this size is 3704 bytes.
         CAccelSpectraView* acc = (CAccelSpectraView*)@new(3704u);
@@ -117,7 +111,7 @@ internal partial class Module1
         {
             if (acc != null)
             {
-                view = hwm(acc);
+                view = ConstructAccelSpectraView(acc);
                 constructed = true;
             }
             else
@@ -130,7 +124,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), acc);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), acc);
             }
         }
         return (CObject*)view;
@@ -141,14 +135,14 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetAccelSpectraViewMessageMap(CAccelSpectraView* d)
     {
-        return hwq();
+        return GetAccelSpectraViewThisMessageMap();
     }
     internal static unsafe int OnCreateAccelSpectraView(CAccelSpectraView* d, tagCREATESTRUCTA* lpCreateStruct)
     {
         // Returns 0 only when the base view creation reports 0 and the toolbar at offset 312 is
         // created with id 0x8A. Any other outcome returns -1, which makes creation fail.
         if (0 == jdq((CView*)d, lpCreateStruct)
-        && iuh((CPaneToolBar*)((byte*)d + 312), (CWnd*)d, 0x8Au) != 0)
+        && PaneToolBarCreate((CPaneToolBar*)((byte*)d + 312), (CWnd*)d, 0x8Au) != 0)
             return 0;
         else
             return -1;
@@ -216,8 +210,8 @@ internal partial class Module1
     {
         *((int*)d + 73) = 0;
         // The first word of the event args is read as the deleted pipeline object.
-        CPLObject* ext = (CPLObject*)*(int*)e;
-        GetAccelSpectraViewControl(d).DeleteSpectrum(ext);
+        CPLObject* deletedObject = (CPLObject*)*(int*)e;
+        GetAccelSpectraViewControl(d).DeleteSpectrum(deletedObject);
         *((int*)d + 73) = 1;
     }
     internal static unsafe void OnAccelCellValueNeeded(CAccelSpectraView* d, object sender, DataLib.GridViewCtrlCellValueEventArgs args)
@@ -253,23 +247,23 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetSpecDlgMessageMap(CSpecDlg* d)
     {
-        return hyu();
+        return GetSpecDlgThisMessageMap();
     }
     internal static unsafe void OnSpecDlgCheck(CSpecDlg* d)
     {
         // Message 0xF0 asks the check box (control 1007) for its state. The state is stored in
-        // word 45 and passed to control 1006 through ilb().
-        int result = SendMessageA(*((HWND__**)ijo((CWnd*)d, 1007) + 8), 0xF0u, 0u, 0);
+        // word 45 and passed to control 1006 through WndEnableWindow().
+        int result = SendMessageA(*((HWND__**)WndGetDlgItem((CWnd*)d, 1007) + 8), 0xF0u, 0u, 0);
         *((int*)d + 45) = result;
-        ilb(ijo((CWnd*)d, 1006), result);
+        WndEnableWindow(WndGetDlgItem((CWnd*)d, 1006), result);
     }
     internal static unsafe AFX_MSGMAP* GetSaveRelPathsDialogMessageMap(CSaveRelPathsDialog* d)
     {
-        return hyz();
+        return GetSaveRelPathsDialogThisMessageMap();
     }
     internal static unsafe void OnSaveRelPathsCheck(CSaveRelPathsDialog* d)
     {
-        *((int*)d + 44) = SendMessageA(*((HWND__**)ijo((CWnd*)d, 1000) + 8), 0xF0u, 0u, 0);
+        *((int*)d + 44) = SendMessageA(*((HWND__**)WndGetDlgItem((CWnd*)d, 1000) + 8), 0xF0u, 0u, 0);
     }
     internal static unsafe void SaveRelPathsDoDataExchange(CSaveRelPathsDialog* d, CDataExchange* pDX)
     {
@@ -282,11 +276,10 @@ internal partial class Module1
     {
         // The proxy handle is 4 bytes into the delegate map. The proxy is created once, on first
         // request, and reused after that.
-        msclr.delegate_map.@internal.oq* proxyHandle =
-			(msclr.delegate_map.@internal.oq*)((byte*)d + 4);
-        if (GetAccelSpectraViewProxy((os*)proxyHandle) == null)
-            SetAccelSpectraViewProxy((os*)proxyHandle, new CAccelSpectraView.delegate_proxy_type(pNativeTarget));
-        return GetAccelSpectraViewProxy((os*)proxyHandle);
+        os* proxyHandle = (os*)((byte*)d + 4);
+        if (GetAccelSpectraViewProxy(proxyHandle) == null)
+            SetAccelSpectraViewProxy(proxyHandle, new CAccelSpectraView.delegate_proxy_type(pNativeTarget));
+        return GetAccelSpectraViewProxy(proxyHandle);
     }
     internal static unsafe void StripPath(ATL.df* d)
     {
@@ -319,8 +312,8 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeAccelSpectraViewProxy(os* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -383,7 +376,7 @@ internal partial class Module1
         {
             if (hanger != null)
             {
-                view = iak(hanger);
+                view = ConstructSpringHangerView(hanger);
                 constructed = true;
             }
             else
@@ -396,7 +389,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), hanger);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), hanger);
             }
         }
         return (CObject*)view;
@@ -407,35 +400,34 @@ internal partial class Module1
     }
     internal static unsafe void InvokeSupportViewBase(ov* d)
     {
-        gcj((CManagedSupportView*)d);
+        DestroyManagedSupportView((CManagedSupportView*)d);
     }
     internal static unsafe void InvokeSupportViewBase(ow* d)
     {
-        gcj((CManagedSupportView*)d);
+        DestroyManagedSupportView((CManagedSupportView*)d);
     }
     internal static unsafe void OnSpringHangerCellValueNeeded(CSpringHangerView* d, object sender, DataGridViewCellValueEventArgs e)
     {
-        byte flag;
+        bool value;
 
         CSprHanger* hanger = ibe((ow*)d, e);
         if (hanger != null && jkb(hanger) != 0)
         {
-            flag = 0;
+            value = false;
         }
         else
         {
-            flag = 1;
+            value = true;
         }
         // The cell is true when there is no hanger or when jkb() returns 0.
-        e.Value = flag != 0;
+        e.Value = value;
     }
     internal static unsafe CSpringHangerView.delegate_proxy_type GetSpringHangerViewDelegate(msclr.delegate_map.@internal.ox* d, CSpringHangerView* pNativeTarget)
     {
-        msclr.delegate_map.@internal.ox* proxyHandle =
-	(msclr.delegate_map.@internal.ox*)((byte*)d + 4);
-        if (GetSpringHangerViewProxy((oy*)proxyHandle) == null)
-            SetSpringHangerViewProxy((oy*)proxyHandle, new CSpringHangerView.delegate_proxy_type(pNativeTarget));
-        return GetSpringHangerViewProxy((oy*)proxyHandle);
+        oy* proxyHandle = (oy*)((byte*)d + 4);
+        if (GetSpringHangerViewProxy(proxyHandle) == null)
+            SetSpringHangerViewProxy(proxyHandle, new CSpringHangerView.delegate_proxy_type(pNativeTarget));
+        return GetSpringHangerViewProxy(proxyHandle);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CSpringHangerView.delegate_proxy_type GetSpringHangerViewProxyTarget(oy* d)
@@ -461,8 +453,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeSpringHangerViewProxy(oy* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -501,7 +493,7 @@ internal partial class Module1
         {
             if (tee != null)
             {
-                view = ibp(tee);
+                view = ConstructTeeView(tee);
                 constructed = true;
             }
             else
@@ -514,7 +506,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), tee);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), tee);
             }
         }
         return (CObject*)view;
@@ -525,7 +517,7 @@ internal partial class Module1
     }
     internal static unsafe void InvokeExtraDataViewBase(pb* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void OnTeeViewUpdate(CTeeView* d, CView* pSender, int lHint, CObject* pHint)
     {
@@ -562,7 +554,7 @@ internal partial class Module1
                     break;
             }
             // The base view handler always runs after the hint-specific steps.
-            haa((CManagedExtraDataView*)d, pSender, lHint, pHint);
+            ManagedExtraDataViewOnUpdate((CManagedExtraDataView*)d, pSender, lHint, pHint);
         }
     }
     internal static unsafe CRuntimeClass* GetTeeViewRuntimeClass(CTeeView* d, object sender)
@@ -579,12 +571,12 @@ internal partial class Module1
     }
     internal static unsafe void AttachTeeView(CTeeView* d)
     {
-        gzy((CManagedExtraDataView*)d);
+        InstallExtraDataViewHandlers((CManagedExtraDataView*)d);
         CWinFormsControlSite* controlSite = *(CWinFormsControlSite**)((byte*)d + 260);
         System.Windows.Forms.Control control = null;
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
         pc* teeView = (pc*)((byte*)d + 328);
         // The cast assumes the hosted control is a TeeViewControl. A null site gives null here,
@@ -592,7 +584,7 @@ internal partial class Module1
         SetTeeView(teeView, ((DataLib.TeeViewControl)control).TeeView);
         // The tee view handle must be set before the base view is given it, because GetTeeView
         // reads it back.
-        gzy((CManagedExtraDataView*)d, (DataLib.ExtraDataView)GetTeeView(teeView));
+        InstallExtraDataViewHandlers((CManagedExtraDataView*)d, (DataLib.ExtraDataView)GetTeeView(teeView));
     }
     internal static unsafe DataLib.ExtraDataView GetTeeExtraDataView(CTeeView* d, CExtraData* pExtraData)
     {
@@ -600,10 +592,10 @@ internal partial class Module1
 
         // Extra data of the class from jkj() is shown in the tee view; anything else goes to the
         // base view.
-        if (ima((CObject*)pExtraData, jkj()) != 0)
+        if (ObjectIsKindOf((CObject*)pExtraData, jkj()) != 0)
             result = GetTeeView((pc*)((byte*)d + 328));
         else
-            result = gzz((CManagedExtraDataView*)d, pExtraData);
+            result = GetExtraDataView((CManagedExtraDataView*)d, pExtraData);
         return result;
     }
     internal static unsafe DataLib.ExtraDataView GetTeeExtraDataView(CTeeView* d)
@@ -612,7 +604,7 @@ internal partial class Module1
         System.Windows.Forms.Control control = null;
         if (controlSite != null)
         {
-            control = fin(controlSite);
+            control = GetSiteControl(controlSite);
         }
         DataLib.ExtraDataView result;
 
@@ -621,7 +613,7 @@ internal partial class Module1
         if (((DataLib.TeeViewControl)control).SelectedPageIndex == 1)
             result = GetTeeView((pc*)((byte*)d + 328));
         else
-            result = gzz((CManagedExtraDataView*)d);
+            result = GetExtraDataView((CManagedExtraDataView*)d);
         return result;
     }
     internal static unsafe void OnTeeCellValueNeeded(CTeeView* d, object sender, DataGridViewCellValueEventArgs e)
@@ -754,7 +746,7 @@ internal partial class Module1
         {
             if (valve != null)
             {
-                view = idg(valve);
+                view = ConstructValveView(valve);
                 constructed = true;
             }
             else
@@ -767,7 +759,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&fja), valve);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)(&OperatorDelete), valve);
             }
         }
         return (CObject*)view;
@@ -778,7 +770,7 @@ internal partial class Module1
     }
     internal static unsafe AFX_MSGMAP* GetValveViewMessageMap(CValveView* d)
     {
-        return ide();
+        return GetValveViewThisMessageMap();
     }
     internal static unsafe void SetValveWrapperObject(CValveView.CValveWrapper* d, int tag)
     {
@@ -786,7 +778,7 @@ internal partial class Module1
         *((int*)d + 1) = tag;
         // Keeps exactly one of the two slots filled. Slot 1 holds the tag when it is of the
         // runtime class from ing(); otherwise slot 0 holds it. A zero tag clears both slots.
-        if (tag != 0 && ima((CObject*)*((int*)d + 1), ing()) != 0)
+        if (tag != 0 && ObjectIsKindOf((CObject*)*((int*)d + 1), ing()) != 0)
             *((int*)d) = 0;
         else
             *((int*)d + 1) = 0;
@@ -803,12 +795,12 @@ internal partial class Module1
     {
         // Only extra data of the class from jcd() is valve data; other types are skipped on both
         // add and delete.
-        if (ima((CObject*)pData, jcd()) != 0)
+        if (ObjectIsKindOf((CObject*)pData, jcd()) != 0)
             GetValveViewTarget((pn*)((byte*)d + 3696)).AddRow(pData);
     }
     internal static unsafe void OnValveDeleted(CValveView* d, CNode* sender, CExtraData* pData)
     {
-        if (ima((CObject*)pData, jcd()) != 0)
+        if (ObjectIsKindOf((CObject*)pData, jcd()) != 0)
             GetValveViewTarget((pn*)((byte*)d + 3696)).DeleteRowWithTag(pData);
     }
     internal static unsafe CValveDescriptor* InitValveDescriptor(CValveDescriptor* d)
@@ -835,8 +827,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeGridCell(pm* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -863,8 +855,8 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static unsafe void FreeValveView(pn* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Diagnostics.DebuggerStepThrough]
@@ -877,11 +869,10 @@ internal partial class Module1
     }
     internal static unsafe CValveView.delegate_proxy_type GetValveViewDelegate(msclr.delegate_map.@internal.po* d, CValveView* pNativeTarget)
     {
-        msclr.delegate_map.@internal.po* proxyHandle = 
-        (msclr.delegate_map.@internal.po*)((byte*)d + 4);
-        if (GetValveViewProxy((pp*)proxyHandle) == null)
-            SetValveViewProxy((pp*)proxyHandle, new CValveView.delegate_proxy_type(pNativeTarget));
-        return GetValveViewProxy((pp*)proxyHandle);
+        pp* proxyHandle = (pp*)((byte*)d + 4);
+        if (GetValveViewProxy(proxyHandle) == null)
+            SetValveViewProxy(proxyHandle, new CValveView.delegate_proxy_type(pNativeTarget));
+        return GetValveViewProxy(proxyHandle);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CValveView.delegate_proxy_type GetValveViewProxyTarget(pp* d)
@@ -907,8 +898,8 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe void FreeValveViewProxy(pp* d)
     {
-        GCHandle gch = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
-        gch.Free();
+        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)d));
+        handle.Free();
         *(int*)d = 0;
     }
     [System.Security.SecuritySafeCritical]
@@ -955,11 +946,11 @@ internal partial class Module1
     }
     internal static unsafe void InvokeExtraDataViewBase(CWeightView* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void InvokeExtraDataViewBase(pr* d)
     {
-        gck((CManagedExtraDataView*)d);
+        DestroyManagedExtraDataView((CManagedExtraDataView*)d);
     }
     internal static unsafe void OnWeightCellValueNeeded(CWeightView* d, object sender, DataGridViewCellValueEventArgs e)
     {
@@ -978,7 +969,7 @@ internal partial class Module1
                     e.Value = *(double*)((byte*)weight + 8 * (e.ColumnIndex - 2) + 112);
                     break;
                 default:
-                    hao((CManagedExtraDataView*)d, sender, e);
+                    ManagedExtraDataViewOnCellValueNeeded((CManagedExtraDataView*)d, sender, e);
                     break;
             }
         }
