@@ -306,7 +306,7 @@ public class OperModeSolvePostTests
             host.Commands[IDM.IDC_EDIT_INSERT_ROW_BELOW](IDM.IDC_EDIT_INSERT_ROW_BELOW);
             Assert.Equal((3, 3), (host.Control.LoadCaseCount, host.Cases.Count));
             Assert.Equal("OCC", cases[0, 1].FormattedValue);
-            // GridView2 fills the inserted row: each value the host gives is pushed back to it.
+            // FillOnInsertGridView fills the inserted row: each value the host gives is pushed back to it.
             Assert.Contains("LC pushed 1 9 new", host.Events);
             GridView.ConfirmDeletingRow = false;
             host.Commands[IDM.IDC_EDIT_DELETE_ROW](IDM.IDC_EDIT_DELETE_ROW);

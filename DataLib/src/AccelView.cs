@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace DataLib
 {
-    partial class AccelView : GridView2
+    partial class AccelView : FillOnInsertGridView
     {
         /// <summary>
         /// The name and three multiplier columns come from InitializeComponent.

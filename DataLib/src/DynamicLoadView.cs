@@ -5,7 +5,7 @@ using WinFormsExtension;
 
 namespace DataLib
 {
-    internal partial class DynamicLoadView : GridView2
+    internal partial class DynamicLoadView : FillOnInsertGridView
     {
         #region Ctors
 

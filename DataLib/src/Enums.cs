@@ -67,6 +67,3 @@ namespace DataLib
 
 	public enum EditCommands : uint { ID_EDIT_PASTE = IDM.IDC_EDIT_PASTE }
 }
-
-// GridView2.cs imports this namespace; nothing in it is used.
-namespace NumberExtension { }

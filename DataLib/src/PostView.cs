@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DataLib
 {
-	internal class PostView : GridView2
+	internal class PostView : FillOnInsertGridView
 	{
 		public PostView()
 		{

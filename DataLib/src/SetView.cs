@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace DataLib
 {
 	[Localizable(true)]
-	internal class SetView : GridView2
+	internal class SetView : FillOnInsertGridView
 	{
 		public SetView()
 		{

@@ -4,7 +4,7 @@ using WinFormsExtension;
 
 namespace DataLib
 {
-    internal class SolveGridView : GridView2
+    internal class SolveGridView : FillOnInsertGridView
     {
         public SolveGridView()
         {

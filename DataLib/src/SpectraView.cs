@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DataLib
 {
-    internal class SpectraView : GridView2
+    internal class SpectraView : FillOnInsertGridView
     {
         public SpectraView() {
             InitializeComponent();

@@ -1,10 +1,8 @@
 using System.Windows.Forms;
-using System.Drawing.Printing;
-using NumberExtension;
 
 namespace DataLib
 {
-    internal class GridView2 : GridView
+    internal class FillOnInsertGridView : GridView
     {
         public override int InsertRow(bool belowCurrent)
         {
@@ -14,10 +12,10 @@ namespace DataLib
             {
                 // Each column's value is read for the new row and pushed back, filling the row in
                 // one pass.
-                for (int j = 0; j < base.ColumnCount; j++)
+                for (int j = 0; j < ColumnCount; j++)
                 {
                     DataGridViewCellValueEventArgs e = new DataGridViewCellValueEventArgs(j, index);
-                    this.OnCellValueNeeded(e);
+                    OnCellValueNeeded(e);
                     // A null value pushes nothing, leaving that cell at its default.
                     if (e.Value != null) OnCellValuePushed(e);
                 }
