@@ -1,28 +1,7 @@
-using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace DataLib
 {
-	/// <summary>
-	/// DiagramEdit with a third value column (a curve of two values over the first).
-	/// </summary>
-	internal class DiagramEdit3 : DiagramEdit
-	{
-		public DiagramEdit3()
-		{
-			Columns.Add(new GridViewReal32Column { Name = "columnZ" });
-		}
-
-		[Browsable(true)]
-		[EditorBrowsable(EditorBrowsableState.Advanced)]
-		public string ColumnZHeaderText
-		{
-			get { return Columns[2].HeaderText; }
-			set { Columns[2].HeaderText = value; }
-		}
-	}
-
 	/// <summary>
 	/// Context menu of a diagram grid whose rows are whole diagrams: add, delete and edit, handled
 	/// by the owner. Attach puts it on a grid in place of the grid's own menu.
