@@ -937,7 +937,7 @@ namespace DataLib
 
         #region TabPage events
 
-        private void OnTabPageDeselcting(object sender, TabControlCancelEventArgs e)
+        private void OnTabPageDeselecting(object sender, TabControlCancelEventArgs e)
         {
             // Switching tabs is blocked while the last validation failed, so the bad value cannot
             // be left behind.
@@ -1235,7 +1235,7 @@ namespace DataLib
             this._tabControl.Controls.Add(tabAccel);
             this._tabControl.Name = "_tabControl";
             this._tabControl.SelectedIndex = 0;
-            this._tabControl.Deselecting += new System.Windows.Forms.TabControlCancelEventHandler(this.OnTabPageDeselcting);
+            this._tabControl.Deselecting += new System.Windows.Forms.TabControlCancelEventHandler(this.OnTabPageDeselecting);
             this._tabControl.Selected += new System.Windows.Forms.TabControlEventHandler(this.OnTabPageSelected);
             // 
             // checkBoxRelativePaths

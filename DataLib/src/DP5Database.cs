@@ -123,8 +123,8 @@ namespace DataLib
 			// Only the schema of each table is loaded here. The rows are loaded lazily by
 			// GetTable.
 			var schema = Connection.GetSchema(OleDbMetaDataCollectionNames.Tables);
-            var selectCommmand = new OleDbCommand { Connection = Connection };
-			var da = new OleDbDataAdapter { SelectCommand = selectCommmand };
+            var selectCommand = new OleDbCommand { Connection = Connection };
+			var da = new OleDbDataAdapter { SelectCommand = selectCommand };
 			DataSet = new DataSet();
 			foreach (DataRow row in schema.Rows)
 			{

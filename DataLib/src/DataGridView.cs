@@ -152,7 +152,7 @@ namespace DataLib
 				return;
 			}
 
-			// Cancels the pending reset from HederMenu_Closed so that the check below still sees
+			// Cancels the pending reset from HeaderMenu_Closed so that the check below still sees
 			// the column of the menu that just closed.
 			if (_timer != null)
 			{
@@ -184,8 +184,8 @@ namespace DataLib
 			HeaderMenuStrip menuStrip = new HeaderMenuStrip(IsNumericColumn(_clickedCol));
 			menuStrip.ItemClicked += HeaderMenu_ItemClicked;
 			menuStrip.OkClicked += HeaderMenu_OkClicked;
-			menuStrip.CancelClicked += HederMenu_CancelClicked;
-			menuStrip.Closed += HederMenu_Closed;
+			menuStrip.CancelClicked += HeaderMenu_CancelClicked;
+			menuStrip.Closed += HeaderMenu_Closed;
 			menuStrip.ClearFilterEnabled = ColumnHasFilter(_clickedCol);
 			// Deduplicates values across both passes. Values on the visible grid rows are added
 			// checked. Values only in rows hidden by this column's own filter are added unchecked.
@@ -220,7 +220,7 @@ namespace DataLib
 			menuStrip.Show(clientAreaUpperLeft);
 		}
 
-		private void HederMenu_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+		private void HeaderMenu_Closed(object sender, ToolStripDropDownClosedEventArgs e)
 		{
 			if (_clickedCol < 0)
 				return;
@@ -237,7 +237,7 @@ namespace DataLib
 			_timer = null;
 		}
 
-		private void HederMenu_CancelClicked(object sender)
+		private void HeaderMenu_CancelClicked(object sender)
 		{
 			_clickedCol = -1;
 		}

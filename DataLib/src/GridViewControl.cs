@@ -17,8 +17,8 @@ namespace DataLib
 		/// Reflected once per type: SplitContainer keeps these ratios in non-public fields, so the
 		/// helpers below read and write them directly.
 		/// </summary>
-		private static readonly FieldInfo _splitConteinerRatioHeight;
-		private static readonly FieldInfo _splitConteinerRatioWidth;
+		private static readonly FieldInfo _splitContainerRatioHeight;
+		private static readonly FieldInfo _splitContainerRatioWidth;
 		/// <summary>
 		/// Derived handlers check this flag to ignore grid events raised while rows are being
 		/// rebuilt programmatically.
@@ -31,17 +31,17 @@ namespace DataLib
 			// GetField returns null if the field name is absent, and the helpers then throw on
 			// first use rather than here. Mono keeps one ratio (size / SplitterDistance along the
 			// container's orientation) in fixed_none_ratio, which serves for both.
-			_splitConteinerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance)
+			_splitContainerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance)
 				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
-			_splitConteinerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance)
+			_splitContainerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance)
 				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
 		}
 
 		protected GridViewControl() : base() => ProcessEvents = false;
-		protected static double GetSplitContainerRatioHeight(SplitContainer splitContainer) => (double)_splitConteinerRatioHeight.GetValue(splitContainer);
-		protected static void SetSplitContainerRatioHeight(SplitContainer splitContainer, double ratio) => _splitConteinerRatioHeight.SetValue(splitContainer, ratio);
-		protected static double GetSplitContainerRatioWidth(SplitContainer splitContainer) => (double)_splitConteinerRatioWidth.GetValue(splitContainer);
-		protected static void SetSplitContainerRatioWidth(SplitContainer splitContainer, double ratio) => _splitConteinerRatioWidth.SetValue(splitContainer, ratio);
+		protected static double GetSplitContainerRatioHeight(SplitContainer splitContainer) => (double)_splitContainerRatioHeight.GetValue(splitContainer);
+		protected static void SetSplitContainerRatioHeight(SplitContainer splitContainer, double ratio) => _splitContainerRatioHeight.SetValue(splitContainer, ratio);
+		protected static double GetSplitContainerRatioWidth(SplitContainer splitContainer) => (double)_splitContainerRatioWidth.GetValue(splitContainer);
+		protected static void SetSplitContainerRatioWidth(SplitContainer splitContainer, double ratio) => _splitContainerRatioWidth.SetValue(splitContainer, ratio);
 
 		public event EventHandler ValidatingFailed;
 		public event EventHandler EditFind;

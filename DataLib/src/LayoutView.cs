@@ -126,7 +126,7 @@ namespace DataLib
             if (r.Tag == null)
                 e.Height = r.GetBandThickness();
             else {
-                e.Height = CalcRowHeigth(r);
+                e.Height = CalcRowHeight(r);
                 InRowHeightInfoNeeded = true;
                 r.SetBandThickness(e.Height);
                 InRowHeightInfoNeeded = false;
@@ -141,7 +141,7 @@ namespace DataLib
         /// a template height of 22 give 66. An empty sequence gives 0. Comment rows are sized to
         /// the measured text plus padding plus 2, and never fall below the template height.
         /// </summary>
-        private int CalcRowHeigth(DataGridViewRow row)
+        private int CalcRowHeight(DataGridViewRow row)
         {
             if (!(row is LayoutViewCommentRow)) {
                 if (!(row.Cells[ColumnIndexExtraData].Value is IEnumerable<ExtraDataInfo> v)) return RowTemplate.Height;
@@ -551,7 +551,7 @@ namespace DataLib
             int rowIndex = InsertRow(true);
             if (rowIndex < 0) { InsertCommentRow = false; return; }
             DataGridViewRow r = Rows[rowIndex];
-            r.SetBandThickness(CalcRowHeigth(r));
+            r.SetBandThickness(CalcRowHeight(r));
         }
         /// <summary>
         /// For the extra-data cell, the value passed on is the index of the sub-line under the
@@ -753,7 +753,7 @@ namespace DataLib
                 using var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
                 if (dlg.ShowDialog(this) == DialogResult.Cancel) return;
                 ValuePushed.Invoke(this, new GridViewCtrlCellValueEventArgs(e.RowIndex, e.ColumnIndex) { Value = dlg.CommentText });
-                row.SetBandThickness(CalcRowHeigth(row));
+                row.SetBandThickness(CalcRowHeight(row));
             }
             else {
                 // Editing the size always uses the defined size, so the display mode switches back
@@ -766,7 +766,7 @@ namespace DataLib
                 BeginEditCell.Invoke(this, args);
                 // The extra-data entries may change in the handler, so the row height is
                 // calculated again.
-                if (e.ColumnIndex == ColumnIndexExtraData) row.SetBandThickness(CalcRowHeigth(row));
+                if (e.ColumnIndex == ColumnIndexExtraData) row.SetBandThickness(CalcRowHeight(row));
                 e.Cancel = args.Cancel;
             }
         }
