@@ -132,7 +132,7 @@ public class LayoutViewTests
             view.CurrentCell = view[LayoutView.ColumnIndexNode, 1];
             bool refuse = true;
             view.RowVerifying += (s, e) => e.Cancel = refuse;
-            ((ToolStripMenuItem)typeof(LayoutView).GetField("_itemInsert\u0421omment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
+            ((ToolStripMenuItem)typeof(LayoutView).GetField("_itemInsertComment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick();
             refuse = false;
             Assert.Equal(2, view.InsertRow(true));
             Assert.Equal(new[] { 3, 4 }, view.CommentRows.Select(r => r.Index));

@@ -50,7 +50,7 @@ namespace DataLib
         public EventHandler AfterDeleteRows;
 
         private ToolStripMenuItem _itemShowInColumn;
-        private ToolStripMenuItem _itemInsertСomment;
+        private ToolStripMenuItem _itemInsertComment;
         private DataGridViewCheckBoxColumn _colSBP;
         private System.Windows.Forms.DataGridViewTextBoxColumn _colNode;
         private WinFormsExtension.DataGridViewTextBoxColumn _colElement;
@@ -507,7 +507,7 @@ namespace DataLib
             ContextMenuItemsNeeded.Invoke(this, args);
             if (args.Cancel) { e.Cancel = true; return; }
 
-            if (args.InsertCommentItem) ContextMenuStrip.Insert(ItemAddRowName, _itemInsertСomment, true);
+            if (args.InsertCommentItem) ContextMenuStrip.Insert(ItemAddRowName, _itemInsertComment, true);
             switch (p.X) {
                 case ColumnIndexNode:
                     AddPropertiesItem();
@@ -529,7 +529,7 @@ namespace DataLib
         {
             RemovePropertiesItem();
             ContextMenuStrip.Items.Remove(_itemShowInColumn);
-            ContextMenuStrip.Items.Remove(_itemInsertСomment);
+            ContextMenuStrip.Items.Remove(_itemInsertComment);
             ContextMenuStrip.Items.Remove(_toolStripSeparator1);
             ContextMenuStrip.Items.Remove(_itemAdditional);
             // The show-element item is put back after it was removed for a comment row. When added
@@ -1098,7 +1098,7 @@ namespace DataLib
             _colLoadGroup = new WinFormsExtension.DataGridViewTextBoxColumn();
             _colComment = new WinFormsExtension.DataGridViewTextBoxColumn();
             _itemShowElement = new System.Windows.Forms.ToolStripMenuItem();
-            _itemInsertСomment = new System.Windows.Forms.ToolStripMenuItem();
+            _itemInsertComment = new System.Windows.Forms.ToolStripMenuItem();
             _itemAdditional = new System.Windows.Forms.ToolStripMenuItem();
             _toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
@@ -1110,11 +1110,11 @@ namespace DataLib
             this._itemShowElement.Name = "_itemShowElement";
             this._itemShowElement.Click += new System.EventHandler(this.OnShowElementClick);
             // 
-            // _itemInsertСomment
+            // _itemInsertComment
             // 
-            resources.ApplyResources(this._itemInsertСomment, "_itemInsertСomment");
-            this._itemInsertСomment.Name = "_itemInsertСomment";
-            this._itemInsertСomment.Click += new System.EventHandler(this.OnInsertCommentClick);
+            resources.ApplyResources(this._itemInsertComment, "_itemInsertComment");
+            this._itemInsertComment.Name = "_itemInsertComment";
+            this._itemInsertComment.Click += new System.EventHandler(this.OnInsertCommentClick);
             // 
             // _itemShowInColumn
             // 
