@@ -342,14 +342,14 @@ namespace DataLib
 
         private void OnDragDrop(object sender, DragEventArgs e)
         {
-            var gV = sender as GridView;
+            var gridView = sender as GridView;
             // ReSharper disable once PossibleNullReferenceException
-            if (false == gV.CellAddressFromPoint(new Point(e.X, e.Y), out var cellAddress, true)) return;
+            if (false == gridView.CellAddressFromPoint(new Point(e.X, e.Y), out var cellAddress, true)) return;
 
             var text = (string) e.Data.GetData(DataFormats.UnicodeText);
             var args = new GridViewCtrlDragDropEventArgs(GetDragDropTargetId(sender, cellAddress), text);
             // The target grid gets focus before the host handles the drop.
-            gV.Focus();
+            gridView.Focus();
             if (sender == _accelFilesView)
                 AccelDragDropEvent.Invoke(this, args);
             else
@@ -521,10 +521,10 @@ namespace DataLib
 
         protected override int GetRowTag(object view, int rowIndex)
         {
-            var ptr = GetSpectrumId(view);
+            var spectrumId = GetSpectrumId(view);
             // Curve grids use their curve index 0 to 2 as the tag, and the files grid uses the row
             // index.
-            return (-1 < ptr) ? ptr : (view == _accelFilesView) ? rowIndex : base.GetRowTag(view, rowIndex);
+            return (-1 < spectrumId) ? spectrumId : (view == _accelFilesView) ? rowIndex : base.GetRowTag(view, rowIndex);
         }
 
         private void OnCellValuePushed(object sender, DataGridViewCellValueEventArgs e)
@@ -669,10 +669,10 @@ namespace DataLib
                 }
             }
 
-            var gV = sender as GridView;
+            var gridView = sender as GridView;
             // ReSharper disable once PossibleNullReferenceException
-            if (!(args?.Cancel ?? false) || gV.PasteMode) return;
-            OnValidatingFailed(gV, args.ColumnIndex, e.RowIndex, true);
+            if (!(args?.Cancel ?? false) || gridView.PasteMode) return;
+            OnValidatingFailed(gridView, args.ColumnIndex, e.RowIndex, true);
             e.Cancel = _validatingCanceled = true;
         }
 
@@ -681,16 +681,16 @@ namespace DataLib
             _validatingCanceled = false;
             if (!ProcessEvents) return;
 
-            var gV = sender as GridView;
+            var gridView = sender as GridView;
             // The new row has no data to validate.
-            if (e.RowIndex == gV.NewRowIndex) return;
+            if (e.RowIndex == gridView.NewRowIndex) return;
 
-            var args = new GridViewCtrlRowEventArgs(GetSpectrumId(sender), gV.Rows[e.RowIndex]);
+            var args = new GridViewCtrlRowEventArgs(GetSpectrumId(sender), gridView.Rows[e.RowIndex]);
             SpectrumDataRowValidating.Invoke(this, args);
             if (!args.Cancel) return;
 
             // reset the new value
-            OnValidatingFailed(gV, args.ColumnIndex, args.RowIndex, true);
+            OnValidatingFailed(gridView, args.ColumnIndex, args.RowIndex, true);
             _validatingCanceled = e.Cancel = true;
         }
 
@@ -807,8 +807,7 @@ namespace DataLib
 
             // Creating the parent rows first means the pushed path has a set and an accelerogram
             // to go to.
-            var cel = new DataGridViewCellCancelEventArgs(e.ColumnIndex, e.RowIndex);
-            OnCellBeginEdit(null, cel);
+            OnCellBeginEdit(null, new DataGridViewCellCancelEventArgs(e.ColumnIndex, e.RowIndex));
             // If the relative form is unavailable (an empty result) or the box is unchecked, the
             // dialog's absolute path is stored.
             var path = _checkBoxRelativePaths.Checked ? NativeMethods.PathFullOrRelative(ofd.FileName, true) : string.Empty;
@@ -861,10 +860,10 @@ namespace DataLib
 
         private int GetDragDropTargetId(object sender, Point cellAddress)
         {
-            var ptr = GetSpectrumId(sender);
+            var spectrumId = GetSpectrumId(sender);
             // The drop target is the curve index for curve grids and the row index in the files
             // grid.
-            return -1 < ptr ? ptr : cellAddress.Y;
+            return -1 < spectrumId ? spectrumId : cellAddress.Y;
         }
 
         #endregion
@@ -881,13 +880,13 @@ namespace DataLib
         protected override void RowOperationUIHandler(uint cmdid, ICommandUI cmdui)
         {
             // Row commands are off in the fixed files grid and while a cell is being edited.
-            cmdui.Enabled = (ActiveView != _accelFilesView) && !((DataGridView) ActiveView).IsCurrentCellInEditMode;
+            cmdui.Enabled = (ActiveView != _accelFilesView) && !ActiveView.IsCurrentCellInEditMode;
         }
 
         protected override void EditOperationHandler(uint cmdid)
         {
             // if last user row of spectrum set is being edited, always add a new row to either grid:
-            if (!((DataGridView) ActiveView).IsCurrentCellInEditMode &&
+            if (!ActiveView.IsCurrentCellInEditMode &&
                 (ActiveView != _spectraSetView) && (ActiveView != _accelSetView))
             {
                 // Paste and the other edit commands in a child grid first create any missing

@@ -60,7 +60,7 @@ namespace DataLib
 			{
 				view.CurrentCell = view.Rows[rowIndex].Cells[columnIndex];
 				view.Select();
-				if (beginEdit) view.BeginEdit(true);
+				view.BeginEdit(true);
 			}
 		}
 
@@ -83,9 +83,9 @@ namespace DataLib
 					view.CellEndEdit += OnGridViewEndEdit;
 					break;
 				default:
-					foreach (Control control1 in control.Controls)
+					foreach (Control child in control.Controls)
 					{
-						WireDataGridViewEvents(control1);
+						WireDataGridViewEvents(child);
 					}
 					break;
 			}
@@ -152,8 +152,7 @@ namespace DataLib
 		{
 			try
 			{
-				var floatValue = float.Parse(value);
-				args.Value = floatValue;
+				args.Value = float.Parse(value);
 			}
 			catch (FormatException)
 			{
@@ -198,9 +197,9 @@ namespace DataLib
 		/// The new-row placeholder and rows without a tag both yield 0.
 		/// </summary>
 		protected int GetRowTag(DataGridViewRow row) => row.IsNewRow ? 0 : ((int?)row.Tag).GetValueOrDefault();
-		protected virtual int GetRowTag(object obj, int rowIndex)
+		protected virtual int GetRowTag(object view, int rowIndex)
 		{
-			var gridView = obj as GridView;
+			var gridView = view as GridView;
 			return gridView.NewRowIndex == rowIndex ? 0 : ((int?)gridView.Rows[rowIndex].Tag).GetValueOrDefault();
 		}
 		protected int GetCurrentRowTag(GridView gridView) =>
