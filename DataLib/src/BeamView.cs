@@ -59,7 +59,7 @@ namespace DataLib
 			this.Enabled = true;
 
 			this.Select();
-			this.InvalidateCell((DataGridViewCell)this[e.ColumnIndex, e.RowIndex]);
+			this.InvalidateCell(this[e.ColumnIndex, e.RowIndex]);
 			// Cancelling stops the text box from opening, so material changes come only through
 			// the raised event.
 			e.Cancel = true;

@@ -384,7 +384,7 @@ namespace DataLib
 						}
 					// The Between dialog keeps its own label text from resources.
 					if (dlg == null)
-						dlg = new FilterDialog {Label1 = col.Name + ' ' + ResourceManager.GetString((string)e.ClickedItem.Name)};
+						dlg = new FilterDialog {Label1 = col.Name + ' ' + ResourceManager.GetString(e.ClickedItem.Name)};
 					// If DataView rejects the expression, the previous filter is restored and the
 					// same dialog reopens with its typed text. Cancel keeps the previous filter.
 					while (true)

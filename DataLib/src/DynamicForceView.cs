@@ -197,7 +197,7 @@ namespace DataLib
             // Assignment inside the test: cancels validation and shows the message only when a
             // rule failed.
             if ((e.Cancel = message != null))
-                WinFormsExtension.MessageBox.Show(string.Format(message, entry), (IWin32Window)null);
+                WinFormsExtension.MessageBox.Show(string.Format(message, entry), null);
             else base.OnCellValidating(e);
         }
 

@@ -697,7 +697,7 @@ namespace DataLib
             const int WM_KEYDOWN = 0x100;
             var key = (Keys)(int)m.WParam;
             if (CurrentCellAddress.X != ColumnIndexElement || m.Msg != WM_KEYDOWN || key < Keys.A || key > Keys.Z) _lastChar = '\0';
-            else _lastChar = (char)((int)'A' + (int)key - 'A');
+            else _lastChar = (char)key;
             return base.ProcessKeyEventArgs(ref m);
         }
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
@@ -1162,7 +1162,7 @@ namespace DataLib
             // 
             this._colX.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colX.FillWeight = 8.5f;
-            this._colX.DefaultValue = new double?(0.0);
+            this._colX.DefaultValue = 0.0;
             resources.ApplyResources(this._colX, "_colX");
             this._colX.Name = "_colX";
             // 
@@ -1170,7 +1170,7 @@ namespace DataLib
             // 
             this._colY.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colY.FillWeight = 8.5f;
-            this._colY.DefaultValue = new double?(0.0);
+            this._colY.DefaultValue = 0.0;
             resources.ApplyResources(this._colY, "_colY");
             this._colY.Name = "_colY";
             // 
@@ -1178,7 +1178,7 @@ namespace DataLib
             // 
             this._colZ.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colZ.FillWeight = 8.5f;
-            this._colZ.DefaultValue = new double?(0.0);
+            this._colZ.DefaultValue = 0.0;
             resources.ApplyResources(this._colZ, "_colZ");
             this._colZ.Name = "_colZ";
             // 

@@ -131,8 +131,8 @@ public class LoadGroupViewGeneral : GridView
 	{
 		// Tau is shown when the style has any of the PNAE_HT, RD or EN flags set; Ko is shown only
 		// for exactly PNAE_2022.
-		this.Columns[ColumnTau].Visible = ((int)(OperModeViewStyle.PNAE_HT | OperModeViewStyle.RD |
-						   OperModeViewStyle.EN) & (int)e.OperModeViewStyle) != 0;
+		this.Columns[ColumnTau].Visible = ((OperModeViewStyle.PNAE_HT | OperModeViewStyle.RD |
+						   OperModeViewStyle.EN) & e.OperModeViewStyle) != 0;
 		this.Columns[ColumnKo].Visible = OperModeViewStyle.PNAE_2022 == e.OperModeViewStyle;
 	}
 
@@ -226,7 +226,7 @@ public class LoadGroupViewGeneral : GridView
 			else if (!String.IsNullOrEmpty(s))
 				e.Value = (float)ParseDouble(s);
 			else
-				e.Value = (float)-1;
+				e.Value = -1f;
 		}
 	}
 }
