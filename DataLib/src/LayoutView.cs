@@ -496,9 +496,8 @@ namespace DataLib
         /// </summary>
         protected override void OnContextMenuOpening(object sender, CancelEventArgs e)
         {
-            Point p;
             // The menu is cancelled when the mouse-down point is not over a cell.
-            if (!CellAddressFromPoint(PointMouseDown, out p, false)) { e.Cancel = true; return; }
+            if (!CellAddressFromPoint(PointMouseDown, out Point p, false)) { e.Cancel = true; return; }
             if (IsCommentRow(p.Y)) {
                 ContextMenuStrip.Items.Remove(_itemShowElement);
                 return;
@@ -538,10 +537,8 @@ namespace DataLib
         }
         private void OnShowElementClick(object sender, EventArgs e)
         {
-            Point cell;
-            CellAddressFromPoint(PointMouseDown, out cell, false);
-            GridViewCtrlCellValueEventArgs args = new GridViewCtrlCellValueEventArgs(cell.Y);
-            ShowElement.Invoke(this, args);
+            CellAddressFromPoint(PointMouseDown, out Point cell, false);
+            ShowElement.Invoke(this, new GridViewCtrlCellValueEventArgs(cell.Y));
         }
         private void OnInsertCommentClick(object sender, EventArgs e)
         {
@@ -568,8 +565,7 @@ namespace DataLib
         }
         private void OnShowInColumnClick(object sender, EventArgs e)
         {
-            Point cell;
-            CellAddressFromPoint(PointMouseDown, out cell, false);
+            CellAddressFromPoint(PointMouseDown, out Point cell, false);
             var args = new GridViewCtrlCellValueEventArgs(cell.Y, cell.X);
             ShowInColumn.Invoke(this, args);
             if (!args.Cancel) Refresh();
@@ -732,10 +728,10 @@ namespace DataLib
             if (0 < SelectedRowCount && (keys & Keys.Alt) != Keys.Alt &&
                 (keys & (Keys.Shift | Keys.Control)) != 0 && e.Button == MouseButtons.Left) {
                 var p = ConvertCellToGridCoord(-1, e.RowIndex, e.X, e.Y);
-                var me = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
-                var e2 = new DataGridViewCellMouseEventArgs(-1, e.RowIndex, e.X, e.Y, me);
-                base.OnCellMouseDown(e2);
-                base.OnCellMouseUp(e2);
+                var mouseArgs = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
+                var headerArgs = new DataGridViewCellMouseEventArgs(-1, e.RowIndex, e.X, e.Y, mouseArgs);
+                base.OnCellMouseDown(headerArgs);
+                base.OnCellMouseUp(headerArgs);
                 if(-1 < e.ColumnIndex && -1 < e.RowIndex) SetCurrentCellAddressCore(e.ColumnIndex, e.RowIndex, false, false, true);
             }
             else base.OnCellMouseDown(e);
@@ -858,7 +854,7 @@ namespace DataLib
         {
             // The comment is stored in the node column, so the cell text is cleared there to keep
             // it from being drawn twice.
-            if (IsCommentRow(e.RowIndex) && e.ColumnIndex == 0)
+            if (IsCommentRow(e.RowIndex) && e.ColumnIndex == ColumnIndexNode)
                 e.Value = null;
             else if (ColumnIndexSize == e.ColumnIndex && e.Value is double)
             {
@@ -920,8 +916,7 @@ namespace DataLib
                     try {
                         // Values out of the int range raise OverflowException and are refused as
                         // well.
-                        int safetyClass = int.Parse(value);
-                        args.Value = safetyClass;
+                        args.Value = int.Parse(value);
                     }
                     catch (Exception ex) when (ex is FormatException || ex is OverflowException) {
                         args.Name = string.Format(Resources.InvalidExpression, value);
@@ -1019,8 +1014,7 @@ namespace DataLib
         protected override void OnDragDrop(DragEventArgs e)
         {
             var files = (string[])e.Data.GetData(DataFormats.FileDrop);
-            var args = new GridViewCtrlDragDropEventArgs(0, files[0]);
-            DragDrop_.Invoke(this, args);
+            DragDrop_.Invoke(this, new GridViewCtrlDragDropEventArgs(0, files[0]));
         }
         private void OnMenuItemAdditionalClick(object sender, EventArgs e)
         {
@@ -1073,9 +1067,9 @@ namespace DataLib
         /// </summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
-            bool flag = EditingControl != null;
+            bool wasEditing = EditingControl != null;
             if (!base.ProcessDialogKey(keyData)) return false;
-            if (!flag || (keyData & Keys.KeyCode) != Keys.Return || EditingControl != null) return true;
+            if (!wasEditing || (keyData & Keys.KeyCode) != Keys.Return || EditingControl != null) return true;
             Keys modifiers = keyData & (Keys.Shift | Keys.Control);
             if (modifiers != Keys.None && modifiers != Keys.Shift)
                 InsertRow(modifiers == Keys.Control);
