@@ -54,8 +54,7 @@ namespace DataLib
 
             initString += ".";
             var ch = trailingZeros ? '0' : '#';
-            var num = numDecPlaces;
-            while (num-- != 0) initString += ch;
+            while (numDecPlaces-- != 0) initString += ch;
             return initString;
         }
 
@@ -118,7 +117,7 @@ namespace DataLib
         /// With "#.00" the sample reads 123.46 in the current culture.
         /// </summary>
         private void UpdateBigNumberSample()
-            => _textBox1.Text = 123.456.ToString(BigNumberFormat);
+            => _textBox1.Text = _bigNumber.ToString(BigNumberFormat);
 
         public string SmallNumberFormat
         {
@@ -134,7 +133,7 @@ namespace DataLib
         }
 
         private void UpdateSmallNumberSample()
-            => _textBox2.Text = 0.123.ToString(SmallNumberFormat);
+            => _textBox2.Text = _smallNumber.ToString(SmallNumberFormat);
 
         /// <summary>
         /// Shared by both spinners; anything that is not the first spinner is treated as the
