@@ -208,7 +208,6 @@ namespace DataLib
 			info.Description = drSupport.Field<string>(_columnNameDescription);
 
             var colLoads = tblSupports.Columns[_columnNameLoads];
-            DataRow row;
 			// A support without a loads table has exactly three modes, named in columns Mode1 to
 			// Mode3, with descriptions looked up in Modes by label.
 			if (colLoads == null || string.IsNullOrEmpty(drSupport.Field<string>(colLoads)))
@@ -242,15 +241,15 @@ namespace DataLib
 
 			// Rows.Find returns null for an unknown unit label, so both unit columns must name
 			// existing rows or the next reads throw.
-			var tableName2 = drSupport.Field<string>("Unit Force");
-		    row = TableUnitsForce.Rows.Find(tableName2);
+			var unitLabel = drSupport.Field<string>("Unit Force");
+		    var row = TableUnitsForce.Rows.Find(unitLabel);
 			info.UnitForceIn = row.Field<string>(_columnNameLabelIn);
 			info.UnitForceOut = row.Field<string>(_columnNameLabelOut);
 			info.FactorForceIn = row.Field<float>(_columnNameFactorIn);
 			info.FactorForceOut = row.Field<float>(_columnNameFactorOut);
 
-			tableName2 = drSupport.Field<string>("Unit Moment");
-			row = TableUnitsMoment.Rows.Find(tableName2);
+			unitLabel = drSupport.Field<string>("Unit Moment");
+			row = TableUnitsMoment.Rows.Find(unitLabel);
 			info.UnitMomentIn = row.Field<string>(_columnNameLabelIn);
 			info.UnitMomentOut = row.Field<string>(_columnNameLabelOut);
 			info.FactorMomentIn = row.Field<float>(_columnNameFactorIn);

@@ -191,11 +191,11 @@ namespace DataLib
 			// checked. Values only in rows hidden by this column's own filter are added unchecked.
 			Hashtable hashTable = new Hashtable();
 
-			var odd = from row in Rows.Cast<DataGridViewRow>()
+			var gridValues = from row in Rows.Cast<DataGridViewRow>()
 			          select row.Cells[_clickedCol].Value into obj 
 			          where obj != null 
 			          select obj;
-			foreach (var obj in odd.Where(obj => !hashTable.Contains(obj)))
+			foreach (var obj in gridValues.Where(obj => !hashTable.Contains(obj)))
 			{
 				hashTable.Add(obj, null);
 				menuStrip.AddListBoxItem(obj, true);
@@ -207,11 +207,11 @@ namespace DataLib
 			DataRow[] dataRows = filter != null ? Table.Select(filter) : Table.Select();
 			// A DataRow returns DBNull.Value for nulls, so it passes the null test and becomes an
 			// entry. The OK handler turns it into "Is Null".
-			var even = from row in dataRows
+			var tableValues = from row in dataRows
 			           select row[Columns[_clickedCol].DataPropertyName] into obj 
 			           where obj != null 
 			          select obj;
-			foreach (var obj in even.Where(obj => !hashTable.Contains(obj)))
+			foreach (var obj in tableValues.Where(obj => !hashTable.Contains(obj)))
 			{
 				hashTable.Add(obj, null);
 				menuStrip.AddListBoxItem(obj, false);
@@ -533,8 +533,8 @@ namespace DataLib
 		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
 		{
 			base.OnEditingControlShowing(e);
-			var structComboBox = e.Control as DataGridViewComboBoxEditingControl;
-			if (structComboBox == null) 
+			var comboBox = e.Control as DataGridViewComboBoxEditingControl;
+			if (comboBox == null) 
 				return;
 			// The editing control is reused between cells, so the handler is removed before it is
 			// added to avoid duplicates.
