@@ -89,12 +89,12 @@ namespace DataLib
         public void SetRelativePathState()
         {
             ProcessRelativePathStateChanged = false;
-            var dataGridViewRows =
+            var rowsWithFile =
                 (from DataGridViewRow r in Rows
                     where !r.IsNewRow && !string.IsNullOrEmpty(r.Field<string>(ColumnFile))
                     select r).ToArray();
-            var num = dataGridViewRows.Count(r => r.Field<bool>(ColumnRelPath));
-            CheckBoxRelativePath.CheckState = num == 0 ? CheckState.Unchecked : num == dataGridViewRows.Length ? CheckState.Checked : CheckState.Indeterminate;
+            var relativeCount = rowsWithFile.Count(r => r.Field<bool>(ColumnRelPath));
+            CheckBoxRelativePath.CheckState = relativeCount == 0 ? CheckState.Unchecked : relativeCount == rowsWithFile.Length ? CheckState.Checked : CheckState.Indeterminate;
             ProcessRelativePathStateChanged = true;
         }
 
@@ -134,11 +134,10 @@ namespace DataLib
                     // is pushed.
                     if (CurrentRow.IsNewRow) InsertRow(true);
 
-                    DataGridViewCellValueEventArgs eventArgs = new DataGridViewCellValueEventArgs(ColumnFile, e.RowIndex)
+                    OnCellValuePushed(new DataGridViewCellValueEventArgs(ColumnFile, e.RowIndex)
                     {
                         Value = dialog.FileName
-                    };
-                    OnCellValuePushed(eventArgs);
+                    });
                 }
             }
             else base.OnCellClick(e);
@@ -177,7 +176,7 @@ namespace DataLib
             }
             else switch (e.ColumnIndex)
             {
-                case 0:
+                case ColumnNode:
                     break;
                 case ColumnName:
                     if (LibNet.IsValidName(entry)) return;
@@ -235,12 +234,12 @@ namespace DataLib
             dataGridViewButtonColumn1.UseColumnTextForButtonValue = true;
             this.colDesign.FillWeight = 18F;
             this.colComment.FillWeight = 43.43f;
-            int num = 1;
-            this.Columns.Insert(num++, dataGridViewComboBoxTextColumn1);
-            this.Columns.Insert(num++, dataGridViewTextBoxColumn1);
-            this.Columns.Insert(num++, dataGridViewTextBoxColumn2);
-            this.Columns.Insert(num++, dataGridViewCheckBoxColumn1);
-            this.Columns.Insert(num++, dataGridViewButtonColumn1);
+            int columnIndex = 1;
+            this.Columns.Insert(columnIndex++, dataGridViewComboBoxTextColumn1);
+            this.Columns.Insert(columnIndex++, dataGridViewTextBoxColumn1);
+            this.Columns.Insert(columnIndex++, dataGridViewTextBoxColumn2);
+            this.Columns.Insert(columnIndex++, dataGridViewCheckBoxColumn1);
+            this.Columns.Insert(columnIndex++, dataGridViewButtonColumn1);
             ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
             this.ResumeLayout(false);
         }

@@ -31,11 +31,11 @@ namespace DataLib
         {
             // Column 3 is the modal settings button. Clicks on other columns, or on the header row
             // (-1), never reach the base handler.
-            if (e.ColumnIndex != 3 ||
+            if (e.ColumnIndex != (int)DynamicLoadViewColumns.ModComb ||
                 e.RowIndex < 0)
                 return;
 
-            if (Rows[e.RowIndex].Cells[0].Value != null)
+            if (Rows[e.RowIndex].Cells[(int)DynamicLoadViewColumns.Type].Value != null)
                 base.OnCellClick(e);
             else
                 WinFormsExtension.MessageBox.Show(DataLib.Properties.Resources.LoadTypeIsNotDefined);
@@ -49,14 +49,14 @@ namespace DataLib
             // editing control is shown again.
             if (CurrentCellAddress.X == (ColumnCount - 1))
             {
-                WinFormsExtension.DataGridViewTextBoxEditingControl dgvTextBox =
+                WinFormsExtension.DataGridViewTextBoxEditingControl textBox =
                     (WinFormsExtension.DataGridViewTextBoxEditingControl)e.Control;
 
-                dgvTextBox.KeyPress -= OnEditingControlKeyPress;
-                dgvTextBox.KeyPress += OnEditingControlKeyPress;
+                textBox.KeyPress -= OnEditingControlKeyPress;
+                textBox.KeyPress += OnEditingControlKeyPress;
 
-                dgvTextBox.TextPasting -= OnEditingControlTextPasting;
-                dgvTextBox.TextPasting += OnEditingControlTextPasting;
+                textBox.TextPasting -= OnEditingControlTextPasting;
+                textBox.TextPasting += OnEditingControlTextPasting;
             }
 
             base.OnEditingControlShowing(e);
@@ -81,8 +81,8 @@ namespace DataLib
             DataGridViewCellCancelEventArgs e)
         {
             // The type in column 0 must be chosen before the rest of the row can be edited.
-            if (e.ColumnIndex == 0 ||
-                Rows[e.RowIndex].Cells[0].Value != null)
+            if (e.ColumnIndex == (int)DynamicLoadViewColumns.Type ||
+                Rows[e.RowIndex].Cells[(int)DynamicLoadViewColumns.Type].Value != null)
                 base.OnCellBeginEdit(e);
             else
             {
