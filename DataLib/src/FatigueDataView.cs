@@ -26,7 +26,7 @@ namespace DataLib
             if (e.RowIndex == this.NewRowIndex) return;
 
             float value;
-            string message;
+            string message = null;
 
             try
             {
@@ -41,8 +41,6 @@ namespace DataLib
                     WinFormsExtension.MessageBox.Show(exc.Message, null);
                 return;
             }
-
-            message = null;
 
             // Zero is rejected as well as negatives: both columns must be strictly positive.
             e.Cancel = value <= 0;

@@ -6,7 +6,7 @@ namespace DataLib
     public partial class FatigueView : GridView
     {
         /// <summary>
-        /// These follow the designer's column order; cases 0 and 1 below rely on the same indices.
+        /// These follow the designer's column order; the validation cases below use them.
         /// </summary>
         public const int ColIndexName = 0;
         public const int ColIndexEM = 1;
@@ -23,30 +23,30 @@ namespace DataLib
             if (!ProcessEvents || e.RowIndex == this.NewRowIndex) return;
 
             string message = null;
-            string s = (e.FormattedValue as string)?.Trim();
-            string s2 = null;
+            string text = (e.FormattedValue as string)?.Trim();
+            string messageArgument = null;
 
-            // A missing or non-string value counts as empty. s2 fills placeholder {0} and the
-            // header fills {1}.
-            if (string.IsNullOrEmpty(s))
+            // A missing or non-string value counts as empty. messageArgument fills placeholder {0}
+            // and the header fills {1}.
+            if (string.IsNullOrEmpty(text))
             {
                 message = DataLib.Properties.Resources.MessageFieldIsRequired;
 
-                s2 = this.Columns[e.ColumnIndex].HeaderText;
+                messageArgument = this.Columns[e.ColumnIndex].HeaderText;
             }
             else
                 switch (e.ColumnIndex)
                 {
-                    case 0:
-                        if (IsLabelExists(s, ColIndexName, e.RowIndex))
+                    case ColIndexName:
+                        if (IsLabelExists(text, ColIndexName, e.RowIndex))
                         {
                             message = DataLib.Properties.Resources.MsgOperatingModeAlreadyExists;
-                            s2 = s;
+                            messageArgument = text;
                         }
                         break;
                     // A parse failure shows its own dialog and leaves ErrorText unset. The
                     // interpolation column is only checked for being non-empty.
-                    case 1:
+                    case ColIndexEM:
                         float value;
 
                         try
@@ -63,7 +63,7 @@ namespace DataLib
                         if (value <= 0)
                         {
                             message = DataLib.Properties.Resources.MsgValueMustBeGreaterThan;
-                            s2 = "0";
+                            messageArgument = "0";
                         }
                         break;
                 }
@@ -71,7 +71,7 @@ namespace DataLib
             // The base handler runs only when every check here passes.
             if (e.Cancel = !string.IsNullOrEmpty(message))
             {
-                string errorMessage = string.Format(message, s2, this.Columns[e.ColumnIndex].HeaderText);
+                string errorMessage = string.Format(message, messageArgument, this.Columns[e.ColumnIndex].HeaderText);
 
                 WinFormsExtension.MessageBox.Show(errorMessage, null);
                 this.Rows[e.RowIndex].ErrorText = errorMessage;

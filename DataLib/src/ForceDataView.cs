@@ -28,9 +28,9 @@ public class ForceDataView : ViewWithModeColumn
         DataGridViewRow oRow = Rows[e.RowIndex];
         if (e.RowIndex != NewRowIndex && EnableRowValidating && oRow.Tag != null)
         {
-            // Columns 1 to 6 are ColIndexFx through ColIndexMz. An empty cell or any nonzero value
-            // accepts the row, so only six explicit zeros reject it.
-            for (int i = 1; i < 7; i++)
+            // An empty cell or any nonzero value among ColIndexFx through ColIndexMz accepts the
+            // row, so only six explicit zeros reject it.
+            for (int i = ColIndexFx; i <= ColIndexMz; i++)
             {
                 if (oRow.Cells[i].Value == null ||
                     0f != oRow.Field<float>(i))
@@ -40,9 +40,9 @@ public class ForceDataView : ViewWithModeColumn
                 }
             }
 
-            // Column 0 holds the mode name, which is shown in the message.
+            // The mode column holds the mode name, which is shown in the message.
             oRow.ErrorText =
-                string.Format(DataLib.Properties.Resources.MsgNoForcesOrMomentsDefined, oRow.Field<string>(0));
+                string.Format(DataLib.Properties.Resources.MsgNoForcesOrMomentsDefined, oRow.Field<string>(ColIndexMode));
             WinFormsExtension.MessageBox.Show(oRow.ErrorText);
             e.Cancel       = true;
             RaiseRowValidatingEvent(e);

@@ -33,11 +33,10 @@ namespace DataLib
             if (e.RowIndex == NewRowIndex || !EnableRowValidating)
                 return;
 
-            ForceViewControl pc = (ForceViewControl)ParentControl;
-            ForceDataView fdv = pc.ForceDataView;
+            ForceDataView forceDataView = ((ForceViewControl)ParentControl).ForceDataView;
             // A grid whose only row is the new-row placeholder has no operating mode, so leaving
             // this row is refused.
-            e.Cancel = fdv.RowCount == 1 && fdv.NewRowIndex == 0;
+            e.Cancel = forceDataView.RowCount == 1 && forceDataView.NewRowIndex == 0;
 
             if (e.Cancel)
             {
@@ -46,7 +45,7 @@ namespace DataLib
                 MessageBox.Show(msg);
             }
             else
-                e.Cancel = !fdv.ValidateAllRows(true);
+                e.Cancel = !forceDataView.ValidateAllRows(true);
 
             // On failure the error text set above stays on the row and subscribers get the
             // validating event.
