@@ -6,7 +6,7 @@ namespace DataLib
     using MessageBox = WinFormsExtension.MessageBox;
 
     /// <summary>
-    /// DataGridView for <see cref="GuideDataView"/>.
+    /// DataGridView for guide supports.
     /// </summary>
     public partial class GuideView : SupportView
     {
@@ -51,7 +51,7 @@ namespace DataLib
 
             // Column 0 and the group columns from ColumnGroupIndex on use the base support
             // validation.
-            if (e.ColumnIndex == 0 || ColumnGroupIndex <= e.ColumnIndex)
+            if (e.ColumnIndex == ColIndexNode || ColumnGroupIndex <= e.ColumnIndex)
             {
                 base.OnCellValidating(e);
                 return;
@@ -61,12 +61,12 @@ namespace DataLib
 
             // Only stiffness (1) and friction (2) are parsed here; the type and element columns
             // pass unchecked, as does text that fails to parse.
-            if (2 < e.ColumnIndex || !ParseCellValidatingEventArgs(e, ref val))
+            if (ColIndexMu < e.ColumnIndex || !ParseCellValidatingEventArgs(e, ref val))
                 return;
 
             // A negative friction coefficient is refused; stiffness may be negative and is
             // accepted.
-            e.Cancel = e.ColumnIndex == 2 && val < 0.0f;
+            e.Cancel = e.ColumnIndex == ColIndexMu && val < 0.0f;
 
             if (e.Cancel)
             {

@@ -8,7 +8,8 @@ namespace DataLib
     using MessageBox = WinFormsExtension.MessageBox;
 
     /// <summary>
-    /// DataGridView for <see cref="LoadGroupDataView"/>.
+    /// DataGridView for the further load-group data (temperature differences and stress) beside
+    /// <see cref="LoadGroupViewGeneral"/>.
     /// </summary>
     public partial class LoadGroupViewAdv : GridView
     {
@@ -29,14 +30,14 @@ namespace DataLib
             // Columns 1 and 2 are editable only for the ASME_NB style.
             Columns[1].ReadOnly = e.OperModeViewStyle != OperModeViewStyle.ASME_NB;
             Columns[2].ReadOnly = e.OperModeViewStyle != OperModeViewStyle.ASME_NB;
-            const OperModeViewStyle styles = OperModeViewStyle.PNAE |
+            const OperModeViewStyle pnaeOrAsmeStyles = OperModeViewStyle.PNAE |
                 OperModeViewStyle.PNAE_2022 | OperModeViewStyle.PNAE_HT | OperModeViewStyle.ASME_NB;
             // Column 3 is editable for any PNAE style or ASME_NB; the flags are combined, so any
             // one matching bit enables it.
-            Columns[3].ReadOnly = (e.OperModeViewStyle & styles) == 0;
-            const OperModeViewStyle styles2 = OperModeViewStyle.PNAE | OperModeViewStyle.PNAE_2022 | OperModeViewStyle.PNAE_HT;
+            Columns[3].ReadOnly = (e.OperModeViewStyle & pnaeOrAsmeStyles) == 0;
+            const OperModeViewStyle pnaeStyles = OperModeViewStyle.PNAE | OperModeViewStyle.PNAE_2022 | OperModeViewStyle.PNAE_HT;
             // Column 5 is editable only for the PNAE styles.
-            Columns[5].ReadOnly = (e.OperModeViewStyle & styles2) == 0;
+            Columns[5].ReadOnly = (e.OperModeViewStyle & pnaeStyles) == 0;
         }
 
         /// <summary>
