@@ -86,7 +86,6 @@ namespace DataLib
          buttonColumn.Text = "...";
          buttonColumn.UseColumnTextForButtonValue = true;
          buttonColumn.Width = 60;
-         buttonColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
          //
          // AccelFilesView
          //

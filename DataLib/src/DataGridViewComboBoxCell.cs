@@ -5,7 +5,7 @@ namespace DataLib
     public class DataGridViewComboBoxCell : WinFormsExtension.DataGridViewComboBoxCell
     {
         /// <summary>
-        /// Makes the grid edit this cell with the case-insensitive editing control above.
+        /// Makes the grid edit this cell with the case-insensitive DataGridViewComboBoxEditingControl.
         /// </summary>
         public override Type EditType
         {

@@ -3,7 +3,7 @@ namespace DataLib
     using System.Windows.Forms;
 
     /// <summary>
-    /// Provides data for the <see cref="ExtraDataView.RowPrePaint"/> events.
+    /// Provides data for the <see cref="ExtraDataView.ExtraDataViewRowPrePaint"/> events.
     /// </summary>
     public class ExtraDataViewRowPrePaintEventArgs : System.ComponentModel.CancelEventArgs
     {
