@@ -152,7 +152,7 @@ namespace DataLib
 				return;
 			}
 
-			// Cancels the pending reset from HederMenu_Closed so that the check below still sees
+			// Cancels the pending reset from HeaderMenu_Closed so that the check below still sees
 			// the column of the menu that just closed.
 			if (_timer != null)
 			{
@@ -184,18 +184,18 @@ namespace DataLib
 			HeaderMenuStrip menuStrip = new HeaderMenuStrip(IsNumericColumn(_clickedCol));
 			menuStrip.ItemClicked += HeaderMenu_ItemClicked;
 			menuStrip.OkClicked += HeaderMenu_OkClicked;
-			menuStrip.CancelClicked += HederMenu_CancelClicked;
-			menuStrip.Closed += HederMenu_Closed;
+			menuStrip.CancelClicked += HeaderMenu_CancelClicked;
+			menuStrip.Closed += HeaderMenu_Closed;
 			menuStrip.ClearFilterEnabled = ColumnHasFilter(_clickedCol);
 			// Deduplicates values across both passes. Values on the visible grid rows are added
 			// checked. Values only in rows hidden by this column's own filter are added unchecked.
 			Hashtable hashTable = new Hashtable();
 
-			var odd = from row in Rows.Cast<DataGridViewRow>()
+			var gridValues = from row in Rows.Cast<DataGridViewRow>()
 			          select row.Cells[_clickedCol].Value into obj 
 			          where obj != null 
 			          select obj;
-			foreach (var obj in odd.Where(obj => !hashTable.Contains(obj)))
+			foreach (var obj in gridValues.Where(obj => !hashTable.Contains(obj)))
 			{
 				hashTable.Add(obj, null);
 				menuStrip.AddListBoxItem(obj, true);
@@ -207,11 +207,11 @@ namespace DataLib
 			DataRow[] dataRows = filter != null ? Table.Select(filter) : Table.Select();
 			// A DataRow returns DBNull.Value for nulls, so it passes the null test and becomes an
 			// entry. The OK handler turns it into "Is Null".
-			var even = from row in dataRows
+			var tableValues = from row in dataRows
 			           select row[Columns[_clickedCol].DataPropertyName] into obj 
 			           where obj != null 
 			          select obj;
-			foreach (var obj in even.Where(obj => !hashTable.Contains(obj)))
+			foreach (var obj in tableValues.Where(obj => !hashTable.Contains(obj)))
 			{
 				hashTable.Add(obj, null);
 				menuStrip.AddListBoxItem(obj, false);
@@ -220,7 +220,7 @@ namespace DataLib
 			menuStrip.Show(clientAreaUpperLeft);
 		}
 
-		private void HederMenu_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+		private void HeaderMenu_Closed(object sender, ToolStripDropDownClosedEventArgs e)
 		{
 			if (_clickedCol < 0)
 				return;
@@ -237,7 +237,7 @@ namespace DataLib
 			_timer = null;
 		}
 
-		private void HederMenu_CancelClicked(object sender)
+		private void HeaderMenu_CancelClicked(object sender)
 		{
 			_clickedCol = -1;
 		}
@@ -384,7 +384,7 @@ namespace DataLib
 						}
 					// The Between dialog keeps its own label text from resources.
 					if (dlg == null)
-						dlg = new FilterDialog {Label1 = col.Name + ' ' + ResourceManager.GetString((string)e.ClickedItem.Name)};
+						dlg = new FilterDialog {Label1 = col.Name + ' ' + ResourceManager.GetString(e.ClickedItem.Name)};
 					// If DataView rejects the expression, the previous filter is restored and the
 					// same dialog reopens with its typed text. Cancel keeps the previous filter.
 					while (true)
@@ -533,8 +533,8 @@ namespace DataLib
 		protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
 		{
 			base.OnEditingControlShowing(e);
-			var structComboBox = e.Control as DataGridViewComboBoxEditingControl;
-			if (structComboBox == null) 
+			var comboBox = e.Control as DataGridViewComboBoxEditingControl;
+			if (comboBox == null) 
 				return;
 			// The editing control is reused between cells, so the handler is removed before it is
 			// added to avoid duplicates.

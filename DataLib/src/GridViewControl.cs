@@ -17,8 +17,8 @@ namespace DataLib
 		/// Reflected once per type: SplitContainer keeps these ratios in non-public fields, so the
 		/// helpers below read and write them directly.
 		/// </summary>
-		private static readonly FieldInfo _splitConteinerRatioHeight;
-		private static readonly FieldInfo _splitConteinerRatioWidth;
+		private static readonly FieldInfo _splitContainerRatioHeight;
+		private static readonly FieldInfo _splitContainerRatioWidth;
 		/// <summary>
 		/// Derived handlers check this flag to ignore grid events raised while rows are being
 		/// rebuilt programmatically.
@@ -31,17 +31,17 @@ namespace DataLib
 			// GetField returns null if the field name is absent, and the helpers then throw on
 			// first use rather than here. Mono keeps one ratio (size / SplitterDistance along the
 			// container's orientation) in fixed_none_ratio, which serves for both.
-			_splitConteinerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance)
+			_splitContainerRatioHeight = typeof(SplitContainer).GetField("ratioHeight", BindingFlags.NonPublic | BindingFlags.Instance)
 				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
-			_splitConteinerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance)
+			_splitContainerRatioWidth = typeof(SplitContainer).GetField("ratioWidth", BindingFlags.NonPublic | BindingFlags.Instance)
 				?? typeof(SplitContainer).GetField("fixed_none_ratio", BindingFlags.NonPublic | BindingFlags.Instance);
 		}
 
 		protected GridViewControl() : base() => ProcessEvents = false;
-		protected static double GetSplitContainerRatioHeight(SplitContainer splitContainer) => (double)_splitConteinerRatioHeight.GetValue(splitContainer);
-		protected static void SetSplitContainerRatioHeight(SplitContainer splitContainer, double ratio) => _splitConteinerRatioHeight.SetValue(splitContainer, ratio);
-		protected static double GetSplitContainerRatioWidth(SplitContainer splitContainer) => (double)_splitConteinerRatioWidth.GetValue(splitContainer);
-		protected static void SetSplitContainerRatioWidth(SplitContainer splitContainer, double ratio) => _splitConteinerRatioWidth.SetValue(splitContainer, ratio);
+		protected static double GetSplitContainerRatioHeight(SplitContainer splitContainer) => (double)_splitContainerRatioHeight.GetValue(splitContainer);
+		protected static void SetSplitContainerRatioHeight(SplitContainer splitContainer, double ratio) => _splitContainerRatioHeight.SetValue(splitContainer, ratio);
+		protected static double GetSplitContainerRatioWidth(SplitContainer splitContainer) => (double)_splitContainerRatioWidth.GetValue(splitContainer);
+		protected static void SetSplitContainerRatioWidth(SplitContainer splitContainer, double ratio) => _splitContainerRatioWidth.SetValue(splitContainer, ratio);
 
 		public event EventHandler ValidatingFailed;
 		public event EventHandler EditFind;
@@ -60,7 +60,7 @@ namespace DataLib
 			{
 				view.CurrentCell = view.Rows[rowIndex].Cells[columnIndex];
 				view.Select();
-				if (beginEdit) view.BeginEdit(true);
+				view.BeginEdit(true);
 			}
 		}
 
@@ -83,9 +83,9 @@ namespace DataLib
 					view.CellEndEdit += OnGridViewEndEdit;
 					break;
 				default:
-					foreach (Control control1 in control.Controls)
+					foreach (Control child in control.Controls)
 					{
-						WireDataGridViewEvents(control1);
+						WireDataGridViewEvents(child);
 					}
 					break;
 			}
@@ -152,8 +152,7 @@ namespace DataLib
 		{
 			try
 			{
-				var floatValue = float.Parse(value);
-				args.Value = floatValue;
+				args.Value = float.Parse(value);
 			}
 			catch (FormatException)
 			{
@@ -198,9 +197,9 @@ namespace DataLib
 		/// The new-row placeholder and rows without a tag both yield 0.
 		/// </summary>
 		protected int GetRowTag(DataGridViewRow row) => row.IsNewRow ? 0 : ((int?)row.Tag).GetValueOrDefault();
-		protected virtual int GetRowTag(object obj, int rowIndex)
+		protected virtual int GetRowTag(object view, int rowIndex)
 		{
-			var gridView = obj as GridView;
+			var gridView = view as GridView;
 			return gridView.NewRowIndex == rowIndex ? 0 : ((int?)gridView.Rows[rowIndex].Tag).GetValueOrDefault();
 		}
 		protected int GetCurrentRowTag(GridView gridView) =>

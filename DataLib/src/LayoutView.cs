@@ -50,7 +50,7 @@ namespace DataLib
         public EventHandler AfterDeleteRows;
 
         private ToolStripMenuItem _itemShowInColumn;
-        private ToolStripMenuItem _itemInsertСomment;
+        private ToolStripMenuItem _itemInsertComment;
         private DataGridViewCheckBoxColumn _colSBP;
         private System.Windows.Forms.DataGridViewTextBoxColumn _colNode;
         private WinFormsExtension.DataGridViewTextBoxColumn _colElement;
@@ -126,7 +126,7 @@ namespace DataLib
             if (r.Tag == null)
                 e.Height = r.GetBandThickness();
             else {
-                e.Height = CalcRowHeigth(r);
+                e.Height = CalcRowHeight(r);
                 InRowHeightInfoNeeded = true;
                 r.SetBandThickness(e.Height);
                 InRowHeightInfoNeeded = false;
@@ -141,7 +141,7 @@ namespace DataLib
         /// a template height of 22 give 66. An empty sequence gives 0. Comment rows are sized to
         /// the measured text plus padding plus 2, and never fall below the template height.
         /// </summary>
-        private int CalcRowHeigth(DataGridViewRow row)
+        private int CalcRowHeight(DataGridViewRow row)
         {
             if (!(row is LayoutViewCommentRow)) {
                 if (!(row.Cells[ColumnIndexExtraData].Value is IEnumerable<ExtraDataInfo> v)) return RowTemplate.Height;
@@ -496,9 +496,8 @@ namespace DataLib
         /// </summary>
         protected override void OnContextMenuOpening(object sender, CancelEventArgs e)
         {
-            Point p;
             // The menu is cancelled when the mouse-down point is not over a cell.
-            if (!CellAddressFromPoint(PointMouseDown, out p, false)) { e.Cancel = true; return; }
+            if (!CellAddressFromPoint(PointMouseDown, out Point p, false)) { e.Cancel = true; return; }
             if (IsCommentRow(p.Y)) {
                 ContextMenuStrip.Items.Remove(_itemShowElement);
                 return;
@@ -507,7 +506,7 @@ namespace DataLib
             ContextMenuItemsNeeded.Invoke(this, args);
             if (args.Cancel) { e.Cancel = true; return; }
 
-            if (args.InsertCommentItem) ContextMenuStrip.Insert(ItemAddRowName, _itemInsertСomment, true);
+            if (args.InsertCommentItem) ContextMenuStrip.Insert(ItemAddRowName, _itemInsertComment, true);
             switch (p.X) {
                 case ColumnIndexNode:
                     AddPropertiesItem();
@@ -529,7 +528,7 @@ namespace DataLib
         {
             RemovePropertiesItem();
             ContextMenuStrip.Items.Remove(_itemShowInColumn);
-            ContextMenuStrip.Items.Remove(_itemInsertСomment);
+            ContextMenuStrip.Items.Remove(_itemInsertComment);
             ContextMenuStrip.Items.Remove(_toolStripSeparator1);
             ContextMenuStrip.Items.Remove(_itemAdditional);
             // The show-element item is put back after it was removed for a comment row. When added
@@ -538,10 +537,8 @@ namespace DataLib
         }
         private void OnShowElementClick(object sender, EventArgs e)
         {
-            Point cell;
-            CellAddressFromPoint(PointMouseDown, out cell, false);
-            GridViewCtrlCellValueEventArgs args = new GridViewCtrlCellValueEventArgs(cell.Y);
-            ShowElement.Invoke(this, args);
+            CellAddressFromPoint(PointMouseDown, out Point cell, false);
+            ShowElement.Invoke(this, new GridViewCtrlCellValueEventArgs(cell.Y));
         }
         private void OnInsertCommentClick(object sender, EventArgs e)
         {
@@ -551,7 +548,7 @@ namespace DataLib
             int rowIndex = InsertRow(true);
             if (rowIndex < 0) { InsertCommentRow = false; return; }
             DataGridViewRow r = Rows[rowIndex];
-            r.SetBandThickness(CalcRowHeigth(r));
+            r.SetBandThickness(CalcRowHeight(r));
         }
         /// <summary>
         /// For the extra-data cell, the value passed on is the index of the sub-line under the
@@ -568,8 +565,7 @@ namespace DataLib
         }
         private void OnShowInColumnClick(object sender, EventArgs e)
         {
-            Point cell;
-            CellAddressFromPoint(PointMouseDown, out cell, false);
+            CellAddressFromPoint(PointMouseDown, out Point cell, false);
             var args = new GridViewCtrlCellValueEventArgs(cell.Y, cell.X);
             ShowInColumn.Invoke(this, args);
             if (!args.Cancel) Refresh();
@@ -697,7 +693,7 @@ namespace DataLib
             const int WM_KEYDOWN = 0x100;
             var key = (Keys)(int)m.WParam;
             if (CurrentCellAddress.X != ColumnIndexElement || m.Msg != WM_KEYDOWN || key < Keys.A || key > Keys.Z) _lastChar = '\0';
-            else _lastChar = (char)((int)'A' + (int)key - 'A');
+            else _lastChar = (char)key;
             return base.ProcessKeyEventArgs(ref m);
         }
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
@@ -732,10 +728,10 @@ namespace DataLib
             if (0 < SelectedRowCount && (keys & Keys.Alt) != Keys.Alt &&
                 (keys & (Keys.Shift | Keys.Control)) != 0 && e.Button == MouseButtons.Left) {
                 var p = ConvertCellToGridCoord(-1, e.RowIndex, e.X, e.Y);
-                var me = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
-                var e2 = new DataGridViewCellMouseEventArgs(-1, e.RowIndex, e.X, e.Y, me);
-                base.OnCellMouseDown(e2);
-                base.OnCellMouseUp(e2);
+                var mouseArgs = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
+                var headerArgs = new DataGridViewCellMouseEventArgs(-1, e.RowIndex, e.X, e.Y, mouseArgs);
+                base.OnCellMouseDown(headerArgs);
+                base.OnCellMouseUp(headerArgs);
                 if(-1 < e.ColumnIndex && -1 < e.RowIndex) SetCurrentCellAddressCore(e.ColumnIndex, e.RowIndex, false, false, true);
             }
             else base.OnCellMouseDown(e);
@@ -753,7 +749,7 @@ namespace DataLib
                 using var dlg = new EditCommentDialog { CommentText = GetCommentText(e.RowIndex) };
                 if (dlg.ShowDialog(this) == DialogResult.Cancel) return;
                 ValuePushed.Invoke(this, new GridViewCtrlCellValueEventArgs(e.RowIndex, e.ColumnIndex) { Value = dlg.CommentText });
-                row.SetBandThickness(CalcRowHeigth(row));
+                row.SetBandThickness(CalcRowHeight(row));
             }
             else {
                 // Editing the size always uses the defined size, so the display mode switches back
@@ -766,7 +762,7 @@ namespace DataLib
                 BeginEditCell.Invoke(this, args);
                 // The extra-data entries may change in the handler, so the row height is
                 // calculated again.
-                if (e.ColumnIndex == ColumnIndexExtraData) row.SetBandThickness(CalcRowHeigth(row));
+                if (e.ColumnIndex == ColumnIndexExtraData) row.SetBandThickness(CalcRowHeight(row));
                 e.Cancel = args.Cancel;
             }
         }
@@ -858,7 +854,7 @@ namespace DataLib
         {
             // The comment is stored in the node column, so the cell text is cleared there to keep
             // it from being drawn twice.
-            if (IsCommentRow(e.RowIndex) && e.ColumnIndex == 0)
+            if (IsCommentRow(e.RowIndex) && e.ColumnIndex == ColumnIndexNode)
                 e.Value = null;
             else if (ColumnIndexSize == e.ColumnIndex && e.Value is double)
             {
@@ -920,8 +916,7 @@ namespace DataLib
                     try {
                         // Values out of the int range raise OverflowException and are refused as
                         // well.
-                        int safetyClass = int.Parse(value);
-                        args.Value = safetyClass;
+                        args.Value = int.Parse(value);
                     }
                     catch (Exception ex) when (ex is FormatException || ex is OverflowException) {
                         args.Name = string.Format(Resources.InvalidExpression, value);
@@ -1019,8 +1014,7 @@ namespace DataLib
         protected override void OnDragDrop(DragEventArgs e)
         {
             var files = (string[])e.Data.GetData(DataFormats.FileDrop);
-            var args = new GridViewCtrlDragDropEventArgs(0, files[0]);
-            DragDrop_.Invoke(this, args);
+            DragDrop_.Invoke(this, new GridViewCtrlDragDropEventArgs(0, files[0]));
         }
         private void OnMenuItemAdditionalClick(object sender, EventArgs e)
         {
@@ -1073,9 +1067,9 @@ namespace DataLib
         /// </summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
-            bool flag = EditingControl != null;
+            bool wasEditing = EditingControl != null;
             if (!base.ProcessDialogKey(keyData)) return false;
-            if (!flag || (keyData & Keys.KeyCode) != Keys.Return || EditingControl != null) return true;
+            if (!wasEditing || (keyData & Keys.KeyCode) != Keys.Return || EditingControl != null) return true;
             Keys modifiers = keyData & (Keys.Shift | Keys.Control);
             if (modifiers != Keys.None && modifiers != Keys.Shift)
                 InsertRow(modifiers == Keys.Control);
@@ -1098,7 +1092,7 @@ namespace DataLib
             _colLoadGroup = new WinFormsExtension.DataGridViewTextBoxColumn();
             _colComment = new WinFormsExtension.DataGridViewTextBoxColumn();
             _itemShowElement = new System.Windows.Forms.ToolStripMenuItem();
-            _itemInsertСomment = new System.Windows.Forms.ToolStripMenuItem();
+            _itemInsertComment = new System.Windows.Forms.ToolStripMenuItem();
             _itemAdditional = new System.Windows.Forms.ToolStripMenuItem();
             _toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
@@ -1110,11 +1104,11 @@ namespace DataLib
             this._itemShowElement.Name = "_itemShowElement";
             this._itemShowElement.Click += new System.EventHandler(this.OnShowElementClick);
             // 
-            // _itemInsertСomment
+            // _itemInsertComment
             // 
-            resources.ApplyResources(this._itemInsertСomment, "_itemInsertСomment");
-            this._itemInsertСomment.Name = "_itemInsertСomment";
-            this._itemInsertСomment.Click += new System.EventHandler(this.OnInsertCommentClick);
+            resources.ApplyResources(this._itemInsertComment, "_itemInsertComment");
+            this._itemInsertComment.Name = "_itemInsertComment";
+            this._itemInsertComment.Click += new System.EventHandler(this.OnInsertCommentClick);
             // 
             // _itemShowInColumn
             // 
@@ -1162,7 +1156,7 @@ namespace DataLib
             // 
             this._colX.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colX.FillWeight = 8.5f;
-            this._colX.DefaultValue = new double?(0.0);
+            this._colX.DefaultValue = 0.0;
             resources.ApplyResources(this._colX, "_colX");
             this._colX.Name = "_colX";
             // 
@@ -1170,7 +1164,7 @@ namespace DataLib
             // 
             this._colY.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colY.FillWeight = 8.5f;
-            this._colY.DefaultValue = new double?(0.0);
+            this._colY.DefaultValue = 0.0;
             resources.ApplyResources(this._colY, "_colY");
             this._colY.Name = "_colY";
             // 
@@ -1178,7 +1172,7 @@ namespace DataLib
             // 
             this._colZ.DefaultCellStyle.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
             this._colZ.FillWeight = 8.5f;
-            this._colZ.DefaultValue = new double?(0.0);
+            this._colZ.DefaultValue = 0.0;
             resources.ApplyResources(this._colZ, "_colZ");
             this._colZ.Name = "_colZ";
             // 
