@@ -55,7 +55,7 @@ namespace DataLib
 
 	/// <summary>
 	/// Ids of the host's menu commands, as GridViewControl.Initialize registers them (MFC's
-	/// standard edit ids; the row commands are those SolvePostViewControl names by number).
+	/// standard edit ids; SolvePostViewControl also handles the row commands).
 	/// </summary>
 	public static class IDM
 	{
