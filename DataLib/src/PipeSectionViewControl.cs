@@ -138,7 +138,7 @@ namespace DataLib
 
 				if(sender == _bendView)
 				{
-					if(e.ColumnIndex != SectionMiterView.ColSection)
+					if(e.ColumnIndex != SectionBendView.ColSection)
 						return;
 
 					handler = EditBendSection;
